@@ -1,0 +1,8 @@
+public enum AnalyticsPropertyKeyChainStatus
+{
+    #region AnalyticsPropertyKeyChainStatus
+    Empty,
+    NotEmpty,
+    TokenOK,
+    #endregion
+}

@@ -1,0 +1,7 @@
+public enum AnalyticsPropertySignInSource
+{
+    #region AnalyticsPropertySignInSource
+    Unlock,
+    PopUp,
+    #endregion
+}

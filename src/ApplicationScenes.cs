@@ -1,0 +1,11 @@
+public enum ApplicationScenes
+{
+    #region ApplicationScenes
+    SplashscreenEnigma,
+    FunnyFaces,
+    HungryForShapes,
+    TrainOfShapes,
+    RememberTheSequence,
+    FourPlayersGame,
+    #endregion
+}

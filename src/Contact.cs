@@ -1,0 +1,24 @@
+/*
+ * Pairs a Unity Touch with an integer id; neither constructor sets fingId.
+ */
+using UnityEngine;
+
+/// <summary>
+/// This class is the object the Analyse script will be working with.
+/// </summary>
+public class Contact
+{
+    public Touch t;
+    public int id;
+    public int fingId;
+
+    public Contact(Touch t, int i)
+    {
+        this.t = t;
+        this.id = i;
+    }
+
+    public Contact()
+    {
+    }
+}

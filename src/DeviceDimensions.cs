@@ -1,0 +1,10 @@
+using System;
+
+[Serializable]
+public struct DeviceDimensions
+{
+    #region DeviceDimensions
+    public int width;
+    public int height;
+    #endregion
+}

@@ -1,0 +1,8 @@
+public enum DeviceStatus
+{
+    #region DeviceStatus
+    Compatible,
+    Incompatible,
+    NotSet
+    #endregion
+}

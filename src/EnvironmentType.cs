@@ -1,0 +1,7 @@
+public enum EnvironmentType : int
+{
+    #region EnvironmentType
+    Release,
+    Production,
+    #endregion
+}

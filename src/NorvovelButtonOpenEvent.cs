@@ -1,0 +1,10 @@
+public enum NorvovelButtonOpenEvent
+{
+    #region NorvovelButtonOpenEvent
+    None,
+    URL,
+    Scene,
+    SimpleApplication,
+    SelbenixApplication
+    #endregion
+}

@@ -1,0 +1,11 @@
+public enum NorvovelButtonSimpleApplication
+{
+    #region NorvovelButtonSimpleApplication
+    None,
+    Facebook,
+    Instagram,
+    Twitter,
+    Youtube,
+    Email
+    #endregion
+}

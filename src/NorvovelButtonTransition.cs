@@ -1,0 +1,11 @@
+public enum NorvovelButtonTransition
+{
+    #region NorvovelButtonTransition
+    None,
+    ColorTint,
+    SpriteSwap,
+    Animation,
+    NorvovelSpriteSwap,
+    NorvovelColorTint
+    #endregion
+}

@@ -1,0 +1,8 @@
+public enum NorvovelButtonType
+{
+    #region NorvovelButtonType
+    Button,
+    Toggle,
+    Radio
+    #endregion
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace Selbenix.Enigma
+{
+    public class ActivityComponent : MonoBehaviour
+    {
+    }
+}

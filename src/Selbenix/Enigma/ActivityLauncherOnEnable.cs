@@ -1,0 +1,20 @@
+using UnityEngine;
+
+namespace Selbenix.Enigma
+
+{
+    public class ActivityLauncherOnEnable : MonoBehaviour
+    {
+        [SerializeField] private ActivityController controller;
+
+        private void OnEnable()
+        {
+            controller.InitController();
+        }
+
+        private void OnDestroy()
+        {
+            controller.TriggerDestroy();
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Selbenix.Enigma
+{
+    [CreateAssetMenu(fileName = "EnigmaOutline", menuName = "EnigmaLetters/EnigmaOutline")]
+    public class EnigmaOutline : EnigmaShapedLetter
+    {
+        
+    }
+}

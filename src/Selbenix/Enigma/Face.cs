@@ -1,0 +1,15 @@
+using UnityEngine;
+
+namespace Selbenix.Enigma
+{
+    public struct Face
+    {
+        #region Face
+        public string stringEyesOpen;
+        public string stringEyesClosed;
+        public int numberApparition;
+        public Sprite spriteEyesOpen;
+        public Sprite spriteEyesClosed;
+        #endregion
+    }
+}

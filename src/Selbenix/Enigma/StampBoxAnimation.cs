@@ -1,0 +1,10 @@
+namespace Selbenix.Enigma
+{
+	public enum StampBoxAnimation
+    {
+        #region StampBoxAnimation
+        Shake,
+		Flash
+        #endregion
+    }
+}

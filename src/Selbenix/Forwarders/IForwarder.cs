@@ -1,0 +1,10 @@
+namespace Selbenix.Forwarders
+{
+
+    #region IForwarder
+    public interface IForwarder<T>
+    {
+        void Forward(T element);
+    }
+    #endregion
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace Selbenix.Framework.DONTUSEIT
+{
+    public class DONTUSEIT : MonoBehaviour
+    {
+    }
+}

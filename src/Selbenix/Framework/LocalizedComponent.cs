@@ -1,0 +1,9 @@
+namespace Selbenix.Framework
+{
+    public interface LocalizedComponent
+    {
+        #region LocalizedComponent
+        void Refresh();
+        #endregion
+    }
+}

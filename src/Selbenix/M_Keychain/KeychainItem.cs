@@ -1,0 +1,10 @@
+namespace Selbenix.M_Keychain
+{
+    public enum KeychainItem
+    {
+        #region KeychainItem
+        User,
+        Session,
+        #endregion
+    }
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+using Selbenix.M_Localization.Core;
+
+namespace Selbenix.M_Literacy.Activities.Sample
+{
+	public abstract class SampleView : ActivityView
+	{
+	}
+}

@@ -1,0 +1,23 @@
+using System.Linq;
+
+namespace Selbenix.M_Literacy.Activities.WhatDoYou.Hear
+{
+	public class WhatDoYouHearModel : ActivityGraphemeModel
+	{
+		public WhatDoYouHearModel() { } 
+
+		protected override void hookUpdateModel()
+		{
+			for(int i = 0; i < elementsToFind.Count(); i++)
+			{
+				var element = elementsToFind.ElementAt(i).grapheme;
+				if(element.getPhonemeSoundOfGrapheme().isEqual(graphemeToFind.grapheme.getPhonemeSoundOfGrapheme()))
+				{
+					elementsToFind.ElementAt(i).found = true;
+				}
+			}
+			foundGrapheme = graphemeToFind;
+			changeGraphemeToFind();
+		}
+	}
+}

@@ -1,0 +1,57 @@
+using System.Collections;
+using System.Linq;
+using UnityEngine;
+
+namespace Selbenix.M_Literacy.Activities.WhatDoYou.See.Free
+{
+	public class WhatDoYouSeeFreeView : WhatDoYouView
+	{
+		public WhatDoYouSeeFreeView()
+		{
+		}
+
+		public WhatDoYouSeeFreeModel modelFree
+		{
+			get; protected set;
+		}
+
+		protected override void hookInitView()
+		{
+			base.hookInitView();
+			modelFree = model as WhatDoYouSeeFreeModel;
+		}
+
+		protected override IEnumerator hookOnModelUpdate()
+		{
+			card.changeGrapheme(modelFree.stampedGrapheme);
+			yield return playAudioClip(LiteracyUtility.getGraphemeAudioClip(modelFree.stampedGrapheme), 1);
+			yield return new WaitForEndOfFrame();
+			int currentPositionIndex = 0;
+			var finalPositions = positions.ElementAt(modelFree.words.Count() - 1);
+			foreach (Word wordTemp in modelFree.words)
+			{
+				WhatDoYouWordCard wordCard = Instantiate(prefabWhatDoYouWordCard, spawnWordCard);
+				wordCards.Add(wordCard);
+				wordCard.init(new ElementToFind{word = wordTemp, grapheme = modelFree.stampedGrapheme});
+				yield return wordCard.prepare();
+				yield return wordCard.move(finalPositions.ElementAt(currentPositionIndex));
+				StartCoroutine(playAudioClip(WordExtension.getAudioClip(wordTemp)));
+				yield return wordCard.underline();
+				yield return waitMiddle;
+				currentPositionIndex++;
+			}
+			yield return waitLong;
+			foreach(WhatDoYouWordCard wordCard in wordCards)
+			{
+				Destroy(wordCard.gameObject);
+			}
+			wordCards.Clear();
+		}
+
+		protected override IEnumerator hookSetUp()
+		{
+			card.changeGrapheme(string.Empty);
+			yield return null;
+		}
+	}
+}

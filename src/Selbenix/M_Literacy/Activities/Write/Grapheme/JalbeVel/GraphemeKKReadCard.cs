@@ -1,0 +1,43 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+using Selbenix.M_Core;
+using Selbenix.M_Core.Libraries;
+
+namespace Selbenix.M_Literacy.Activities.Write.Grapheme.JalbeVel
+{
+	public class GraphemeKKReadCard : GraphemeReadCard
+	{
+		#region Implementation DisplayCard
+
+		public override void playAnimation(ComponentAnimation _animation)
+		{
+			switch (_animation)
+			{
+				case ComponentAnimation.ErrorKK:
+					StartCoroutine(resetColorAfterDelay());
+					this.imgCard.color = ColorLibrary.wrongCardColor;
+					break;
+
+				default:
+					break;
+			}
+
+			base.playAnimation(_animation);
+		}
+
+		private IEnumerator resetColorAfterDelay()
+		{
+			yield return new WaitForSeconds(1f);
+			this.resetColorImmediatly();
+		}
+
+		public override void resetColorImmediatly()
+		{
+			this.imgCard.color = ColorLibrary.bleuRalsavioKKDefaultColor;
+		}
+
+		#endregion // End Implementation DisplayCard
+	}
+}

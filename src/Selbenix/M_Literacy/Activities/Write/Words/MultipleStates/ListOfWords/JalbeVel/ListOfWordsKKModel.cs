@@ -1,0 +1,137 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using Selbenix.M_Core.Libraries;
+
+namespace Selbenix.M_Literacy.Activities.Write.Words.MultipleStates.ListOfWords.JalbeVel
+{
+	public class ListOfWordsKKModel : WriteWordMultipleStatesModel
+	{
+		#region Implementation WriteWordMultipleStatesModel
+
+		protected override int nbWordsRequired
+		{
+			get
+			{
+				return (2);
+			}
+		}
+
+		protected override void setWordsToFind()
+		{
+			List<Word> words = WordsManager.words.filterByRules(activity.rules).onlyAnimated().ToList();
+			this.muchTheSameWords.Clear();
+
+			Dictionary<string, List<Word>> wordsPerElements = new Dictionary<string, List<Word>>();
+			IEnumerable<Word> tmpWords;
+			foreach (string grapheme in graphemes)
+			{
+				tmpWords = words.containAtLeastOneGrapheme(new string[] { grapheme }, positions).randomize(-1);
+				if (tmpWords.Any())
+				{
+					wordsPerElements.Add(grapheme, tmpWords.Where(w => w.graphemes.Count() <= 4).ToList());
+					foreach (Word w in tmpWords)
+					{
+						words.Remove(w);
+					}
+				}
+			}
+
+			List<ElementToFind> elementsToFind = new List<ElementToFind>();
+			List<string> elementsToTreatment = wordsPerElements.Keys.shuffle().ToList();
+			int nbElementsToTreatment = elementsToTreatment.Count();
+
+			string element;
+			Word word;
+			for (int ii = 0; elementsToFind.Count() < nbWordsMax; ii++)
+			{
+				element = elementsToTreatment.ElementAt(ii % nbElementsToTreatment);
+				if (wordsPerElements[element].Any())
+				{
+					word = wordsPerElements[element].ElementAt(0);
+					int nbGraphemes = word.graphemes.Count();
+					List<int> availableIndexes = new List<int>();
+
+					// Check indexes availables
+					if (positions == GraphemePositions.Set)
+					{
+						availableIndexes.Add(word.graphemes.indexOfIgnoreCase(element));
+					}
+
+					if (positions.hasFlag(GraphemePositions.First))
+					{
+						availableIndexes.Add(0);
+					}
+
+					if (positions.hasFlag(GraphemePositions.Last))
+					{
+						availableIndexes.Add(nbGraphemes - 1);
+					}
+
+					if (positions.hasFlag(GraphemePositions.Middle))
+					{
+						availableIndexes.Add(UnityEngine.Random.Range(1, nbGraphemes-1));
+					}
+
+					if (!availableIndexes.Any())
+					{
+						availableIndexes.Add(UnityEngine.Random.Range(0, nbGraphemes));
+					}
+
+					int index = availableIndexes.random();
+
+					ElementToFind elementToFind = new ElementToFind
+					{
+						word = word,
+						grapheme = word.graphemes.ElementAt(index),
+						phonemeSound = word.phonemeSounds.ElementAt(index),
+						found = false
+					};
+
+					// Add Element to find
+					elementsToFind.Add(elementToFind);
+
+					// Remove Word selected
+					wordsPerElements[element].RemoveAt(0);
+				}
+				else
+				{
+					elementsToTreatment.Remove(element);
+					nbElementsToTreatment = elementsToTreatment.Count();
+					ii--;
+					if (nbElementsToTreatment == 0)
+					{
+						break;
+					}
+				}
+			}
+
+			// Set words to find
+			this.wordsToFind = elementsToFind.shuffle();
+
+			// Check how many words are same as the words to find
+			List<ElementToFind> elementsToRemove = new List<ElementToFind>();
+			IEnumerable<Word> sameWords;
+			foreach (ElementToFind w in wordsToFind)
+			{
+				sameWords = w.word.muchTheSame(WordsManager.words).shuffle();
+				if (sameWords.Count() >= nbWordsRequired)
+				{
+					muchTheSameWords.Add(w, sameWords);
+				}
+				else
+				{
+					elementsToRemove.Add(w);
+				}
+			}
+
+			// Remove words to find which don't have enough same words
+			List<ElementToFind> tmpList = this.wordsToFind.ToList();
+			elementsToRemove.forEach(toRemove => tmpList.Remove(toRemove));
+			this.wordsToFind = tmpList.AsEnumerable();
+		}
+
+		#endregion // End Implementation WriteWordsMultipleStates
+	}
+}

@@ -1,0 +1,92 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+
+namespace Selbenix.M_Literacy.Activities.Write.Words.MultipleStates.NumberOfGraphemes
+{
+    public class NumberOfGraphemesModel : WriteWordMultipleStatesModel
+    {
+        protected override int nbWordsRequired
+        {
+            get { return 0; }
+        }
+
+        protected override void setWordsToFind()
+        {
+            List<Word> allWords = WordsManager.words.filterByRules(activity.rules).onlyAnimated().ToList();
+            Dictionary<string, List<Word>> selectedWords = new Dictionary<string, List<Word>> ();
+
+            IEnumerable<Word> actualWords;
+            foreach (string grapheme in graphemes)
+            {
+                actualWords = allWords
+                    .containAtLeastOneGrapheme(new[] { grapheme }, positions)
+                    .randomize();
+
+                if (actualWords.Any())
+                {
+                    selectedWords.Add(grapheme, actualWords.Where(w => w.graphemes.Count() <= 4).ToList());
+                    foreach(var word in actualWords)
+                    {
+                        allWords.Remove(word);
+                    }
+                }
+            }
+
+            List<ElementToFind> elementToFinds = new List<ElementToFind>();
+            List<string> graphemesNumbers = selectedWords.Keys.shuffle().ToList();
+            int actualModuloNumber = graphemesNumbers.Count();
+            int j = 0;
+            while (actualModuloNumber > 0 && elementToFinds.Count < nbWordsMax)
+            {
+                var key = graphemesNumbers.ElementAt(j % actualModuloNumber);
+                if (selectedWords[key].Any())
+                {
+                    var selectedWord = selectedWords[key].ElementAt(0);
+                    int nbOfGraphemesInWord = selectedWord.graphemes.Count();
+
+                    var usableIndexes = new List<int>();
+                    if (positions == GraphemePositions.Identical)
+                        usableIndexes.Add(selectedWord.graphemes.indexOfIgnoreCase(key));
+
+                    if (positions.hasFlag(GraphemePositions.First))
+                        usableIndexes.Add(0);
+
+                    if (positions.hasFlag(GraphemePositions.Last))
+                        usableIndexes.Add(nbOfGraphemesInWord - 1);
+
+                    if (positions.hasFlag(GraphemePositions.Middle))
+                        usableIndexes.Add(Random.Range(1, nbOfGraphemesInWord - 1));
+
+                    if (!usableIndexes.Any())
+                        usableIndexes.Add(Random.Range(0, nbOfGraphemesInWord));
+
+                    var index = usableIndexes.random();
+                    var elementToFind = new ElementToFind
+                    {
+                        word = selectedWord,
+                        grapheme = selectedWord.graphemes.ElementAt(index),
+                        phonemeSound = selectedWord.phonemeSounds.ElementAt(index),
+                        found = false
+                    };
+
+                    elementToFinds.Add(elementToFind);
+                    selectedWords[key].RemoveAt(0);
+                }
+                else
+                {
+                    graphemesNumbers.Remove(key);
+                    actualModuloNumber = graphemesNumbers.Count();
+                    j--;
+                    if (actualModuloNumber == 0)
+                    {
+                        break;
+                    }
+                }
+                j++;
+            }
+
+            wordsToFind = elementToFinds.shuffle();
+        }
+    }
+}

@@ -1,0 +1,13 @@
+namespace Selbenix.M_Literacy.Activities.Write.Words.MultipleStates.SpotDifferentWord
+{
+    public class SpotDifferentWordModel : WriteWordMultipleStatesModel
+    {
+        protected override int nbWordsRequired
+        {
+            get
+            {
+                return 1;
+            }
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Selbenix.M_Literacy.Activities.Write
+{
+    public enum WriteCardState
+    {
+        #region WriteCardState
+        Normal,
+        Active
+        #endregion
+    }
+}

@@ -1,0 +1,11 @@
+namespace Selbenix.M_Literacy
+{
+
+    public enum LiteracyType
+    {
+        #region LiteracyType
+        Selbenix,
+        Ralsavio
+        #endregion
+    }
+}

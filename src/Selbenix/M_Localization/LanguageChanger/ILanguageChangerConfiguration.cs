@@ -1,0 +1,9 @@
+namespace Selbenix.M_Localization.LanguageChanger
+{
+    public interface ILanguageChangerConfiguration
+    {
+        #region ILanguageChangerConfiguration
+        LanguageCode language { get; set; }
+        #endregion
+    }
+}

@@ -1,0 +1,14 @@
+public enum Swipe
+{
+    #region Swipe
+    None,
+    Up,
+    Down,
+    Left,
+    Right,
+    UpLeft,
+    UpRight,
+    DownLeft,
+    DownRight
+    #endregion
+}

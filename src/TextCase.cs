@@ -1,0 +1,9 @@
+public enum TextCase
+{
+    #region TextCase
+    Normal,
+    LowerCase,
+    UpperCase,
+    Capitalize
+    #endregion
+}

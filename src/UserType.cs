@@ -1,0 +1,7 @@
+public enum UserType
+{
+    #region UserType
+    Parent,
+    Teacher
+    #endregion
+}
