@@ -10,12 +10,10 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using System.Linq;
-using Selbenix.M_Crypto;
 using Selbenix.M_Keychain;
 using Selbenix.Utils;
 using Selbenix.M_Localization;
 using Selbenix.M_Detection;
-using Selbenix.M_Logger;
 using System;
 using UnityEngine.SceneManagement;
 

@@ -368,7 +368,7 @@ public class NorvovelButton : Button
 		if (type != NorvovelButtonType.Radio) {
 			customEvent.Invoke ();
 
-			if (shouldOpenSomething && thingToOpen != NorvovelButtonOpenEvent.Nothing) {
+			if (shouldOpenSomething && thingToOpen != NorvovelButtonOpenEvent.None) {
 				StartCoroutine (coroutWaitDelayThenOpen ());
 			}
 

@@ -56,8 +56,8 @@ public static class NorvovelMainUtility {
                 // plain NorvovelBaseClass, and JsonUtility skips fields it doesn't have.
                 if (_type == typeof(Device)) {
                     baseClass = new Device();
-                } else if (_type == typeof(LocalizedNorvovelText)) {
-                    baseClass = new LocalizedNorvovelText();
+                } else if (_type == typeof(Selbenix.M_Localization.Core.LocalizedNorvovelText)) {
+                    baseClass = new Selbenix.M_Localization.Core.LocalizedNorvovelText();
                 } else {
                     baseClass = new NorvovelBaseClass();
                 }

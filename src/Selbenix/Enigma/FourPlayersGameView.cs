@@ -1,9 +1,7 @@
 using UnityEngine;
-using Selbenix.Colors;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using RSG;
 using Selbenix.Tools;
 
 namespace Selbenix.Enigma

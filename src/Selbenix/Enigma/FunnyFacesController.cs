@@ -1,8 +1,6 @@
-using RSG;
 using System;
 using UnityEngine;
 using System.Diagnostics;	
-using Selbenix.Colors;
 using Selbenix.Tools;
 using Selbenix.M_Detection;
 using Object = UnityEngine.Object;

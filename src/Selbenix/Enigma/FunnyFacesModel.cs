@@ -1,7 +1,5 @@
-using RSG;
 using System;
 using UnityEngine;
-using Selbenix.Colors;
 using Selbenix.Tools;
 using Object = UnityEngine.Object;
 

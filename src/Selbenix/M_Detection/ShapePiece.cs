@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 namespace Selbenix.M_Detection
@@ -16,6 +17,19 @@ namespace Selbenix.M_Detection
         public bool isDeterminantNegative;
 
         #region Accesseurs
+        /// <summary>
+        /// Shape pieces have no reading direction: none is symmetrical and none needs a correction
+        /// </summary>
+        protected override HashSet<string> symmetricalPieces
+        {
+            get { return new HashSet<string>(); }
+        }
+
+        public override float correctionAngle
+        {
+            get { return 0f; }
+        }
+
         /// <summary>
         /// Color assoc to this shape piece
         /// </summary>

@@ -1,5 +1,4 @@
 using Selbenix.M_Localization;
-using Selbenix.M_Trackings;
 using Selbenix.Utils;
 using System;
 using UnityEngine;

@@ -28,7 +28,7 @@ namespace Selbenix.M_Server
             yield return ServerUtility.simpleRequest(ServerConfiguration.DEVICE, ServerRequestMethod.GET, ServerClass.Devices, _callback, parameters, string.Empty);
         }
 
-        public static IEnumerator createDevice(Device _device, Action<ServerResponse> _callback)
+        public static IEnumerator createDevice(Device _device, Action<ServerResponse> _callback = null)
         {
             yield return ServerUtility.jsonRequest(ServerConfiguration.DEVICE, ServerRequestMethod.POST, ServerClass.Device, _callback, _device.ToString(), string.Empty);
         }

@@ -5,7 +5,7 @@ namespace Selbenix.M_Detection.Core
 {
     public static class DetectionUtility
     {
-        public static Vector2 getPointDimensionsInMm(Vector2 _pt)
+        public static Vector2 getPointDimensionsInMm(this Vector2 _pt)
         {
             return new Vector2()
             {

@@ -1,6 +1,4 @@
 using Selbenix.M_Server;
-using Selbenix.M_Translate;
-using Selbenix.Update;
 using Selbenix.Utils;
 using System;
 using UnityEngine;

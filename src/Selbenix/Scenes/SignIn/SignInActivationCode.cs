@@ -1,4 +1,3 @@
-using Selbenix.Translate;
 using Selbenix.Utils;
 using System;
 using System.Collections;

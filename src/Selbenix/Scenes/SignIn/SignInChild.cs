@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
-using Selbenix.M_Translate;
 using Selbenix.M_Server;
 using System;
 

@@ -1,5 +1,4 @@
 using Selbenix.M_Server;
-using Selbenix.M_Translate;
 using Selbenix.Utils;
 using System;
 using System.Collections.Generic;

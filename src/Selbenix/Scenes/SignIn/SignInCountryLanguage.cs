@@ -2,11 +2,8 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
-using Selbenix.Translate;
-using Selbenix.Update;
 using System;
 using Selbenix.M_Server;
-using Selbenix.M_Translate;
 
 namespace Selbenix.Scenes.SignIn
 {

@@ -4,6 +4,7 @@ using UnityEngine;
 using Strobotnik.GUA;
 using Selbenix.M_Detection;
 using Selbenix.Framework;
+using Selbenix.Utils;
 using UnityEngine.SceneManagement;
 
 namespace Selbenix.Scenes.Unlock

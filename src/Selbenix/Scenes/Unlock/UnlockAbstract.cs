@@ -181,7 +181,7 @@ namespace Selbenix.Scenes.Unlock
 
         public void onClickBtnSuccess()
         {
-            if (AccountManager.getKeychainStatus() == AnalyticsPropertyKeyChainStatus.None)
+            if (AccountManager.getKeychainStatus() == AnalyticsPropertyKeyChainStatus.Empty)
             {
                 SceneManager.LoadScene(NorvovelScenes.SignIn.ToString());
             }

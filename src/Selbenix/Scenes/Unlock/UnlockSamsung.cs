@@ -191,7 +191,7 @@ namespace Selbenix.Scenes.Unlock
             int newDeviceIndex = Convert.ToInt32(index);
 
             deviceReferent = listCompatibleDeviceFromServer[newDeviceIndex];
-            M_Detection.DetectionManager.initDetection(deviceModel : deviceReferent);
+            M_Detection.DetectionManager.initDetection(null, deviceReferent);
 
             if (lastIndexOfDevice != newDeviceIndex)
             {

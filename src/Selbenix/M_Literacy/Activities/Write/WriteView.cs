@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using TigerForge;
 using UnityEngine;
 using UnityEngine.UI;
 using Selbenix.M_Core;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Selbenix.Utils;
-using Selbenix.Utils.Loggers;
 
 using Selbenix.M_Literacy.Activities;
 

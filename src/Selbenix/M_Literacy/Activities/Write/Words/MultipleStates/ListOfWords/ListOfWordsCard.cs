@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using TigerForge;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;

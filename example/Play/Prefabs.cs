@@ -1,0 +1,62 @@
+// The host's part: the prefabs that the game instantiates or loads from Resources, built as assets (they
+// never wake; Instantiate clones them). The GameManager prefab carries the managers that live for the
+// whole run; a LocalizationBundle prefab is made from each LocalizationBundle-<key>.json of the game's data.
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Selbenix;
+using Selbenix.Framework;
+using Selbenix.M_Detection;
+using Selbenix.M_Localization;
+using Selbenix.M_Localization.Core;
+using UnityEngine;
+
+namespace Play
+{
+    public static class Prefabs
+    {
+        private static GameManager gameManagerPrefab;
+
+        public static void register()
+        {
+            gameManagerPrefab = null;
+            foreach (string key in bundleKeys())
+                Resources.prefabs["LocalizationBundle-" + key] = () => bundle(key);
+        }
+
+        private static IEnumerable<string> bundleKeys() =>
+            Resources.folders.SelectMany(f => Directory.GetFiles(f, "LocalizationBundle-*.json"))
+                .Select(f => Path.GetFileNameWithoutExtension(f).Substring("LocalizationBundle-".Length));
+
+        public static GameManager gameManager()
+        {
+            if (gameManagerPrefab != null) return gameManagerPrefab;
+            using (Engine.asset())
+            {
+                var go = new GameObject("GameManager");
+                gameManagerPrefab = go.AddComponent<GameManager>();
+                Host.set(gameManagerPrefab, "_appName", Host.app);
+                Host.set(gameManagerPrefab, "_environment", Host.environment);
+                Host.set(gameManagerPrefab, "_appVersion", 1.0f);
+                var activity = go.AddComponent<ActivityLocalization>();
+                var localization = go.AddComponent<LocalizationManager>();
+                Host.set(localization, "activityLocalization", activity);
+                Host.set(localization, "localFiles", new List<TextAsset>());
+                Host.set(localization, "onlineFiles", new List<string> { "texts" });
+                Host.set(localization, "customTags", new List<LocalizationTags>());
+                go.AddComponent<LocalizationManagerOLD>().languages = bundleKeys().ToList();
+                go.AddComponent<FontManager>();
+                Host.set(go.AddComponent<DetectionManager>(), "devices", Resources.Load<TextAsset>("Devices/devices"));
+            }
+            return gameManagerPrefab;
+        }
+
+        private static GameObject bundle(string key)
+        {
+            var go = new GameObject("LocalizationBundle-" + key);
+            var bundle = go.AddComponent<LocalizationBundle>();
+            JsonUtility.FromJsonOverwrite(Resources.Load<TextAsset>("LocalizationBundle-" + key).text, bundle);
+            return go;
+        }
+    }
+}
