@@ -58,6 +58,8 @@ namespace Play
                     if (w.Length < 2 || !Host.click(w[1])) return false;
                     Engine.Frame();
                     return true;
+                case "drag":
+                    return w.Length > 2 && Host.drag(w[1], w[2]);
                 case "type":
                     if (w.Length < 2 || !Host.type(w[1], string.Join(" ", w.Skip(2)))) return false;
                     Engine.Frame();

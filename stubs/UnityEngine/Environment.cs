@@ -86,6 +86,10 @@ namespace UnityEngine
             current = next;
         }
 
+        /// <summary>Host: a finger on the screen slides to a new point.</summary>
+        public static void MoveTouch(int fingerId, Vector2 to) =>
+            current = current.Select(t => t.fingerId == fingerId ? new Touch { fingerId = fingerId, position = to, phase = TouchPhase.Moved } : t).ToList();
+
         /// <summary>Host: a key pressed during the next frame.</summary>
         public static void PressKey(KeyCode key) => keysDown.Add(key);
 

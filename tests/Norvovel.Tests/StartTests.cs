@@ -49,6 +49,24 @@ namespace Norvovel.Tests
         }
 
         [Fact]
+        public void UnknownDeviceOfflineStillStartsWithoutScale()
+        {
+            string model = SystemInfo.deviceModel;
+            SystemInfo.deviceModel = "Unknown Tablet";
+            try
+            {
+                Game.start();
+                Engine.Run(2.1f);
+                Assert.Equal(DetectionConfiguration.NoInternet, DetectionManager.configuration);
+                Assert.Equal(new[] { "Splashscreen", "PreMenu" }, Game.scenes);
+            }
+            finally
+            {
+                SystemInfo.deviceModel = model;
+            }
+        }
+
+        [Fact]
         public void SavedLanguageWinsOverTheSystemLanguage()
         {
             Game.start(setup: () => PlayerPrefs.SetString("current_language", "fr_FR"));
