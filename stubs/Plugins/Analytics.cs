@@ -1,6 +1,6 @@
 // Stand-ins of the analytics plug-ins the game calls: Strobotnik.GUA (Google Universal Analytics for Unity)
-// and Amplitude. Nothing is sent anywhere: each hit and event is printed with its properties and recorded
-// in the engine's log ("analytics ...") where the host and the tests read it.
+// and Amplitude. Nothing is sent anywhere: each hit and event, with its properties, goes to the engine's
+// log ("analytics ..."), which Play prints and the tests read.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -40,11 +40,7 @@ namespace Strobotnik.GUA
                 + (eventValue >= 0 ? " value=" + eventValue : "") + dims);
         }
 
-        internal static void record(string line)
-        {
-            System.Console.WriteLine("[analytics] " + line);
-            Engine.log.Add("analytics " + line);
-        }
+        internal static void record(string line) => Engine.log.Add("analytics " + line);
     }
 }
 
