@@ -301,7 +301,7 @@ namespace UnityEngine
         internal float until;
         internal bool done;
         internal int lastFrame = -1;
-        private Coroutine child;
+        private Coroutine child, parent;
 
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
@@ -337,12 +337,16 @@ namespace UnityEngine
             if (!more || owner == null)
             {
                 stop();
+                if (parent != null && !parent.done && parent.waitingOn == this) parent.step();
                 return;
             }
             waitingOn = routine.Current;
             if (waitingOn is WaitForSeconds w) until = Time.time + w.seconds;
             else if (waitingOn is IEnumerator nested)
+            {
                 waitingOn = child = owner.StartCoroutine(nested);
+                if (child != null) child.parent = this;
+            }
         }
 
         internal void stop()
