@@ -23,7 +23,7 @@ namespace Play
             switch (name)
             {
                 case nameof(NorvovelScenes.Splashscreen): splashscreen(); break;
-                case nameof(ApplicationScenes.SplashscreenEnigma): Host.make("SplashscreenEnigma", null, typeof(SplashscreenEnigma)); break;
+                case nameof(ApplicationScenes.SplashscreenEnigma): Host.make("SplashscreenEnigma", typeof(SplashscreenEnigma)); break;
             }
             return true;
         }
@@ -31,13 +31,13 @@ namespace Play
         /// <summary>Each scene starts with the context, which creates the persistent GameManager once.</summary>
         private static void context()
         {
-            var context = Host.make("ContextManager", null, typeof(ContextManager));
+            var context = Host.make("ContextManager", typeof(ContextManager));
             Host.set(context.GetComponent<ContextManager>(), "_contextPrefab", Prefabs.gameManager());
         }
 
         private static void splashscreen()
         {
-            var go = Host.make("Splashscreen", null, typeof(Splashscreen), typeof(LocalizationInitializer), typeof(DetectionInitializer));
+            var go = Host.make("Splashscreen", typeof(Splashscreen), typeof(LocalizationInitializer), typeof(DetectionInitializer));
             Host.set(go.GetComponent<LocalizationInitializer>(), "listOfLanguageMatch", new List<SystemLanguageMatch>
             {
                 new SystemLanguageMatch { system = SystemLanguage.English, localization = LanguageCode.en_GB },

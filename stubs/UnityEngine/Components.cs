@@ -25,15 +25,8 @@ namespace UnityEngine
 
     public class Camera : Behaviour
     {
-        /// <summary>The first active and enabled camera tagged MainCamera, else the first active and enabled camera; or null.</summary>
-        public static Camera main
-        {
-            get
-            {
-                Camera[] cameras = FindObjectsOfType<Camera>();
-                return cameras.FirstOrDefault(c => c.CompareTag("MainCamera")) ?? cameras.FirstOrDefault();
-            }
-        }
+        /// <summary>The first active and enabled camera, or null.</summary>
+        public static Camera main => FindObjectOfType<Camera>();
 
         public Vector3 ScreenToWorldPoint(Vector3 position) => position;
         public Vector3 WorldToScreenPoint(Vector3 position) => position;

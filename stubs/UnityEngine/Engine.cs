@@ -190,12 +190,6 @@ namespace UnityEngine
             c.destroyed = true;
         }
 
-        internal static void send(GameObject go, string method, Behaviour only = null)
-        {
-            foreach (Behaviour b in go.components.OfType<Behaviour>().ToList())
-                if (only == null || b == only) call(b, method);
-        }
-
         #endregion
 
         #region Messages
@@ -378,13 +372,6 @@ namespace UnityEngine
         private readonly Func<bool> predicate;
         public WaitWhile(Func<bool> predicate) { this.predicate = predicate; }
         public override bool keepWaiting => predicate();
-    }
-
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        private readonly Func<bool> predicate;
-        public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting => !predicate();
     }
 
     public class AsyncOperation : YieldInstruction

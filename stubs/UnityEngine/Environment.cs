@@ -60,7 +60,6 @@ namespace UnityEngine
     public static class Input
     {
         private static List<Touch> current = new List<Touch>();
-        private static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
         private static int nextFinger;
 
         public static bool touchSupported => true;
@@ -68,7 +67,7 @@ namespace UnityEngine
         public static int touchCount => current.Count;
         public static Touch GetTouch(int index) => current[index];
         public static Vector3 mousePosition { get; set; }
-        public static bool GetKeyDown(KeyCode key) => keysDown.Contains(key);
+        public static bool GetKeyDown(KeyCode key) => false; // a tablet has no keyboard
 
         /// <summary>Host: fingers now on the screen. New fingers begin, kept ones move or stay, missing ones end.</summary>
         public static void SetTouches(IList<Vector2> points)
@@ -90,20 +89,16 @@ namespace UnityEngine
         public static void MoveTouch(int fingerId, Vector2 to) =>
             current = current.Select(t => t.fingerId == fingerId ? new Touch { fingerId = fingerId, position = to, phase = TouchPhase.Moved } : t).ToList();
 
-        /// <summary>Host: a key pressed during the next frame.</summary>
-        public static void PressKey(KeyCode key) => keysDown.Add(key);
-
-        /// <summary>End of frame: new touches become stationary, ended ones leave, keys are released.</summary>
+        /// <summary>End of frame: new touches become stationary, ended ones leave.</summary>
         internal static void advance()
         {
             current = current.Where(t => t.phase != TouchPhase.Ended && t.phase != TouchPhase.Canceled)
                 .Select(t => { t.phase = TouchPhase.Stationary; return t; }).ToList();
-            keysDown.Clear();
         }
 
         internal static void reset()
         {
-            current.Clear(); keysDown.Clear();
+            current.Clear();
         }
     }
 

@@ -105,10 +105,14 @@ namespace UnityEngine.Networking
                         request.Content.Headers.TryAddWithoutValidation("Content-Type", uploadHandler.contentType);
                 }
                 foreach (var h in headers)
-                    if (!request.Headers.TryAddWithoutValidation(h.Key, h.Value) && request.Content != null)
+                {
+                    if (request.Content != null && h.Key.StartsWith("Content-", StringComparison.OrdinalIgnoreCase))
+                    {
                         request.Content.Headers.Remove(h.Key);
-                foreach (var h in headers.Where(h => request.Content != null && h.Key.StartsWith("Content-", StringComparison.OrdinalIgnoreCase)))
-                    request.Content.Headers.TryAddWithoutValidation(h.Key, h.Value);
+                        request.Content.Headers.TryAddWithoutValidation(h.Key, h.Value);
+                    }
+                    else request.Headers.TryAddWithoutValidation(h.Key, h.Value);
+                }
                 using (var cts = new System.Threading.CancellationTokenSource(TimeSpan.FromSeconds(timeout > 0 ? timeout : 30)))
                 {
                     HttpResponseMessage response = await client.SendAsync(request, cts.Token).ConfigureAwait(false);
@@ -152,7 +156,6 @@ namespace UnityEngine
 
         public bool isDone => request.isDone;
         public override bool keepWaiting => !request.isDone;
-        public string error => request.error;
         public byte[] bytes => request.downloadHandler.bytes;
 
         public Texture2D texture

@@ -35,8 +35,6 @@ namespace UnityEngine
 
         public static bool operator !=(Object a, Object b) => !(a == b);
 
-        public static implicit operator bool(Object o) => o != null;
-
         public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null);
 
         public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Clone(original, parent);
@@ -58,8 +56,6 @@ namespace UnityEngine
             if (obj == null) return;
             Engine.destroyQueue.Add((obj, Time.time + t));
         }
-
-        public static void DestroyImmediate(Object obj) => Engine.destroyNow(obj);
 
         public static void DontDestroyOnLoad(Object target)
         {
@@ -210,8 +206,6 @@ namespace UnityEngine
         internal bool activeSelfField = true;
         internal bool dontDestroy;
         internal bool isAsset;
-        internal int order;
-        private static int nextOrder;
 
         public Transform transform { get; internal set; }
         public string tag = "Untagged";
@@ -222,7 +216,6 @@ namespace UnityEngine
         public GameObject(string name)
         {
             this.name = name;
-            order = nextOrder++;
             isAsset = Engine.assetMode;
             transform = new RectTransform();
             transform.attach(this);
@@ -285,10 +278,6 @@ namespace UnityEngine
             return default;
         }
 
-        public bool CompareTag(string _tag) => tag == _tag;
-
-        public void SendMessage(string methodName) => Engine.send(this, methodName);
-
         public static GameObject Find(string name) =>
             Engine.sceneObjects().FirstOrDefault(g => g.activeInHierarchy && g.name == name);
     }
@@ -315,8 +304,6 @@ namespace UnityEngine
         public T GetComponentInChildren<T>(bool includeInactive = false) => _go.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => _go.GetComponentsInChildren<T>(includeInactive);
         public T GetComponentInParent<T>() => _go.GetComponentInParent<T>();
-        public bool CompareTag(string _tag) => _go.tag == _tag;
-        public void SendMessage(string methodName) => _go.SendMessage(methodName);
     }
 
     public class Behaviour : Component
@@ -345,12 +332,6 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.startCoroutine(this, routine);
 
-        public Coroutine StartCoroutine(string methodName)
-        {
-            MethodInfo m = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            return StartCoroutine((IEnumerator)m.Invoke(this, null));
-        }
-
         public void StopCoroutine(Coroutine routine)
         {
             if (routine != null) routine.stop();
@@ -368,15 +349,11 @@ namespace UnityEngine
 
         public void Invoke(string methodName, float time) => StartCoroutine(invokeLater(methodName, time));
 
-        public void CancelInvoke() => StopAllCoroutines();
-
         private IEnumerator invokeLater(string methodName, float time)
         {
             yield return new WaitForSeconds(time);
-            Engine.send(gameObject, methodName, this);
+            Engine.call(this, methodName);
         }
-
-        public static void print(object message) => Debug.Log(message);
     }
 
     public class ScriptableObject : Object

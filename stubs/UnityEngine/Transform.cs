@@ -23,8 +23,6 @@ namespace UnityEngine
 
         public Transform root => _parent == null ? this : _parent.root;
 
-        public int childCount => children.Count;
-
         public Transform GetChild(int index) => children[index];
 
         public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
@@ -74,14 +72,6 @@ namespace UnityEngine
             if (wasActive && !gameObject.activeInHierarchy) Engine.deactivate(gameObject);
             else if (!wasActive && gameObject.activeInHierarchy) Engine.activate(gameObject);
         }
-
-        public void SetAsLastSibling()
-        {
-            _parent?.children.Remove(this);
-            _parent?.children.Add(this);
-        }
-
-        public Transform Find(string n) => children.FirstOrDefault(c => c.name == n);
 
         internal IEnumerable<GameObject> selfAndDescendants()
         {
