@@ -224,12 +224,15 @@ public class AreaReadingPieces : MonoBehaviour
 
     private Piece DetectPieceIndex(List<Piece> pieces)
     {
-        // Letter and LetterLow products match on the letter contact points; every other product
-        // type uses the number contact points.
+        // Letter-type products match on the letter contact points; every other product type uses
+        // the number contact points.
         switch (GameManager.productType)
         {
             case NorvovelProductType.Letter:
             case NorvovelProductType.LetterLow:
+            case NorvovelProductType.JalbeVel:
+            case NorvovelProductType.MagicPhonics:
+            case NorvovelProductType.ShapeTogether:
                 return DetectPieceIndexLetters(pieces);
             default:
                 return DetectPieceIndexNumbers(pieces);

@@ -1,11 +1,16 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Linq;
+using Selbenix.M_Detection;
+using Selbenix.M_Detection.Core;
 
   
 public class PieceDetector : MonoBehaviour {  
 
     private Config conf;     
     private Analyse m_analyse;   
+    // The KK, phonics and ShapeTogether pieces: their tables live in the new detection
+    private LetterPieceAnalyse m_analyseNL;
     
     //Resolution de detection 
     private float globalDimensions_hauteur;
@@ -38,6 +43,12 @@ public class PieceDetector : MonoBehaviour {
             case NorvovelProductType.LetterLow:
                 startLetterConfig();                            
                 break;
+            case NorvovelProductType.JalbeVel:
+            case NorvovelProductType.MagicPhonics:
+            case NorvovelProductType.ShapeTogether:
+                m_analyseNL = new LetterPieceAnalyse();
+                m_isInitialized = true;
+                break;
     	}
 
 		
@@ -47,7 +58,7 @@ public class PieceDetector : MonoBehaviour {
 
 		conf = new ConfigAnimals();
 
-		if (!PlayerPrefs.HasKey ("hauteur_pixel") || !PlayerPrefs.HasKey ("hauteur_pixel")) {
+		if (!PlayerPrefs.HasKey ("hauteur_pixel") || !PlayerPrefs.HasKey ("largeur_pixel")) {
 			if(conf.config(configFile.text)){
 				this.globalDimensions_hauteur =PlayerPrefs.GetFloat ("hauteur_pixel");
 				this.globalDimensions_largeur =PlayerPrefs.GetFloat ("largeur_pixel");
@@ -78,7 +89,7 @@ public class PieceDetector : MonoBehaviour {
     {
         this.conf = new ConfigNumber();
 
-        if (!PlayerPrefs.HasKey("hauteur_pixel") || !PlayerPrefs.HasKey("hauteur_pixel"))
+        if (!PlayerPrefs.HasKey("hauteur_pixel") || !PlayerPrefs.HasKey("largeur_pixel"))
         {
             if (conf.config(configFile.text))
             {
@@ -110,7 +121,7 @@ public class PieceDetector : MonoBehaviour {
     {
         this.conf = new ConfigLetter();
 
-        if (!PlayerPrefs.HasKey("hauteur_pixel") || !PlayerPrefs.HasKey("hauteur_pixel"))
+        if (!PlayerPrefs.HasKey("hauteur_pixel") || !PlayerPrefs.HasKey("largeur_pixel"))
         {
 			if (conf.config (configFile.text))
             {
@@ -142,7 +153,7 @@ public class PieceDetector : MonoBehaviour {
     {
         this.conf = new ConfigShape();
 
-        if (!PlayerPrefs.HasKey("hauteur_pixel") || !PlayerPrefs.HasKey("hauteur_pixel"))
+        if (!PlayerPrefs.HasKey("hauteur_pixel") || !PlayerPrefs.HasKey("largeur_pixel"))
         {
 			if (conf.config (configFile.text))
             {
@@ -196,6 +207,11 @@ public class PieceDetector : MonoBehaviour {
         case NorvovelProductType.LetterLow:    
             UpdateLetters();
             break;
+        case NorvovelProductType.JalbeVel:
+        case NorvovelProductType.MagicPhonics:
+        case NorvovelProductType.ShapeTogether:
+            UpdateLettersNL();
+            break;
 	}
 }
 	}
@@ -220,6 +236,22 @@ public class PieceDetector : MonoBehaviour {
             pieces_trouves.Add(p);
         }
  
+    }
+
+    private void UpdateLettersNL()
+    {
+        pieces_trouves.Clear();
+        List<string> ids = m_analyseNL.selbenixAvailablePieces.Select(piece => piece.id).ToList();
+
+        foreach (LetterPiece letter in m_analyseNL.getDetectedPiecesFromRealTouches(Input.touches))
+        {
+            Piece p = new PieceLetter(ids.IndexOf(letter.id), letter.d1, letter.iso, letter.d2) { name = letter.id, NLletter = letter.id, isoNL = letter.iso };
+            p.setPointsLetter(letter.ptATouch, letter.ptBTouch, letter.ptCTouch);
+            p.ptANL = letter.ptATouch;
+            p.ptBNL = letter.ptBTouch;
+            p.ptCNL = letter.ptCTouch;
+            pieces_trouves.Add(p);
+        }
     }
 
     private void UpdateShapes()

@@ -9,6 +9,7 @@ using Selbenix.Framework;
 using Selbenix.M_Detection;
 using Selbenix.M_Localization;
 using Selbenix.M_Localization.Core;
+using Selbenix.Ralsavio;
 using UnityEngine;
 
 namespace Play
@@ -47,8 +48,24 @@ namespace Play
                 go.AddComponent<LocalizationManagerOLD>().languages = bundleKeys().ToList();
                 go.AddComponent<FontManager>();
                 Host.set(go.AddComponent<DetectionManager>(), "devices", Resources.Load<TextAsset>("Devices/devices"));
+                firstPieceDetected(go.transform);
             }
             return gameManagerPrefab;
+        }
+
+        /// <summary>The detection's first-piece analytics, beside the DetectionManager, sending the app's name once.</summary>
+        private static void firstPieceDetected(Transform parent)
+        {
+            var go = Host.make("FirstPieceDetectedAnalytics", typeof(FirstPieceDetectedAnalytics));
+            go.transform.SetParent(parent);
+            Host.set(go.GetComponent<NorvovelAnalyticsEventTracker>(), "amplitudeAnalytics", new List<NorvovelAnalyticsEvent>
+            {
+                new NorvovelAnalyticsEvent
+                {
+                    eventName = RalsavioLibrary.PLAYER_PREFS_HAS_DETECTED_FIRST_PIECE,
+                    eventProperties = new List<NorvovelAnalyticsEventProperty> { new NorvovelAnalyticsEventProperty { propertyName = "AppName" } },
+                },
+            });
         }
 
         private static GameObject bundle(string key)

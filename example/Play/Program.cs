@@ -1,6 +1,6 @@
 // Play: starts the game as a player would (the app's first scene), then reads typed commands from standard
 // input, one a line, and prints what the game did: scene changes, URLs, clips, requests, analytics.
-//   dotnet run --project example/Play -- [--app NAME] [--data DIR] [SCENE]
+//   dotnet run --project example/Play -- [--app NAME] [--data DIR] [--device MODEL] [SCENE]
 using System;
 using System.Globalization;
 using System.Linq;
@@ -20,6 +20,7 @@ namespace Play
             {
                 if (args[i] == "--app") app = (NorvovelAppString)Enum.Parse(typeof(NorvovelAppString), args[++i], true);
                 else if (args[i] == "--data") data = args[++i];
+                else if (args[i] == "--device") SystemInfo.deviceModel = args[++i];
                 else scene = args[i];
             }
             Host.Start(System.IO.Path.GetFullPath(data), app);
@@ -66,6 +67,7 @@ namespace Play
                     return true;
                 case "show":
                     Console.WriteLine("scene: " + Engine.sceneName);
+                    foreach (string s in Host.panels()) Console.WriteLine("panel " + s);
                     foreach (string s in Host.texts()) Console.WriteLine("text " + s);
                     foreach (string s in Host.images()) Console.WriteLine("image " + s);
                     return true;

@@ -39,6 +39,11 @@ namespace Selbenix.M_Detection
             this.ptCTouchID = this.ptCTouch.fingerId;
         }
 
+        public AbstractPiece copy()
+        {
+            return (AbstractPiece)this.MemberwiseClone();
+        }
+
         public bool isUpsideDown()
         {
             float upRotation = (this.alpha + this.correctionAngle + 360.0f) % 360.0f;

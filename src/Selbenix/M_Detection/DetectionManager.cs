@@ -76,8 +76,12 @@ namespace Selbenix.M_Detection
         {
             DetectionManager.configuration = _configuration;
             DetectionManager.globalPixelDimensions = _pixelDimensions;
-            PlayerPrefsUtility.set(DEVICE_PIXEL_WIDTH, DetectionManager.globalPixelDimensions.x);
-            PlayerPrefsUtility.set(DEVICE_PIXEL_HEIGHT, DetectionManager.globalPixelDimensions.y);
+            // Only a real scale is kept: the legacy PieceDetector reads these settings too
+            if (DetectionManager.checkPixelDimensions(_pixelDimensions))
+            {
+                PlayerPrefsUtility.set(DEVICE_PIXEL_WIDTH, DetectionManager.globalPixelDimensions.x);
+                PlayerPrefsUtility.set(DEVICE_PIXEL_HEIGHT, DetectionManager.globalPixelDimensions.y);
+            }
 
             if ( handler == null )
             {

@@ -21,24 +21,27 @@ namespace Selbenix.M_Detection
 
         private AbstractPiece UpsideDownLogic(AbstractPiece _piece)
         {
-            // If this is a Letter P/d and is set as UpsideDown (RFID)
-            if (_piece.id.isEqual("p", false) || _piece.id.isEqual("d", false))
+            // The detection keeps the piece it sends; the swapped id goes on a copy
+            _piece = _piece.copy();
+
+            // If this is a Letter p/d and is set as UpsideDown (RFID)
+            if (_piece.id.isEqual("p") || _piece.id.isEqual("d"))
             {
                 if (_piece.isUpsideDown())
                 {
                     // Then return d if asked piece is p, or p if asked piece is d
-                    string _letter = _piece.id.isEqual("d", false) ? "p" : "d";
+                    string _letter = _piece.id.isEqual("d") ? "p" : "d";
                     _piece.id = _letter;
                 }
             }
 
             // If this is a Letter q/b and is set as UpsideDown (RFID)
-            if (_piece.id.isEqual("q", false) || _piece.id.isEqual("b", false))
+            if (_piece.id.isEqual("q") || _piece.id.isEqual("b"))
             {
                 if (_piece.isUpsideDown())
                 {
                     // Then return b if asked piece is q, or q if asked piece is b
-                    string _letter = _piece.id.isEqual("b", false) ? "q" : "b";
+                    string _letter = _piece.id.isEqual("b") ? "q" : "b";
                     _piece.id = _letter;
                 }
             }
@@ -66,6 +69,9 @@ namespace Selbenix.M_Detection
 
         private AbstractPiece UpsideDownLogic(AbstractPiece _piece)
         {
+            // The detection keeps the piece it sends; the swapped id goes on a copy
+            _piece = _piece.copy();
+
             // If this is a number 6/9 (with corresponding UpsideDown state (RFID))
             if (_piece.id.isEqual("6", false) || _piece.id.isEqual("9", false))
             {

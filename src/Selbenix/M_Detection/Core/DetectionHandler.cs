@@ -50,6 +50,7 @@ namespace Selbenix.M_Detection.Core
 						this.analyse = new NumberPieceAnalyse ();
 						break;
 					case NorvovelProductType.Letter:
+					case NorvovelProductType.LetterLow:
 					case NorvovelProductType.JalbeVel:
 					case NorvovelProductType.MagicPhonics:
 					case NorvovelProductType.ShapeTogether:

@@ -33,8 +33,8 @@ namespace Selbenix.M_Detection.Core
                             distanceBetweenPoints.Add(Vector2.Distance(secondTouchInTripleTouch.position.getPointDimensionsInMm(), thirdTouchInTripleTouch.position.getPointDimensionsInMm()));
                             distanceBetweenPoints.Sort();
                             var letterPiece = constructPieceWithDistances(distanceBetweenPoints[0], distanceBetweenPoints[1], distanceBetweenPoints[2]);
-                            letterPiece.alpha = DetectionUtility.getAlpha(letterPiece);
                             letterPiece.setPieceTouches(firstTouchInTripleTouch, secondTouchInTripleTouch, thirdTouchInTripleTouch);
+                            letterPiece.alpha = DetectionUtility.getAlpha(letterPiece);
 
                             if (!letterPiece.id.isEqual("-1"))
                             {
@@ -63,6 +63,7 @@ namespace Selbenix.M_Detection.Core
             switch (GameManager.productType)
             {
                 case NorvovelProductType.Letter:
+                case NorvovelProductType.LetterLow:
                     selbenixPieces.Add(new LetterPiece() { id = "a", d1 = 15f, d2 = 22f, iso = false, isUpper = false });
                     selbenixPieces.Add(new LetterPiece() { id = "b", d1 = 15f, d2 = 34f, iso = true, isUpper = false });
                     selbenixPieces.Add(new LetterPiece() { id = "c", d1 = 15f, d2 = 26f, iso = false, isUpper = false });

@@ -94,10 +94,10 @@ namespace Selbenix.M_Detection.Core
                             float d1 = Vector2.Distance(t1.position.getPointDimensionsInMm(), t2.position.getPointDimensionsInMm());
                             float d2 = Vector2.Distance(t1.position.getPointDimensionsInMm(), t3.position.getPointDimensionsInMm());
                             float d3 = Vector2.Distance(t2.position.getPointDimensionsInMm(), t3.position.getPointDimensionsInMm());
-                            // check side that must be 0
-                            if (Mathf.Approximately(d1, 0)) { dTmp.Add(d1); }
-                            if (Mathf.Approximately(d2, 0)) { dTmp.Add(d2); }
-                            if (Mathf.Approximately(d3, 0)) { dTmp.Add(d3); }
+                            // keep the sides that are not 0
+                            if (!Mathf.Approximately(d1, 0)) { dTmp.Add(d1); }
+                            if (!Mathf.Approximately(d2, 0)) { dTmp.Add(d2); }
+                            if (!Mathf.Approximately(d3, 0)) { dTmp.Add(d3); }
                             // get angles
                             angleTmp.Add(Vector2.Angle(t1.position - t2.position, t1.position - t3.position));
                             angleTmp.Add(Vector2.Angle(t2.position - t1.position, t2.position - t3.position));
@@ -110,8 +110,8 @@ namespace Selbenix.M_Detection.Core
                             {
 
                                 ShapePiece tmp = constructPieceWithAnglesAndDistances(angleTmp[0], angleTmp[1], angleTmp[2],dTmp[0],dTmp[1], determinant);
-                                tmp.alpha = DetectionUtility.getAlpha(tmp);
                                 tmp.setPieceTouches(t1, t2, t3);
+                                tmp.alpha = DetectionUtility.getAlpha(tmp);
 
                                 if (!tmp.id.isEqual("-1") && !detectedPieces.Contains(tmp) && detectedPieces.Count < nbActualTouches / 3)
                                 {

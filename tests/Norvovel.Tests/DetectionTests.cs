@@ -1,0 +1,222 @@
+// Jobs B1 to B3: pieces placed as three touches are recognised by the new detection (DetectionTest's
+// read-out) and the legacy one (AreaReadingPieces), with the tolerances, orientations and per-app tables
+// those rest on; the menu shows the panel of the detection's state.
+using System;
+using System.Linq;
+using Selbenix.M_Detection;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Norvovel.Tests
+{
+    public class DetectionTests
+    {
+        #region Touches
+
+        private const float MM_PER_PIXEL = 0.1133f;
+
+        /// <summary>Three feet: a shortest side d1 from (x, y), the third foot l1 from the first and l2 from the second; turned by rotation degrees.</summary>
+        private static Vector2[] triangle(float d1, float l1, float l2, float x, float y, float rotation = 0)
+        {
+            float cx = (l1 * l1 - l2 * l2 + d1 * d1) / (2 * d1);
+            return at(x, y, rotation, new Vector2(0, 0), new Vector2(d1, 0), new Vector2(cx, Mathf.Sqrt(l1 * l1 - cx * cx)));
+        }
+
+        /// <summary>A letter-type piece: long sides d2 and d2 (iso) or d2 and d2 + 4.</summary>
+        private static Vector2[] letter(float d1, bool iso, float d2, float x, float y, float rotation = 0) =>
+            triangle(d1, d2, iso ? d2 : d2 + 4, x, y, rotation);
+
+        /// <summary>A number piece: a 26 mm base and a foot at rho mm and theta degrees from its middle.</summary>
+        private static Vector2[] number(float rho, float theta, float x, float y, float rotation = 0, float baseSize = 26) =>
+            at(x, y, rotation, new Vector2(-baseSize / 2, 0), new Vector2(baseSize / 2, 0),
+                new Vector2(rho * MathF.Cos(theta * MathF.PI / 180), rho * MathF.Sin(theta * MathF.PI / 180)));
+
+        private static Vector2[] at(float x, float y, float rotation, params Vector2[] mm)
+        {
+            float c = MathF.Cos(rotation * MathF.PI / 180), s = MathF.Sin(rotation * MathF.PI / 180);
+            return mm.Select(p => new Vector2(x + (p.x * c - p.y * s) / MM_PER_PIXEL, y + (p.x * s + p.y * c) / MM_PER_PIXEL)).ToArray();
+        }
+
+        private static void touch(params Vector2[][] pieces)
+        {
+            Input.SetTouches(pieces.SelectMany(p => p).ToList());
+            Engine.Frame();
+        }
+
+        private static string read => GameObject.Find("Read").GetComponent<Text>().text;
+
+        private static string[] logged(string prefix) => Engine.log.Where(l => l.StartsWith(prefix)).ToArray();
+
+        #endregion
+
+        #region B1 new detection
+
+        [Fact]
+        public void PieceIsReadOnceWhileDownAndLeavesOnLift()
+        {
+            Game.start(scene: "DetectionTest");
+            touch(letter(27, true, 34, 300, 400));
+            Engine.Run(0.2f);
+            Assert.Equal("A", read);
+            touch();
+            Assert.Equal("", read);
+            touch(letter(27, true, 34, 300, 400));
+            Assert.Equal("A", read);
+            Assert.Single(logged("analytics Amplitude FirstPieceDetected"));
+        }
+
+        [Fact]
+        public void TwoPiecesAreReadTogetherAndTwoTouchesAreNoise()
+        {
+            Game.start(scene: "DetectionTest");
+            touch(letter(27, true, 34, 300, 400), letter(18, false, 30, 300, 900));
+            Assert.Equal("Ap", read);
+            touch(letter(27, true, 34, 300, 400).Take(2).ToArray());
+            Assert.Equal("", read);
+        }
+
+        [Theory]
+        [InlineData(NorvovelAppString.DIXD, "7")]
+        [InlineData(NorvovelAppString.SHAPETOGETHER, "circle")]
+        [InlineData(NorvovelAppString.KK, "sch")]
+        [InlineData(NorvovelAppString.LORRENIX, "igh")]
+        [InlineData(NorvovelAppString.VOCA, "a")]
+        public void EachAppReadsItsOwnPieces(NorvovelAppString app, string id)
+        {
+            var pieces = new System.Collections.Generic.Dictionary<string, Vector2[]>
+            {
+                { "7", number(42, 72, 400, 500) },
+                { "circle", letter(20, true, 25, 300, 400) },
+                { "sch", letter(30, true, 55, 300, 400) },
+                { "igh", letter(25, false, 50, 300, 400) },
+                { "a", letter(15, false, 22, 300, 400) },
+            };
+            // The letter app in lower case has its own product type
+            Game.start(app, () => PlayerPrefs.SetInt("display_letter_uppercase", 0), "DetectionTest");
+            touch(pieces[id]);
+            Assert.Equal(id, read);
+        }
+
+        [Theory]
+        [InlineData(NorvovelAppString.VOCA, 18, false, 34, 111, "d")]
+        [InlineData(NorvovelAppString.VOCA, 18, false, 34, 291, "p")]
+        [InlineData(NorvovelAppString.VOCA, 15, true, 38, 145, "q")]
+        [InlineData(NorvovelAppString.VOCA, 15, true, 38, 325, "b")]
+        [InlineData(NorvovelAppString.VOCA, 24, false, 34, 180, "P")]
+        public void UpsideDownLettersAreTurnedOverOnlyForTheirLowerCase(NorvovelAppString app, float d1, bool iso, float d2, float rotation, string id)
+        {
+            Game.start(app, scene: "DetectionTest");
+            touch(letter(d1, iso, d2, 1400, 600, rotation));
+            Engine.Run(0.2f);
+            Assert.Equal(id, read);
+            touch();
+            Assert.Equal("", read);
+        }
+
+        [Theory]
+        [InlineData(159, "9")]
+        [InlineData(339, "6")]
+        [InlineData(0, "6")]
+        public void UpsideDownSixAndNineAreTurnedOver(float rotation, string id)
+        {
+            Game.start(NorvovelAppString.DIXD, scene: "DetectionTest");
+            touch(number(46, 99, 1400, 600, rotation));
+            Assert.Equal(id, read);
+        }
+
+        [Theory]
+        [InlineData(1.4f, 0f, 0f, "A")]
+        [InlineData(1.6f, 0f, 0f, "W")]
+        [InlineData(0f, 1.9f, 0f, "A")]
+        [InlineData(0f, 2f, 0f, "")]
+        [InlineData(0f, 0f, 1.9f, "A")]
+        [InlineData(0f, 0f, 2.1f, "M")]
+        public void LetterSidesMatchWithinTheirTolerances(float shortSide, float isoGap, float longSides, string id)
+        {
+            Game.start(scene: "DetectionTest");
+            touch(triangle(27 + shortSide, 34 + longSides - isoGap / 2, 34 + longSides + isoGap / 2, 300, 400));
+            Assert.Equal(id, read);
+        }
+
+        [Theory]
+        [InlineData(21.9f, 5.9f, "S")]
+        [InlineData(21.9f, 6.1f, "")]
+        [InlineData(21.9f, 2.1f, "S")]
+        public void NonIsoscelesLettersNeedAGapBetweenTwoAndSix(float shortSide, float gap, string id)
+        {
+            Game.start(scene: "DetectionTest");
+            touch(triangle(shortSide, 30 + 2 - gap / 2, 30 + 2 + gap / 2, 300, 400));
+            Assert.Equal(id, read);
+        }
+
+        [Theory]
+        [InlineData(26f, 42f, 72f, "7")]
+        [InlineData(28.1f, 42f, 72f, "7")]
+        [InlineData(28.3f, 42f, 72f, "")]
+        [InlineData(26f, 43.9f, 72f, "7")]
+        [InlineData(26f, 44.1f, 72f, "")]
+        [InlineData(26f, 42f, 76.4f, "7")]
+        [InlineData(26f, 42f, 76.6f, "")]
+        public void NumbersMatchByBaseDistanceAndAngle(float baseSize, float rho, float theta, string id)
+        {
+            Game.start(NorvovelAppString.DIXD, scene: "DetectionTest");
+            touch(number(rho, theta, 400, 500, 37, baseSize));
+            Assert.Equal(id, read);
+        }
+
+        #endregion
+
+        #region B2 legacy reading by area
+
+        [Fact]
+        public void AreaReadsThePieceOnItAndLeavesOnLift()
+        {
+            Game.start(scene: "AreaReading");
+            touch(letter(27, true, 34, 300, 400));
+            touch();
+            touch();
+            Assert.Equal(new[] { "read LeftArea 65 A", "leave LeftArea" }, logged("read ").Concat(logged("leave ")).ToArray());
+        }
+
+        [Theory]
+        [InlineData(NorvovelAppString.DIXD, 159, "read LeftArea 9 9")]
+        [InlineData(NorvovelAppString.DIXD, 0, "read LeftArea 6 ")]
+        [InlineData(NorvovelAppString.LORRENIX, 0, "read LeftArea 32 sh")]
+        public void AreaReadsNumbersTurnedAndThePhonicsGraphemes(NorvovelAppString app, float rotation, string expected)
+        {
+            Game.start(app, scene: "AreaReading");
+            touch(app == NorvovelAppString.DIXD ? number(46, 99, 400, 500, rotation) : letter(30, true, 55, 300, 400));
+            Engine.Run(0.1f);
+            Assert.Equal(new[] { expected }, logged("read "));
+        }
+
+        #endregion
+
+        #region B3 detection status
+
+        [Theory]
+        [InlineData("samsung SM-T580", null)]
+        [InlineData("Unknown Tablet", "PanelNoInternet")]
+        public void MenuShowsThePanelOfTheDetectionState(string model, string panel)
+        {
+            string device = SystemInfo.deviceModel;
+            SystemInfo.deviceModel = model;
+            try
+            {
+                Game.start(NorvovelAppString.SHAPETOGETHER);
+                Engine.Run(2.1f);
+                Assert.Equal("Menu", Engine.sceneName);
+                Assert.Equal(panel == null ? new string[0] : new[] { panel }, Play.Host.panels().ToArray());
+                // Only a real scale is saved, for the legacy reading
+                Assert.Equal(panel == null, PlayerPrefs.HasKey("largeur_pixel"));
+            }
+            finally
+            {
+                SystemInfo.deviceModel = device;
+            }
+        }
+
+        #endregion
+    }
+}
