@@ -2,6 +2,8 @@
 // screen, keys, fonts, textures, movies, device type), with Unity's numeric values.
 namespace UnityEngine
 {
+    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+
     public enum RuntimePlatform
     {
         OSXEditor = 0,

@@ -17,6 +17,8 @@ namespace UnityEngine
         public static RuntimePlatform platform { get; set; } = RuntimePlatform.Android;
         public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
         public static int targetFrameRate { get; set; } = -1;
+        /// <summary>The tablet is on Wi-Fi.</summary>
+        public static NetworkReachability internetReachability => NetworkReachability.ReachableViaLocalAreaNetwork;
         public static string persistentDataPath { get; set; } = "";
         /// <summary>The game's StreamingAssets folder (src/StreamingAssets); the host sets it.</summary>
         public static string streamingAssetsPath { get; set; } = "";
