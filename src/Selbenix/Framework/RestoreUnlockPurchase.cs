@@ -39,8 +39,10 @@ namespace Selbenix.Framework
 
         public void DoRestorePurchase()
         {
-            // Subscribing before RestoreUnlockPurchase is called ensures that a result raised
-            // during the call is still handled.
+            // A second press drops the first press's handlers. Subscribing before
+            // RestoreUnlockPurchase is called ensures that a result raised during the call is
+            // still handled.
+            ReleaseEvent();
             StoreManagerUnity.m_newRestoreUnlockFailed += ShowRestoreError;
             StoreManagerUnity.m_newRestoreUnlockSucceed += ShowRestoreSucceed;
 

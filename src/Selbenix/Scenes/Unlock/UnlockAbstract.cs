@@ -107,6 +107,9 @@ namespace Selbenix.Scenes.Unlock
                 case NorvovelAppString.BBBOX:
                 case NorvovelAppString.ALPHA:
                 case NorvovelAppString.LALAEN:
+                // The KK and phonics pieces hold these letters too
+                case NorvovelAppString.KK:
+                case NorvovelAppString.LORRENIX:
                     {
                         listWaitingPieces.Add(new LetterPiece
                         {

@@ -69,6 +69,13 @@ namespace Selbenix.Scenes.Unlock
                         .Where((d) => d.status == DeviceStatus.Compatible)
                         .distinctBy((d) => d.name.ToLower()));
 
+                    if (listCompatibleDeviceFromServer.Count == 0)
+                    {
+                        errorFromServer = "Device to check";
+                        displayPanelError(KEY_TXT_UNEXPECTED_ERROR, true, true);
+                        return;
+                    }
+
                     foreach (Device device in listCompatibleDeviceFromServer)
                     {
                         GameObject element = Instantiate(prefabElementRoll, Vector3.zero, Quaternion.identity);
@@ -120,7 +127,7 @@ namespace Selbenix.Scenes.Unlock
                 return;
             }
 
-            if (_piece.id.isEqual(listWaitingPieces[currentIndex].id))
+            if (_piece.id.isEqual(listWaitingPieces[currentIndex].id, false))
             {
                 bool _uppercase = _piece.id.isUpper();
                 if (currentIndex == 0)
