@@ -58,7 +58,7 @@ public static class NorvovelAnalytics
                     if (!file.name.Contains("google") && !file.name.Contains("amplitude"))
                     {
                         Debug.LogError("The file " + file.name + " is inside the Resources/Analytics/ folder but cannot be parsed because its name does not contains google or amplitude.");
-                        break;
+                        continue;
                     }
 
                     NorvovelAnalyticsEventList eventsFile = JsonUtility.FromJson<NorvovelAnalyticsEventList>(file.text);

@@ -120,7 +120,7 @@ public class NorvovelAnalyticsEventTracker : MonoBehaviour
 
         Amplitude.Instance.logEvent(_eventName, _properties);
 
-        if (GameManager.environment == EnvironmentType.Production && GodMode.instance != null)
+        if (GameManager.environment != EnvironmentType.Production && GodMode.instance != null)
         {
             GodMode.instance.displayAnalytics(_eventName, _properties);
         }

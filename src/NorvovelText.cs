@@ -36,9 +36,9 @@ public class NorvovelText : Text {
     public void refreshDisplay() {
         //Si le text doit etre localise
         if( this.isLocalized ) {
-            // The font is swapped only outside the ParentsCorner scene.
+            // The font is swapped only outside the ParentsCorner scene, and kept when the language has none.
             if( !SceneManager.GetActiveScene().name.Equals( NorvovelScenes.ParentsCorner.ToString() ) ) {
-                this.font = FontManager.getLocalizedFont( this.fontKey );
+                this.font = FontManager.getLocalizedFont( this.fontKey ) ?? this.font;
             }
         }
 

@@ -1,6 +1,6 @@
 // Play: starts the game as a player would (the app's first scene), then reads typed commands from standard
 // input, one a line, and prints what the game did: scene changes, URLs, clips, requests, analytics.
-//   dotnet run --project example/Play -- [--app NAME] [--data DIR] [SCENE]
+//   dotnet run --project example/Play -- [--app NAME] [--env ENVIRONMENT] [--data DIR] [SCENE]
 using System;
 using System.Globalization;
 using System.Linq;
@@ -20,6 +20,7 @@ namespace Play
             {
                 if (args[i] == "--app") app = (NorvovelAppString)Enum.Parse(typeof(NorvovelAppString), args[++i], true);
                 else if (args[i] == "--data") data = args[++i];
+                else if (args[i] == "--env") Host.environment = (EnvironmentType)Enum.Parse(typeof(EnvironmentType), args[++i], true);
                 else scene = args[i];
             }
             Host.Start(System.IO.Path.GetFullPath(data), app);
@@ -60,6 +61,10 @@ namespace Play
                     return true;
                 case "drag":
                     return w.Length > 2 && Host.drag(w[1], w[2]);
+                case "select":
+                    if (w.Length < 3 || !Host.select(w[1], string.Join(" ", w.Skip(2)))) return false;
+                    Engine.Frame();
+                    return true;
                 case "type":
                     if (w.Length < 2 || !Host.type(w[1], string.Join(" ", w.Skip(2)))) return false;
                     Engine.Frame();

@@ -1,12 +1,18 @@
 // The host's part: the scenes that the game loads by name, built as Unity would load them from the editor's
 // scene files: the GameObjects, the project's components on them, and the serialized fields they need.
+// The screens around the game (PreMenu, Menu, Settings, Help with its contact lock) hold the UI pieces.
 using System.Collections.Generic;
 using System.Linq;
+using Selbenix.Framework;
 using Selbenix.M_Detection;
 using Selbenix.M_Localization;
 using Selbenix.M_Localization.Core;
+using Selbenix.M_Localization.LanguageChanger;
 using Selbenix.Scenes.Splashscreen;
+using Selbenix.UI;
 using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.UI;
 
 namespace Play
 {
@@ -22,7 +28,11 @@ namespace Play
             context();
             switch (name)
             {
-                case nameof(NorvovelScenes.Splashscreen): splashscreen(); break;
+                case nameof(NorvovelScenes.Splashscreen): splashscreen(); godMode(); break;
+                case nameof(NorvovelScenes.PreMenu): preMenu(); break;
+                case nameof(NorvovelScenes.Menu): menu(); break;
+                case nameof(NorvovelScenes.Settings): settings(); break;
+                case nameof(NorvovelScenes.Help): help(); break;
                 case nameof(ApplicationScenes.SplashscreenEnigma): Host.make("SplashscreenEnigma", typeof(SplashscreenEnigma)); break;
             }
             return true;
@@ -43,5 +53,207 @@ namespace Play
                 new SystemLanguageMatch { system = SystemLanguage.English, localization = LanguageCode.en_GB },
             });
         }
+
+        /// <summary>The debug panel: it keeps itself across scenes outside Production.</summary>
+        private static void godMode()
+        {
+            var god = Host.add<GodMode>(null, "GodMode");
+            Host.fill(god.panelKeychain.AddComponent<GodModeKeychain>());
+            god.panelKeychain.SetActive(false);
+            god.godModeAnalytics.gameObject.AddComponent<CanvasGroup>();
+            god.godModeAnalytics.gameObject.SetActive(false);
+            Host.add<Button>(god.panelMain, "BtnDeletePrefs").onClick.AddListener(god.onDeleteAllPlayerPrefs);
+            Host.add<Button>(god.panelMain, "BtnDeleteKeychain").onClick.AddListener(god.onDeleteKeyChain);
+            Host.add<Button>(god.panelMain, "BtnSeeKeychain").onClick.AddListener(god.onSeeKeyChain);
+            Host.add<Button>(god.panelMain, "BtnAnalytics").onClick.AddListener(god.onAnalyticsStateClick);
+        }
+
+        private static void preMenu()
+        {
+            GameObject root = canvas("PreMenu");
+            text(root, "TxtTitle", "txt-premenu-title");
+            text(root, "TxtLocked", "txt-premenu-locked").gameObject.AddComponent<DisableIfAppUnlocked>();
+            helpButton(root);
+            Host.set(opens(root, "BtnWebsite", NorvovelButtonOpenEvent.URL, "url", "link-multi-website"), "isURLLocalized", true);
+            opens(root, "BtnFacebook", NorvovelButtonOpenEvent.SimpleApplication, "simpleApplication", NorvovelButtonSimpleApplication.Facebook);
+            opens(root, "BtnOtherApp", NorvovelButtonOpenEvent.SelbenixApplication, "selbenixApplication", NorvovelAppString.DIXD);
+        }
+
+        private static void menu()
+        {
+            GameObject root = canvas("Menu");
+            text(root, "TxtTitle", "txt-menu-title");
+            text(root, "TxtNews", "txt-menu-news");
+            opens(root, "BtnSettings", NorvovelButtonOpenEvent.Scene, "scene", nameof(NorvovelScenes.Settings));
+            NorvovelButton help = helpButton(root);
+            Host.set(help, "triggerAnalytics", true);
+            var tracker = help.gameObject.AddComponent<NorvovelAnalyticsEventTracker>();
+            Host.set(tracker, "googleAnalytics", analyticsEvent("Help", NorvovelAnalytics.getGooglePropertiesFromEventName("Help"), "ContactUs"));
+            Host.set(tracker, "amplitudeAnalytics", analyticsEvent("HelpOpened", NorvovelAnalytics.getAmplitudePropertiesFromEventName("HelpOpened"), ""));
+            // Letter case, after the toy's case (display_letter_uppercase)
+            label(root, "TxtLetters", "Aa Bb").gameObject.AddComponent<SetUpperOrLower>();
+            label(root, "TxtLettersInverted", "Aa Bb").gameObject.AddComponent<InvertUpperOrLower>();
+            var piece = text(root, "TxtPiece", "txt-menu-piece-upper").gameObject.AddComponent<SwitchTextUpperLower>();
+            Host.set(piece, "keyUpperPrefs", "txt-menu-piece-upper");
+            Host.set(piece, "keyLowerPrefs", "txt-menu-piece-lower");
+            Host.fill(Host.add<NorvovelImage>(root, "ImgPiece").gameObject.AddComponent<SwitchImageUpperLower>());
+            // Gates
+            label(root, "TxtFullVersion", "Full version").gameObject.AddComponent<DisableIfAppLocked>();
+            label(root, "TxtNotOnAndroid", "Not on Android").gameObject.AddComponent<DisableIfAndroid>();
+            label(root, "TxtTestBuild", "Test build").gameObject.AddComponent<DisableIfProduction>();
+        }
+
+        private static void settings()
+        {
+            GameObject root = canvas("Settings");
+            text(root, "TxtTitle", "txt-settings-title");
+            // Text language: one toggle a language
+            var manager = Host.add<LanguageSettingsManager>(root, "LanguageSettings");
+            var languages = new List<LanguageSettingsComponent>();
+            foreach (var (code, name) in new[] { (LanguageCode.en_GB, "ToggleEnglish"), (LanguageCode.fr_FR, "ToggleFrench") })
+            {
+                GameObject go = Host.child(manager.gameObject, name);
+                var language = go.AddComponent<LanguageSettingsComponent>();
+                Host.set(language, "languageCode", code);
+                Host.set(language, "toggle", go.AddComponent<Toggle>());
+                language.Toggle.onValueChanged.AddListener(on => { if (on) manager.SetCurrentLanguage(language); });
+                languages.Add(language);
+            }
+            Host.set(manager, "languageSettings", languages);
+            // Activity (audio) language: radio buttons named after their language
+            GameObject activity = Host.child(root, "ActivityLanguage");
+            var group = activity.AddComponent<NorvovelButtonGroup>();
+            activity.AddComponent<ActivityLanguageChangerConfiguration>();
+            var changer = activity.AddComponent<LanguageChanger>();
+            Host.set(changer, "_norvovelButtonGroup", group);
+            Host.get<NorvovelButtonGroupEvent>(group, "onRadioButtonClick").AddListener(changer.setLanguage);
+            foreach (var (code, index) in new[] { (LanguageCode.en_GB, 0), (LanguageCode.fr_FR, 1) })
+            {
+                NorvovelButton radio = imageButton(activity, code.ToString(), NorvovelButtonType.Radio);
+                Host.set(radio, "group", group);
+                Host.set(radio, "uniqueIndex", index);
+            }
+            // A toggle, a mail button and the way back
+            imageButton(root, "BtnSound", NorvovelButtonType.Toggle).gameObject.AddComponent<LocalizedText>().key = "txt-settings-sound";
+            opens(root, "BtnMail", NorvovelButtonOpenEvent.SimpleApplication, "simpleApplication", NorvovelButtonSimpleApplication.Email);
+            var back = Host.add<NorvovelChangeScene>(root, "Back");
+            back.sceneChoose = nameof(NorvovelScenes.Menu);
+            button(back.gameObject, "BtnBack", back.changeScene);
+        }
+
+        private static void help()
+        {
+            GameObject root = canvas("Help");
+            text(root, "TxtTitle", "txt-help-title");
+            button(root, "BtnBack", root.AddComponent<BtnHelpManager>().onLeaveSceneHelp);
+            // Tutorial slideshow
+            var slideshow = Host.add<NorvovelSlideshow>(root, "Slideshow");
+            GameObject content = Host.get<GameObject>(slideshow, "content");
+            for (int i = 1; i <= 3; i++) text(content, "Slide" + i, "txt-help-slide" + i).gameObject.AddComponent<Animator>();
+            Host.get<NorvovelButton>(slideshow, "btnGoLeft").changeCustomEvent(call(() => slideshow.goNext(true)));
+            Host.get<NorvovelButton>(slideshow, "btnGoRight").changeCustomEvent(call(() => slideshow.goNext(false)));
+            Host.get<NorvovelImage>(slideshow, "imgDot").gameObject.SetActive(false);
+            // A piece to drag onto the tablet
+            Host.add<Image>(root, "Piece", 300, 300).gameObject.AddComponent<Draggable>();
+            var tablet = Host.add<Image>(root, "Tablet", 1400, 600);
+            ((RectTransform)tablet.transform).sizeDelta = new Vector2(400, 400);
+            NorvovelText dropped = text(root, "TxtDropped", "txt-help-dropped");
+            dropped.gameObject.SetActive(false);
+            tablet.gameObject.AddComponent<DropArea>().OnDrop.AddListener(d => dropped.gameObject.SetActive(true));
+            // Contact, behind the lock panel for grown-ups
+            GameObject contact = Host.child(root, "Contact");
+            contact.SetActive(false);
+            button(root, "BtnContact", () => contact.SetActive(true));
+            text(contact, "TxtContact", "txt-contact-title");
+            var panel = Host.add<NorvovelLockPanel>(contact, "LockPanel");
+            Host.set(panel, "digitSprites", Enumerable.Range(0, 10).Select(i => Host.sprite("digit-" + i)).ToArray());
+            var wrong = new AnimationClip { name = "wrong-answer", events = new[] { new AnimationEvent { functionName = "endWrongAnswerAnim", time = 1f } } };
+            panel.gameObject.AddComponent<Animation>().clip = wrong;
+            for (int i = 0; i < 10; i++)
+            {
+                int digit = i;
+                button(contact, "Key" + i, () => panel.addValueToResult(digit));
+            }
+            button(contact, "KeyDelete", panel.deleteLastValue);
+            var link = Host.add<NorvovelLink>(contact, "LinkContact");
+            Host.set(link, "isLocalized", true);
+            Host.set(link, "link", "link-multi-contact");
+            panel.onSuccess.AddListener(link.triggerLink);
+        }
+
+        #region Pieces
+
+        /// <summary>A screen's root: an overlay canvas that takes the taps.</summary>
+        private static GameObject canvas(string name) => Host.make(name, typeof(Canvas), typeof(GraphicRaycaster));
+
+        private static NorvovelText text(GameObject parent, string name, string key)
+        {
+            var text = Host.add<NorvovelText>(parent, name);
+            Host.set(text, "isLocalized", true);
+            Host.set(text, "key", key);
+            return text;
+        }
+
+        private static Text label(GameObject parent, string name, string value)
+        {
+            var text = Host.add<Text>(parent, name);
+            text.text = value;
+            return text;
+        }
+
+        private static UnityEvent call(UnityAction action)
+        {
+            var e = new UnityEvent();
+            e.AddListener(action);
+            return e;
+        }
+
+        private static NorvovelButton button(GameObject parent, string name, UnityAction onClick)
+        {
+            var button = Host.add<NorvovelButton>(parent, name);
+            button.changeCustomEvent(call(onClick));
+            return button;
+        }
+
+        /// <summary>A button that opens something: a URL, a scene, an app.</summary>
+        private static NorvovelButton opens(GameObject parent, string name, NorvovelButtonOpenEvent thing, string field, object value)
+        {
+            var button = Host.add<NorvovelButton>(parent, name);
+            Host.set(button, "shouldOpenSomething", true);
+            Host.set(button, "thingToOpen", thing);
+            return Host.set(button, field, value);
+        }
+
+        /// <summary>A toggle or radio button that shows its state by its sprite (spriteIdle off, spriteAnimated on).</summary>
+        private static NorvovelButton imageButton(GameObject parent, string name, NorvovelButtonType type)
+        {
+            var button = Host.add<NorvovelButton>(parent, name);
+            var image = button.gameObject.AddComponent<NorvovelImage>();
+            image.sprite = Host.get<Sprite>(button, "spriteIdle");
+            button.targetGraphic = image;
+            Host.set(button, "type", type);
+            return Host.set(button, "typeOfTransition", NorvovelButtonTransition.NorvovelSpriteSwap);
+        }
+
+        /// <summary>Help remembers the scene it was opened from.</summary>
+        private static NorvovelButton helpButton(GameObject root)
+        {
+            NorvovelButton help = opens(root, "BtnHelp", NorvovelButtonOpenEvent.Scene, "scene", nameof(NorvovelScenes.Help));
+            help.changeCustomEvent(call(root.AddComponent<BtnHelpManager>().onBtnClickHelp));
+            return help;
+        }
+
+        /// <summary>The tracker's copy of an event of the game's analytics data, as the editor sets it.</summary>
+        private static List<NorvovelAnalyticsEvent> analyticsEvent(string name, List<NorvovelAnalyticsEventProperty> properties, string choice) =>
+            new List<NorvovelAnalyticsEvent>
+            {
+                new NorvovelAnalyticsEvent
+                {
+                    eventName = name, propertyChoice = choice,
+                    eventProperties = properties.Select(p => JsonUtility.FromJson<NorvovelAnalyticsEventProperty>(p.ToString())).ToList(),
+                },
+            };
+
+        #endregion
     }
 }

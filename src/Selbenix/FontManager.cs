@@ -3,8 +3,8 @@
  * that gives the font to use for each FontKey in each language code. The first instance's Awake
  * fills the table and uses GameManager.appName to choose which languages get which fonts; later
  * instances destroy their GameObject. getLocalizedFont reads the saved language on each call and
- * looks the requested key up in that table, so it may only be called after the first Awake has
- * run.
+ * looks the requested key up in that table (null for a language without fonts), so it may only
+ * be called after the first Awake has run.
  */
 using System;
 using UnityEngine;
@@ -79,15 +79,14 @@ namespace Selbenix
                 switch (GameManager.appName)
                 {
                     // For this app only nl_NL and nl_BE get entries, with both keys mapped to the
-                    // FONT_RALSAVIO font.
+                    // FONT_RALSAVIO font; other languages get null.
                     case NorvovelAppString.KK:
                         dic.Add(FontKey.Primary, ralsavioFont);
                         dic.Add(FontKey.Secondary, ralsavioFont);
                         localizedFontsAllLanguages.Add(LanguageCode.nl_NL, dic);
                         localizedFontsAllLanguages.Add(LanguageCode.nl_BE, dic);
                         break;
-                    // No languages are added here, so for this app every getLocalizedFont call
-                    // indexes an empty table and throws KeyNotFoundException.
+                    // No languages are added here, so for this app getLocalizedFont gives null.
                     case NorvovelAppString.LORRENIX:
                         break;
                     default:
@@ -143,9 +142,9 @@ namespace Selbenix
             // next lookup.
             currentLanguageCode = PlayerPrefsUtility.get<LanguageCode>("current_language", LocalizationManager.defaultMainLanguage);
             // Two lookups: with ru_RU saved, FontKey.Secondary gives the Cyrillic font, while
-            // Primary gives the same font as fr_FR. A language or key missing from the table
-            // throws KeyNotFoundException.
-            return localizedFontsAllLanguages[currentLanguageCode][_fontKey];
+            // Primary gives the same font as fr_FR. A language missing from the table gives null.
+            Dictionary<FontKey, Font> fonts;
+            return localizedFontsAllLanguages.TryGetValue(currentLanguageCode, out fonts) ? fonts[_fontKey] : null;
         }
     }
 }

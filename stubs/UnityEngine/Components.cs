@@ -1,10 +1,11 @@
 // Part of the stand-in of the Unity engine: Canvas, CanvasGroup, Camera, RectTransformUtility, Animator,
-// RuntimeAnimatorController, AnimatorOverrideController, Animation and AudioSource. Screen and world space are
+// RuntimeAnimatorController, AnimatorOverrideController, Animation (with its clip's events) and AudioSource. Screen and world space are
 // the same (an overlay canvas); nothing is drawn or heard: animator triggers, animations and clips played are
 // written to Engine.log ("anim OBJECT TRIGGER", "animation OBJECT", "clip NAME").
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 
 namespace UnityEngine
 {
@@ -76,15 +77,34 @@ namespace UnityEngine
         public bool GetBool(string parameter) => trueBools != null && trueBools.Contains(parameter);
     }
 
+    /// <summary>A call that an animation clip makes to the scripts of its object at a time in the clip.</summary>
+    public class AnimationEvent
+    {
+        public string functionName;
+        public float time;
+    }
+
+    public class AnimationClip : Object
+    {
+        public AnimationEvent[] events = new AnimationEvent[0];
+    }
+
     public class Animation : Behaviour
     {
         public bool isPlaying => false;
 
-        /// <summary>Records "animation OBJECT" in Engine.log and returns true; false on an inactive object.</summary>
+        public AnimationClip clip { get; set; }
+
+        /// <summary>Records "animation OBJECT" in Engine.log and returns true; false on an inactive object. The clip's
+        /// events then call their function on each script of the object that has it, at their time.</summary>
         public bool Play()
         {
             if (!gameObject.activeInHierarchy) return false;
             Engine.log.Add("animation " + name);
+            foreach (AnimationEvent e in clip?.events ?? new AnimationEvent[0])
+                foreach (MonoBehaviour mb in GetComponents<MonoBehaviour>())
+                    if (mb.GetType().GetMethod(e.functionName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) != null)
+                        mb.Invoke(e.functionName, e.time);
             return true;
         }
 

@@ -44,11 +44,12 @@ namespace Selbenix.Framework {
 
         public void Refresh()
         {
+            string path = sprite;
             if( Mathf.Max(Screen.width, Screen.height) >= 1920 && m_lookForAt2x == true ) {
-				sprite += "@2x";
+				path += "@2x";
             }
 
-            SpriteManager.instance.AskSprite(sprite + ".png", borderFix,
+            SpriteManager.instance.AskSprite(path + ".png", borderFix,
                                                 new UnityAction<Sprite>(AssignSprite));
         }
     }

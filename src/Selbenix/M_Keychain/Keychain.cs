@@ -50,7 +50,7 @@ namespace Selbenix.M_Keychain
 
         public void delete(string _key)
         {
-            File.Delete(pathOf(_key));
+            if (File.Exists(pathOf(_key))) File.Delete(pathOf(_key));
         }
     }
 }

@@ -498,11 +498,11 @@ namespace Selbenix.M_Localization
         {
             instance.activityLocalization.changeLanguage(_language);
 
-            if (onMainLanguageChanged == null)
+            if (onActivityLanguageChanged == null)
             {
                 return;
             }
-            onMainLanguageChanged();
+            onActivityLanguageChanged();
         }
 
         /// <summary>
