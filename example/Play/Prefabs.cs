@@ -46,6 +46,7 @@ namespace Play
                 Host.set(localization, "customTags", new List<LocalizationTags>());
                 go.AddComponent<LocalizationManagerOLD>().languages = bundleKeys().ToList();
                 go.AddComponent<FontManager>();
+                go.AddComponent<SpriteManager>();
                 Host.set(go.AddComponent<DetectionManager>(), "devices", Resources.Load<TextAsset>("Devices/devices"));
             }
             return gameManagerPrefab;

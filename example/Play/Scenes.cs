@@ -153,6 +153,9 @@ namespace Play
             Host.get<NorvovelButton>(slideshow, "btnGoLeft").changeCustomEvent(call(() => slideshow.goNext(true)));
             Host.get<NorvovelButton>(slideshow, "btnGoRight").changeCustomEvent(call(() => slideshow.goNext(false)));
             Host.get<NorvovelImage>(slideshow, "imgDot").gameObject.SetActive(false);
+            var picture = Host.add<Image>(root, "ImgTablet").gameObject.AddComponent<StreamingSprite>();
+            picture.sprite = "help-tablet";
+            picture.m_lookForAt2x = true;
             // A piece to drag onto the tablet
             Host.add<Image>(root, "Piece", 300, 300).gameObject.AddComponent<Draggable>();
             var tablet = Host.add<Image>(root, "Tablet", 1400, 600);
