@@ -82,7 +82,12 @@ namespace Play
         private static void menu()
         {
             GameObject root = canvas("Menu");
-            text(root, "TxtTitle", "txt-menu-title");
+            var title = text(root, "TxtTitle", "txt-menu-title").gameObject.AddComponent<OverrideNorvovelText>();
+            Host.set(title, "txtComponent", title.GetComponent<NorvovelText>());
+            Host.set(title, "valuesToOverride", new List<OverrideNorvovelTextValue>
+            {
+                new OverrideNorvovelTextValue { app = NorvovelAppString.LORRENIX, key = "txt-menu-title-phonics" },
+            });
             text(root, "TxtNews", "txt-menu-news");
             opens(root, "BtnSettings", NorvovelButtonOpenEvent.Scene, "scene", nameof(NorvovelScenes.Settings));
             NorvovelButton help = helpButton(root);

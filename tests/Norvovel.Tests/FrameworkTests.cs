@@ -228,6 +228,16 @@ namespace Norvovel.Tests
         }
 
         [Theory]
+        [InlineData(NorvovelAppString.VOCA, "Choose a game")]
+        [InlineData(NorvovelAppString.LORRENIX, "Choose a sound")]
+        public void AnAppCanOverrideAText(NorvovelAppString app, string title)
+        {
+            Game.start(app, () => PlayerPrefs.SetInt("PlayerPrefsAppLockStatus", 1));
+            Engine.Run(2.1f);
+            Assert.Equal(title, Game.text("TxtTitle"));
+        }
+
+        [Theory]
         [InlineData(false, EnvironmentType.Production, RuntimePlatform.Android, new string[0])]
         [InlineData(true, EnvironmentType.Release, RuntimePlatform.IPhonePlayer, new[] { "TxtFullVersion", "TxtNotOnAndroid", "TxtTestBuild" })]
         public void GatesHideByLockStatePlatformAndEnvironment(bool unlocked, EnvironmentType environment, RuntimePlatform platform, string[] shown)
