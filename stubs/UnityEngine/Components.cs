@@ -1,6 +1,6 @@
 // Part of the stand-in of the Unity engine: Canvas, CanvasGroup, Camera, RectTransformUtility, Animator,
-// RuntimeAnimatorController, AnimatorOverrideController, Animation (with its clip's events) and AudioSource. Screen and world space are
-// the same (an overlay canvas); nothing is drawn or heard: animator triggers, animations and clips played are
+// RuntimeAnimatorController, AnimatorOverrideController, Animation (with its clip's events) and AudioSource.
+// Screen and world space are the same (an overlay canvas); nothing is drawn or heard: animator triggers, animations and clips played are
 // written to Engine.log ("anim OBJECT TRIGGER", "animation OBJECT", "clip NAME").
 using System;
 using System.Collections.Generic;
