@@ -48,6 +48,7 @@ namespace Play
                 go.AddComponent<LocalizationManagerOLD>().languages = bundleKeys().ToList();
                 go.AddComponent<FontManager>();
                 go.AddComponent<StoreManagerUnity>();
+                go.AddComponent<SpriteManager>();
                 Host.set(go.AddComponent<DetectionManager>(), "devices", Resources.Load<TextAsset>("Devices/devices"));
                 firstPieceDetected(go.transform);
             }

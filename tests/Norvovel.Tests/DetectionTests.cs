@@ -5,7 +5,6 @@ using System;
 using System.Linq;
 using Selbenix.M_Detection;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 namespace Norvovel.Tests
@@ -44,9 +43,7 @@ namespace Norvovel.Tests
             Engine.Frame();
         }
 
-        private static string read => GameObject.Find("Read").GetComponent<Text>().text;
-
-        private static string[] logged(string prefix) => Engine.log.Where(l => l.StartsWith(prefix)).ToArray();
+        private static string read => Game.text("Read");
 
         #endregion
 
@@ -63,7 +60,7 @@ namespace Norvovel.Tests
             Assert.Equal("", read);
             touch(letter(27, true, 34, 300, 400));
             Assert.Equal("A", read);
-            Assert.Single(logged("analytics Amplitude FirstPieceDetected"));
+            Assert.Single(Game.logged("analytics Amplitude FirstPieceDetected"));
         }
 
         [Fact]
@@ -176,7 +173,7 @@ namespace Norvovel.Tests
             touch(letter(27, true, 34, 300, 400));
             touch();
             touch();
-            Assert.Equal(new[] { "read LeftArea 65 A", "leave LeftArea" }, logged("read ").Concat(logged("leave ")).ToArray());
+            Assert.Equal(new[] { "read LeftArea 65 A", "leave LeftArea" }, Game.logged("read ").Concat(Game.logged("leave ")).ToArray());
         }
 
         [Theory]
@@ -188,7 +185,7 @@ namespace Norvovel.Tests
             Game.start(app, scene: "AreaReading");
             touch(app == NorvovelAppString.DIXD ? number(46, 99, 400, 500, rotation) : letter(30, true, 55, 300, 400));
             Engine.Run(0.1f);
-            Assert.Equal(new[] { expected }, logged("read "));
+            Assert.Equal(new[] { expected }, Game.logged("read "));
         }
 
         #endregion
