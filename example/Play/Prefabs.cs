@@ -75,6 +75,9 @@ namespace Play
             var go = new GameObject("LocalizationBundle-" + key);
             var bundle = go.AddComponent<LocalizationBundle>();
             JsonUtility.FromJsonOverwrite(Resources.Load<TextAsset>("LocalizationBundle-" + key).text, bundle);
+            // The bundle's pictures are art: blank placeholders named after their key
+            foreach (var entry in bundle.entries.Where(e => e.type == LocalizationBundle.LocalizedEntry.Type.SPRITE))
+                entry.sprite = Host.sprite(entry.key);
             return go;
         }
     }

@@ -19,7 +19,7 @@ using UnityEngine.UI;
 
 namespace Play
 {
-    public static class Scenes
+    public static partial class Scenes
     {
         /// <summary>Every scene name the game loads.</summary>
         public static readonly IEnumerable<string> names = System.Enum.GetNames(typeof(NorvovelScenes))
@@ -36,6 +36,8 @@ namespace Play
                 case nameof(NorvovelScenes.Menu): menu(); menuDetection(); break;
                 case nameof(NorvovelScenes.Settings): settings(); break;
                 case nameof(NorvovelScenes.Help): help(); break;
+                case nameof(NorvovelScenes.Unlock): unlock(); break;
+                case nameof(NorvovelScenes.UnlockSamsung): unlockSamsung(); break;
                 case nameof(ApplicationScenes.SplashscreenEnigma): Host.make("SplashscreenEnigma", typeof(SplashscreenEnigma), typeof(DetectionInitializer)); break;
                 case "DetectionTest": detectionTest(); break;
                 case "AreaReading": areaReading(); break;
@@ -82,6 +84,7 @@ namespace Play
             Host.set(opens(root, "BtnWebsite", NorvovelButtonOpenEvent.URL, "url", "link-multi-website"), "isURLLocalized", true);
             opens(root, "BtnFacebook", NorvovelButtonOpenEvent.SimpleApplication, "simpleApplication", NorvovelButtonSimpleApplication.Facebook);
             opens(root, "BtnOtherApp", NorvovelButtonOpenEvent.SelbenixApplication, "selbenixApplication", NorvovelAppString.DIXD);
+            unlockButtons(root);
         }
 
         private static void menu()

@@ -16,14 +16,14 @@ namespace Norvovel.Tests
         private const float MM_PER_PIXEL = 0.1133f;
 
         /// <summary>Three feet: a shortest side d1 from (x, y), the third foot l1 from the first and l2 from the second; turned by rotation degrees.</summary>
-        private static Vector2[] triangle(float d1, float l1, float l2, float x, float y, float rotation = 0)
+        internal static Vector2[] triangle(float d1, float l1, float l2, float x, float y, float rotation = 0)
         {
             float cx = (l1 * l1 - l2 * l2 + d1 * d1) / (2 * d1);
             return at(x, y, rotation, new Vector2(0, 0), new Vector2(d1, 0), new Vector2(cx, Mathf.Sqrt(l1 * l1 - cx * cx)));
         }
 
         /// <summary>A letter-type piece: long sides d2 and d2 (iso) or d2 and d2 + 4.</summary>
-        private static Vector2[] letter(float d1, bool iso, float d2, float x, float y, float rotation = 0) =>
+        internal static Vector2[] letter(float d1, bool iso, float d2, float x, float y, float rotation = 0) =>
             triangle(d1, d2, iso ? d2 : d2 + 4, x, y, rotation);
 
         /// <summary>A number piece: a 26 mm base and a foot at rho mm and theta degrees from its middle.</summary>
@@ -37,7 +37,7 @@ namespace Norvovel.Tests
             return mm.Select(p => new Vector2(x + (p.x * c - p.y * s) / MM_PER_PIXEL, y + (p.x * s + p.y * c) / MM_PER_PIXEL)).ToArray();
         }
 
-        private static void touch(params Vector2[][] pieces)
+        internal static void touch(params Vector2[][] pieces)
         {
             Input.SetTouches(pieces.SelectMany(p => p).ToList());
             Engine.Frame();

@@ -1,0 +1,61 @@
+// The host's part: the unlock scenes (Unlock, UnlockSamsung) and the PreMenu's way to them, to buying and to
+// restoring the unlock. The pieces asked for are read over the whole screen.
+using System.Linq;
+using Selbenix.Framework;
+using Selbenix.M_Detection;
+using Selbenix.Scenes.Unlock;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+namespace Play
+{
+    public static partial class Scenes
+    {
+        #region Unlock
+
+        /// <summary>The PreMenu's unlock, buy and restore buttons, with the store's spinner and popups.</summary>
+        private static void unlockButtons(GameObject root)
+        {
+            opens(root, "BtnUnlock", NorvovelButtonOpenEvent.Scene, "scene", nameof(NorvovelScenes.Unlock));
+            var buy = Host.add<BuyUnlockPurchase>(root, "Purchase");
+            button(root, "BtnBuy", buy.DoBuyPurchase);
+            var restore = Host.add<RestoreUnlockPurchase>(root, "Restore");
+            button(root, "BtnRestore", restore.DoRestorePurchase);
+            foreach (GameObject go in new[] { buy.purchaseErrorPopup, buy.purchaseSuccessPopup, buy.m_spinner, restore.restoreErrorPopup, restore.restoreSuccessPopup, restore.spinner })
+                go.SetActive(false);
+        }
+
+        private static void unlock()
+        {
+            unlockScreen<Unlock>(out GameObject root, out Unlock unlock);
+            Host.set(unlock, "tabImgBalls", Enumerable.Range(1, 4).Select(i => Host.add<NorvovelImage>(Host.get<GameObject>(unlock, "panelUnlockView"), "Ball" + i)).ToArray());
+            unlock.gameObject.AddComponent<NorvovelChangeScene>();
+        }
+
+        /// <summary>The reference tablets are rows of a scroll list, made from a row prefab.</summary>
+        private static void unlockSamsung()
+        {
+            unlockScreen<UnlockSamsung>(out GameObject root, out UnlockSamsung unlock);
+            Host.get<GameObject>(unlock, "panelTuto").AddComponent<EndAnimationForwarder>();
+            using (Engine.asset())
+                Host.set(unlock, "prefabElementRoll", Host.make("DeviceRow", typeof(NorvovelText)));
+        }
+
+        /// <summary>The controller with its panels (only the piece asked for shown at first) and a reader over the whole screen.</summary>
+        private static void unlockScreen<T>(out GameObject root, out T unlock) where T : UnlockAbstract
+        {
+            Host.make("EventSystem", typeof(EventSystem));
+            root = Host.place(canvas(typeof(T).Name), null, 960, 600, 1920, 1200);
+            unlock = Host.add<T>(root, "Controller");
+            unlock.gameObject.AddComponent<NorvovelAnalyticsEventTracker>();
+            foreach (string panel in new[] { "panelUnlockedView", "panelDisplayError", "panelLock", "imgSmileyFace" })
+                Host.get<GameObject>(unlock, panel)?.SetActive(false);
+            button(Host.get<GameObject>(unlock, "panelUnlockedView"), "BtnSuccess", unlock.onClickBtnSuccess);
+            var reader = Host.place(Host.make("Reader", typeof(Image), typeof(UnityDetectionHandler)), root.transform, 960, 600, 1920, 1200);
+            Host.get<UnityDetectionHandlerEvent>(reader.GetComponent<UnityDetectionHandler>(), "onPieceReadEvent").AddListener(unlock.onPieceRead);
+        }
+
+        #endregion
+    }
+}

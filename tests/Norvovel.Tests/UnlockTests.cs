@@ -1,0 +1,124 @@
+// Jobs C1, C3 and C4: the app unlocks only when the pieces asked for are placed, in the case of the first one;
+// buying and restoring end in their error popups at once against a store where nothing is paid.
+using System;
+using System.Collections.Generic;
+using Billing;
+using UnityEngine;
+using Xunit;
+using static Norvovel.Tests.DetectionTests;
+
+namespace Norvovel.Tests
+{
+    public class UnlockTests
+    {
+        /// <summary>The letters the unlock asks for (A to I), in both cases: shortest side, isosceles, long side.</summary>
+        private static readonly Dictionary<char, (float, bool, float)> letters = new Dictionary<char, (float, bool, float)>
+        {
+            { 'A', (27, true, 34) }, { 'B', (27, false, 38) }, { 'C', (24, false, 30) }, { 'D', (24, false, 38) }, { 'E', (24, true, 42) },
+            { 'F', (21, false, 42) }, { 'G', (21, true, 38) }, { 'H', (27, false, 30) }, { 'I', (21, true, 42) },
+            { 'a', (15, false, 22) }, { 'b', (15, true, 34) }, { 'c', (15, false, 26) }, { 'd', (18, false, 34) }, { 'e', (18, true, 22) },
+            { 'f', (12, true, 30) }, { 'g', (18, false, 38) }, { 'h', (18, false, 26) }, { 'i', (12, true, 22) },
+        };
+
+        private static string asked => Game.text("txtToyToApply");
+
+        private static void place(char letter)
+        {
+            var (d1, iso, d2) = letters[letter];
+            touch(DetectionTests.letter(d1, iso, d2, 800, 400));
+            touch();
+            Engine.Run(2.1f);
+        }
+
+        private static void startAtUnlock(NorvovelAppString app = NorvovelAppString.VOCA)
+        {
+            Game.start(app);
+            Engine.Run(2.1f);
+            Game.click("BtnUnlock");
+            Assert.Equal("Unlock", Engine.sceneName);
+        }
+
+        [Fact]
+        public void PiecesAskedForUnlockTheAppAndARestartGoesToMenu()
+        {
+            startAtUnlock();
+            Assert.Equal("A", asked);
+            place('B');
+            Assert.Equal("A", asked);
+            for (int i = 0; i < 4; i++)
+                place(asked[0]);
+            Assert.True(GameManager.isUnlocked);
+            Assert.True(PlayerPrefs.GetInt("display_letter_uppercase") == 1);
+            Assert.NotNull(Play.Host.find("panelUnlockedView"));
+            Engine.LoadScene(Play.Host.firstScene);
+            Engine.Run(2.1f);
+            Assert.Equal("Menu", Engine.sceneName);
+        }
+
+        [Fact]
+        public void FirstPieceInLowerCaseSetsTheCaseAndUpperCaseIsThenRefused()
+        {
+            startAtUnlock();
+            place('a');
+            Assert.Equal(0, PlayerPrefs.GetInt("display_letter_uppercase"));
+            string next = asked;
+            Assert.Equal(next.ToLower(), next);
+            place(char.ToUpper(next[0]));
+            Assert.Equal(next, asked);
+            place(next[0]);
+            Assert.NotEqual(next, asked);
+        }
+
+        [Theory]
+        [InlineData(NorvovelAppString.KK)]
+        [InlineData(NorvovelAppString.LORRENIX)]
+        public void PhonicsAppsAskForTheLettersTheirPiecesHold(NorvovelAppString app)
+        {
+            startAtUnlock(app);
+            Assert.Equal("A", asked);
+            // the KK and phonics "a": 20 mm, isosceles, 25 mm
+            touch(DetectionTests.letter(20, true, 25, 800, 400));
+            Assert.NotEqual("A", asked);
+        }
+
+        [Fact]
+        public void BuyingAndRestoringFailAtOnceAndTheAppStaysLocked()
+        {
+            Game.start();
+            Engine.Run(2.1f);
+            Game.click("BtnBuy");
+            Assert.Equal("The purchase did not go through.", Game.text("purchaseErrorText"));
+            Game.click("BtnRestore");
+            Game.click("BtnRestore");
+            Assert.Equal("No purchase to restore was found.", Game.text("restoreErrorText"));
+            Assert.False(GameManager.isUnlocked);
+            Assert.Equal(new[] { "store purchase com.selbenix.unlock10doigts: not paid" }, Game.logged("store "));
+        }
+
+        /// <summary>A store where the unlock is paid: for the tests of the purchase's success only.</summary>
+        private class PaidStore : IStore
+        {
+            public bool owns(string sku) => true;
+            public void purchase(string sku, Action<bool> done) => done(true);
+            public void restore(Action<bool> done) => done(true);
+        }
+
+        [Fact]
+        public void PaidPurchaseUnlocksTheApp()
+        {
+            Store.current = new PaidStore();
+            try
+            {
+                Game.start();
+                Engine.Run(2.1f);
+                Game.click("BtnBuy");
+                Assert.NotNull(Play.Host.find("purchaseSuccessPopup"));
+                Assert.True(GameManager.isUnlocked);
+            }
+            finally
+            {
+                Store.current = new UnpaidStore();
+            }
+        }
+    }
+}
