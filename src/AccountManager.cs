@@ -25,7 +25,7 @@ public class AccountManager : MonoBehaviour
         if (instance == null) //check that the AccountManager doesn't exist yet
         {
             instance = this;
-            hasToDisplayBtnLater = false;
+            hasToDisplayBtnLater = GameManager.isUnlocked;
             accountUser = new User();
             try {
                 if (PlayerPrefsUtility.has("session_token") && PlayerPrefsUtility.has("sessions_refresh"))
@@ -224,7 +224,7 @@ public class AccountManager : MonoBehaviour
     {
         updateProductsVersion(accountUser.products);
         foreach (Child child in accountUser.children) updateProductsVersion(child.products);
-        if (!accountUser.devices.Contains(NorvovelDeviceUtility.getCurrentDevice()))
+        if (!accountUser.devices.Exists(d => NorvovelDeviceUtility.areDevicesEquals(d, NorvovelDeviceUtility.getCurrentDevice())))
             accountUser.devices.Add(NorvovelDeviceUtility.getCurrentDevice());
         Keychain.write(KeychainItem.User, accountUser.ToString());
         updateAccountUserToNorvovelServer();
@@ -234,7 +234,7 @@ public class AccountManager : MonoBehaviour
     {
         accountUser.products = mergeProductsWithServer(accountUser.products, ServerUser.user.products);
         if (ServerUser.user.devices.Count > accountUser.devices.Count)
-            foreach (Device device in ServerUser.user.devices) if (!accountUser.devices.Contains(device)) accountUser.devices.Add(device);
+            foreach (Device device in ServerUser.user.devices) if (!accountUser.devices.Exists(d => NorvovelDeviceUtility.areDevicesEquals(d, device))) accountUser.devices.Add(device);
         mergeChildrensWithServer();
         checkUsersPossessionsVersion();
     }
@@ -289,10 +289,10 @@ public class AccountManager : MonoBehaviour
             }
 
             for (int i = 0; i < accountUser.children.Count; ++i)
-                accountUser.children[i].products = mergeProductsWithServer(accountUser.children[i].products, ServerUser.user.children[i].products);
+                accountUser.children[i].products = mergeProductsWithServer(accountUser.children[i].products, (ServerUser.user.children.Find(c => c.firstName.Equals(accountUser.children[i].firstName)) ?? new Child()).products);
 
             if (ServerUser.user.children.Count > accountUser.children.Count)
-                foreach (Child childInServer in ServerUser.user.children) if(!accountUser.children.Contains(childInServer)) accountUser.children.Add(childInServer);
+                foreach (Child childInServer in ServerUser.user.children) if(!accountUser.children.Exists(c => c.firstName.Equals(childInServer.firstName))) accountUser.children.Add(childInServer);
         }
     }
 
@@ -304,7 +304,7 @@ public class AccountManager : MonoBehaviour
             }
         }
         if (_serverProducts.Count > _localProducts.Count)
-            foreach (NorvovelApp serverApp in _serverProducts) if (!_localProducts.Contains(serverApp)) _localProducts.Add(serverApp);
+            foreach (NorvovelApp serverApp in _serverProducts) if (!_localProducts.Exists(p => p.typeString.Equals(serverApp.typeString))) _localProducts.Add(serverApp);
         return _localProducts;
     }
 
@@ -320,10 +320,10 @@ public class AccountManager : MonoBehaviour
     {
         foreach (NorvovelApp product in _norvovelApps)
         {
-            if (product.typeString.Equals(GameManager.appName))
+            if (product.typeString.Equals(GameManager.appName.ToString()))
             {
                 float productVersion = (float)System.Convert.ToDouble(product.version);
-                if(productVersion < GameManager.appVersion) product.version = GameManager.app.ToString();
+                if(productVersion < GameManager.appVersion) product.version = GameManager.app.version;
             }
         }
     }

@@ -47,8 +47,26 @@ namespace Play
                 go.AddComponent<LocalizationManagerOLD>().languages = bundleKeys().ToList();
                 go.AddComponent<FontManager>();
                 Host.set(go.AddComponent<DetectionManager>(), "devices", Resources.Load<TextAsset>("Devices/devices"));
+                Host.set(go.AddComponent<AccountManager>(), "analyticsEventTracker", accountTracker(go));
             }
             return gameManagerPrefab;
+        }
+
+        /// <summary>The account's tracker: event 0 when an account is created, event 1 when saving it fails.</summary>
+        private static NorvovelAnalyticsEventTracker accountTracker(GameObject _go)
+        {
+            var tracker = _go.AddComponent<NorvovelAnalyticsEventTracker>();
+            string[] names = { "UserCreated", "UserUpdateError" };
+            Host.set(tracker, "googleAnalytics", names.Select(n => new NorvovelAnalyticsEvent
+            {
+                eventName = "Account", propertyChoice = n,
+                eventProperties = new List<NorvovelAnalyticsEventProperty> { new NorvovelAnalyticsEventProperty { propertyName = n, propertyValues = new List<string>() } },
+            }).ToList());
+            Host.set(tracker, "amplitudeAnalytics", names.Select(n => new NorvovelAnalyticsEvent
+            {
+                eventName = n, eventProperties = new List<NorvovelAnalyticsEventProperty>(),
+            }).ToList());
+            return tracker;
         }
 
         private static GameObject bundle(string key)

@@ -64,9 +64,14 @@ namespace Play
                     if (w.Length < 2 || !Host.type(w[1], string.Join(" ", w.Skip(2)))) return false;
                     Engine.Frame();
                     return true;
+                case "choose":
+                    if (w.Length < 3 || !Host.choose(w[1], string.Join(" ", w.Skip(2)))) return false;
+                    Engine.Frame();
+                    return true;
                 case "show":
                     Console.WriteLine("scene: " + Engine.sceneName);
                     foreach (string s in Host.texts()) Console.WriteLine("text " + s);
+                    foreach (string s in Host.inputs()) Console.WriteLine("input " + s);
                     foreach (string s in Host.images()) Console.WriteLine("image " + s);
                     return true;
                 case "prefs":

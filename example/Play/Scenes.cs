@@ -20,12 +20,21 @@ namespace Play
         {
             if (!names.Contains(name)) return false;
             context();
+            if (name != Host.firstScene && Engine.log.Count(l => l.StartsWith("scene ")) == 1) localization();
             switch (name)
             {
                 case nameof(NorvovelScenes.Splashscreen): splashscreen(); break;
                 case nameof(ApplicationScenes.SplashscreenEnigma): Host.make("SplashscreenEnigma", typeof(SplashscreenEnigma)); break;
+                case nameof(NorvovelScenes.SignIn): SignInScene.build(); break;
             }
             return true;
+        }
+
+        /// <summary>A scene started on its own (not after the splash screen) loads the texts as the splash screen would.</summary>
+        private static void localization()
+        {
+            Host.set(Host.make("LocalizationInitializer", typeof(LocalizationInitializer)).GetComponent<LocalizationInitializer>(), "listOfLanguageMatch",
+                new List<SystemLanguageMatch> { new SystemLanguageMatch { system = SystemLanguage.English, localization = LanguageCode.en_GB } });
         }
 
         /// <summary>Each scene starts with the context, which creates the persistent GameManager once.</summary>

@@ -228,9 +228,31 @@ namespace UnityEngine.UI
 
     public class InputField : Selectable
     {
-        [SerializeField] private string m_Text = string.Empty;
+        [Serializable]
+        public class SubmitEvent : UnityEvent<string> { }
 
-        public string text { get => m_Text; set => m_Text = value ?? string.Empty; }
+        [Serializable]
+        public class OnChangeEvent : UnityEvent<string> { }
+
+        [SerializeField] private string m_Text = string.Empty;
+        [SerializeField] private SubmitEvent m_OnEndEdit = new SubmitEvent();
+        [SerializeField] private OnChangeEvent m_OnValueChanged = new OnChangeEvent();
+
+        /// <summary>As in Unity: a different text raises onValueChanged.</summary>
+        public string text
+        {
+            get => m_Text;
+            set
+            {
+                if (m_Text == (value ?? string.Empty)) return;
+                m_Text = value ?? string.Empty;
+                m_OnValueChanged.Invoke(m_Text);
+            }
+        }
+
+        /// <summary>Raised when the player ends editing (the host's typing does).</summary>
+        public SubmitEvent onEndEdit { get => m_OnEndEdit; set => m_OnEndEdit = value; }
+        public OnChangeEvent onValueChanged { get => m_OnValueChanged; set => m_OnValueChanged = value; }
     }
 
     /// <summary>Holds the scroll positions (0 = left/bottom, 1 = right/top); content is not moved.</summary>

@@ -90,7 +90,7 @@ namespace Selbenix.Scenes.SignIn
 				}
 				case 401:
 				{
-					txtError.text = ERROR_INVALID_EMAIL;
+					txtError.refreshDisplay(ERROR_INVALID_EMAIL);
 					break;
 				}
 				default:
