@@ -13,10 +13,19 @@ namespace Norvovel.Tests
 {
     public static class Game
     {
+        /// <summary>The data folder of the last start.</summary>
+        public static string data { get; private set; }
+
         /// <summary>A fresh data folder, the app's first scene loaded; setup runs on the settings before the start.</summary>
         public static void start(NorvovelAppString app = NorvovelAppString.VOCA, Action setup = null, string scene = null)
         {
-            string data = Path.Combine(Path.GetTempPath(), "norvovel-tests", Guid.NewGuid().ToString("N"));
+            data = Path.Combine(Path.GetTempPath(), "norvovel-tests", Guid.NewGuid().ToString("N"));
+            restart(app, setup, scene);
+        }
+
+        /// <summary>Starts again on the settings of the last start, as a new run of the app would.</summary>
+        public static void restart(NorvovelAppString app = NorvovelAppString.VOCA, Action setup = null, string scene = null)
+        {
             Host.Start(data, app);
             setup?.Invoke();
             Engine.LoadScene(scene ?? Host.firstScene);

@@ -1,0 +1,251 @@
+// Jobs C5 to C8: the sign-in wizard against the account server stand-in (create an account, log in with the
+// e-mailed code, the offline and later exits) and the account sync at launch, then the rules they rest on.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Play;
+using Selbenix.M_Keychain;
+using Selbenix.M_Server;
+using UnityEngine;
+using Xunit;
+
+namespace Norvovel.Tests
+{
+    public class AccountTests : IDisposable
+    {
+        private const string SAVED = " saved: 2 children [Emma, Leo]; 1 devices [samsungsm-t580]; 1 products [VOCA]";
+
+        private readonly string email = "anna." + Guid.NewGuid().ToString("N").Substring(0, 8) + "@mail.example";
+
+        public AccountTests()
+        {
+            online(true);
+            ServerUser.session = null;
+            ServerUser.user = null;
+        }
+
+        public void Dispose() => online(false);
+
+        [Fact]
+        public void C5_NewEmailCreatesTheAccountWithTwoChildrenThenThanksAndMenu()
+        {
+            Game.start(scene: "SignIn");
+            Engine.Run(0.5f);
+            int from = AccountServer.lines.Length;
+            signUp("Emma", "Leo");
+            Assert.Contains("Title: Thank you!", Host.texts());
+            AccountServer.waitFor(l => l == "account " + email + SAVED, from);
+            Assert.Equal(AnalyticsPropertyKeyChainStatus.TokenOK, AccountManager.getKeychainStatus());
+            Engine.Run(5.1f);
+            Assert.Equal("Menu", Game.scenes.Last());
+        }
+
+        [Fact]
+        public void C6_KnownEmailLogsInWithTheEmailedCodeAndAWrongCodeIsRefused()
+        {
+            AccountServer.send("POST", "/api/user/", "{\"email\":\"" + email + "\",\"password\":\"\"}");
+            Game.start(scene: "SignIn");
+            Engine.Run(0.5f);
+            click("HaveAccount");
+            type("AccountEmail", email);
+            click("AccountEmailOK");
+            click("SendCode");
+            Assert.Contains("CodeInfo: We have sent you an e-mail with your code.", Host.texts());
+            type("Code", "000000");
+            click("CodeOK");
+            Engine.Run(0.1f);
+            Assert.Contains("CodeInfo: This code is not valid.", Host.texts());
+            type("Code", AccountServer.codeFor(email));
+            click("CodeOK");
+            Engine.Run(0.1f);
+            Assert.Contains("Title: Thank you!", Host.texts());
+            Assert.Equal(email, ServerUser.user.email);
+            Assert.Equal(ServerUser.session.token, PlayerPrefs.GetString("session_token"));
+            Assert.Equal(ServerUser.session.token, AccountManager.getCurrentUserInKeychain().token);
+        }
+
+        [Fact]
+        public void C7_WithoutTheServerTheOfflineScreenShowsAndTheAccountIsCreatedAtTheNextLaunch()
+        {
+            online(false);
+            Game.start(scene: "SignIn");
+            Engine.Run(0.5f);
+            signUp("Emma");
+            Assert.Contains("Title: No internet connection.", Host.texts());
+            click("ContinueSignIn");
+            Assert.Equal("Menu", Game.scenes.Last());
+            Assert.Equal(1, PlayerPrefs.GetInt("has_to_try_create_user"));
+
+            online(true);
+            int from = AccountServer.lines.Length;
+            Game.restart();
+            Engine.Run(0.5f);
+            AccountServer.waitFor(l => l.StartsWith("account " + email + " saved: 1 children [Emma]"), from);
+            Assert.Equal(0, PlayerPrefs.GetInt("has_to_try_create_user"));
+        }
+
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void C7_LaterLinkShowsOnceTheAppIsUnlockedAndLeavesForTheMenu(bool unlocked)
+        {
+            Game.start(setup: () => PlayerPrefs.SetInt("PlayerPrefsAppLockStatus", unlocked ? 1 : 0), scene: "SignIn");
+            Engine.Run(0.5f);
+            Assert.Equal(!unlocked, Host.find("HaveAccount") != null);
+            Assert.Equal(unlocked, click("Later", false));
+            Assert.Equal(unlocked ? "Menu" : "SignIn", Game.scenes.Last());
+        }
+
+        [Fact]
+        public void C8_RestartRefreshesTheSessionAndSyncsWithoutDuplicates()
+        {
+            Game.start(scene: "SignIn");
+            Engine.Run(0.5f);
+            signUp("Emma", "Leo");
+            for (int run = 0; run < 2; run++)
+            {
+                string token = PlayerPrefs.GetString("session_token");
+                ServerUser.session = null;
+                ServerUser.user = null;
+                int from = AccountServer.lines.Length;
+                Game.restart();
+                Engine.Run(0.5f);
+                AccountServer.waitFor(l => l == "account " + email + SAVED, from);
+                Assert.NotEqual(token, PlayerPrefs.GetString("session_token"));
+                Assert.Equal(1, PlayerPrefs.GetInt("is_user_sync_server"));
+            }
+        }
+
+        [Theory]
+        [InlineData("", "UserEmail: \"\" marked E82118")]
+        [InlineData("not-an-email", "UserEmail: \"not-an-email\" marked E82118")]
+        [InlineData("anna@mail.invalid", "EmailError: This e-mail address is not valid.")]
+        public void GetEmailShowsTheErrorOfAnEmptyAnInvalidOrARefusedEmail(string _email, string expected)
+        {
+            Game.start(scene: "SignIn");
+            Engine.Run(0.5f);
+            click("Teacher");
+            click("UserTypeNext");
+            click("French");
+            choose("Country", "France");
+            click("CountryNext");
+            type("UserName", "Anna");
+            type("UserEmail", _email);
+            click("EmailOK");
+            Engine.Run(0.1f);
+            Assert.Contains(expected, Host.texts().Concat(Host.inputs()));
+            Assert.Equal("SignInGetEmail", Host.find("Title").transform.parent.name);
+        }
+
+        [Theory]
+        [InlineData("nobody@mail.example", "No account is linked to this e-mail.")]
+        [InlineData("somebody@mail.invalid", "This e-mail address is unavailable.")]
+        public void AccountEmailShowsTheTextOfTheServersRefusal(string _email, string expected)
+        {
+            Game.start(scene: "SignIn");
+            Engine.Run(0.5f);
+            click("HaveAccount");
+            type("AccountEmail", _email);
+            click("AccountEmailOK");
+            Assert.Contains("AccountEmailError: " + expected, Host.texts());
+        }
+
+        [Fact]
+        public void SyncRaisesTheVersionOfThisAppOnly()
+        {
+            Session session = JsonUtility.FromJson<Session>(AccountServer.send("POST", "/api/user/", "{\"email\":\"" + email + "\",\"password\":\"\"}"));
+            AccountServer.send("PUT", "/api/user/", "{\"products\":[{\"typeString\":\"VOCA\",\"version\":\"0.5\"},{\"typeString\":\"DIXD\",\"version\":\"0.5\"}]}", session.token);
+            Game.start(setup: () =>
+            {
+                PlayerPrefs.SetString("session_token", session.token);
+                PlayerPrefs.SetString("sessions_refresh", session.refresh);
+                Keychain.write(KeychainItem.User, new User { email = email, token = session.token }.ToString());
+            });
+            Engine.Run(0.5f);
+            Assert.Equal(new[] { "VOCA 1", "DIXD 0.5" }, AccountManager.accountUser.products.Select(p => p.typeString + " " + p.version));
+        }
+
+        [Fact]
+        public void KeychainUserMergesWithTheServerUserByNameWithoutDuplicates()
+        {
+            Session session = JsonUtility.FromJson<Session>(AccountServer.send("POST", "/api/user/", "{\"email\":\"" + email + "\",\"password\":\"\"}"));
+            var other = new Device { device = "samsungsm-t865", widthResolution = 2560, heightResolution = 1600 };
+            Game.start(setup: () =>
+            {
+                ServerUser.session = session;
+                ServerUser.user = new User
+                {
+                    email = email,
+                    products = apps("VOCA 0", "DIXD 0"),
+                    devices = new List<Device> { NorvovelDeviceUtility.getCurrentDevice(), other },
+                    children = new List<Child> { new Child { firstName = "Leo", products = apps("VOCA 7", "DIXD 0") }, new Child { firstName = "Emma", products = apps("VOCA 3", "POM 0") } },
+                };
+                Keychain.write(KeychainItem.User, new User
+                {
+                    email = email,
+                    products = apps("VOCA 0"),
+                    devices = new List<Device> { NorvovelDeviceUtility.getCurrentDevice() },
+                    children = new List<Child> { new Child { firstName = "Emma", products = apps("VOCA 0") }, new Child { firstName = "Leo", products = apps("VOCA 0") } },
+                }.ToString());
+            });
+            Engine.Run(0.5f);
+            User user = AccountManager.accountUser;
+            Assert.Equal(new[] { "VOCA", "DIXD" }, user.products.Select(p => p.typeString));
+            Assert.Equal(new[] { "samsungsm-t580", "samsungsm-t865" }, user.devices.Select(d => d.device));
+            Assert.Equal(new[] { "Emma VOCA 3 POM", "Leo VOCA 7 DIXD" },
+                user.children.Select(c => c.firstName + " " + string.Join(" ", c.products.Select(p => p.timeUsage > 0 ? p.typeString + " " + p.timeUsage : p.typeString))));
+            AccountServer.waitFor(l => l == "account " + email + " saved: 2 children [Emma, Leo]; 2 devices [samsungsm-t580, samsungsm-t865]; 2 products [VOCA, DIXD]");
+        }
+
+        #region Player
+
+        /// <summary>The wizard as a parent fills it in: the children, English and France, the name and this test's e-mail.</summary>
+        private void signUp(params string[] _children)
+        {
+            click("Parent");
+            click("UserTypeNext");
+            for (int i = 0; i < _children.Length; i++)
+            {
+                if (i > 0) click("AddChild");
+                type("ChildName", _children[i]);
+                choose("BirthYear", (DateTime.Now.Year - 5 + i).ToString());
+            }
+            click("ChildrenNext");
+            click("English");
+            choose("Country", "France");
+            click("CountryNext");
+            type("UserName", "Anna");
+            type("UserEmail", email);
+            click("EmailOK");
+            Engine.Run(0.1f);
+        }
+
+        private static bool click(string _name, bool _required = true)
+        {
+            bool clicked = Host.click(_name);
+            Assert.True(clicked || !_required, _name + " is not on screen");
+            Engine.Frame();
+            return clicked;
+        }
+
+        private static void type(string _name, string _text)
+        {
+            Assert.True(Host.type(_name, _text), _name + " is not on screen");
+            Engine.Frame();
+        }
+
+        private static void choose(string _name, string _option)
+        {
+            Assert.True(Host.choose(_name, _option), _name + " has no option " + _option);
+            Engine.Frame();
+        }
+
+        private static List<NorvovelApp> apps(params string[] _apps) =>
+            _apps.Select(a => a.Split(' ')).Select(a => new NorvovelApp { typeString = a[0], timeUsage = int.Parse(a[1]), version = "1" }).ToList();
+
+        private static void online(bool _online) =>
+            System.Environment.SetEnvironmentVariable("NORVOVEL_HOSTS", _online ? "api.service.example=" + AccountServer.url : null);
+
+        #endregion
+    }
+}
