@@ -166,6 +166,26 @@ namespace Norvovel.Tests
         }
 
         [Fact]
+        public void C8_UnlockOfAnotherAppAddsItToTheUserAndEachChildOnTheServer()
+        {
+            Session session = JsonUtility.FromJson<Session>(AccountServer.send("POST", "/api/user/", "{\"email\":\"" + email + "\",\"password\":\"\"}"));
+            AccountServer.send("PUT", "/api/user/", "{\"products\":[{\"typeString\":\"VOCA\",\"version\":\"1\"}],\"children\":[{\"firstName\":\"Emma\",\"products\":[]}]}", session.token);
+            Game.start(NorvovelAppString.DIXD, () =>
+            {
+                PlayerPrefs.SetString("session_token", session.token);
+                PlayerPrefs.SetString("sessions_refresh", session.refresh);
+                Keychain.write(KeychainItem.User, new User { email = email, token = session.token }.ToString());
+            });
+            Engine.Run(0.5f);
+            int from = AccountServer.lines.Length;
+            AccountManager.unlockNewApp();
+            Engine.Run(0.1f);
+            AccountServer.waitFor(l => l == "account " + email + " saved: 1 children [Emma]; 1 devices [samsungsm-t580]; 2 products [VOCA, DIXD]", from);
+            Assert.Equal(new[] { "DIXD" }, AccountManager.accountUser.children[0].products.Select(p => p.typeString));
+            Assert.True(AccountManager.accountUser.hasSmartNumbers);
+        }
+
+        [Fact]
         public void KeychainUserMergesWithTheServerUserByNameWithoutDuplicates()
         {
             Session session = JsonUtility.FromJson<Session>(AccountServer.send("POST", "/api/user/", "{\"email\":\"" + email + "\",\"password\":\"\"}"));
