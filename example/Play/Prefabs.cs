@@ -53,9 +53,9 @@ namespace Play
         }
 
         /// <summary>The account's tracker: event 0 when an account is created, event 1 when saving it fails.</summary>
-        private static NorvovelAnalyticsEventTracker accountTracker(GameObject _go)
+        private static NorvovelAnalyticsEventTracker accountTracker(GameObject go)
         {
-            var tracker = _go.AddComponent<NorvovelAnalyticsEventTracker>();
+            var tracker = go.AddComponent<NorvovelAnalyticsEventTracker>();
             string[] names = { "UserCreated", "UserUpdateError" };
             Host.set(tracker, "googleAnalytics", names.Select(n => new NorvovelAnalyticsEvent
             {

@@ -37,96 +37,96 @@ namespace Play
 
         #region Screens
 
-        private static SignInUserType userType(SignInUserType _panel, SignIn _signIn)
+        private static SignInUserType userType(SignInUserType panel, SignIn signIn)
         {
-            NorvovelButtonGroup group = radioGroup(_panel.gameObject, "TypeGroup", _panel.onClickCheckBoxType);
-            Host.set(_panel, "groupType", group);
-            Host.set(_panel, "listCheckBoxType", new List<NorvovelImage> { radio(_panel.gameObject, "Parent", group, 0), radio(_panel.gameObject, "Teacher", group, 1) });
-            Host.set(_panel, "btnArrowNext", button(_panel.gameObject, "UserTypeNext", _panel.onClickNext).GetComponent<NorvovelImage>());
-            Host.set(_panel, "linkHaveAccount", button(_panel.gameObject, "HaveAccount", _panel.onClickHaveAccount, "txt-signin-link-haveaccount"));
-            NorvovelButton later = button(_panel.gameObject, "Later", _signIn.onClickLater, "txt-signin-link-later");
+            NorvovelButtonGroup group = radioGroup(panel.gameObject, "TypeGroup", panel.onClickCheckBoxType);
+            Host.set(panel, "groupType", group);
+            Host.set(panel, "listCheckBoxType", new List<NorvovelImage> { radio(panel.gameObject, "Parent", group, 0), radio(panel.gameObject, "Teacher", group, 1) });
+            Host.set(panel, "btnArrowNext", button(panel.gameObject, "UserTypeNext", panel.onClickNext).GetComponent<NorvovelImage>());
+            Host.set(panel, "linkHaveAccount", button(panel.gameObject, "HaveAccount", panel.onClickHaveAccount, "txt-signin-link-haveaccount"));
+            NorvovelButton later = button(panel.gameObject, "Later", signIn.onClickLater, "txt-signin-link-later");
             later.gameObject.SetActive(false);
-            Host.set(_panel, "linkLater", later);
-            return _panel;
+            Host.set(panel, "linkLater", later);
+            return panel;
         }
 
-        private static SignInChildren children(SignInChildren _panel)
+        private static SignInChildren children(SignInChildren panel)
         {
-            GameObject go = _panel.gameObject;
-            Host.set(_panel, "birthdayDayDropDown", dropdown(go, "BirthDay", Enumerable.Range(1, 31), _panel.onValueChangedDay));
-            Host.set(_panel, "birthdayMonthDropDown", dropdown(go, "BirthMonth", Enumerable.Range(1, 12), _panel.onValueChangedMonth));
-            Host.set(_panel, "birthdayYearDropDown", dropdown(go, "BirthYear", Enumerable.Empty<int>(), _panel.onValueChangedYear));
-            Host.set(_panel, "panelChildFaces", child(go, "ChildFaces"));
-            Host.set(_panel, "nameInput", input(go, "ChildName", null, _panel.onValueChangedChildName).GetComponent<InputField>());
-            Host.set(_panel, "btnAddChild", button(go, "AddChild", () => _panel.onClickBtnChild(true)));
-            Host.set(_panel, "btnDeleteChild", button(go, "DeleteChild", () => _panel.onClickBtnChild(false)));
-            button(go, "ChildrenNext", _panel.onClickNext);
+            GameObject go = panel.gameObject;
+            Host.set(panel, "birthdayDayDropDown", dropdown(go, "BirthDay", Enumerable.Range(1, 31), panel.onValueChangedDay));
+            Host.set(panel, "birthdayMonthDropDown", dropdown(go, "BirthMonth", Enumerable.Range(1, 12), panel.onValueChangedMonth));
+            Host.set(panel, "birthdayYearDropDown", dropdown(go, "BirthYear", Enumerable.Empty<int>(), panel.onValueChangedYear));
+            Host.set(panel, "panelChildFaces", child(go, "ChildFaces"));
+            Host.set(panel, "nameInput", input(go, "ChildName", null, panel.onValueChangedChildName).GetComponent<InputField>());
+            Host.set(panel, "btnAddChild", button(go, "AddChild", () => panel.onClickBtnChild(true)));
+            Host.set(panel, "btnDeleteChild", button(go, "DeleteChild", () => panel.onClickBtnChild(false)));
+            button(go, "ChildrenNext", panel.onClickNext);
             using (Engine.asset())
             {
                 var face = new GameObject("Child", typeof(SignInChild));
                 Host.set(face.GetComponent<SignInChild>(), "colorFace", child(face, "Face", typeof(NorvovelImage)).GetComponent<NorvovelImage>());
                 Host.set(face.GetComponent<SignInChild>(), "nameChild", child(face, "ChildLabel", typeof(NorvovelText)).GetComponent<NorvovelText>());
                 face.SetActive(false);
-                Host.set(_panel, "prefabChild", face.GetComponent<SignInChild>());
+                Host.set(panel, "prefabChild", face.GetComponent<SignInChild>());
             }
-            return _panel;
+            return panel;
         }
 
-        private static SignInCountryLanguage countryLanguage(SignInCountryLanguage _panel)
+        private static SignInCountryLanguage countryLanguage(SignInCountryLanguage panel)
         {
-            GameObject go = _panel.gameObject;
-            NorvovelButtonGroup group = radioGroup(go, "LanguageGroup", _panel.onClickCheckBoxLanguage);
-            Host.set(_panel, "groupLanguage", group);
-            Host.set(_panel, "listCheckBoxLanguage", new List<NorvovelImage> { radio(go, "French", group, 0), radio(go, "English", group, 1) });
-            Dropdown country = dropdown(go, "Country", Enumerable.Empty<int>(), _ => _panel.onCountryChanged());
+            GameObject go = panel.gameObject;
+            NorvovelButtonGroup group = radioGroup(go, "LanguageGroup", panel.onClickCheckBoxLanguage);
+            Host.set(panel, "groupLanguage", group);
+            Host.set(panel, "listCheckBoxLanguage", new List<NorvovelImage> { radio(go, "French", group, 0), radio(go, "English", group, 1) });
+            Dropdown country = dropdown(go, "Country", Enumerable.Empty<int>(), _ => panel.onCountryChanged());
             country.gameObject.AddComponent<NorvovelImage>();
-            Host.set(_panel, "dropdownCountry", country);
-            Host.set(_panel, "countryJson", Resources.Load<TextAsset>("SignIn/countries"));
-            Host.set(_panel, "btnArrowNext", button(go, "CountryNext", _panel.onClickNext).GetComponent<NorvovelImage>());
-            return _panel;
+            Host.set(panel, "dropdownCountry", country);
+            Host.set(panel, "countryJson", Resources.Load<TextAsset>("SignIn/countries"));
+            Host.set(panel, "btnArrowNext", button(go, "CountryNext", panel.onClickNext).GetComponent<NorvovelImage>());
+            return panel;
         }
 
-        private static SignInGetEmail getEmail(SignInGetEmail _panel)
+        private static SignInGetEmail getEmail(SignInGetEmail panel)
         {
-            GameObject go = _panel.gameObject;
-            Host.set(_panel, "inputUserName", input(go, "UserName", _panel.onEndEditName));
-            Host.set(_panel, "inputUserEmail", input(go, "UserEmail", _panel.onEndEditEmail));
-            Host.set(_panel, "btnOK", button(go, "EmailOK", _panel.onClickOK).GetComponent<NorvovelImage>());
-            Host.set(_panel, "txtError", text(go, "EmailError", "txt-signin-emailerror").gameObject);
-            return _panel;
+            GameObject go = panel.gameObject;
+            Host.set(panel, "inputUserName", input(go, "UserName", panel.onEndEditName));
+            Host.set(panel, "inputUserEmail", input(go, "UserEmail", panel.onEndEditEmail));
+            Host.set(panel, "btnOK", button(go, "EmailOK", panel.onClickOK).GetComponent<NorvovelImage>());
+            Host.set(panel, "txtError", text(go, "EmailError", "txt-signin-emailerror").gameObject);
+            return panel;
         }
 
-        private static SignInGetEmailAlreadyHaveAccount getEmailAlreadyAccount(SignInGetEmailAlreadyHaveAccount _panel)
+        private static SignInGetEmailAlreadyHaveAccount getEmailAlreadyAccount(SignInGetEmailAlreadyHaveAccount panel)
         {
-            GameObject go = _panel.gameObject;
-            Host.set(_panel, "inputUserEmail", input(go, "AccountEmail", _panel.onEndEditEmail));
-            Host.set(_panel, "btnOK", button(go, "AccountEmailOK", _panel.onClickOK).GetComponent<NorvovelImage>());
+            GameObject go = panel.gameObject;
+            Host.set(panel, "inputUserEmail", input(go, "AccountEmail", panel.onEndEditEmail));
+            Host.set(panel, "btnOK", button(go, "AccountEmailOK", panel.onClickOK).GetComponent<NorvovelImage>());
             NorvovelText error = text(go, "AccountEmailError", "txt-multi-noaccountassociateemail");
             error.gameObject.SetActive(false);
-            Host.set(_panel, "txtError", error);
-            return _panel;
+            Host.set(panel, "txtError", error);
+            return panel;
         }
 
-        private static SignInActivationCode activationCode(SignInActivationCode _panel)
+        private static SignInActivationCode activationCode(SignInActivationCode panel)
         {
-            GameObject go = _panel.gameObject;
-            Host.set(_panel, "inputCode", input(go, "Code", _panel.onEndEditCode));
-            Host.set(_panel, "btnOK", button(go, "CodeOK", _panel.onClickBtnOkCode).GetComponent<NorvovelImage>());
-            Host.set(_panel, "btnSendCode", button(go, "SendCode", _panel.onClickSendCode, "txt-signin-sendcode"));
-            Host.set(_panel, "txtInformUser", text(go, "CodeInfo", "txt-multi-preventemailsent"));
-            Host.set(_panel, "txtAccountAlreadyExist", text(go, "AccountExists", "txt-signin-accountexists").gameObject);
-            return _panel;
+            GameObject go = panel.gameObject;
+            Host.set(panel, "inputCode", input(go, "Code", panel.onEndEditCode));
+            Host.set(panel, "btnOK", button(go, "CodeOK", panel.onClickBtnOkCode).GetComponent<NorvovelImage>());
+            Host.set(panel, "btnSendCode", button(go, "SendCode", panel.onClickSendCode, "txt-signin-sendcode"));
+            Host.set(panel, "txtInformUser", text(go, "CodeInfo", "txt-multi-preventemailsent"));
+            Host.set(panel, "txtAccountAlreadyExist", text(go, "AccountExists", "txt-signin-accountexists").gameObject);
+            return panel;
         }
 
-        private static SignInNoInternet noInternet(SignInNoInternet _panel, SignIn _signIn)
+        private static SignInNoInternet noInternet(SignInNoInternet panel, SignIn signIn)
         {
-            GameObject go = _panel.gameObject;
+            GameObject go = panel.gameObject;
             NorvovelText error = text(go, "ServerNotReachable", "txt-multi-connectionimpossible");
             error.gameObject.SetActive(false);
-            Host.set(_panel, "txtError", error.gameObject);
-            button(go, "ContinueSignIn", _panel.onClickContinueSignIn, "txt-signin-continue");
-            button(go, "RetrySignIn", _signIn.onClickConnectToInternet, "txt-signin-retry");
-            return _panel;
+            Host.set(panel, "txtError", error.gameObject);
+            button(go, "ContinueSignIn", panel.onClickContinueSignIn, "txt-signin-continue");
+            button(go, "RetrySignIn", signIn.onClickConnectToInternet, "txt-signin-retry");
+            return panel;
         }
 
         #endregion
@@ -134,68 +134,68 @@ namespace Play
         #region Parts
 
         /// <summary>A hidden screen of the wizard: its component, the tracker its buttons send, its title.</summary>
-        private static T panel<T>(GameObject _root, StateSignIn _state, string _title) where T : Component
+        private static T panel<T>(GameObject root, StateSignIn state, string title) where T : Component
         {
-            var go = child(_root, typeof(T).Name, typeof(T), typeof(NorvovelAnalyticsEventTracker));
-            Host.set(go.GetComponent<T>(), "panelSignIn", _state);
-            text(go, "Title", _title);
+            var go = child(root, typeof(T).Name, typeof(T), typeof(NorvovelAnalyticsEventTracker));
+            Host.set(go.GetComponent<T>(), "panelSignIn", state);
+            text(go, "Title", title);
             go.SetActive(false);
             return go.GetComponent<T>();
         }
 
-        private static GameObject child(GameObject _parent, string _name, params Type[] _components)
+        private static GameObject child(GameObject parent, string name, params Type[] components)
         {
-            GameObject go = Host.make(_name, _components);
-            go.transform.SetParent(_parent.transform, false);
+            GameObject go = Host.make(name, components);
+            go.transform.SetParent(parent.transform, false);
             return go;
         }
 
-        private static NorvovelText text(GameObject _parent, string _name, string _key)
+        private static NorvovelText text(GameObject parent, string name, string key)
         {
-            var label = child(_parent, _name, typeof(NorvovelText)).GetComponent<NorvovelText>();
+            var label = child(parent, name, typeof(NorvovelText)).GetComponent<NorvovelText>();
             Host.set(label, "isLocalized", true);
-            Host.set(label, "key", _key);
+            Host.set(label, "key", key);
             return label;
         }
 
-        private static NorvovelButton button(GameObject _parent, string _name, UnityAction _onClick, string _label = null)
+        private static NorvovelButton button(GameObject parent, string name, UnityAction onClick, string label = null)
         {
-            var go = child(_parent, _name, typeof(NorvovelImage), typeof(NorvovelButton));
-            go.GetComponent<NorvovelButton>().onClick.AddListener(_onClick);
-            if (_label != null) text(go, "Label", _label);
+            var go = child(parent, name, typeof(NorvovelImage), typeof(NorvovelButton));
+            go.GetComponent<NorvovelButton>().onClick.AddListener(onClick);
+            if (label != null) text(go, "Label", label);
             return go.GetComponent<NorvovelButton>();
         }
 
-        private static NorvovelButtonGroup radioGroup(GameObject _parent, string _name, UnityAction<NorvovelButton> _onRadioButtonClick)
+        private static NorvovelButtonGroup radioGroup(GameObject parent, string name, UnityAction<NorvovelButton> onRadioButtonClick)
         {
             var onClick = new NorvovelButtonGroupEvent();
-            onClick.AddListener(_onRadioButtonClick);
-            return Host.set(child(_parent, _name, typeof(NorvovelButtonGroup)).GetComponent<NorvovelButtonGroup>(), "onRadioButtonClick", onClick);
+            onClick.AddListener(onRadioButtonClick);
+            return Host.set(child(parent, name, typeof(NorvovelButtonGroup)).GetComponent<NorvovelButtonGroup>(), "onRadioButtonClick", onClick);
         }
 
-        private static NorvovelImage radio(GameObject _parent, string _name, NorvovelButtonGroup _group, int _index)
+        private static NorvovelImage radio(GameObject parent, string name, NorvovelButtonGroup group, int index)
         {
-            var go = child(_parent, _name, typeof(NorvovelImage), typeof(NorvovelButton));
+            var go = child(parent, name, typeof(NorvovelImage), typeof(NorvovelButton));
             Host.set(go.GetComponent<NorvovelButton>(), "type", NorvovelButtonType.Radio);
-            Host.set(go.GetComponent<NorvovelButton>(), "group", _group);
-            Host.set(go.GetComponent<NorvovelButton>(), "uniqueIndex", _index);
+            Host.set(go.GetComponent<NorvovelButton>(), "group", group);
+            Host.set(go.GetComponent<NorvovelButton>(), "uniqueIndex", index);
             return go.GetComponent<NorvovelImage>();
         }
 
-        private static NorvovelImage input(GameObject _parent, string _name, UnityAction<string> _onEndEdit, UnityAction<string> _onValueChanged = null)
+        private static NorvovelImage input(GameObject parent, string name, UnityAction<string> onEndEdit, UnityAction<string> onValueChanged = null)
         {
-            var go = child(_parent, _name, typeof(NorvovelImage), typeof(InputField));
-            if (_onEndEdit != null) go.GetComponent<InputField>().onEndEdit.AddListener(_onEndEdit);
-            if (_onValueChanged != null) go.GetComponent<InputField>().onValueChanged.AddListener(_onValueChanged);
+            var go = child(parent, name, typeof(NorvovelImage), typeof(InputField));
+            if (onEndEdit != null) go.GetComponent<InputField>().onEndEdit.AddListener(onEndEdit);
+            if (onValueChanged != null) go.GetComponent<InputField>().onValueChanged.AddListener(onValueChanged);
             return go.GetComponent<NorvovelImage>();
         }
 
-        private static Dropdown dropdown(GameObject _parent, string _name, IEnumerable<int> _options, UnityAction<int> _onValueChanged)
+        private static Dropdown dropdown(GameObject parent, string name, IEnumerable<int> options, UnityAction<int> onValueChanged)
         {
-            var dropdown = child(_parent, _name, typeof(Dropdown)).GetComponent<Dropdown>();
-            dropdown.AddOptions(_options.Select(o => o.ToString()).ToList());
-            dropdown.captionText = child(dropdown.gameObject, _name + "Label", typeof(Text)).GetComponent<Text>();
-            dropdown.onValueChanged.AddListener(_onValueChanged);
+            var dropdown = child(parent, name, typeof(Dropdown)).GetComponent<Dropdown>();
+            dropdown.AddOptions(options.Select(o => o.ToString()).ToList());
+            dropdown.captionText = child(dropdown.gameObject, name + "Label", typeof(Text)).GetComponent<Text>();
+            dropdown.onValueChanged.AddListener(onValueChanged);
             return dropdown;
         }
 

@@ -120,7 +120,7 @@ namespace Norvovel.Tests
         [InlineData("", "UserEmail: \"\" marked E82118")]
         [InlineData("not-an-email", "UserEmail: \"not-an-email\" marked E82118")]
         [InlineData("anna@mail.invalid", "EmailError: This e-mail address is not valid.")]
-        public void GetEmailShowsTheErrorOfAnEmptyAnInvalidOrARefusedEmail(string _email, string expected)
+        public void GetEmailShowsTheErrorOfAnEmptyAnInvalidOrARefusedEmail(string address, string expected)
         {
             Game.start(scene: "SignIn");
             Engine.Run(0.5f);
@@ -130,7 +130,7 @@ namespace Norvovel.Tests
             choose("Country", "France");
             click("CountryNext");
             type("UserName", "Anna");
-            type("UserEmail", _email);
+            type("UserEmail", address);
             click("EmailOK");
             Engine.Run(0.1f);
             Assert.Contains(expected, Host.texts().Concat(Host.inputs()));
@@ -140,12 +140,12 @@ namespace Norvovel.Tests
         [Theory]
         [InlineData("nobody@mail.example", "No account is linked to this e-mail.")]
         [InlineData("somebody@mail.invalid", "This e-mail address is unavailable.")]
-        public void AccountEmailShowsTheTextOfTheServersRefusal(string _email, string expected)
+        public void AccountEmailShowsTheTextOfTheServersRefusal(string address, string expected)
         {
             Game.start(scene: "SignIn");
             Engine.Run(0.5f);
             click("HaveAccount");
-            type("AccountEmail", _email);
+            type("AccountEmail", address);
             click("AccountEmailOK");
             Assert.Contains("AccountEmailError: " + expected, Host.texts());
         }
@@ -220,14 +220,14 @@ namespace Norvovel.Tests
         #region Player
 
         /// <summary>The wizard as a parent fills it in: the children, English and France, the name and this test's e-mail.</summary>
-        private void signUp(params string[] _children)
+        private void signUp(params string[] children)
         {
             click("Parent");
             click("UserTypeNext");
-            for (int i = 0; i < _children.Length; i++)
+            for (int i = 0; i < children.Length; i++)
             {
                 if (i > 0) click("AddChild");
-                type("ChildName", _children[i]);
+                type("ChildName", children[i]);
                 choose("BirthYear", (DateTime.Now.Year - 5 + i).ToString());
             }
             click("ChildrenNext");
@@ -240,31 +240,31 @@ namespace Norvovel.Tests
             Engine.Run(0.1f);
         }
 
-        private static bool click(string _name, bool _required = true)
+        private static bool click(string name, bool required = true)
         {
-            bool clicked = Host.click(_name);
-            Assert.True(clicked || !_required, _name + " is not on screen");
+            bool clicked = Host.click(name);
+            Assert.True(clicked || !required, name + " is not on screen");
             Engine.Frame();
             return clicked;
         }
 
-        private static void type(string _name, string _text)
+        private static void type(string name, string text)
         {
-            Assert.True(Host.type(_name, _text), _name + " is not on screen");
+            Assert.True(Host.type(name, text), name + " is not on screen");
             Engine.Frame();
         }
 
-        private static void choose(string _name, string _option)
+        private static void choose(string name, string option)
         {
-            Assert.True(Host.choose(_name, _option), _name + " has no option " + _option);
+            Assert.True(Host.choose(name, option), name + " has no option " + option);
             Engine.Frame();
         }
 
-        private static List<NorvovelApp> apps(params string[] _apps) =>
-            _apps.Select(a => a.Split(' ')).Select(a => new NorvovelApp { typeString = a[0], timeUsage = int.Parse(a[1]), version = "1" }).ToList();
+        private static List<NorvovelApp> apps(params string[] apps) =>
+            apps.Select(a => a.Split(' ')).Select(a => new NorvovelApp { typeString = a[0], timeUsage = int.Parse(a[1]), version = "1" }).ToList();
 
-        private static void online(bool _online) =>
-            System.Environment.SetEnvironmentVariable("NORVOVEL_HOSTS", _online ? "api.service.example=" + AccountServer.url : null);
+        private static void online(bool online) =>
+            System.Environment.SetEnvironmentVariable("NORVOVEL_HOSTS", online ? "api.service.example=" + AccountServer.url : null);
 
         #endregion
     }
