@@ -51,6 +51,7 @@ namespace Play
                 go.AddComponent<SpriteManager>();
                 Host.set(go.AddComponent<DetectionManager>(), "devices", Resources.Load<TextAsset>("Devices/devices"));
                 firstPieceDetected(go.transform);
+                Host.set(go.AddComponent<AccountManager>(), "analyticsEventTracker", accountTracker(go));
             }
             return gameManagerPrefab;
         }
@@ -68,6 +69,23 @@ namespace Play
                     eventProperties = new List<NorvovelAnalyticsEventProperty> { new NorvovelAnalyticsEventProperty { propertyName = "AppName" } },
                 },
             });
+        }
+
+        /// <summary>The account's tracker: event 0 when an account is created, event 1 when saving it fails.</summary>
+        private static NorvovelAnalyticsEventTracker accountTracker(GameObject go)
+        {
+            var tracker = go.AddComponent<NorvovelAnalyticsEventTracker>();
+            string[] names = { "UserCreated", "UserUpdateError" };
+            Host.set(tracker, "googleAnalytics", names.Select(n => new NorvovelAnalyticsEvent
+            {
+                eventName = "Account", propertyChoice = n,
+                eventProperties = new List<NorvovelAnalyticsEventProperty> { new NorvovelAnalyticsEventProperty { propertyName = n, propertyValues = new List<string>() } },
+            }).ToList());
+            Host.set(tracker, "amplitudeAnalytics", names.Select(n => new NorvovelAnalyticsEvent
+            {
+                eventName = n, eventProperties = new List<NorvovelAnalyticsEventProperty>(),
+            }).ToList());
+            return tracker;
         }
 
         private static GameObject bundle(string key)

@@ -74,6 +74,7 @@ namespace Play
                     Console.WriteLine("scene: " + Engine.sceneName);
                     foreach (string s in Host.panels()) Console.WriteLine("panel " + s);
                     foreach (string s in Host.texts()) Console.WriteLine("text " + s);
+                    foreach (string s in Host.inputs()) Console.WriteLine("input " + s);
                     foreach (string s in Host.images()) Console.WriteLine("image " + s);
                     return true;
                 case "prefs":
