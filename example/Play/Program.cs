@@ -1,6 +1,6 @@
 // Play: starts the game as a player would (the app's first scene), then reads typed commands from standard
 // input, one a line, and prints what the game did: scene changes, URLs, clips, requests, analytics.
-//   dotnet run --project example/Play -- [--app NAME] [--env ENVIRONMENT] [--data DIR] [--device MODEL] [SCENE]
+//   dotnet run --project example/Play -- [--app NAME] [--env ENVIRONMENT] [--data DIR] [--device MODEL] [--screen WxH] [SCENE]
 using System;
 using System.Globalization;
 using System.Linq;
@@ -22,6 +22,7 @@ namespace Play
                 else if (args[i] == "--data") data = args[++i];
                 else if (args[i] == "--env") Host.environment = (EnvironmentType)Enum.Parse(typeof(EnvironmentType), args[++i], true);
                 else if (args[i] == "--device") SystemInfo.deviceModel = args[++i];
+                else if (args[i] == "--screen") (Screen.width, Screen.height) = (int.Parse(args[++i].Split('x')[0]), int.Parse(args[i].Split('x')[1]));
                 else scene = args[i];
             }
             Host.Start(System.IO.Path.GetFullPath(data), app);

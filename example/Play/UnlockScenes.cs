@@ -31,6 +31,7 @@ namespace Play
             unlockScreen<Unlock>(out GameObject root, out Unlock unlock);
             Host.set(unlock, "tabImgBalls", Enumerable.Range(1, 4).Select(i => Host.add<NorvovelImage>(Host.get<GameObject>(unlock, "panelUnlockView"), "Ball" + i)).ToArray());
             unlock.gameObject.AddComponent<NorvovelChangeScene>();
+            Host.get<GameObject>(unlock, "imgSmileyFace").SetActive(false);
         }
 
         /// <summary>The reference tablets are rows of a scroll list, made from a row prefab.</summary>
@@ -49,8 +50,8 @@ namespace Play
             root = Host.place(canvas(typeof(T).Name), null, 960, 600, 1920, 1200);
             unlock = Host.add<T>(root, "Controller");
             unlock.gameObject.AddComponent<NorvovelAnalyticsEventTracker>();
-            foreach (string panel in new[] { "panelUnlockedView", "panelDisplayError", "panelLock", "imgSmileyFace" })
-                Host.get<GameObject>(unlock, panel)?.SetActive(false);
+            foreach (string panel in new[] { "panelUnlockedView", "panelDisplayError", "panelLock" })
+                Host.get<GameObject>(unlock, panel).SetActive(false);
             button(Host.get<GameObject>(unlock, "panelUnlockedView"), "BtnSuccess", unlock.onClickBtnSuccess);
             var reader = Host.place(Host.make("Reader", typeof(Image), typeof(UnityDetectionHandler)), root.transform, 960, 600, 1920, 1200);
             Host.get<UnityDetectionHandlerEvent>(reader.GetComponent<UnityDetectionHandler>(), "onPieceReadEvent").AddListener(unlock.onPieceRead);

@@ -55,6 +55,10 @@ namespace Norvovel.Tests
             return client.Send(request).Content.ReadAsStringAsync().Result;
         }
 
+        /// <summary>Points the game's server host at the stand-in, or at nothing (no network).</summary>
+        public static void online(bool online) =>
+            Environment.SetEnvironmentVariable("NORVOVEL_HOSTS", online ? "api.service.example=" + url : null);
+
         private static readonly HttpClient client = new HttpClient();
     }
 }

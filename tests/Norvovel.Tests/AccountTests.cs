@@ -22,12 +22,12 @@ namespace Norvovel.Tests
 
         public AccountTests()
         {
-            online(true);
+            AccountServer.online(true);
             ServerUser.session = null;
             ServerUser.user = null;
         }
 
-        public void Dispose() => online(false);
+        public void Dispose() => AccountServer.online(false);
 
         [Fact]
         public void C5_NewEmailCreatesTheAccountWithTwoChildrenThenThanksAndMenu()
@@ -70,7 +70,7 @@ namespace Norvovel.Tests
         [Fact]
         public void C7_WithoutTheServerTheOfflineScreenShowsAndTheAccountIsCreatedAtTheNextLaunch()
         {
-            online(false);
+            AccountServer.online(false);
             Game.start(scene: "SignIn");
             Engine.Run(0.5f);
             signUp("Emma");
@@ -79,7 +79,7 @@ namespace Norvovel.Tests
             Assert.Equal("Menu", Game.scenes.Last());
             Assert.Equal(1, PlayerPrefs.GetInt("has_to_try_create_user"));
 
-            online(true);
+            AccountServer.online(true);
             int from = AccountServer.lines.Length;
             Game.restart();
             Engine.Run(0.5f);
@@ -265,9 +265,6 @@ namespace Norvovel.Tests
 
         private static List<NorvovelApp> apps(params string[] apps) =>
             apps.Select(a => a.Split(' ')).Select(a => new NorvovelApp { typeString = a[0], timeUsage = int.Parse(a[1]), version = "1" }).ToList();
-
-        private static void online(bool online) =>
-            System.Environment.SetEnvironmentVariable("NORVOVEL_HOSTS", online ? "api.service.example=" + AccountServer.url : null);
 
         #endregion
     }

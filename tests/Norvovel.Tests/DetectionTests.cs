@@ -193,12 +193,15 @@ namespace Norvovel.Tests
         #region B3 detection status
 
         [Theory]
-        [InlineData("samsung SM-T580", null)]
-        [InlineData("Unknown Tablet", "PanelNoInternet")]
-        public void MenuShowsThePanelOfTheDetectionState(string model, string panel)
+        [InlineData("samsung SM-T580", 1920, false, null)]
+        [InlineData("Unknown Tablet", 1920, false, "PanelNoInternet")]
+        [InlineData("Unknown Tablet", 1920, true, "PanelNotSet")]
+        [InlineData("samsung SM-T280", 1280, true, "PanelNotCompatible")]
+        public void MenuShowsThePanelOfTheDetectionState(string model, int width, bool online, string panel)
         {
-            string device = SystemInfo.deviceModel;
-            SystemInfo.deviceModel = model;
+            var (device, screen) = (SystemInfo.deviceModel, (Screen.width, Screen.height));
+            (SystemInfo.deviceModel, Screen.width, Screen.height) = (model, width, width * 10 / 16);
+            AccountServer.online(online);
             try
             {
                 Game.start(NorvovelAppString.SHAPETOGETHER);
@@ -210,7 +213,8 @@ namespace Norvovel.Tests
             }
             finally
             {
-                SystemInfo.deviceModel = device;
+                (SystemInfo.deviceModel, (Screen.width, Screen.height)) = (device, screen);
+                AccountServer.online(false);
             }
         }
 

@@ -35,7 +35,7 @@ namespace Norvovel.Tests
             Game.start(app);
             Engine.Run(2.1f);
             Game.click("BtnUnlock");
-            Assert.Equal("Unlock", Engine.sceneName);
+            Assert.StartsWith("Unlock", Engine.sceneName);
         }
 
         [Fact]
@@ -67,6 +67,32 @@ namespace Norvovel.Tests
             Assert.Equal(next, asked);
             place(next[0]);
             Assert.NotEqual(next, asked);
+        }
+
+        [Fact]
+        public void UnknownSamsungUnlocksWithAReferenceTabletOfTheServerAndSavesItsCopy()
+        {
+            string device = SystemInfo.deviceModel;
+            SystemInfo.deviceModel = "samsung SM-T998";
+            AccountServer.online(true);
+            try
+            {
+                startAtUnlock();
+                Engine.Run(0.5f);
+                Assert.Equal("UnlockSamsung", Engine.sceneName);
+                Assert.Equal("Galaxy Tab A 10.1", Game.text("Galaxy Tab A 10.1"));
+                int from = AccountServer.lines.Length;
+                place('a');
+                for (int i = 0; i < 2; i++)
+                    place(asked[0]);
+                Assert.True(GameManager.isUnlocked);
+                AccountServer.waitFor(l => l == "device samsungsm-t998_copy_from_Galaxy Tab A 10.1 added", from);
+            }
+            finally
+            {
+                SystemInfo.deviceModel = device;
+                AccountServer.online(false);
+            }
         }
 
         [Theory]
