@@ -39,9 +39,11 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Clone(original, parent);
 
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => Instantiate(original, position, rotation, null);
+
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
         {
-            T clone = (T)Clone(original, null);
+            T clone = (T)Clone(original, parent);
             Transform t = clone is GameObject g ? g.transform : (clone as Component)?.transform;
             if (t != null) { t.position = position; t.rotation = rotation; }
             return clone;

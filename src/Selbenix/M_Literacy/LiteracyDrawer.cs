@@ -11,7 +11,7 @@ namespace Selbenix.M_Literacy
             {
                 gameObject.SetActive(true);
             }
-            else if (GameManager.environment == Environment.IMENEO)
+            else if (GameManager.environment != EnvironmentType.Production)
             {
                 gameObject.SetActive(true);
             }

@@ -143,7 +143,7 @@ namespace Selbenix.M_Literacy
 
         // Returns the colored grapheme with U capital or lowercase (<color> tag)
         // _grapheme items are sent in lowercase!
-        public static string getColoredGrapheme(string _grapheme, float _alpha = 1f)
+        public static string getColoredGrapheme(this string _grapheme, float _alpha = 1f)
         {
             StringBuilder stringBuilder = new StringBuilder();
             stringBuilder.Append("<color=#");
@@ -167,7 +167,7 @@ namespace Selbenix.M_Literacy
         //////////////////////////////////////////
 
         // Method to get the sound of the current phoneme sound of grapheme
-        public static string getPhonemeSoundOfGrapheme(string _grapheme)
+        public static string getPhonemeSoundOfGrapheme(this string _grapheme)
         {
             string phonemes;
 
@@ -198,12 +198,12 @@ namespace Selbenix.M_Literacy
             return phonemeSound;
         }
 
-        public static AudioClip getGraphemeAudioClip(string _grapheme)
+        public static AudioClip getGraphemeAudioClip(this string _grapheme)
         {
             return getPhonemeAudioClip(getPhonemeSoundOfGrapheme(_grapheme));
         }
 
-        public static AudioClip getPhonemeAudioClip(string _phonemeSound, bool _lookForFunnySound = false)
+        public static AudioClip getPhonemeAudioClip(this string _phonemeSound, bool _lookForFunnySound = false)
         {
             string currentLanguage = LocalizationManager.activityLanguage.ToString();
 

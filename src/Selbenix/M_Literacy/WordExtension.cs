@@ -314,6 +314,16 @@ namespace Selbenix.M_Literacy
         {
             return _word.tags.contains(GameManager.appName.ToString()+ "." + _tag, false);
         }
+
+        public static bool containsAllTags(this Word _word, IEnumerable<string> _tags)
+        {
+            return _tags.All(t => _word.containsTag(t));
+        }
+
+        public static bool containsAtLeastOneTag(this Word _word, IEnumerable<string> _tags)
+        {
+            return _tags.Any(t => _word.containsTag(t));
+        }
         #endregion
 
         #region IllustrationAlgorithms

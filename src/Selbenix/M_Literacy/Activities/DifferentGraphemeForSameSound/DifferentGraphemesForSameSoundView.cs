@@ -6,7 +6,6 @@ using System.Linq;
 using UnityEngine;
 
 using Selbenix.M_Localization.Core;
-using Selbenix.M_Literacy.Core;
 
 namespace Selbenix.M_Literacy.Activities.DifferentGraphemeForSameSound
 {

@@ -1,7 +1,5 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
-using Selbenix.M_Core.Libraries;
-using Selbenix.M_Literacy.Core;
 
 namespace Selbenix.M_Literacy.Activities.Write
 {

@@ -4,12 +4,9 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
-using Selbenix.M_Core;
-using Selbenix.M_Core.Libraries;
 using Selbenix.M_Localization;
 using Selbenix.M_Localization.Core;
 using Selbenix.M_Literacy;
-using Selbenix.M_Literacy.Core;
 
 namespace Selbenix.M_Literacy.Activities.Write
 {

@@ -10,7 +10,6 @@ using Selbenix.Framework;
 using Selbenix.M_Localization;
 
 using Selbenix.M_Literacy;
-using Selbenix.M_Literacy.Core;
 
 namespace Selbenix.M_Literacy.FreeActivities.Stamping
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Selbenix.M_Core.Libraries;
 
 namespace Selbenix.M_Literacy.Activities.Write.Grapheme
 {

@@ -6,9 +6,6 @@ using UnityEngine.EventSystems;
 using Selbenix.M_Localization;
 using Selbenix.M_Localization.Core;
 using Selbenix.M_Literacy;
-using Selbenix.M_Literacy.Core;
-using Selbenix.M_Core;
-using Selbenix.M_Core.Libraries;
 
 namespace Selbenix.M_Literacy.Activities.Write.WhereSound
 {

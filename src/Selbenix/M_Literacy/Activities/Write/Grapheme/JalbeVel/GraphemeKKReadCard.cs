@@ -2,8 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using Selbenix.M_Core;
-using Selbenix.M_Core.Libraries;
 
 namespace Selbenix.M_Literacy.Activities.Write.Grapheme.JalbeVel
 {

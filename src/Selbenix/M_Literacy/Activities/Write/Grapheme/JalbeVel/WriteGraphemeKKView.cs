@@ -3,8 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using Selbenix.M_Core;
-using Selbenix.M_Core.Libraries;
 using Selbenix.M_Localization;
 using Selbenix.M_Localization.Core;
 

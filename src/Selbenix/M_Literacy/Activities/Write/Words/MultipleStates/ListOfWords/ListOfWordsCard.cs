@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using Selbenix.M_Core;
 using Selbenix.M_Literacy;
 
 namespace Selbenix.M_Literacy.Activities.Write.Words.MultipleStates.ListOfWords

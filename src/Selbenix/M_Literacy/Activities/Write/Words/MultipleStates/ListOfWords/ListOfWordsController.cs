@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
-using Selbenix.M_Core.Libraries;
 using Selbenix.M_Localization;
 using Selbenix.M_Literacy;
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using Selbenix.M_Core.Libraries;
 
 namespace Selbenix.M_Literacy.Activities.Write.Words.MultipleStates.ListOfWords.JalbeVel
 {
