@@ -209,7 +209,7 @@ public static class ProgressionManager
 
 		Player selectedPlayer = players.Find(p => p.name.Equals(_playerName));
 
-		if (!selectedPlayer.name.Equals(string.Empty))
+		if (selectedPlayer != null && !selectedPlayer.name.Equals(string.Empty))
 		{
 			currentPlayer = selectedPlayer;
 			generateProgressionMainTags();
@@ -298,7 +298,7 @@ public static class ProgressionManager
 			initProgression();
 		}
 
-		updateCurrentPlayerProgression("z01.s01.a00");
+		updateCurrentPlayerProgression("z01.s01.a00", true);
 	}
 
 	public static string getCurrentProgressionTag()

@@ -18,7 +18,7 @@ namespace Play
     {
         /// <summary>Every scene name the game loads.</summary>
         public static readonly IEnumerable<string> names = System.Enum.GetNames(typeof(NorvovelScenes))
-            .Concat(System.Enum.GetNames(typeof(ApplicationScenes))).Concat(new[] { "DetectionTest", "AreaReading" });
+            .Concat(System.Enum.GetNames(typeof(ApplicationScenes))).Concat(new[] { "DetectionTest", "AreaReading" }).Concat(LiteracyScenes.names);
 
         public static bool build(string name)
         {
@@ -28,9 +28,10 @@ namespace Play
             {
                 case nameof(NorvovelScenes.Splashscreen): splashscreen(); break;
                 case nameof(ApplicationScenes.SplashscreenEnigma): Host.make("SplashscreenEnigma", typeof(SplashscreenEnigma), typeof(DetectionInitializer)); break;
-                case nameof(NorvovelScenes.Menu): menuDetection(); break;
+                case nameof(NorvovelScenes.Menu): menuDetection(); LiteracyScenes.lessonMenu(); break;
                 case "DetectionTest": detectionTest(); break;
                 case "AreaReading": areaReading(); break;
+                case "Sequencer": LiteracyScenes.sequencer(); break;
             }
             return true;
         }

@@ -30,6 +30,7 @@ namespace Selbenix.M_Literacy
                 case ActivityName.WhatIs: actType = ActivityPrefabType.WhatIs; break;
                 case ActivityName.WhatSound: actType = ActivityPrefabType.WhatSound; break;
                 case ActivityName.WhereSound: actType = ActivityPrefabType.WhereSound; break;
+                case ActivityName.NumberOfGraphemes: actType = ActivityPrefabType.NumberOfGraphemes; break;
                 default:
                     Debug.LogError(_name + " does not have type. Correct the switch by adding your activity name");
                     break;
@@ -141,6 +142,9 @@ namespace Selbenix.M_Literacy
                     break;
                 case ActivityName.WriteWord:
                     result = "txt-sequence-writewords";
+                    break;
+                case ActivityName.NumberOfGraphemes:
+                    result = "txt-sequence-numberofgraphemes";
                     break;
                 case ActivityName.DifferentGraphemesForSameSound:
                     result = "txt-sequence-differentgraphemesforsamesound";

@@ -69,6 +69,7 @@ namespace Selbenix.M_Literacy.Sequencer
             }
             else
             {
+                ProgressionManager.updateCurrentPlayerProgression(ZonesManager.getTag(view.model.fakeProgression.indexZone, view.model.fakeProgression.indexSequence + 1) + ".a00");
                 view.updateView(_end: true);
             }
         }

@@ -47,7 +47,7 @@ namespace Selbenix.M_Literacy.Sequencer
 
         public void updateModel(int _index)
         {
-            if (currentIndexActivity < 0 || currentIndexActivity >= activities.Count()) { throw new IndexOutOfRangeException("Index available between 0 and activities.Count"); }
+            if (_index < 0 || _index >= activities.Count()) { throw new IndexOutOfRangeException("Index available between 0 and activities.Count"); }
             currentIndexActivity = _index;
         }
         public bool isSequenceEnded() { return (currentIndexActivity + 1 >= activities.Count()); }

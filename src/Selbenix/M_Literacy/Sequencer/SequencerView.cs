@@ -70,6 +70,7 @@ namespace Selbenix.M_Literacy.Sequencer
         public void forceStopActivity()
         {
             currentPrefabActivity.GetComponent<ActivityController>().onActivityEnd -= triggerOnActivityEnd;
+            currentPrefabActivity.GetComponent<ActivityController>().triggerDestroy();
             currentPrefabActivity.SetActive(false);
             cleanDisplay();
         }

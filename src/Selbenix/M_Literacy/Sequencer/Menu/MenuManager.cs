@@ -93,9 +93,9 @@ namespace Selbenix.M_Literacy.Sequencer.Menu
             {
                 MenuCard card = Instantiate(prefabMenuCard, spawnMenuCards);
                 card.onClick += triggerOnClickMenuCard;
-                // Every card starts as Done. The intro then marks card 0 as Current, and
-                // switchActivity and displayMenu rely on finding that Current card.
-                card.initCard(getActivityName(a), index, ActivityStatus.Done);
+                // Every card starts as NotDone, so it can be clicked. The intro then marks card 0 as
+                // Current, and switchActivity and displayMenu rely on finding that Current card.
+                card.initCard(getActivityName(a), index, ActivityStatus.NotDone);
                 card.gameObject.SetActive(true);
                 cards.Add(card);
                 index++;

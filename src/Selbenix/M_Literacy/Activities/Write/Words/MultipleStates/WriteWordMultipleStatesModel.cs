@@ -26,7 +26,7 @@ namespace Selbenix.M_Literacy.Activities.Write.Words.MultipleStates
         {
             base.setWordsToFind();
 
-            Progression sequencer = GameObject.FindObjectOfType<Selbenix.M_Literacy.Sequencer.SequencerModel>().fakeProgression;
+            Progression sequencer = progression;
 
             muchTheSameWords.Clear();
             List<ElementToFind> invalidElementsToFind = new List<ElementToFind>();
