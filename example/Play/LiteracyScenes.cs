@@ -25,10 +25,11 @@ namespace Play
 
         #region Lesson menu
 
-        /// <summary>One button a sequence of the app's lesson tree (BtnSequenceZ01S01, ...): it hands its sequence to the launcher and opens the Sequencer.</summary>
+        /// <summary>The words and one button a sequence of the app's lesson tree (BtnSequenceZ01S01, ...): it hands its sequence to the launcher and opens the Sequencer.</summary>
         public static void lessonMenu()
         {
             Host.make("SequenceLauncher", typeof(SequenceLauncher));
+            Host.make("WordsManager", typeof(WordsManager));
             Transform canvas = Host.place(Host.make("LessonCanvas", typeof(Canvas), typeof(GraphicRaycaster)), null, 960, 600, 1920, 1200).transform;
             var zones = UnityEngine.Resources.LoadAll<TextAsset>("Zones/" + Host.app).Select(t => JsonUtility.FromJson<Zone>(t.text));
             foreach (Zone zone in zones)

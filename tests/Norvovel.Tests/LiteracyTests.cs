@@ -1,0 +1,206 @@
+// Jobs D1 to D4: a lesson's sequence started from the lesson menu plays its activities to the
+// congratulations and saves the progression; players keep their own progression; the simulator runs one
+// activity alone; the words, rules, sounds and colours the activities rest on.
+using System;
+using System.Linq;
+using Play;
+using Selbenix.M_Literacy;
+using Selbenix.M_Literacy.Activities.Discovery;
+using Selbenix.M_Literacy.Sequencer;
+using Selbenix.M_Literacy.Sequencer.Menu;
+using Selbenix.M_Localization;
+using UnityEngine;
+using Xunit;
+
+namespace Norvovel.Tests
+{
+    public class LiteracyTests
+    {
+        #region Helpers
+
+        /// <summary>A letter app unlocked at its lesson menu, with the progression read from the fresh settings.</summary>
+        private static void startAtLessonMenu()
+        {
+            Game.start(setup: () => PlayerPrefs.SetInt("PlayerPrefsAppLockStatus", 1));
+            Engine.Run(2.1f);
+            ProgressionManager.initProgression(true);
+        }
+
+        private static bool congratulated => GameObject.Find("PanelCongrats") != null;
+
+        /// <summary>Plays for up to 120 s, clicking the card of the word the running Discovery activity asks for.</summary>
+        private static void answerUntil(Func<bool> done)
+        {
+            for (float t = 0; t < 120 && !done(); t += 0.5f)
+            {
+                Engine.Run(0.5f);
+                var view = UnityEngine.Object.FindObjectOfType<DiscoveryView>();
+                var card = view?.GetComponentsInChildren<DiscoveryCard>().FirstOrDefault(c => view.model.wordToFind != null && c.word == view.model.wordToFind.word);
+                if (card != null) Host.click(card.name);
+            }
+        }
+
+        private static int logged(string entry) => Array.IndexOf(Engine.log.ToArray(), entry);
+
+        #endregion
+
+        #region D1 sequence
+
+        [Fact]
+        public void SequencePlaysItsActivitiesThenCongratulatesAndOpensTheNextSequence()
+        {
+            startAtLessonMenu();
+            Assert.False(WordsManager.words.First(w => w.value == "map").isUnlocked());
+            Assert.True(Host.click("BtnSequenceZ01S01"));
+            Engine.Frame();
+            Assert.Equal("Sequencer", Engine.sceneName);
+
+            answerUntil(() => congratulated);
+
+            Assert.True(congratulated);
+            Assert.True(logged("clip LetsDiscoverSpecialWords_en_GB") < logged("clip LetsDiscoverWords_en_GB"));
+            Assert.True(logged("clip CongratulationsFinishedPart_en_GB") > logged("clip LetsDiscoverWords_en_GB"));
+            Assert.Null(GameObject.Find("Menu"));
+            Assert.Contains("\"currentSequence\":\"s02\"", PlayerPrefs.GetString("lilreader_progression"));
+            Assert.True(WordsManager.words.First(w => w.value == "map").isUnlocked());
+        }
+
+        [Fact]
+        public void MenuCardOfALaterActivityStopsTheRunningOneAndStartsIt()
+        {
+            startAtLessonMenu();
+            Host.click("BtnSequenceZ01S01");
+            Engine.Frame();
+            Engine.Run(4.5f);
+            var sightWords = UnityEngine.Object.FindObjectOfType<DiscoveryView>();
+            Assert.NotNull(sightWords);
+            Host.click("BtnOpenMenu");
+            Engine.Run(2.1f);
+
+            UnityEngine.Object.FindObjectsOfType<MenuCard>().First(c => c.indexActivity == 1).OnPointerClick(null);
+            Engine.Run(6f);
+
+            Assert.True(sightWords == null);
+            Assert.Equal(ActivityStatus.Current, UnityEngine.Object.FindObjectsOfType<MenuCard>().First(c => c.indexActivity == 1).status);
+            Assert.True(logged("clip LetsDiscoverWords_en_GB") >= 0);
+            Assert.Throws<IndexOutOfRangeException>(() => UnityEngine.Object.FindObjectOfType<SequencerModel>().updateModel(2));
+        }
+
+        [Fact]
+        public void WrongCardPlaysTheErrorAndTheActivityWaitsForTheGoodOne()
+        {
+            startAtLessonMenu();
+            Host.click("BtnSequenceZ01S01");
+            Engine.Frame();
+            Engine.Run(20f);
+            var view = UnityEngine.Object.FindObjectOfType<DiscoveryView>();
+            var asked = view.model.wordToFind;
+            var wrong = view.GetComponentsInChildren<DiscoveryCard>().First(c => c.word != asked.word);
+
+            Host.click(wrong.name);
+            Engine.Run(8f);
+
+            Assert.Contains("anim " + wrong.name + " triggerError", Engine.log);
+            Assert.Same(asked, view.model.wordToFind);
+            Assert.False(asked.found);
+            answerUntil(() => asked.found);
+            Assert.True(asked.found);
+        }
+
+        #endregion
+
+        #region D2 players
+
+        [Fact]
+        public void PlayersKeepTheirOwnProgressionInTheSettings()
+        {
+            startAtLessonMenu();
+            Assert.True(ProgressionManager.addPlayer("Ann"));
+            Assert.False(ProgressionManager.addPlayer("Ann"));
+            ProgressionManager.setCurrentPlayer("Ann");
+            ProgressionManager.updateCurrentPlayerProgression("z01.s02.a00");
+            ProgressionManager.updateCurrentPlayerProgression("z01.s01.a01");
+
+            ProgressionManager.initProgression(true);
+            ProgressionManager.setCurrentPlayer("Ann");
+            Assert.Equal("z01.s02.a00", ProgressionManager.getCurrentProgressionTag());
+            Assert.Equal(new[] { "z01.s01", "z01.s02" }, ProgressionManager.getProgressionMainTags());
+            ProgressionManager.setCurrentPlayer("PlayerOne");
+            Assert.Equal(new[] { "z01.s01" }, ProgressionManager.getProgressionMainTags());
+        }
+
+        [Fact]
+        public void ResetGoesBackToTheStartAndAnUnknownPlayerChangesNothing()
+        {
+            startAtLessonMenu();
+            ProgressionManager.updateCurrentPlayerProgression("z01.s02.a00");
+
+            ProgressionManager.setCurrentPlayer("Nobody");
+            Assert.Equal("PlayerOne", ProgressionManager.getCurrentPlayerName());
+            ProgressionManager.resetCurrentPlayerProgression();
+
+            Assert.Equal("z01.s01.a00", ProgressionManager.getCurrentProgressionTag());
+            Assert.Contains("\"currentSequence\":\"s01\"", PlayerPrefs.GetString("lilreader_progression"));
+        }
+
+        #endregion
+
+        #region D3 simulator
+
+        [Fact]
+        public void SimulatorRunsThePickedActivityAloneAndReportsOneWithoutPrefab()
+        {
+            typeof(SequenceLauncher).GetProperty("currentSequence").SetValue(null, null); // no sequence chosen in this run
+            Game.start(scene: "Sequencer");
+            Assert.NotNull(GameObject.Find("PanelSimulation"));
+            Assert.Null(GameObject.Find("PanelSequencer"));
+
+            Assert.True(Host.type("DropdownActivity", "WhatIs"));
+            Host.click("BtnStart");
+            Assert.Equal("- The activity WhatIs is not available yet\n", GameObject.Find("TxtMessage").GetComponent<UnityEngine.UI.Text>().text);
+
+            Host.type("DropdownActivity", "Vocabulary");
+            Host.click("BtnStart");
+            Engine.Run(1f);
+            Assert.Null(GameObject.Find("PanelData"));
+            Assert.Equal(ActivityPrefabType.Vocabulary, UnityEngine.Object.FindObjectOfType<DiscoveryView>().prefabType);
+            answerUntil(() => GameObject.Find("PanelData") != null);
+            Assert.NotNull(GameObject.Find("PanelData"));
+            Assert.Null(UnityEngine.Object.FindObjectOfType<DiscoveryView>());
+        }
+
+        #endregion
+
+        #region D4 words and rules
+
+        [Fact]
+        public void WordsFollowTheLanguageAndTheRulesOfAnActivity()
+        {
+            startAtLessonMenu();
+            Assert.Equal(7, WordsManager.words.Count());
+            Rule tag(string name, string t) => new Rule { name = name, tagsToLookAt = { t } };
+
+            Assert.Equal(new[] { "cat", "hat" }, WordsManager.words.filterByRules(new[] { tag("ContainsAtLeastOneTag", "z01.s01.vocabulary") }).Select(w => w.value));
+            Assert.Equal(new[] { "cat", "hat", "red" }, WordsManager.words.filterByRules(new[] { tag("ContainsAllTags", "z01.s01.vocabulary"), tag("ContainsAtLeastOneTag", "z01.s02.sw") }).Select(w => w.value));
+            Assert.Equal(7, WordsManager.words.filterByRules(new Rule[0]).Count());
+
+            LocalizationManager.changeMainLanguage(LanguageCode.fr_FR);
+            Assert.Equal(new[] { "chat", "rat" }, WordsManager.words.Select(w => w.value));
+        }
+
+        [Fact]
+        public void GraphemesGetTheAppsColoursAndSoundsAndActivitiesTheirPrefabAndName()
+        {
+            startAtLessonMenu();
+            Assert.Equal("<color=#E82118FF>A</color>", "a".getColoredGrapheme());
+            Assert.Equal("<color=#3A6AC0FF>T</color>", "t".getColoredGrapheme());
+            Assert.Equal("a-son_en_GB", "a".getGraphemeAudioClip().name);
+            Assert.Equal("cat_en_GB", WordsManager.words.First().getAudioClip().name);
+
+            Assert.Equal(ActivityPrefabType.NumberOfGraphemes, ActivityName.NumberOfGraphemes.getActivityPrefabType());
+            Assert.Equal("How many sounds?", new Activity { name = "NumberOfGraphemes" }.getDisplayName());
+        }
+
+        #endregion
+    }
+}
