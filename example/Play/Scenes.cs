@@ -23,7 +23,7 @@ namespace Play
     {
         /// <summary>Every scene name the game loads.</summary>
         public static readonly IEnumerable<string> names = System.Enum.GetNames(typeof(NorvovelScenes))
-            .Concat(System.Enum.GetNames(typeof(ApplicationScenes))).Concat(new[] { "DetectionTest", "AreaReading" });
+            .Concat(System.Enum.GetNames(typeof(ApplicationScenes))).Concat(new[] { "DetectionTest", "AreaReading" }).Concat(LiteracyScenes.names);
 
         public static bool build(string name)
         {
@@ -34,7 +34,7 @@ namespace Play
             {
                 case nameof(NorvovelScenes.Splashscreen): splashscreen(); godMode(); break;
                 case nameof(NorvovelScenes.PreMenu): preMenu(); break;
-                case nameof(NorvovelScenes.Menu): menu(); menuDetection(); break;
+                case nameof(NorvovelScenes.Menu): menu(); menuDetection(); LiteracyScenes.lessonMenu(); break;
                 case nameof(NorvovelScenes.Settings): settings(); break;
                 case nameof(NorvovelScenes.Help): help(); break;
                 case nameof(NorvovelScenes.Unlock): unlock(); break;
@@ -43,6 +43,7 @@ namespace Play
                 case "DetectionTest": detectionTest(); break;
                 case "AreaReading": areaReading(); break;
                 case nameof(NorvovelScenes.SignIn): SignInScene.build(); break;
+                case "Sequencer": LiteracyScenes.sequencer(); break;
             }
             return true;
         }
