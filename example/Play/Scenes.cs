@@ -28,7 +28,12 @@ namespace Play
             {
                 case nameof(NorvovelScenes.Splashscreen): splashscreen(); break;
                 case nameof(ApplicationScenes.SplashscreenEnigma): Host.make("SplashscreenEnigma", typeof(SplashscreenEnigma), typeof(DetectionInitializer)); break;
-                case nameof(NorvovelScenes.Menu): menuDetection(); break;
+                case nameof(NorvovelScenes.Menu): menuDetection(); EnigmaScenes.menu(); break;
+                case nameof(ApplicationScenes.FunnyFaces): EnigmaScenes.funnyFaces(); break;
+                case nameof(ApplicationScenes.HungryForShapes): EnigmaScenes.hungryForShapes(); break;
+                case nameof(ApplicationScenes.TrainOfShapes): EnigmaScenes.trainOfShapes(); break;
+                case nameof(ApplicationScenes.RememberTheSequence): EnigmaScenes.rememberTheSequence(); break;
+                case nameof(ApplicationScenes.FourPlayersGame): EnigmaScenes.fourPlayersGame(); break;
                 case "DetectionTest": detectionTest(); break;
                 case "AreaReading": areaReading(); break;
             }

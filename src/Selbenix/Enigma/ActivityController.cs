@@ -77,10 +77,7 @@ namespace Selbenix.Enigma
             HookOnViewUpdate();
             if (ActivityModel.IsActivityEnded)
             {
-                CanDetectInputs = false;
-                onActivityEnd?.Invoke();
-
-                ActivityView.TriggerEnd();
+                EndActivity();
             }
             else
             {
@@ -88,6 +85,14 @@ namespace Selbenix.Enigma
             }
         }
         protected virtual void HookOnViewUpdate() { }
+
+        protected void EndActivity()
+        {
+            CanDetectInputs = false;
+            onActivityEnd?.Invoke();
+
+            ActivityView.TriggerEnd();
+        }
 
         // DETECT INPUTS
         protected void HandleDetectInput() => CanDetectInputs = true;

@@ -12,7 +12,7 @@ namespace Selbenix.Enigma
             controller.InitController();
         }
 
-        private void OnDestroy()
+        private void OnDisable()
         {
             controller.TriggerDestroy();
         }

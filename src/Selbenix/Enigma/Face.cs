@@ -2,7 +2,7 @@ using UnityEngine;
 
 namespace Selbenix.Enigma
 {
-    public struct Face
+    public class Face
     {
         #region Face
         public string stringEyesOpen;

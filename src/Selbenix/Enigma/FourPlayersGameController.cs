@@ -30,10 +30,13 @@ namespace Selbenix.Enigma
         {
 
         }
+        protected override void HookOnViewUpdate()
+        {
+            if (Model.IsActivityEnded) Model.SetWinners();
+        }
         protected override void HookOnViewEnd()
         {
             base.HookOnViewEnd();
-            Model.SetWinners();
             Model.ResetEndGame();
         }
 

@@ -62,6 +62,7 @@ namespace Selbenix.Enigma
 				true);
 
 			if (Model.IsColorFound && Model.IsShapeFound) {
+				CanDetectInputs = false;
 				HandleGoodAnswer ();
 			}
 		}
@@ -101,8 +102,8 @@ namespace Selbenix.Enigma
 
 		protected override void OnPieceRead (IDetectionHandler zone, AbstractPiece piece)
 		{
-			if (Model.IterationIndex < Model.NumberMaxIterations 
-				&& CanDetectInputs 
+			if (CanDetectInputs 
+				&& Model.IterationIndex < Model.NumberMaxIterations 
 				&& piece is LetterPiece) {
 				SimpleDetectionHandler detectionZone = zone as SimpleDetectionHandler;
 				int indexPlayer = View.PlayerComponents.Find(p => p.stampBox.detectionHandler == detectionZone).indexPlayer;

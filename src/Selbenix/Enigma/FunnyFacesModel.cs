@@ -47,6 +47,7 @@ namespace Selbenix.Enigma
         public override bool IsActivityEnded { get { return IterationIndex >= NumberMaxIterations; } }
 
 		protected override void HookInitModel () {	
+			base.HookInitModel ();
             combinationToFindInitializer.LettersLibrary = IsEasyModeOn.CurrentPlayerPref ? EasyLettersLibrary : AllLettersLibrary;
             combinationToFindInitializer.ShapesLibrary = IsEasyModeOn.CurrentPlayerPref ? EasyShapesLibrary : AllShapesLibrary;
 			combinationToFindInitializer.Initialize (CombinationToFind);

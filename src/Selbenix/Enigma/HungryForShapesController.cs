@@ -36,9 +36,13 @@ namespace Selbenix.Enigma
 			Model = ActivityModel as HungryForShapesModel;
 		}
 
+		protected override void HookOnViewUpdate ()
+		{
+			if (Model.IsActivityEnded) Model.SetWinners ();
+		}
+
 		protected override void HookOnViewEnd ()
 		{
-			Model.SetWinners ();
 			Model.ResetEndGame ();
 		}
 
@@ -89,8 +93,8 @@ namespace Selbenix.Enigma
 
 		protected override void OnPieceRead (IDetectionHandler zone, AbstractPiece piece)
 		{
-			if (Model.IterationIndex < Model.NumberMaxIterations 
-				&& CanDetectInputs 
+			if (CanDetectInputs 
+				&& Model.IterationIndex < Model.NumberMaxIterations 
 				&& zone != null
 				&& piece is LetterPiece) {
 				EnigmaLetter piecePlayer = Model.AllLettersLibrary.GetEnigmaLetter(piece.id);

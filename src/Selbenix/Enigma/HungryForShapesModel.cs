@@ -101,6 +101,7 @@ namespace Selbenix.Enigma
 
         protected override void HookInitModel()
         {
+            base.HookInitModel();
             ShapesToFindLibrary = IsEasyModeOn.CurrentPlayerPref ? EasyShapesLibrary : AllShapesLibrary;
             ShapeToFind = ShapesToFindLibrary.Shapes.Get();
         }

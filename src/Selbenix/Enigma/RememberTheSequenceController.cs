@@ -96,6 +96,8 @@ namespace Selbenix.Enigma
 
 		private void EvaluateReproduction(IEnumerable<MemoryComponent> model, IEnumerable<MemoryComponent> reproduction)
 		{
+			Model.HasModelPlayerWon.boolean = false;
+			Model.HasReproductionPlayerWon.boolean = true;
 			if (model.Count() == reproduction.Count())
 			{
 				for (int i = 0, count = model.Count(); i < count; i++)

@@ -49,6 +49,7 @@ namespace Selbenix.Enigma
             {
                 Model.FoundFunnyFace = Model.FunnyFaceWagonComponentToFind.funnyFace;
                 Model.FunnyFaceWagonComponentToFind.validatedElement.IsValid = true;
+                CanDetectInputs = false;
                 HandleGoodAnswer();
             }
         }
@@ -168,7 +169,7 @@ namespace Selbenix.Enigma
 
             if (Model.IsActivityEnded)
             {
-                View.TriggerEnd();
+                EndActivity();
             }
         }
 

@@ -140,6 +140,7 @@ namespace Selbenix.Enigma
             combinationToFindInitializer.LettersLibrary = IsEasyModeOn.CurrentPlayerPref ? EasyLettersLibrary : AllLettersLibrary;
             combinationToFindInitializer.ShapesLibrary = IsEasyModeOn.CurrentPlayerPref ? EasyShapesLibrary : AllShapesLibrary;
             helpManager.Library = AllLettersLibrary;
+            rectTransformElementsDetector.StartDetection();
 
             foreach (var item in funnyFacesComponents)
             {
