@@ -23,10 +23,10 @@ namespace Play
 {
     public static class EnigmaScenes
     {
-        public static readonly string[] shapes = { "circle", "oval", "square", "rectangle", "triangle", "diamond", "pentagon", "hexagon" };
+        private static readonly string[] shapes = { "circle", "oval", "square", "rectangle", "triangle", "diamond", "pentagon", "hexagon" };
 
         /// <summary>The colour pieces and their tint (shown by `show` after the sprite).</summary>
-        public static readonly (string id, Color color)[] colors =
+        private static readonly (string id, Color color)[] colors =
         {
             ("red", new Color(1, 0, 0)), ("green", new Color(0, 1, 0)), ("blue", new Color(0, 0, 1)), ("yellow", new Color(1, 1, 0)),
             ("orange", new Color(1, 0.5f, 0)), ("purple", new Color(0.5f, 0, 0.5f)), ("pink", new Color(1, 0.5f, 0.75f)), ("brown", new Color(0.5f, 0.25f, 0)),
@@ -42,7 +42,7 @@ namespace Play
             if (Host.app != NorvovelAppString.SHAPETOGETHER) return;
             var root = Host.make("MenuGames");
             float x = 360;
-            foreach (string game in Enum.GetNames(typeof(ApplicationScenes)).Skip(1))
+            foreach (string game in Enum.GetNames(typeof(ApplicationScenes)).Where(s => s != nameof(ApplicationScenes.SplashscreenEnigma)))
             {
                 sceneButton(root.transform, "Btn" + game, game, x, 600);
                 x += 300;
@@ -69,7 +69,7 @@ namespace Play
             var model = game.AddComponent<FunnyFacesModel>();
             var view = game.AddComponent<FunnyFacesView>();
             var controller = game.AddComponent<FunnyFacesController>();
-            letterSequence(model, view, assets, 3, players(canvas, game, PositionInActivity.Left, PositionInActivity.Right));
+            letterSequence(model, view, assets, 3, players(game, PositionInActivity.Left, PositionInActivity.Right));
             Host.set(model, "indexPlayerTutoColor", 1);
             Host.set(model, "indexPlayerTutoSolid", 2);
             Host.set(model, "handFaceDuration", 1f);
@@ -90,7 +90,7 @@ namespace Play
             var model = game.AddComponent<HungryForShapesModel>();
             var view = game.AddComponent<HungryForShapesView>();
             var controller = game.AddComponent<HungryForShapesController>();
-            var players = EnigmaScenes.players(canvas, game, PositionInActivity.Left, PositionInActivity.Right);
+            var players = EnigmaScenes.players(game, PositionInActivity.Left, PositionInActivity.Right);
             letterSequence(model, view, assets, 3, players);
             Host.set(model, "indexOutlinePlayer", 1);
             Host.set(model, "indexSolidPlayer", 2);
@@ -124,7 +124,7 @@ namespace Play
             var model = game.AddComponent<TrainOfShapesModel>();
             var view = game.AddComponent<TrainOfShapesView>();
             var controller = game.AddComponent<TrainOfShapesController>();
-            letterSequence(model, view, assets, 3, players(canvas, game, PositionInActivity.Left, PositionInActivity.Right));
+            letterSequence(model, view, assets, 3, players(game, PositionInActivity.Left, PositionInActivity.Right));
             Host.set(model, "indexPlayerTutoColor", 1);
             Host.set(model, "indexPlayerTutoSolid", 2);
             Host.set(model, "lightFlashingDuration", 2f);
@@ -222,7 +222,7 @@ namespace Play
             var model = game.AddComponent<FourPlayersGameModel>();
             var view = game.AddComponent<FourPlayersGameView>();
             var controller = game.AddComponent<FourPlayersGameController>();
-            List<PlayerComponent> players = EnigmaScenes.players(canvas, game, positions);
+            List<PlayerComponent> players = EnigmaScenes.players(game, positions);
             letterSequence(model, view, assets, 3, players);
             Host.set(model, "numberMaxValidations", 2);
             Host.set(model, "unlockDuration", 1f);
@@ -246,7 +246,8 @@ namespace Play
                 flags.Add((positions[2 * index - 2], t.HasPlayer1Won));
                 flags.Add((positions[2 * index - 1], t.HasPlayer2Won));
                 var keys = Host.get<Keys>(view, "keysTeam" + index);
-                Host.set(keys, "imgKeys", Enumerable.Range(1, 2).Select(i => add<Image>(keys.transform, "Key" + index + i, 0, 0, 50, 50)).ToArray());
+                Host.set(keys, "imgKeys", Enumerable.Range(1, 2).Select(i => inactive(add<Image>(keys.transform, "Key" + index + i, index == 1 ? 600 : 1320, 300 + 100 * i, 50, 50))).ToArray());
+                foreach (Image key in keys.GetComponentsInChildren<Image>(true)) key.sprite = sprite("key");
             }
             Host.set(view, "endGamePanel", endPanel(canvas, positions, flags.ToArray()));
             launch(game, controller);
@@ -355,7 +356,7 @@ namespace Play
         }
 
         /// <summary>A player for each place, numbered from 1: a stamp box (StampBoxLeft...) and a character beside it.</summary>
-        private static List<PlayerComponent> players(Transform canvas, GameObject game, params PositionInActivity[] positions) =>
+        private static List<PlayerComponent> players(GameObject game, params PositionInActivity[] positions) =>
             positions.Select((position, i) =>
             {
                 Vector2 at = place(position);
