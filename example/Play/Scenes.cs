@@ -34,12 +34,17 @@ namespace Play
             {
                 case nameof(NorvovelScenes.Splashscreen): splashscreen(); godMode(); break;
                 case nameof(NorvovelScenes.PreMenu): preMenu(); break;
-                case nameof(NorvovelScenes.Menu): menu(); menuDetection(); LiteracyScenes.lessonMenu(); break;
+                case nameof(NorvovelScenes.Menu): menu(); menuDetection(); LiteracyScenes.lessonMenu(); EnigmaScenes.menu(); break;
                 case nameof(NorvovelScenes.Settings): settings(); break;
                 case nameof(NorvovelScenes.Help): help(); break;
                 case nameof(NorvovelScenes.Unlock): unlock(); break;
                 case nameof(NorvovelScenes.UnlockSamsung): unlockSamsung(); break;
                 case nameof(ApplicationScenes.SplashscreenEnigma): Host.make("SplashscreenEnigma", typeof(SplashscreenEnigma), typeof(DetectionInitializer)); break;
+                case nameof(ApplicationScenes.FunnyFaces): EnigmaScenes.funnyFaces(); break;
+                case nameof(ApplicationScenes.HungryForShapes): EnigmaScenes.hungryForShapes(); break;
+                case nameof(ApplicationScenes.TrainOfShapes): EnigmaScenes.trainOfShapes(); break;
+                case nameof(ApplicationScenes.RememberTheSequence): EnigmaScenes.rememberTheSequence(); break;
+                case nameof(ApplicationScenes.FourPlayersGame): EnigmaScenes.fourPlayersGame(); break;
                 case "DetectionTest": detectionTest(); break;
                 case "AreaReading": areaReading(); break;
                 case nameof(NorvovelScenes.SignIn): SignInScene.build(); break;
