@@ -205,8 +205,8 @@ namespace Play
             Host.set(view, "reproductionImagesAnimated", Enumerable.Range(1, 3).Select(i => inactive(add<NorvovelImage>(game.transform, "ReproductionAnimated" + i, 360 + 600 * (i - 1), 300, 100, 100))).ToList());
             var bubble = Host.get<ImageWithState>(view, "tutoBubbleImageWithState");
             bubble.gameObject.AddComponent<NorvovelImage>();
-            Host.set(bubble, "_spriteIdle", sprite("bubbleIdle"));
-            Host.set(bubble, "_spriteAnimated", sprite("bubbleAnimated"));
+            Host.set(bubble, "_spriteIdle", Host.sprite("bubbleIdle"));
+            Host.set(bubble, "_spriteAnimated", Host.sprite("bubbleAnimated"));
             var sunshade = Host.get<SunshadeMask>(view, "sunshadeMask");
             Host.set(sunshade, "triggerOpenSunshade", "triggerOpen");
             Host.set(sunshade, "triggerCloseSunshade", "triggerClose");
@@ -247,7 +247,7 @@ namespace Play
                 flags.Add((positions[2 * index - 1], t.HasPlayer2Won));
                 var keys = Host.get<Keys>(view, "keysTeam" + index);
                 Host.set(keys, "imgKeys", Enumerable.Range(1, 2).Select(i => inactive(add<Image>(keys.transform, "Key" + index + i, index == 1 ? 600 : 1320, 300 + 100 * i, 50, 50))).ToArray());
-                foreach (Image key in keys.GetComponentsInChildren<Image>(true)) key.sprite = sprite("key");
+                foreach (Image key in keys.GetComponentsInChildren<Image>(true)) key.sprite = Host.sprite("key");
             }
             Host.set(view, "endGamePanel", endPanel(canvas, positions, flags.ToArray()));
             launch(game, controller);
@@ -276,15 +276,15 @@ namespace Play
             var letters = new List<EnigmaLetter>();
             foreach (Shape shape in a.shapes)
             {
-                letters.Add(asset<EnigmaSolid>(shape.ShapeName, ("id", shape.ShapeName), ("sprite", sprite(shape.ShapeName)), ("shape", shape)));
-                letters.Add(asset<EnigmaOutline>(shape.ShapeName + "_line", ("id", shape.ShapeName + "_line"), ("sprite", sprite(shape.ShapeName + "_line")), ("shape", shape)));
+                letters.Add(asset<EnigmaSolid>(shape.ShapeName, ("id", shape.ShapeName), ("sprite", Host.sprite(shape.ShapeName)), ("shape", shape)));
+                letters.Add(asset<EnigmaOutline>(shape.ShapeName + "_line", ("id", shape.ShapeName + "_line"), ("sprite", Host.sprite(shape.ShapeName + "_line")), ("shape", shape)));
             }
-            letters.AddRange(colors.Select(c => asset<EnigmaColor>(c.id, ("id", c.id), ("sprite", sprite(c.id)), ("color", c.color))));
+            letters.AddRange(colors.Select(c => asset<EnigmaColor>(c.id, ("id", c.id), ("sprite", Host.sprite(c.id)), ("color", c.color))));
             a.letters = asset<EnigmaLettersLibrary>("EnigmaLettersLibrary", ("enigmaLetters", letters.ToArray()));
             a.shapesLibrary = asset<ShapesLibrary>("ShapesLibrary", ("shapes", a.shapes));
             a.tutorial = asset<BooleanPlayerPref>("IsTutorialOn", ("key", "enigma_tutorial_on"), ("defaultValue", true));
             a.easy = asset<BooleanPlayerPref>("IsEasyModeOn", ("key", "enigma_easy_mode_on"), ("defaultValue", false));
-            a.characters = characters.Select(c => asset<Character>(c, ("mainSprite", sprite(c)), ("endGameSprite", sprite(c + "_end")),
+            a.characters = characters.Select(c => asset<Character>(c, ("mainSprite", Host.sprite(c)), ("endGameSprite", Host.sprite(c + "_end")),
                 ("controller", new AnimatorOverrideController { name = c }))).ToArray();
             a.mouths = a.shapes.Select(s => asset<MonsterMouth>("mouth_" + s.ShapeName, ("mouthShape", s), ("mouthId", "mouth_" + s.ShapeName))).ToArray();
             a.spinach = a.shapes.Select(s => asset<SpinachAnimation>("spinach_" + s.ShapeName, ("shape", s), ("triggerAnimation", "trigger_" + s.ShapeName))).ToArray();
@@ -461,14 +461,6 @@ namespace Play
 
         private static AudioClip clip(string name) => new AudioClip { name = name };
 
-        /// <summary>A blank sprite of that name (the editor's art is not part of the project).</summary>
-        private static Sprite sprite(string name)
-        {
-            Sprite s = Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), new Vector2(0.5f, 0.5f));
-            s.name = name;
-            return s;
-        }
-
         private static T add<T>(Transform parent, string name, float x, float y, float w, float h, bool fillRefs = true) where T : Component
         {
             var component = Host.place(Host.make(name), parent, x, y, w, h).AddComponent<T>();
@@ -492,7 +484,7 @@ namespace Play
                     else if (typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract)
                         f.SetValue(component, fill(Host.place(Host.make(name), component.transform, at.x, at.y, 100, 100).AddComponent(ft)));
                     else if (ft == typeof(GameObject)) f.SetValue(component, Host.place(Host.make(name), component.transform, at.x, at.y, 100, 100));
-                    else if (ft == typeof(Sprite)) f.SetValue(component, sprite(name));
+                    else if (ft == typeof(Sprite)) f.SetValue(component, Host.sprite(name));
                     else if (ft == typeof(AudioClip)) f.SetValue(component, clip(name));
                 }
             return component;

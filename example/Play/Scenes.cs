@@ -39,7 +39,7 @@ namespace Play
                 case nameof(NorvovelScenes.Help): help(); break;
                 case nameof(NorvovelScenes.Unlock): unlock(); break;
                 case nameof(NorvovelScenes.UnlockSamsung): unlockSamsung(); break;
-                case nameof(ApplicationScenes.SplashscreenEnigma): Host.make("SplashscreenEnigma", typeof(SplashscreenEnigma), typeof(DetectionInitializer)); break;
+                case nameof(ApplicationScenes.SplashscreenEnigma): Host.make("SplashscreenEnigma", typeof(SplashscreenEnigma), typeof(DetectionInitializer)); localization(); break;
                 case nameof(ApplicationScenes.FunnyFaces): EnigmaScenes.funnyFaces(); break;
                 case nameof(ApplicationScenes.HungryForShapes): EnigmaScenes.hungryForShapes(); break;
                 case nameof(ApplicationScenes.TrainOfShapes): EnigmaScenes.trainOfShapes(); break;

@@ -186,7 +186,7 @@ namespace Norvovel.Tests
                 open<HungryForShapesController>("HungryForShapes");
                 Engine.Run(1);
                 place("circle", LEFT, BOTTOM);
-                Assert.DoesNotContain("[exception]", output.ToString());
+                Assert.True(!output.ToString().Contains("[exception]"), output.ToString());
                 Assert.Empty(logged("anim StampBox"));
             }
             finally
