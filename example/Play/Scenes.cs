@@ -44,6 +44,8 @@ namespace Play
                 case "AreaReading": areaReading(); break;
                 case nameof(NorvovelScenes.SignIn): SignInScene.build(); break;
                 case "Sequencer": LiteracyScenes.sequencer(); break;
+                case "WriteWordFree": LiteracyScenes.writeWordFree(); break;
+                case "Stamping": LiteracyScenes.stamping(); break;
             }
             return true;
         }

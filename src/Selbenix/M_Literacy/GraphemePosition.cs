@@ -25,9 +25,7 @@ namespace Selbenix.M_Literacy
         None    = 0,        // not in the sequence
         First   = 1,        // first position of the sequence
         Middle  = 1 << 1,   // position 2 to n-1 of the sequence
-        Last    = 1 << 2,   // last position of the sequence
-        Set       = None,   // where the grapheme stands in the word
-        Identical = None    // where the grapheme stands in the word
+        Last    = 1 << 2    // last position of the sequence
         #endregion
     }
 }

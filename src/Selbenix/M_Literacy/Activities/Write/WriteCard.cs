@@ -67,9 +67,6 @@ namespace Selbenix.M_Literacy.Activities.Write
 				base.triggerOnPieceRead(_card, _piece);
 			}
 		}
-		protected override void triggerOnClick(ClickableCard _card)
-		{
-		}
 
 		/// <summary>
 		/// Display the grapheme with hightlight transparency.

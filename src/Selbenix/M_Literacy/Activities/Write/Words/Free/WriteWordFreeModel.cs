@@ -18,7 +18,7 @@ namespace Selbenix.M_Literacy.Activities.Write.Words.Free
 
         protected override bool hookIsActivityEnded()
         {
-            if (isActivityEnded())
+            if (base.hookIsActivityEnded())
             {
                 hookInitModel(null);
             }

@@ -6,8 +6,7 @@ namespace Selbenix.M_Literacy.Activities.Write.Words.MultipleStates
     {
         #region WriteWordState
         FirstStep,  //0
-        WriteWord,  //1
-        ListOfWords = FirstStep // the first step of List Of Words: its list
+        WriteWord   //1
         #endregion
     }
 }

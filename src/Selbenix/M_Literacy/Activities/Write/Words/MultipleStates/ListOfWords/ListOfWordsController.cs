@@ -23,7 +23,6 @@ namespace Selbenix.M_Literacy.Activities.Write.Words.MultipleStates.ListOfWords
 
 			this.viewList = this.view as ListOfWordsView;
 			this.viewList.onClickWordListCard += onClickWordCard;
-			this.viewList.onClickWord += onClickWord;
 		}
 
 		protected override void hookOnDestroy()
@@ -31,7 +30,6 @@ namespace Selbenix.M_Literacy.Activities.Write.Words.MultipleStates.ListOfWords
 			base.hookOnDestroy();
 
 			this.viewList.onClickWordListCard -= onClickWordCard;
-			this.viewList.onClickWord -= onClickWord;
 		}
 
 		protected override void hookOnViewSetUp()
@@ -63,7 +61,7 @@ namespace Selbenix.M_Literacy.Activities.Write.Words.MultipleStates.ListOfWords
 
 		protected virtual void onClickWordCard(ListOfWordsCard _card)
 		{
-			if (this.canDetectInputs && this.viewList.modelList.state == WriteWordState.ListOfWords)
+			if (this.canDetectInputs && this.viewList.modelList.state == WriteWordState.FirstStep)
 			{
 				this.lastActivity = Time.time;
 

@@ -134,7 +134,7 @@ namespace Selbenix.M_Literacy.Activities.Write.Words.MultipleStates.NumberOfGrap
             {
                 newWidth += _graphemesContainer.ElementAt(i).width / 2;
             }
-            newWidth += GetComponent<HorizontalLayoutGroup>().spacing * _graphemesContainer.Count() - 1;
+            newWidth += GetComponent<HorizontalLayoutGroup>().spacing * (_graphemesContainer.Count() - 1);
             return newWidth;
         }
     }

@@ -46,7 +46,7 @@ namespace Selbenix.M_Literacy.Activities.Write.Words.MultipleStates.NumberOfGrap
                     int nbOfGraphemesInWord = selectedWord.graphemes.Count();
 
                     var usableIndexes = new List<int>();
-                    if (positions == GraphemePositions.Identical)
+                    if (positions == GraphemePositions.None)
                         usableIndexes.Add(selectedWord.graphemes.indexOfIgnoreCase(key));
 
                     if (positions.hasFlag(GraphemePositions.First))

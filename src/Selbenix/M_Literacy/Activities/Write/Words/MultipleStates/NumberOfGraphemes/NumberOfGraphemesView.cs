@@ -57,7 +57,7 @@ namespace Selbenix.M_Literacy.Activities.Write.Words.MultipleStates.NumberOfGrap
             {
                 foreach (var card in graphemeCards)
                 {
-                    card.onClick += onClickGraphemesCard;
+                    card.onClick -= triggerOnClickGraphemesCard;
                 }
             }
             else
@@ -122,7 +122,7 @@ namespace Selbenix.M_Literacy.Activities.Write.Words.MultipleStates.NumberOfGrap
 
             foreach (var card in graphemeCards)
             {
-                card.onClick -= onClickGraphemesCard;
+                card.onClick -= triggerOnClickGraphemesCard;
                 card.gameObject.SetActive(false);
             }
 
@@ -165,7 +165,7 @@ namespace Selbenix.M_Literacy.Activities.Write.Words.MultipleStates.NumberOfGrap
 
             foreach (var card in graphemeCards)
             {
-                card.onClick += onClickGraphemesCard;
+                card.onClick += triggerOnClickGraphemesCard;
                 card.gameObject.SetActive(true);
             }
 

@@ -43,7 +43,7 @@ namespace Selbenix.M_Literacy.Activities.Write.Words.MultipleStates.ListOfWords.
 
 			string element;
 			Word word;
-			for (int ii = 0; elementsToFind.Count() < nbWordsMax; ii++)
+			for (int ii = 0; elementsToFind.Count() < nbWordsMax && nbElementsToTreatment > 0; ii++)
 			{
 				element = elementsToTreatment.ElementAt(ii % nbElementsToTreatment);
 				if (wordsPerElements[element].Any())
@@ -53,7 +53,7 @@ namespace Selbenix.M_Literacy.Activities.Write.Words.MultipleStates.ListOfWords.
 					List<int> availableIndexes = new List<int>();
 
 					// Check indexes availables
-					if (positions == GraphemePositions.Set)
+					if (positions == GraphemePositions.None)
 					{
 						availableIndexes.Add(word.graphemes.indexOfIgnoreCase(element));
 					}

@@ -33,7 +33,7 @@ namespace Selbenix.M_Literacy.Activities.Write.Words.MultipleStates.SpotDifferen
             List<string> graphs = wordsPerGrapheme.Keys.shuffle().ToList();
             int nb = graphs.Count();
             int index = 0;
-            while (listOfElements.Count < nbWordsMax)
+            while (listOfElements.Count < nbWordsMax && nb > 0)
             {
                 string grapheme = graphs.ElementAt(index % nb);
                 if (wordsPerGrapheme[grapheme].Any())
