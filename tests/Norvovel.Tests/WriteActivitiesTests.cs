@@ -26,6 +26,7 @@ namespace Norvovel.Tests
         private static readonly Dictionary<string, (float d1, bool iso, float d2)> letters = new Dictionary<string, (float, bool, float)>
         {
             { "a", (15, false, 22) }, { "c", (15, false, 26) }, { "h", (18, false, 26) }, { "t", (12, true, 26) }, { "m", (18, true, 34) }, { "p", (18, false, 30) },
+            { "C", (24, false, 30) }, { "H", (27, false, 30) }, { "M", (27, true, 38) }, { "P", (24, false, 34) },
         };
 
         private static readonly Dictionary<string, (float d1, bool iso, float d2)> kkLetters = new Dictionary<string, (float, bool, float)>
@@ -148,6 +149,15 @@ namespace Norvovel.Tests
             writeWord(view);
 
             Assert.True(simulationEnded);
+        }
+
+        [Fact]
+        public void WriteWordTakesThePieceOfAnUpperCaseToy()
+        {
+            var view = simulate("WriteWord");
+            stamp(view.model.wordToFind.word.graphemes[0].ToUpper(), 0);
+            Engine.Run(3f);
+            Assert.Equal(1, view.indexCardActive);
         }
 
         [Fact]

@@ -30,7 +30,7 @@ namespace Selbenix.M_Literacy.Activities.Write.Words
                 WriteCard card = _card as WriteCard;
                 view.triggeredCard = card;
                 view.stampedGrapheme = _piece.name;
-                goodAnswer = _piece.name.isEqual(card.element.grapheme) && card.index == view.indexCardActive;
+                goodAnswer = _piece.name.isEqual(card.element.grapheme, false) && card.index == view.indexCardActive;
             }
             return goodAnswer;
         }
