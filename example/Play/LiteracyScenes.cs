@@ -19,9 +19,9 @@ using UnityEngine.UI;
 
 namespace Play
 {
-    public static class LiteracyScenes
+    public static partial class LiteracyScenes
     {
-        public static readonly string[] names = { "Sequencer" };
+        public static readonly string[] names = { "Sequencer", "WhatDoYouSeeFree" };
 
         #region Lesson menu
 
@@ -57,6 +57,7 @@ namespace Play
             Host.make("WordsManager", typeof(WordsManager));
             Transform canvas = Host.place(Host.make("Canvas", typeof(Canvas), typeof(GraphicRaycaster)), null, 960, 600, 1920, 1200).transform;
             var activities = new List<GameObject> { discovery("SightWords", typeof(SightWordsView), typeof(SightWordsCard)), discovery("Vocabulary", typeof(VocabularyView), typeof(VocabularyCard)) };
+            activities.AddRange(findActivities());
 
             var real = Host.make("PanelSequencer", typeof(SequencerController), typeof(SequencerView), typeof(SequencerModel));
             real.transform.SetParent(canvas);
@@ -79,6 +80,7 @@ namespace Play
             Host.set(view, "_panelData", data.gameObject);
             var dropdown = child<Dropdown>(data, "DropdownActivity");
             Host.set(view, "_dropdownActivity", dropdown);
+            findSimulation(view, data);
             fill(view);
             dropdown.onValueChanged.AddListener(view.onValueChangedActivity);
             child<Button>(data, "BtnStart").onClick.AddListener(view.onClickStartSimulation);

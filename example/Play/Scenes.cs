@@ -44,6 +44,7 @@ namespace Play
                 case "AreaReading": areaReading(); break;
                 case nameof(NorvovelScenes.SignIn): SignInScene.build(); break;
                 case "Sequencer": LiteracyScenes.sequencer(); break;
+                case "WhatDoYouSeeFree": LiteracyScenes.whatDoYouSeeFree(); break;
             }
             return true;
         }

@@ -1,6 +1,6 @@
 // Stand-in of the Unity engine: assets and their loading. Resources reads the files under the game's
-// Resources folders (the host names them) and the prefabs that the host builds; TextAsset, Texture2D,
-// Sprite, AudioClip and Font are blank assets named after their file. JsonUtility hands on to
+// Resources folders (the host names them, paths without case as in Unity) and the prefabs that the host builds;
+// TextAsset, Texture2D, Sprite, AudioClip and Font are blank assets named after their file. JsonUtility hands on to
 // Newtonsoft.Json with Unity's rules (public and [SerializeField] fields, no properties, enums as numbers).
 using System;
 using System.Collections.Generic;
@@ -98,7 +98,7 @@ namespace UnityEngine
             {
                 string dir = Path.GetDirectoryName(Path.Combine(folder, path));
                 if (!Directory.Exists(dir)) continue;
-                foreach (string file in Directory.GetFiles(dir, Path.GetFileName(path) + ".*").OrderBy(f => f))
+                foreach (string file in Directory.GetFiles(dir, Path.GetFileName(path) + ".*", new EnumerationOptions { MatchCasing = MatchCasing.CaseInsensitive }).OrderBy(f => f))
                 {
                     Object asset = loadFile(file, systemTypeInstance);
                     if (asset != null) return asset;

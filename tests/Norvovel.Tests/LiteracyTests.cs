@@ -155,9 +155,9 @@ namespace Norvovel.Tests
             Assert.NotNull(GameObject.Find("PanelSimulation"));
             Assert.Null(GameObject.Find("PanelSequencer"));
 
-            Assert.True(Host.select("DropdownActivity", "WhatIs"));
+            Assert.True(Host.select("DropdownActivity", "Read"));
             Host.click("BtnStart");
-            Assert.Equal("- The activity WhatIs is not available yet\n", GameObject.Find("TxtMessage").GetComponent<UnityEngine.UI.Text>().text);
+            Assert.Equal("- The activity Read is not available yet\n", GameObject.Find("TxtMessage").GetComponent<UnityEngine.UI.Text>().text);
 
             Host.select("DropdownActivity", "Vocabulary");
             Host.click("BtnStart");
@@ -177,12 +177,12 @@ namespace Norvovel.Tests
         public void WordsFollowTheLanguageAndTheRulesOfAnActivity()
         {
             startAtLessonMenu();
-            Assert.Equal(7, WordsManager.words.Count());
+            Assert.Equal(18, WordsManager.words.Count());
             Rule tag(string name, string t) => new Rule { name = name, tagsToLookAt = { t } };
 
             Assert.Equal(new[] { "cat", "hat" }, WordsManager.words.filterByRules(new[] { tag("ContainsAtLeastOneTag", "z01.s01.vocabulary") }).Select(w => w.value));
             Assert.Equal(new[] { "cat", "hat", "red" }, WordsManager.words.filterByRules(new[] { tag("ContainsAllTags", "z01.s01.vocabulary"), tag("ContainsAtLeastOneTag", "z01.s02.sw") }).Select(w => w.value));
-            Assert.Equal(7, WordsManager.words.filterByRules(new Rule[0]).Count());
+            Assert.Equal(18, WordsManager.words.filterByRules(new Rule[0]).Count());
 
             LocalizationManager.changeMainLanguage(LanguageCode.fr_FR);
             Assert.Equal(new[] { "chat", "rat" }, WordsManager.words.Select(w => w.value));

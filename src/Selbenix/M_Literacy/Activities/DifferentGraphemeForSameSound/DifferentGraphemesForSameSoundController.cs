@@ -15,7 +15,7 @@ namespace Selbenix.M_Literacy.Activities.DifferentGraphemeForSameSound
 				{
 					DifferentGraphemesForSameSoundCard clickableCard = _card as DifferentGraphemesForSameSoundCard;
 					view.triggeredCard = clickableCard;
-					result = clickableCard.element.grapheme.isEqual (_piece.name);
+					result = clickableCard.element.grapheme.isEqual (_piece.name, false);
 				}
 			}
 			return result;

@@ -36,7 +36,7 @@ namespace Selbenix.M_Literacy.Activities.DifferentGraphemeForSameSound
 			{
 				DifferentGraphemesForSameSoundCard card = cards.ElementAt (i);
 
-				card.init (model.graphemesToFind.ElementAt (i));
+				card.init (model.graphemesToFind.ElementAt (i), false);
 
 				card.onClick += triggerOnClickCard;
 				card.onPieceRead += triggerOnPieceRead;

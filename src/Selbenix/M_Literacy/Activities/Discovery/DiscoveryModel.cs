@@ -30,6 +30,11 @@ namespace Selbenix.M_Literacy.Activities.Discovery
 			getNextWordToFind();
 		}
 
+		protected override void loopModel()
+		{
+			wordsToFind.forEach( word => word.found = false );
+		}
+
 		#endregion
 	}
 }

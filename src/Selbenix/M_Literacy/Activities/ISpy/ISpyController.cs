@@ -55,7 +55,7 @@ namespace Selbenix.M_Literacy.Activities.ISpy
 				var cardRead = _card as WordPieceReadClickableCard;
 				view.triggeredCard = cardRead;
 
-				_goodAnswer = _piece.name.isEqual( cardRead.element.grapheme ) &&  view.model.getWordsByGrapheme( _piece.name ).Contains( cardRead.element.word );
+				_goodAnswer = _piece.name.isEqual( cardRead.element.grapheme, false ) &&  view.model.getWordsByGrapheme( _piece.name ).Contains( cardRead.element.word );
 			}
 			return _goodAnswer;
 		}

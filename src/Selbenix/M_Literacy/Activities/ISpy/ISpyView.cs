@@ -90,6 +90,7 @@ namespace Selbenix.M_Literacy.Activities.ISpy
 
 		protected override IEnumerator hookOnModelInit()
 		{
+			iSpyStatement1 = model.positions.hasFlag(GraphemePositions.First) ? StatementName.ISpyWordsBeginning : StatementName.ISpyWordsContaining;
 			IEnumerable<ElementToFind> words = model.wordsToFind;
 			int nbWords = words.Count();
 			int i = 0;

@@ -6,7 +6,7 @@ namespace Selbenix.M_Literacy.Activities.WhatDoYou
 
 		protected override void hookUpdateModel()
 		{
-			changeGraphemeToFind();
+			base.hookUpdateModel();
 		}
 	}
 }

@@ -40,7 +40,7 @@ namespace Selbenix.M_Literacy.Activities.WhatDoYou
 				txtWord.text = wordGrapheme;
 				yield return wait;
 				graphemeTransformWidth = rectTransform.rect.width;
-				if(wordGrapheme.isEqual(element.grapheme ))
+				if(wordGrapheme.isEqual(element.grapheme, false))
 				{
 					rectMask.anchoredPosition = new Vector2(underlinePosition, -60);
 					underlineWidth = rectTransform.rect.width;

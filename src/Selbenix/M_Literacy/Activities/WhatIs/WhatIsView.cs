@@ -135,7 +135,7 @@ namespace Selbenix.M_Literacy.Activities.WhatIs
 		{
 			yield return playAudioClip(statement.getAudioClip(_languageType), 1f);
 			yield return waitShort;
-			yield return playAudioClip(model.getWordsByGrapheme(model.graphemeToFind.grapheme).ElementAt(0).getAudioClip(), 1f);
+			yield return playAudioClip(model.graphemeToFind.word.getAudioClip(), 1f);
 		}
 
 		/// <summary>
@@ -182,7 +182,7 @@ namespace Selbenix.M_Literacy.Activities.WhatIs
 			// Error animation goes empty card -> grapheme -> animation error
 			// Thats why here we display grapheme empty
 			card.changeGrapheme(string.Empty, 1f);
-			yield return playAudioClip(model.getWordsByGrapheme(model.graphemeToFind.grapheme).ElementAt(0).getAudioClip(), 1f);
+			yield return playAudioClip(model.graphemeToFind.word.getAudioClip(), 1f);
 			
 			yield return waitShort;
 		}

@@ -26,10 +26,6 @@ namespace Selbenix.M_Literacy.Activities.WhatIs.JalbeVel
 				{ StatementName.TouchThePicture, StatementName.TouchThePicture.getAudioClip(LocalizationManagerType.mainLanguage) },
 				{ StatementName.StampTheFirst, StatementName.StampTheFirst.getAudioClip(LocalizationManagerType.mainLanguage) },
 			};
-
-			// For the moment, same as What Do You See
-			// Add a specific behaviour for the card stamp
-			card.onPieceRead += triggerOnPieceRead;
 		}
 
 		protected override IEnumerator hookOnModelInit()
@@ -71,7 +67,7 @@ namespace Selbenix.M_Literacy.Activities.WhatIs.JalbeVel
 			// Error animation goes empty card -> grapheme -> animation error
 			// Thats why here we display grapheme empty
 			card.changeGrapheme(string.Empty, 1f);
-			yield return playAudioClip(model.getWordsByGrapheme(model.graphemeToFind.grapheme).ElementAt(0).getAudioClip(), 1f);
+			yield return playAudioClip(model.graphemeToFind.word.getAudioClip(), 1f);
 			yield return waitShort;
 		}
 	} 
