@@ -113,13 +113,13 @@ namespace Play
             return menu;
         }
 
-        /// <summary>A Discovery activity (Sight Words or Vocabulary): its controller, view and model, and four cards Card1..Card4.</summary>
+        /// <summary>A Discovery activity (Sight Words or Vocabulary): its controller, view and model, and its cards Card1..Card5 (Card6).</summary>
         private static GameObject discovery(string name, Type view, Type card)
         {
             using (Engine.asset())
             {
                 var go = Host.make(name, typeof(DiscoveryController), view, typeof(DiscoveryModel));
-                var cards = Enumerable.Range(1, 4).Select(i =>
+                var cards = Enumerable.Range(1, view == typeof(VocabularyView) ? 6 : 5).Select(i =>
                 {
                     var c = (DiscoveryCard)Host.make("Card" + i, card).GetComponent(card);
                     c.transform.SetParent(go.transform);
