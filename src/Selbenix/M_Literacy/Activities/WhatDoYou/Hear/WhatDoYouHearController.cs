@@ -29,9 +29,9 @@ namespace Selbenix.M_Literacy.Activities.WhatDoYou.Hear
 
 		protected override void hookBeforeGoodAnswer(LiteracyCard _card, Piece _piece = null)
 		{
-			if(!_piece.name.isEqual(view.model.graphemeToFind.grapheme))
+			if(!_piece.name.isEqual(view.model.graphemeToFind.grapheme, false))
 			{
-				var newElement = view.model.elementsToFind.FirstOrDefault(element => element.grapheme.isEqual(_piece.name));
+				var newElement = view.model.elementsToFind.FirstOrDefault(element => element.grapheme.isEqual(_piece.name, false));
 				if(newElement != null)
 				{
 					view.model.graphemeToFind = newElement;
@@ -46,7 +46,7 @@ namespace Selbenix.M_Literacy.Activities.WhatDoYou.Hear
 			if(_piece != null)
 			{
 				view.stampedGrapheme = _piece.name;
-				isGood = _piece.name.getPhonemeSoundOfGrapheme().isEqual(view.model.graphemeToFind.grapheme.getPhonemeSoundOfGrapheme());
+				isGood = _piece.name.getPhonemeSoundOfGrapheme().isEqual(view.model.graphemeToFind.grapheme.getPhonemeSoundOfGrapheme(), false);
 			}
 			
 			return isGood;
