@@ -21,7 +21,7 @@ namespace Play
 {
     public static partial class LiteracyScenes
     {
-        public static readonly string[] names = { "Sequencer", "WriteWordFree", "Stamping" };
+        public static readonly string[] names = { "Sequencer", "WriteWordFree", "Stamping", "WhatDoYouSeeFree" };
 
         #region Lesson menu
 
@@ -58,6 +58,7 @@ namespace Play
             Transform canvas = Host.place(Host.make("Canvas", typeof(Canvas), typeof(GraphicRaycaster)), null, 960, 600, 1920, 1200).transform;
             var activities = new List<GameObject> { discovery("SightWords", typeof(SightWordsView), typeof(SightWordsCard)), discovery("Vocabulary", typeof(VocabularyView), typeof(VocabularyCard)) };
             activities.AddRange(writeActivities());
+            activities.AddRange(findActivities());
 
             var real = Host.make("PanelSequencer", typeof(SequencerController), typeof(SequencerView), typeof(SequencerModel));
             real.transform.SetParent(canvas);
@@ -80,7 +81,7 @@ namespace Play
             Host.set(view, "_panelData", data.gameObject);
             var dropdown = child<Dropdown>(data, "DropdownActivity");
             Host.set(view, "_dropdownActivity", dropdown);
-            writeSimulation(view, data);
+            simulationInputs(view, data);
             fill(view);
             dropdown.onValueChanged.AddListener(view.onValueChangedActivity);
             child<Button>(data, "BtnStart").onClick.AddListener(view.onClickStartSimulation);
@@ -113,13 +114,13 @@ namespace Play
             return menu;
         }
 
-        /// <summary>A Discovery activity (Sight Words or Vocabulary): its controller, view and model, and four cards Card1..Card4.</summary>
+        /// <summary>A Discovery activity (Sight Words or Vocabulary): its controller, view and model, and its cards Card1..Card5 (Card6).</summary>
         private static GameObject discovery(string name, Type view, Type card)
         {
             using (Engine.asset())
             {
                 var go = Host.make(name, typeof(DiscoveryController), view, typeof(DiscoveryModel));
-                var cards = Enumerable.Range(1, 4).Select(i =>
+                var cards = Enumerable.Range(1, view == typeof(VocabularyView) ? 6 : 5).Select(i =>
                 {
                     var c = (DiscoveryCard)Host.make("Card" + i, card).GetComponent(card);
                     c.transform.SetParent(go.transform);

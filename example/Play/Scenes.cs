@@ -51,6 +51,7 @@ namespace Play
                 case "Sequencer": LiteracyScenes.sequencer(); break;
                 case "WriteWordFree": LiteracyScenes.writeWordFree(); break;
                 case "Stamping": LiteracyScenes.stamping(); break;
+                case "WhatDoYouSeeFree": LiteracyScenes.whatDoYouSeeFree(); break;
             }
             return true;
         }

@@ -108,8 +108,8 @@ namespace Play
             }
         }
 
-        /// <summary>The simulator's fields for the activity's graphemes (a,t) and word tags (s01.vocabulary), and the detection the write cards read with.</summary>
-        public static void writeSimulation(SimulationView _view, Transform _data)
+        /// <summary>The simulator's fields for the activity's graphemes (a,t) and word tags (s01.vocabulary), and the detection the cards read with.</summary>
+        public static void simulationInputs(SimulationView _view, Transform _data)
         {
             Host.make("DetectionInitializer", typeof(DetectionInitializer));
             child<InputField>(_data, "InputGraphemes").onEndEdit.AddListener(_view.onEndEditGraphemes);
