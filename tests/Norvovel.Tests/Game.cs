@@ -3,6 +3,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using Play;
 using UnityEngine;
 using Xunit;
@@ -28,6 +29,8 @@ namespace Norvovel.Tests
         /// <summary>Starts again on the settings of the last start, as a new run of the app would.</summary>
         public static void restart(NorvovelAppString app = NorvovelAppString.VOCA, Action setup = null, string scene = null)
         {
+            // A new run of the app loads its own lesson tree: the app may differ from the last test's
+            typeof(ZonesManager).GetField("isInitialized", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
             Host.Start(data, app);
             setup?.Invoke();
             Engine.LoadScene(scene ?? Host.firstScene);
