@@ -86,9 +86,11 @@ namespace Play
             return false;
         }
 
-        /// <summary>Sets a setting as the game would store it: an int, a float, else a string.</summary>
+        /// <summary>Sets a setting as the game would store it: an int, a float, else a string (not the unlock).</summary>
         private static void setPref(string key, string value)
         {
+            // The unlock is the game's licence check: only the pieces placed in the Unlock scene set it
+            if (key == "PlayerPrefsAppLockStatus") return;
             if (int.TryParse(value, NumberStyles.Integer, CultureInfo.InvariantCulture, out int i)) PlayerPrefs.SetInt(key, i);
             else if (float.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out float f)) PlayerPrefs.SetFloat(key, f);
             else PlayerPrefs.SetString(key, value);

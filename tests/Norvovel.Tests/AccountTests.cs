@@ -92,7 +92,13 @@ namespace Norvovel.Tests
         [InlineData(false)]
         public void C7_LaterLinkShowsOnceTheAppIsUnlockedAndLeavesForTheMenu(bool unlocked)
         {
-            Game.start(setup: () => PlayerPrefs.SetInt("PlayerPrefsAppLockStatus", unlocked ? 1 : 0), scene: "SignIn");
+            Game.start();
+            if (unlocked)
+            {
+                Engine.Run(2.1f);
+                Game.unlock();
+            }
+            Game.restart(scene: "SignIn");
             Engine.Run(0.5f);
             Assert.Equal(!unlocked, Host.find("HaveAccount") != null);
             Assert.Equal(unlocked, click("Later", false));

@@ -232,8 +232,7 @@ namespace Norvovel.Tests
         [InlineData(NorvovelAppString.LORRENIX, "Choose a sound")]
         public void AnAppCanOverrideAText(NorvovelAppString app, string title)
         {
-            Game.start(app, () => PlayerPrefs.SetInt("PlayerPrefsAppLockStatus", 1));
-            Engine.Run(2.1f);
+            Game.startAtMenu(app: app);
             Assert.Equal(title, Game.text("TxtTitle"));
         }
 

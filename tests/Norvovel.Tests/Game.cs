@@ -1,6 +1,7 @@
 // Test helper: starts the game as Play does (the host's scenes and prefabs, the engine stand-in), with the
 // settings in a fresh temporary folder, and reads what it did from the engine's log.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -37,10 +38,55 @@ namespace Norvovel.Tests
             Engine.Frame();
         }
 
-        /// <summary>Runs the splash screen to the next scene, the app unlocked or not.</summary>
-        public static void startAtMenu(bool unlocked = true, EnvironmentType environment = EnvironmentType.Production, Action setup = null)
+        /// <summary>Runs the splash screen to the next scene: PreMenu, or once the app is unlocked with its pieces, Menu.</summary>
+        public static void startAtMenu(bool unlocked = true, EnvironmentType environment = EnvironmentType.Production, Action setup = null,
+            NorvovelAppString app = NorvovelAppString.VOCA)
         {
-            start(setup: () => { PlayerPrefs.SetInt("PlayerPrefsAppLockStatus", unlocked ? 1 : 0); setup?.Invoke(); }, environment: environment);
+            start(app, setup, environment: environment);
+            Engine.Run(2.1f);
+            if (!unlocked) return;
+            unlock();
+            restart(app);
+            Engine.Run(2.1f);
+        }
+
+        /// <summary>Unlocks the app from the PreMenu as a player who owns the pieces does: the Unlock scene, then each letter
+        /// it asks for placed with touches, in the case the settings show.</summary>
+        public static void unlock()
+        {
+            click("BtnUnlock");
+            bool upper = PlayerPrefs.GetInt("display_letter_uppercase", 1) == 1;
+            for (int i = 0; i < 6 && Host.find("panelUnlockedView") == null; i++)
+            {
+                char asked = text("txtToyToApply")[0];
+                place(upper ? char.ToUpper(asked) : char.ToLower(asked));
+            }
+            Assert.True(GameManager.isUnlocked);
+        }
+
+        /// <summary>The letters A to I of the letter apps in both cases, and a to i of KK and the phonics app: shortest side,
+        /// isosceles, long side.</summary>
+        private static readonly Dictionary<char, (float, bool, float)> letters = new Dictionary<char, (float, bool, float)>
+        {
+            { 'A', (27, true, 34) }, { 'B', (27, false, 38) }, { 'C', (24, false, 30) }, { 'D', (24, false, 38) }, { 'E', (24, true, 42) },
+            { 'F', (21, false, 42) }, { 'G', (21, true, 38) }, { 'H', (27, false, 30) }, { 'I', (21, true, 42) },
+            { 'a', (15, false, 22) }, { 'b', (15, true, 34) }, { 'c', (15, false, 26) }, { 'd', (18, false, 34) }, { 'e', (18, true, 22) },
+            { 'f', (12, true, 30) }, { 'g', (18, false, 38) }, { 'h', (18, false, 26) }, { 'i', (12, true, 22) },
+        };
+
+        private static readonly Dictionary<char, (float, bool, float)> phonicsLetters = new Dictionary<char, (float, bool, float)>
+        {
+            { 'a', (20, true, 25) }, { 'b', (20, false, 25) }, { 'c', (15, false, 35) }, { 'd', (20, false, 30) }, { 'e', (25, true, 30) },
+            { 'f', (15, false, 20) }, { 'g', (15, true, 35) }, { 'h', (15, false, 25) }, { 'i', (20, true, 30) },
+        };
+
+        /// <summary>Places that letter's piece at (800,400), lifts it and lets the game answer.</summary>
+        public static void place(char letter)
+        {
+            bool phonics = Host.app == NorvovelAppString.KK || Host.app == NorvovelAppString.LORRENIX;
+            var (d1, iso, d2) = phonics ? phonicsLetters[char.ToLower(letter)] : letters[letter];
+            DetectionTests.touch(DetectionTests.letter(d1, iso, d2, 800, 400));
+            DetectionTests.touch();
             Engine.Run(2.1f);
         }
 

@@ -21,8 +21,7 @@ namespace Norvovel.Tests
         /// <summary>A letter app unlocked at its lesson menu, with the progression read from the fresh settings.</summary>
         private static void startAtLessonMenu()
         {
-            Game.start(setup: () => PlayerPrefs.SetInt("PlayerPrefsAppLockStatus", 1));
-            Engine.Run(2.1f);
+            Game.startAtMenu();
             ProgressionManager.initProgression(true);
         }
 

@@ -16,11 +16,13 @@ namespace Norvovel.Tests
         [InlineData(false, true, "PreMenu")]
         public void SplashscreenLeavesForTheSceneOfTheUnlockState(bool unlocked, bool codePending, string expected)
         {
-            Game.start(setup: () =>
+            Game.start();
+            if (unlocked)
             {
-                PlayerPrefs.SetInt("PlayerPrefsAppLockStatus", unlocked ? 1 : 0);
-                PlayerPrefs.SetInt("sign_in_has_to_activate_code", codePending ? 1 : 0);
-            });
+                Engine.Run(2.1f);
+                Game.unlock();
+            }
+            Game.restart(setup: () => PlayerPrefs.SetInt("sign_in_has_to_activate_code", codePending ? 1 : 0));
             Engine.Run(1.9f);
             Assert.Equal(new[] { "Splashscreen" }, Game.scenes);
             Engine.Run(0.2f);

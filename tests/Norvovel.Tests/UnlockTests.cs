@@ -1,7 +1,6 @@
 // Jobs C1, C3 and C4: the app unlocks only when the pieces asked for are placed, in the case of the first one;
 // buying and restoring end in their error popups at once against a store where nothing is paid.
 using System;
-using System.Collections.Generic;
 using Billing;
 using UnityEngine;
 using Xunit;
@@ -11,24 +10,9 @@ namespace Norvovel.Tests
 {
     public class UnlockTests
     {
-        /// <summary>The letters the unlock asks for (A to I), in both cases: shortest side, isosceles, long side.</summary>
-        private static readonly Dictionary<char, (float, bool, float)> letters = new Dictionary<char, (float, bool, float)>
-        {
-            { 'A', (27, true, 34) }, { 'B', (27, false, 38) }, { 'C', (24, false, 30) }, { 'D', (24, false, 38) }, { 'E', (24, true, 42) },
-            { 'F', (21, false, 42) }, { 'G', (21, true, 38) }, { 'H', (27, false, 30) }, { 'I', (21, true, 42) },
-            { 'a', (15, false, 22) }, { 'b', (15, true, 34) }, { 'c', (15, false, 26) }, { 'd', (18, false, 34) }, { 'e', (18, true, 22) },
-            { 'f', (12, true, 30) }, { 'g', (18, false, 38) }, { 'h', (18, false, 26) }, { 'i', (12, true, 22) },
-        };
-
         private static string asked => Game.text("txtToyToApply");
 
-        private static void place(char letter)
-        {
-            var (d1, iso, d2) = letters[letter];
-            touch(DetectionTests.letter(d1, iso, d2, 800, 400));
-            touch();
-            Engine.Run(2.1f);
-        }
+        private static void place(char letter) => Game.place(letter);
 
         private static void startAtUnlock(NorvovelAppString app = NorvovelAppString.VOCA)
         {
