@@ -15,7 +15,7 @@ namespace Play
         public static int Main(string[] args)
         {
             var app = NorvovelAppString.VOCA;
-            string data = ".play-data", scene = null;
+            string data = null, scene = null;
             for (int i = 0; i < args.Length; i++)
             {
                 if (args[i] == "--app") app = (NorvovelAppString)Enum.Parse(typeof(NorvovelAppString), args[++i], true);
@@ -25,8 +25,9 @@ namespace Play
                 else if (args[i] == "--screen") (Screen.width, Screen.height) = (int.Parse(args[++i].Split('x')[0]), int.Parse(args[i].Split('x')[1]));
                 else scene = args[i];
             }
-            Host.Start(System.IO.Path.GetFullPath(data), app);
-            Engine.LoadScene(scene ?? Host.firstScene);
+            // Each app keeps its own settings, as on a tablet
+            Host.Start(System.IO.Path.GetFullPath(data ?? System.IO.Path.Combine(".play-data", app.ToString())), app);
+            Engine.LoadScene(Host.startScene(scene));
             Engine.Frame();
             flush();
             string line;

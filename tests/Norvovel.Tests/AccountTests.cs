@@ -32,7 +32,7 @@ namespace Norvovel.Tests
         [Fact]
         public void C5_NewEmailCreatesTheAccountWithTwoChildrenThenThanksAndMenu()
         {
-            Game.start(scene: "SignIn");
+            Game.startUnlocked(scene: "SignIn");
             Engine.Run(0.5f);
             int from = AccountServer.lines.Length;
             signUp("Emma", "Leo");
@@ -47,7 +47,7 @@ namespace Norvovel.Tests
         public void C6_KnownEmailLogsInWithTheEmailedCodeAndAWrongCodeIsRefused()
         {
             AccountServer.send("POST", "/api/user/", "{\"email\":\"" + email + "\",\"password\":\"\"}");
-            Game.start(scene: "SignIn");
+            signInFromTheUnlock();
             Engine.Run(0.5f);
             click("HaveAccount");
             type("AccountEmail", email);
@@ -71,7 +71,7 @@ namespace Norvovel.Tests
         public void C7_WithoutTheServerTheOfflineScreenShowsAndTheAccountIsCreatedAtTheNextLaunch()
         {
             AccountServer.online(false);
-            Game.start(scene: "SignIn");
+            Game.startUnlocked(scene: "SignIn");
             Engine.Run(0.5f);
             signUp("Emma");
             Assert.Contains("Title: No internet connection.", texts);
@@ -92,13 +92,15 @@ namespace Norvovel.Tests
         [InlineData(false)]
         public void C7_LaterLinkShowsOnceTheAppIsUnlockedAndLeavesForTheMenu(bool unlocked)
         {
-            Game.start();
+            // Unlocked at the launch, or just now in the Unlock scene, which then opens the sign-in
             if (unlocked)
             {
-                Engine.Run(2.1f);
-                Game.unlock();
+                Game.startUnlocked(scene: "SignIn");
             }
-            Game.restart(scene: "SignIn");
+            else
+            {
+                signInFromTheUnlock();
+            }
             Engine.Run(0.5f);
             Assert.Equal(!unlocked, Host.find("HaveAccount") != null);
             Assert.Equal(unlocked, click("Later", false));
@@ -108,7 +110,7 @@ namespace Norvovel.Tests
         [Fact]
         public void C8_RestartRefreshesTheSessionAndSyncsWithoutDuplicates()
         {
-            Game.start(scene: "SignIn");
+            Game.startUnlocked(scene: "SignIn");
             Engine.Run(0.5f);
             signUp("Emma", "Leo");
             for (int run = 0; run < 2; run++)
@@ -131,7 +133,7 @@ namespace Norvovel.Tests
         [InlineData("anna@mail.invalid", "EmailError: This e-mail address is not valid.")]
         public void GetEmailShowsTheErrorOfAnEmptyAnInvalidOrARefusedEmail(string address, string expected)
         {
-            Game.start(scene: "SignIn");
+            Game.startUnlocked(scene: "SignIn");
             Engine.Run(0.5f);
             click("Teacher");
             click("UserTypeNext");
@@ -151,7 +153,7 @@ namespace Norvovel.Tests
         [InlineData("somebody@mail.invalid", "This e-mail address is unavailable.")]
         public void AccountEmailShowsTheTextOfTheServersRefusal(string address, string expected)
         {
-            Game.start(scene: "SignIn");
+            signInFromTheUnlock();
             Engine.Run(0.5f);
             click("HaveAccount");
             type("AccountEmail", address);
@@ -267,6 +269,15 @@ namespace Norvovel.Tests
         {
             Assert.True(Host.select(name, option), name + " has no option " + option);
             Engine.Frame();
+        }
+
+        /// <summary>The sign-in as the Unlock scene opens it once the pieces are placed (no account on this device yet).</summary>
+        private static void signInFromTheUnlock()
+        {
+            Game.start();
+            Engine.Run(2.1f);
+            Game.unlock();
+            Game.click("BtnSuccess");
         }
 
         private static List<NorvovelApp> apps(params string[] apps) =>

@@ -37,7 +37,7 @@ namespace Norvovel.Tests
         private static void simulate(string activity, string graphemes, NorvovelAppString app = NorvovelAppString.VOCA)
         {
             typeof(SequenceLauncher).GetProperty("currentSequence").SetValue(null, null);
-            Game.start(app, scene: "Sequencer");
+            Game.startUnlocked(app, scene: "Sequencer");
             Assert.True(Host.select("DropdownActivity", activity));
             Assert.True(Host.type("InputGraphemes", graphemes));
             Host.click("BtnStart");
@@ -189,7 +189,7 @@ namespace Norvovel.Tests
         [Fact]
         public void WhatDoYouSeeInFreePlayShowsTheWordsOfAnyStampedGraphemeWithoutEnd()
         {
-            Game.start(scene: "WhatDoYouSeeFree");
+            Game.startUnlocked(scene: "WhatDoYouSeeFree");
             Engine.Run(3);
 
             stamp("C", 960, 400, 12);

@@ -34,7 +34,7 @@ namespace Norvovel.Tests
             typeof(ZonesManager).GetField("isInitialized", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
             Host.Start(data, app);
             setup?.Invoke();
-            Engine.LoadScene(scene ?? Host.firstScene);
+            Engine.LoadScene(Host.startScene(scene));
             Engine.Frame();
         }
 
@@ -48,6 +48,15 @@ namespace Norvovel.Tests
             unlock();
             restart(app);
             Engine.Run(2.1f);
+        }
+
+        /// <summary>Starts the app, unlocks it with its pieces, then starts it again at that scene.</summary>
+        public static void startUnlocked(NorvovelAppString app = NorvovelAppString.VOCA, Action setup = null, string scene = null)
+        {
+            start(app, setup);
+            Engine.Run(2.1f);
+            unlock();
+            restart(app, scene: scene);
         }
 
         /// <summary>Unlocks the app from the PreMenu as a player who owns the pieces does: the Unlock scene, then each letter

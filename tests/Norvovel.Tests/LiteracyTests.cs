@@ -150,7 +150,7 @@ namespace Norvovel.Tests
         public void SimulatorRunsThePickedActivityAloneAndReportsOneWithoutPrefab()
         {
             typeof(SequenceLauncher).GetProperty("currentSequence").SetValue(null, null); // no sequence chosen in this run
-            Game.start(scene: "Sequencer");
+            Game.startUnlocked(scene: "Sequencer");
             Assert.NotNull(GameObject.Find("PanelSimulation"));
             Assert.Null(GameObject.Find("PanelSequencer"));
 

@@ -38,7 +38,7 @@ namespace Norvovel.Tests
         private static WriteView simulate(string activity)
         {
             typeof(SequenceLauncher).GetProperty("currentSequence").SetValue(null, null);
-            Game.start(scene: "Sequencer");
+            Game.startUnlocked(scene: "Sequencer");
             Host.select("DropdownActivity", activity);
             Host.type("InputGraphemes", "c,h");
             Host.type("InputTags", "s01.vocabulary");
@@ -163,7 +163,7 @@ namespace Norvovel.Tests
         [Fact]
         public void WriteWordInFreePlayStartsTheWordsAgainWithoutEnd()
         {
-            Game.start(scene: "WriteWordFree");
+            Game.startUnlocked(scene: "WriteWordFree");
             Engine.Run(5f);
             var view = UnityEngine.Object.FindObjectOfType<WriteView>();
             var first = view.model.wordToFind.word;
@@ -250,7 +250,7 @@ namespace Norvovel.Tests
         [Fact]
         public void KKModelsFindNoWordForUnknownGraphemesWithoutDividingByZero()
         {
-            Game.start(NorvovelAppString.KK, scene: "WriteWordFree");
+            Game.startUnlocked(NorvovelAppString.KK, scene: "WriteWordFree");
             foreach (Type type in new[] { typeof(ListOfWordsKKModel), typeof(SpotDifferentWordKKModel) })
             {
                 var model = (ActivityWordModel)new GameObject(type.Name).AddComponent(type);
@@ -267,7 +267,7 @@ namespace Norvovel.Tests
         [Fact]
         public void StampingBoardBuildsTheWordFromStampedAndDroppedGraphemes()
         {
-            Game.start(NorvovelAppString.KK, scene: "Stamping");
+            Game.startUnlocked(NorvovelAppString.KK, scene: "Stamping");
             Assert.Contains("clip StampYourWords_en_GB", Engine.log);
             stamp("c", 0, 500, kk: true);
             stamp("a", 1, 500, kk: true);
