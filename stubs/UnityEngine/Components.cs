@@ -30,7 +30,6 @@ namespace UnityEngine
         public static Camera main => FindObjectOfType<Camera>();
 
         public Vector3 ScreenToWorldPoint(Vector3 position) => position;
-        public Vector3 WorldToScreenPoint(Vector3 position) => position;
     }
 
     public static class RectTransformUtility
@@ -42,7 +41,6 @@ namespace UnityEngine
             return true;
         }
 
-        public static Vector2 WorldToScreenPoint(Camera cam, Vector3 worldPoint) => worldPoint;
     }
 
     public class RuntimeAnimatorController : Object { }

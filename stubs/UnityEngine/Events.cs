@@ -23,7 +23,6 @@ namespace UnityEngine.Events
 
         protected void removeCall(Delegate call) => m_Calls.RemoveAll(d => d.Equals(call));
 
-        public void RemoveAllListeners() => m_Calls.Clear();
 
         // A copy, so listeners added or removed while the event runs change only the next Invoke.
         protected IEnumerable<Delegate> callsToInvoke()

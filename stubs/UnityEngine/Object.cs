@@ -211,7 +211,6 @@ namespace UnityEngine
 
         public Transform transform { get; internal set; }
         public string tag = "Untagged";
-        public int layer;
 
         public GameObject() : this("New Game Object") { }
 

@@ -55,9 +55,7 @@ namespace UnityEngine.UI
 
     public struct SpriteState
     {
-        public Sprite highlightedSprite { get; set; }
         public Sprite pressedSprite { get; set; }
-        public Sprite disabledSprite { get; set; }
     }
 
     public class Selectable : UIBehaviour
@@ -258,12 +256,10 @@ namespace UnityEngine.UI
     /// <summary>Holds the scroll positions (0 = left/bottom, 1 = right/top); content is not moved.</summary>
     public class ScrollRect : UIBehaviour
     {
-        [SerializeField] private bool m_Horizontal = true;
         [SerializeField] private bool m_Vertical = true;
         [SerializeField] private float m_HorizontalPosition;
         [SerializeField] private float m_VerticalPosition = 1f;
 
-        public bool horizontal { get => m_Horizontal; set => m_Horizontal = value; }
         public bool vertical { get => m_Vertical; set => m_Vertical = value; }
         public float horizontalNormalizedPosition { get => m_HorizontalPosition; set => m_HorizontalPosition = value; }
         public float verticalNormalizedPosition { get => m_VerticalPosition; set => m_VerticalPosition = value; }
@@ -272,10 +268,8 @@ namespace UnityEngine.UI
     public class LayoutElement : UIBehaviour
     {
         [SerializeField] private float m_PreferredWidth = -1;
-        [SerializeField] private float m_PreferredHeight = -1;
 
         public virtual float preferredWidth { get => m_PreferredWidth; set => m_PreferredWidth = value; }
-        public virtual float preferredHeight { get => m_PreferredHeight; set => m_PreferredHeight = value; }
     }
 
     public abstract class LayoutGroup : UIBehaviour { }

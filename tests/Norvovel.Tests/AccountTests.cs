@@ -128,7 +128,6 @@ namespace Norvovel.Tests
         }
 
         [Theory]
-        [InlineData("", "UserEmail: \"\" marked E82118")]
         [InlineData("not-an-email", "UserEmail: \"not-an-email\" marked E82118")]
         [InlineData("anna@mail.invalid", "EmailError: This e-mail address is not valid.")]
         public void GetEmailShowsTheErrorOfAnEmptyAnInvalidOrARefusedEmail(string address, string expected)

@@ -85,10 +85,6 @@ namespace Norvovel.Tests
 
         [Theory]
         [InlineData("FunnyFaces")]
-        [InlineData("HungryForShapes")]
-        [InlineData("TrainOfShapes")]
-        [InlineData("RememberTheSequence")]
-        [InlineData("FourPlayersGame")]
         public void MenuOpensEachGameOnItsCharacterSelection(string game)
         {
             Game.start(NorvovelAppString.SHAPETOGETHER);

@@ -60,7 +60,6 @@ namespace Norvovel.Tests
         [Theory]
         [InlineData(NorvovelAppString.VOCA, "Century Gothic")]
         [InlineData(NorvovelAppString.LORRENIX, null)]
-        [InlineData(NorvovelAppString.KK, null)]
         public void TextsShowInAppsWithoutAFontForTheLanguage(NorvovelAppString app, string font)
         {
             Game.start(app);

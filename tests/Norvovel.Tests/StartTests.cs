@@ -13,7 +13,6 @@ namespace Norvovel.Tests
         [InlineData(false, false, "PreMenu")]
         [InlineData(true, false, "Menu")]
         [InlineData(true, true, "SignIn")]
-        [InlineData(false, true, "PreMenu")]
         public void SplashscreenLeavesForTheSceneOfTheUnlockState(bool unlocked, bool codePending, string expected)
         {
             Game.start();

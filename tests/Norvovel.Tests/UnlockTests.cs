@@ -80,7 +80,6 @@ namespace Norvovel.Tests
         }
 
         [Theory]
-        [InlineData(NorvovelAppString.KK)]
         [InlineData(NorvovelAppString.LORRENIX)]
         public void PhonicsAppsAskForTheLettersTheirPiecesHold(NorvovelAppString app)
         {

@@ -137,7 +137,8 @@ namespace Norvovel.Tests
             stamp(asked.word.graphemes[1], 1);
             Engine.Run(10f);
             Assert.Equal(1, errors("Card2"));
-            stamp(asked.word.graphemes[0], 0);
+            // The toy in upper case is taken as well
+            stamp(asked.word.graphemes[0].ToUpper(), 0);
             Engine.Run(3f);
             Assert.Equal(1, view.indexCardActive);
             Assert.Contains("clip " + asked.word.phonemeSounds[0] + "-son_en_GB", Engine.log);
@@ -149,15 +150,6 @@ namespace Norvovel.Tests
             writeWord(view);
 
             Assert.True(simulationEnded);
-        }
-
-        [Fact]
-        public void WriteWordTakesThePieceOfAnUpperCaseToy()
-        {
-            var view = simulate("WriteWord");
-            stamp(view.model.wordToFind.word.graphemes[0].ToUpper(), 0);
-            Engine.Run(3f);
-            Assert.Equal(1, view.indexCardActive);
         }
 
         [Fact]

@@ -134,14 +134,11 @@ namespace Selbenix.M_Literacy.Activities
 
         protected IEnumerator playAudioClip(AudioClip _clip, float _pitch = 1f)
         {
-            if (_clip != null)
-            {
-                audioSource.Stop();
-                audioSource.clip = _clip;
-                audioSource.pitch = _pitch;
-                audioSource.Play();
-                yield return new WaitWhile(() => audioSource.isPlaying);
-            }
+            audioSource.Stop();
+            audioSource.clip = _clip;
+            audioSource.pitch = _pitch;
+            audioSource.Play();
+            yield return new WaitWhile(() => audioSource.isPlaying);
         }
 
         /// <summary>
@@ -151,7 +148,7 @@ namespace Selbenix.M_Literacy.Activities
         {
             foreach (Coroutine c in uselessCoroutines)
             {
-                if (c != null) { StopCoroutine(c); }
+                StopCoroutine(c);
             }
             uselessCoroutines.Clear();
             hookStopCoroutines();
