@@ -16,7 +16,6 @@ using Selbenix.M_Detection;
 using Selbenix.Tools.Movers;
 using Selbenix.UnityTools;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 namespace Play
@@ -302,8 +301,7 @@ namespace Play
         /// <summary>The event system, a full-screen canvas, the character selection for those places, and the game (asleep until the choice).</summary>
         private static (Transform canvas, GameObject game, Assets assets) scene(params PositionInActivity[] positions)
         {
-            Host.make("EventSystem", typeof(EventSystem));
-            Transform canvas = Host.place(Host.make("Canvas", typeof(Canvas), typeof(GraphicRaycaster)), null, 960, 600, 1920, 1200).transform;
+            Transform canvas = Host.screen();
             Assets a = assets();
             var game = Host.place(Host.make("Game", typeof(AudioSource)), canvas, 960, 600, 1, 1);
             game.SetActive(false);

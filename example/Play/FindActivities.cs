@@ -26,7 +26,6 @@ using Selbenix.M_Literacy.Activities.WhatIs;
 using Selbenix.M_Literacy.Activities.WhatIs.JalbeVel;
 using Selbenix.M_Literacy.Sequencer.Simulation;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 namespace Play
@@ -155,10 +154,7 @@ namespace Play
         /// <summary>What Do You See in free play: its manager starts the activity, which shows the words of any grapheme stamped on Card.</summary>
         public static void whatDoYouSeeFree()
         {
-            Host.make("EventSystem", typeof(EventSystem));
-            Host.make("DetectionInitializer", typeof(DetectionInitializer));
-            Host.make("WordsManager", typeof(WordsManager));
-            Transform canvas = Host.place(Host.make("Canvas", typeof(Canvas), typeof(GraphicRaycaster)), null, 960, 600, 1920, 1200).transform;
+            Transform canvas = freePlayCanvas();
             var activity = whatDoYou("WhatDoYouSeeFree", typeof(WhatDoYouSeeFreeController), typeof(WhatDoYouSeeFreeView), typeof(WhatDoYouSeeFreeModel), false);
             activity.transform.SetParent(canvas);
             Host.set(Host.make("WhatDoYouSeeFreeManager", typeof(WhatDoYouSeeFreeManager)).GetComponent<WhatDoYouSeeFreeManager>(), "controller", activity.GetComponent<WhatDoYouSeeFreeController>());

@@ -14,7 +14,6 @@ using Selbenix.M_Literacy.Sequencer;
 using Selbenix.M_Literacy.Sequencer.Menu;
 using Selbenix.M_Literacy.Sequencer.Simulation;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 namespace Play
@@ -53,9 +52,8 @@ namespace Play
         /// <summary>The sequencer and the simulator panels under HandleLauncher, which keeps one of them.</summary>
         public static void sequencer()
         {
-            Host.make("EventSystem", typeof(EventSystem));
             Host.make("WordsManager", typeof(WordsManager));
-            Transform canvas = Host.place(Host.make("Canvas", typeof(Canvas), typeof(GraphicRaycaster)), null, 960, 600, 1920, 1200).transform;
+            Transform canvas = Host.screen();
             var activities = new List<GameObject> { discovery("SightWords", typeof(SightWordsView), typeof(SightWordsCard)), discovery("Vocabulary", typeof(VocabularyView), typeof(VocabularyCard)) };
             activities.AddRange(writeActivities());
             activities.AddRange(findActivities());

@@ -13,7 +13,6 @@ using Selbenix.M_Localization.LanguageChanger;
 using Selbenix.Scenes.Splashscreen;
 using Selbenix.UI;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.Events;
 using UnityEngine.UI;
 
@@ -327,9 +326,8 @@ namespace Play
         /// <summary>The event system, the detection's start (as the splash screen has it) and a full-screen canvas.</summary>
         private static Transform canvasWithDetection()
         {
-            Host.make("EventSystem", typeof(EventSystem));
             Host.make("DetectionInitializer", typeof(DetectionInitializer));
-            return Host.place(Host.make("Canvas", typeof(Canvas), typeof(GraphicRaycaster)), null, 960, 600, 1920, 1200).transform;
+            return Host.screen();
         }
 
         /// <summary>The menu's detection status: a panel for a device that is not compatible (with its model), not set, or offline.</summary>

@@ -5,7 +5,6 @@ using Selbenix.Framework;
 using Selbenix.M_Detection;
 using Selbenix.Scenes.Unlock;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 namespace Play
@@ -46,8 +45,7 @@ namespace Play
         /// <summary>The controller with its panels (only the piece asked for shown at first) and a reader over the whole screen.</summary>
         private static void unlockScreen<T>(out GameObject root, out T unlock) where T : UnlockAbstract
         {
-            Host.make("EventSystem", typeof(EventSystem));
-            root = Host.place(canvas(typeof(T).Name), null, 960, 600, 1920, 1200);
+            root = Host.screen(typeof(T).Name).gameObject;
             unlock = Host.add<T>(root, "Controller");
             unlock.gameObject.AddComponent<NorvovelAnalyticsEventTracker>();
             foreach (string panel in new[] { "panelUnlockedView", "panelDisplayError", "panelLock" })

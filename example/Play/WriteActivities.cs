@@ -165,10 +165,9 @@ namespace Play
         /// <summary>The event system, the detection, the words and a full-screen canvas.</summary>
         private static Transform freePlayCanvas()
         {
-            Host.make("EventSystem", typeof(EventSystem));
             Host.make("DetectionInitializer", typeof(DetectionInitializer));
             Host.make("WordsManager", typeof(WordsManager));
-            return Host.place(Host.make("Canvas", typeof(Canvas), typeof(GraphicRaycaster)), null, 960, 600, 1920, 1200).transform;
+            return Host.screen();
         }
 
         #endregion
