@@ -107,9 +107,9 @@ public class AccountManager : MonoBehaviour
     {
         if (getKeychainStatus() != AnalyticsPropertyKeyChainStatus.TokenOK) return;
         // Set general app state
-        accountUser.products.Add(GameManager.app);
+        if (!accountUser.products.Exists(p => p.typeString.Equals(GameManager.app.typeString))) accountUser.products.Add(GameManager.app);
         // Set App toys state
-        foreach (Child child in accountUser.children) child.products.Add(GameManager.app);
+        foreach (Child child in accountUser.children) if (!child.products.Exists(p => p.typeString.Equals(GameManager.app.typeString))) child.products.Add(GameManager.app);
         setUserToy(GameManager.productType);
         // Update in the Server
         updateAccountUserToNorvovelServer();

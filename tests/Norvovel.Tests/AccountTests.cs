@@ -176,7 +176,7 @@ namespace Norvovel.Tests
         }
 
         [Fact]
-        public void C8_UnlockOfAnotherAppAddsItToTheUserAndEachChildOnTheServer()
+        public void C8_UnlockOfAnotherAppAddsItOnceToTheUserAndEachChildOnTheServer()
         {
             Session session = JsonUtility.FromJson<Session>(AccountServer.send("POST", "/api/user/", "{\"email\":\"" + email + "\",\"password\":\"\"}"));
             AccountServer.send("PUT", "/api/user/", "{\"products\":[{\"typeString\":\"VOCA\",\"version\":\"1\"}],\"children\":[{\"firstName\":\"Emma\",\"products\":[]}]}", session.token);
@@ -187,10 +187,14 @@ namespace Norvovel.Tests
                 Keychain.write(KeychainItem.User, new User { email = email, token = session.token }.ToString());
             });
             Engine.Run(0.5f);
-            int from = AccountServer.lines.Length;
-            AccountManager.unlockNewApp();
-            Engine.Run(0.1f);
-            AccountServer.waitFor(l => l == "account " + email + " saved: 1 children [Emma]; 1 devices [samsungsm-t580]; 2 products [VOCA, DIXD]", from);
+            // Unlocked again, as after a reinstall: the app is not added twice
+            for (int unlock = 0; unlock < 2; unlock++)
+            {
+                int from = AccountServer.lines.Length;
+                AccountManager.unlockNewApp();
+                Engine.Run(0.1f);
+                AccountServer.waitFor(l => l == "account " + email + " saved: 1 children [Emma]; 1 devices [samsungsm-t580]; 2 products [VOCA, DIXD]", from);
+            }
             Assert.Equal(new[] { "DIXD" }, AccountManager.accountUser.children[0].products.Select(p => p.typeString));
             Assert.True(AccountManager.accountUser.hasSmartNumbers);
         }
