@@ -39,6 +39,9 @@ namespace Norvovel.Tests
             Assert.Contains("Title: Thank you!", texts);
             AccountServer.waitFor(l => l == "account " + email + SAVED, from);
             Assert.Equal(AnalyticsPropertyKeyChainStatus.TokenOK, AccountManager.getKeychainStatus());
+            // Emma's birthday left at the one shown (1 / 1 / first year), Leo's year picked
+            Assert.Equal(new[] { "Emma " + (DateTime.Now.Year - 15) + "-01-01 00:00:00", "Leo " + (DateTime.Now.Year - 4) + "-01-01 00:00:00" },
+                AccountManager.getCurrentUserInKeychain().children.Select(c => c.firstName + " " + c.birthDate.date));
             Engine.Run(5.1f);
             Assert.Equal("Menu", Game.scenes.Last());
         }
@@ -233,7 +236,8 @@ namespace Norvovel.Tests
 
         #region Player
 
-        /// <summary>The wizard as a parent fills it in: the children, English and France, the name and this test's e-mail.</summary>
+        /// <summary>The wizard as a parent fills it in: the children (the first one's birthday left as shown, a year picked for the
+        /// others), English and France, the name and this test's e-mail.</summary>
         private void signUp(params string[] children)
         {
             click("Parent");
@@ -242,7 +246,7 @@ namespace Norvovel.Tests
             {
                 if (i > 0) click("AddChild");
                 type("ChildName", children[i]);
-                choose("BirthYear", (DateTime.Now.Year - 5 + i).ToString());
+                if (i > 0) choose("BirthYear", (DateTime.Now.Year - 5 + i).ToString());
             }
             click("ChildrenNext");
             click("English");

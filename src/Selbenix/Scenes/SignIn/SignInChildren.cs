@@ -104,7 +104,7 @@ namespace Selbenix.Scenes.SignIn
                 currentChildSelected.activateChild(getNotUsedColor());
                 currentChildSelected.birthdayDay = 1;
                 currentChildSelected.birthdayMonth = 1;
-                currentChildSelected.birthdayYear = DateTime.Now.Year - NB_YEAR_TO_SUBSTRACT;
+                currentChildSelected.setBirthdayChild(DateTime.Now.Year - NB_YEAR_TO_SUBSTRACT, SignInChildBirthDay.Year);
                 currentChildSelected.setName(string.Empty);
                 nameInput.text = string.Empty;
 
