@@ -61,9 +61,11 @@ namespace Play
             Host.set(panel, "btnAddChild", button(go, "AddChild", () => panel.onClickBtnChild(true)));
             Host.set(panel, "btnDeleteChild", button(go, "DeleteChild", () => panel.onClickBtnChild(false)));
             button(go, "ChildrenNext", panel.onClickNext);
+            button(go, "ChildrenBack", () => SignIn.instance.onClickPreviousStep());
             using (Engine.asset())
             {
-                var face = new GameObject("Child", typeof(SignInChild));
+                var face = new GameObject("Child", typeof(SignInChild), typeof(NorvovelButton));
+                face.GetComponent<NorvovelButton>().onClick.AddListener(face.GetComponent<SignInChild>().select);
                 Host.set(face.GetComponent<SignInChild>(), "colorFace", child(face, "Face", typeof(NorvovelImage)).GetComponent<NorvovelImage>());
                 Host.set(face.GetComponent<SignInChild>(), "nameChild", child(face, "ChildLabel", typeof(NorvovelText)).GetComponent<NorvovelText>());
                 face.SetActive(false);
@@ -83,6 +85,7 @@ namespace Play
             Host.set(panel, "dropdownCountry", country);
             Host.set(panel, "countryJson", Resources.Load<TextAsset>("SignIn/countries"));
             Host.set(panel, "btnArrowNext", button(go, "CountryNext", panel.onClickNext).GetComponent<NorvovelImage>());
+            button(go, "CountryBack", () => SignIn.instance.onClickPreviousStep());
             return panel;
         }
 
@@ -92,6 +95,7 @@ namespace Play
             Host.set(panel, "inputUserName", input(go, "UserName", panel.onEndEditName));
             Host.set(panel, "inputUserEmail", input(go, "UserEmail", panel.onEndEditEmail));
             Host.set(panel, "btnOK", button(go, "EmailOK", panel.onClickOK).GetComponent<NorvovelImage>());
+            button(go, "EmailBack", () => SignIn.instance.onClickPreviousStep());
             Host.set(panel, "txtError", text(go, "EmailError", "txt-signin-emailerror").gameObject);
             return panel;
         }
@@ -101,6 +105,7 @@ namespace Play
             GameObject go = panel.gameObject;
             Host.set(panel, "inputUserEmail", input(go, "AccountEmail", panel.onEndEditEmail));
             Host.set(panel, "btnOK", button(go, "AccountEmailOK", panel.onClickOK).GetComponent<NorvovelImage>());
+            button(go, "AccountEmailBack", () => SignIn.instance.onClickPreviousStep());
             NorvovelText error = text(go, "AccountEmailError", "txt-multi-noaccountassociateemail");
             error.gameObject.SetActive(false);
             Host.set(panel, "txtError", error);
@@ -112,6 +117,7 @@ namespace Play
             GameObject go = panel.gameObject;
             Host.set(panel, "inputCode", input(go, "Code", panel.onEndEditCode));
             Host.set(panel, "btnOK", button(go, "CodeOK", panel.onClickBtnOkCode).GetComponent<NorvovelImage>());
+            button(go, "CodeBack", () => SignIn.instance.onClickPreviousStep());
             Host.set(panel, "btnSendCode", button(go, "SendCode", panel.onClickSendCode, "txt-signin-sendcode"));
             Host.set(panel, "txtInformUser", text(go, "CodeInfo", "txt-multi-preventemailsent"));
             Host.set(panel, "txtAccountAlreadyExist", text(go, "AccountExists", "txt-signin-accountexists").gameObject);
@@ -128,6 +134,10 @@ namespace Play
             button(go, "RetrySignIn", signIn.onClickConnectToInternet, "txt-signin-retry");
             return panel;
         }
+
+        /// <summary>A tap on a child's face selects that child. An extension method, so that the listener's target is the face:
+        /// each clone of the face (one a child) selects itself, as the editor's listener on the prefab would.</summary>
+        private static void select(this SignInChild face) => face.GetComponentInParent<SignInChildren>().onClickSelectChild(face);
 
         #endregion
 
