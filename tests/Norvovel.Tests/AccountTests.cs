@@ -39,6 +39,9 @@ namespace Norvovel.Tests
             Assert.Contains("Title: Thank you!", texts);
             AccountServer.waitFor(l => l == "account " + email + SAVED, from);
             Assert.Equal(AnalyticsPropertyKeyChainStatus.TokenOK, AccountManager.getKeychainStatus());
+            // Emma's birthday left at the one shown (1 / 1 / first year), Leo's year picked
+            Assert.Equal(new[] { "Emma " + (DateTime.Now.Year - 15) + "-01-01 00:00:00", "Leo " + (DateTime.Now.Year - 4) + "-01-01 00:00:00" },
+                AccountManager.getCurrentUserInKeychain().children.Select(c => c.firstName + " " + c.birthDate.date));
             Engine.Run(5.1f);
             Assert.Equal("Menu", Game.scenes.Last());
         }
@@ -176,7 +179,7 @@ namespace Norvovel.Tests
         }
 
         [Fact]
-        public void C8_UnlockOfAnotherAppAddsItToTheUserAndEachChildOnTheServer()
+        public void C8_UnlockOfAnotherAppAddsItOnceToTheUserAndEachChildOnTheServer()
         {
             Session session = JsonUtility.FromJson<Session>(AccountServer.send("POST", "/api/user/", "{\"email\":\"" + email + "\",\"password\":\"\"}"));
             AccountServer.send("PUT", "/api/user/", "{\"products\":[{\"typeString\":\"VOCA\",\"version\":\"1\"}],\"children\":[{\"firstName\":\"Emma\",\"products\":[]}]}", session.token);
@@ -187,10 +190,14 @@ namespace Norvovel.Tests
                 Keychain.write(KeychainItem.User, new User { email = email, token = session.token }.ToString());
             });
             Engine.Run(0.5f);
-            int from = AccountServer.lines.Length;
-            AccountManager.unlockNewApp();
-            Engine.Run(0.1f);
-            AccountServer.waitFor(l => l == "account " + email + " saved: 1 children [Emma]; 1 devices [samsungsm-t580]; 2 products [VOCA, DIXD]", from);
+            // Unlocked again, as after a reinstall: the app is not added twice
+            for (int unlock = 0; unlock < 2; unlock++)
+            {
+                int from = AccountServer.lines.Length;
+                AccountManager.unlockNewApp();
+                Engine.Run(0.1f);
+                AccountServer.waitFor(l => l == "account " + email + " saved: 1 children [Emma]; 1 devices [samsungsm-t580]; 2 products [VOCA, DIXD]", from);
+            }
             Assert.Equal(new[] { "DIXD" }, AccountManager.accountUser.children[0].products.Select(p => p.typeString));
             Assert.True(AccountManager.accountUser.hasSmartNumbers);
         }
@@ -229,7 +236,8 @@ namespace Norvovel.Tests
 
         #region Player
 
-        /// <summary>The wizard as a parent fills it in: the children, English and France, the name and this test's e-mail.</summary>
+        /// <summary>The wizard as a parent fills it in: the children (the first one's birthday left as shown, a year picked for the
+        /// others), English and France, the name and this test's e-mail.</summary>
         private void signUp(params string[] children)
         {
             click("Parent");
@@ -238,7 +246,7 @@ namespace Norvovel.Tests
             {
                 if (i > 0) click("AddChild");
                 type("ChildName", children[i]);
-                choose("BirthYear", (DateTime.Now.Year - 5 + i).ToString());
+                if (i > 0) choose("BirthYear", (DateTime.Now.Year - 5 + i).ToString());
             }
             click("ChildrenNext");
             click("English");
