@@ -68,15 +68,25 @@ namespace Play
             fill(real.GetComponent<SequencerView>());
             Host.get<GameObject>(real.GetComponent<SequencerView>(), "_panelCongrats").SetActive(false);
             Host.get<GameObject>(real.GetComponent<SequencerView>(), "_btnOpenMenu").AddComponent<Button>().onClick.AddListener(menu.onClickBtnOpenMenu);
+            var back = Host.make("BtnBack", typeof(Button), typeof(NorvovelChangeScene));
+            back.transform.SetParent(canvas);
+            back.GetComponent<NorvovelChangeScene>().sceneChoose = nameof(NorvovelScenes.Menu);
+            back.GetComponent<Button>().onClick.AddListener(back.GetComponent<NorvovelChangeScene>().changeScene);
 
             var simulation = Host.make("PanelSimulation", typeof(SimulationController), typeof(SimulationView), typeof(SimulationModel));
             simulation.transform.SetParent(canvas);
             simulation.SetActive(false);
             var view = simulation.GetComponent<SimulationView>();
             Host.set(simulation.GetComponent<SimulationModel>(), "_prefabActivities", activities);
-            Host.set(view, "_btnGraphemePositions", new List<BtnGraphemePosition>());
             Transform data = blank(simulation.transform, "PanelData");
             Host.set(view, "_panelData", data.gameObject);
+            Host.set(view, "_btnGraphemePositions", new[] { GraphemePositions.First, GraphemePositions.Middle, GraphemePositions.Last }.Select(p =>
+            {
+                var btn = child<BtnGraphemePosition>(data, "Btn" + p);
+                Host.set(btn, "_graphemePosition", p);
+                btn.gameObject.AddComponent<Button>().onClick.AddListener(() => view.onClickPosition(btn));
+                return btn;
+            }).ToList());
             var dropdown = child<Dropdown>(data, "DropdownActivity");
             Host.set(view, "_dropdownActivity", dropdown);
             simulationInputs(view, data);
@@ -100,6 +110,9 @@ namespace Play
             Host.set(menu, "_flexibleContent", (RectTransform)child<ScrollRect>(menu.transform, "ScrollView").transform);
             Host.set(menu, "_scrollView", menu.GetComponentInChildren<ScrollRect>());
             Host.set(menu, "_animator", menu.GetComponent<MenuAnimator>());
+            child<Button>(menu.transform, "BtnCloseMenu").onClick.AddListener(menu.onClickBtnCloseMenu);
+            child<Button>(menu.transform, "BtnHideMenu").onClick.AddListener(menu.onClickBtnHideMenu);
+            menu.onInit += () => { foreach (MenuCard c in menu.GetComponentsInChildren<MenuCard>()) c.name = "MenuCard" + (c.indexActivity + 1); };
             using (Engine.asset())
             {
                 var card = Host.make("MenuCard", typeof(MenuCard), typeof(MenuCardAnimator)).GetComponent<MenuCard>();
