@@ -70,6 +70,7 @@ namespace Selbenix.M_Literacy.Activities
         private void onViewSetUp()
         {
             hookOnViewSetUp();
+            nbWrongAnswers = 0;
             lastActivity = Time.time;
             canDetectInputs = true;
         }
