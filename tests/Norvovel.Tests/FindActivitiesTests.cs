@@ -26,20 +26,21 @@ namespace Norvovel.Tests
         /// <summary>The pieces (d1, iso, d2 in mm, a rotation that reads upright) of the letter app and of KK/LORRENIX.</summary>
         private static readonly Dictionary<string, (float, bool, float)> letters = new Dictionary<string, (float, bool, float)>
         {
-            { "A", (27, true, 34) }, { "C", (24, false, 30) }, { "H", (27, false, 30) }, { "K", (24, false, 42) },
+            { "A", (27, true, 34) }, { "C", (24, false, 30) }, { "E", (24, true, 42) }, { "H", (27, false, 30) }, { "K", (24, false, 42) }, { "P", (24, false, 34) },
         };
         private static readonly Dictionary<string, (float, bool, float)> phonics = new Dictionary<string, (float, bool, float)>
         {
             { "a", (20, true, 25) }, { "c", (15, false, 35) }, { "h", (15, false, 25) }, { "k", (15, false, 30) },
         };
 
-        /// <summary>The simulator of that app, the activity picked with its graphemes and started.</summary>
-        private static void simulate(string activity, string graphemes, NorvovelAppString app = NorvovelAppString.VOCA)
+        /// <summary>The simulator of that app, the activity picked with its graphemes (and a grapheme position button) and started.</summary>
+        private static void simulate(string activity, string graphemes, NorvovelAppString app = NorvovelAppString.VOCA, string position = null)
         {
             typeof(SequenceLauncher).GetProperty("currentSequence").SetValue(null, null);
             Game.startUnlocked(app, scene: "Sequencer");
             Assert.True(Host.select("DropdownActivity", activity));
             Assert.True(Host.type("InputGraphemes", graphemes));
+            if (position != null) Game.click(position);
             Host.click("BtnStart");
             Engine.Run(15);
         }
@@ -86,6 +87,19 @@ namespace Norvovel.Tests
                 stamp(model.graphemeToFind.grapheme.ToUpper(), 960, 400);
                 Assert.True(Engine.log.IndexOf("clip " + word + "_en_GB", Engine.log.LastIndexOf("clip OuiClip")) > 0);
             }
+            Assert.True(ended);
+        }
+
+        [Fact]
+        public void WhatIsAtTheFirstPositionTakesTheBeginningSoundOfThePicture()
+        {
+            simulate("WhatIs", "p", position: "BtnFirst");
+            var model = UnityEngine.Object.FindObjectOfType<WhatIsModel>();
+            Assert.Equal("pan", model.graphemeToFind.word.value);
+
+            stamp("P", 960, 400);
+
+            Assert.Equal(1, count("clip OuiClip"));
             Assert.True(ended);
         }
 
@@ -194,9 +208,11 @@ namespace Norvovel.Tests
 
             stamp("C", 960, 400, 12);
             stamp("H", 960, 400, 12);
+            stamp("E", 960, 400, 12, 0);
 
             Assert.Contains("clip cat_en_GB", Engine.log);
             Assert.Contains("clip hat_en_GB", Engine.log);
+            Assert.Contains("clip egg_en_GB", Engine.log);
             Assert.NotNull(GameObject.Find("WhatDoYouSeeFree"));
         }
 

@@ -62,6 +62,32 @@ namespace Norvovel.Tests
             Assert.Null(GameObject.Find("Menu"));
             Assert.Contains("\"currentSequence\":\"s02\"", PlayerPrefs.GetString("lilreader_progression"));
             Assert.True(WordsManager.words.First(w => w.value == "map").isUnlocked());
+            Game.click("BtnBack");
+            Assert.Equal("Menu", Engine.sceneName);
+        }
+
+        [Fact]
+        public void FirstSequencePlaysInFrenchToTheEnd()
+        {
+            startAtLessonMenu();
+            LocalizationManager.changeMainLanguage(LanguageCode.fr_FR);
+            Host.click("BtnSequenceZ01S01");
+            Engine.Frame();
+
+            answerUntil(() => congratulated);
+
+            Assert.True(congratulated);
+        }
+
+        [Fact]
+        public void KKSequenceShowsItsGraphemesAndTheNamesOfItsActivities()
+        {
+            Game.startAtMenu(app: NorvovelAppString.KK);
+            Assert.Equal("<color=#000000FF>C</color> <color=#000000FF>H</color>", Game.text("TxtSequence"));
+            Game.click("BtnSequenceZ01S01", 5);
+
+            Assert.Equal(new[] { "1. What is the first sound?", "2. What do you see?", "3. What do you hear?" },
+                UnityEngine.Object.FindObjectsOfType<MenuCard>().OrderBy(c => c.name).Select(c => c.GetComponentInChildren<NorvovelText>().text));
         }
 
         [Fact]
@@ -76,7 +102,7 @@ namespace Norvovel.Tests
             Host.click("BtnOpenMenu");
             Engine.Run(2.1f);
 
-            UnityEngine.Object.FindObjectsOfType<MenuCard>().First(c => c.indexActivity == 1).OnPointerClick(null);
+            Assert.True(Host.click("MenuCard2"));
             Engine.Run(6f);
 
             Assert.True(sightWords == null);
@@ -176,15 +202,15 @@ namespace Norvovel.Tests
         public void WordsFollowTheLanguageAndTheRulesOfAnActivity()
         {
             startAtLessonMenu();
-            Assert.Equal(20, WordsManager.words.Count());
+            Assert.Equal(28, WordsManager.words.Count());
             Rule tag(string name, string t) => new Rule { name = name, tagsToLookAt = { t } };
 
             Assert.Equal(new[] { "cat", "hat" }, WordsManager.words.filterByRules(new[] { tag("ContainsAtLeastOneTag", "z01.s01.vocabulary") }).Select(w => w.value));
             Assert.Equal(new[] { "cat", "hat", "red" }, WordsManager.words.filterByRules(new[] { tag("ContainsAllTags", "z01.s01.vocabulary"), tag("ContainsAtLeastOneTag", "z01.s02.sw") }).Select(w => w.value));
-            Assert.Equal(20, WordsManager.words.filterByRules(new Rule[0]).Count());
+            Assert.Equal(28, WordsManager.words.filterByRules(new Rule[0]).Count());
 
             LocalizationManager.changeMainLanguage(LanguageCode.fr_FR);
-            Assert.Equal(new[] { "chat", "rat" }, WordsManager.words.Select(w => w.value));
+            Assert.Equal(new[] { "le", "la" }, WordsManager.words.filterByRules(new[] { tag("ContainsAtLeastOneTag", "z01.s01.sw") }).Select(w => w.value));
         }
 
         [Fact]
@@ -195,6 +221,8 @@ namespace Norvovel.Tests
             Assert.Equal("<color=#3A6AC0FF>T</color>", "t".getColoredGrapheme());
             Assert.Equal("a-son_en_GB", "a".getGraphemeAudioClip().name);
             Assert.Equal("cat_en_GB", WordsManager.words.First().getAudioClip().name);
+            Assert.All(WordsManager.words, w => Assert.NotNull(w.getAudioClip()));
+            Assert.All(Enumerable.Range(0, 40), _ => Assert.NotNull(StatementName.YesYouHear.getAudioClip()));
 
             Assert.Equal(ActivityPrefabType.NumberOfGraphemes, ActivityName.NumberOfGraphemes.getActivityPrefabType());
             Assert.Equal("How many sounds?", new Activity { name = "NumberOfGraphemes" }.getDisplayName());

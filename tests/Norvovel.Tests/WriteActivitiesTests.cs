@@ -129,14 +129,18 @@ namespace Norvovel.Tests
         #region D14 Write Word, D15 Write Word (free)
 
         [Fact]
-        public void WriteWordTakesTheGraphemesInOrderThenTheNextWord()
+        public void WriteWordTakesTheGraphemesInOrderThenTheNextWordAndCountsTheWrongOnesOfEachWord()
         {
             var view = simulate("WriteWord");
             var asked = view.model.wordToFind;
+            int helps = 0;
+            view.onHelp += () => helps++;
 
             stamp(asked.word.graphemes[1], 1);
             Engine.Run(10f);
-            Assert.Equal(1, errors("Card2"));
+            stamp(asked.word.graphemes[1], 1);
+            Engine.Run(10f);
+            Assert.Equal(2, errors("Card2"));
             // The toy in upper case is taken as well
             stamp(asked.word.graphemes[0].ToUpper(), 0);
             Engine.Run(3f);
@@ -147,6 +151,9 @@ namespace Norvovel.Tests
             stamp(asked.word.graphemes[2], 2);
             Engine.Run(20f);
             Assert.True(asked.found);
+            stamp(view.model.wordToFind.word.graphemes[1], 1);
+            Engine.Run(10f);
+            Assert.Equal(0, helps);
             writeWord(view);
 
             Assert.True(simulationEnded);
