@@ -238,6 +238,17 @@ namespace Norvovel.Tests
             Assert.Empty(logged("anim StampBoxLeft"));
         }
 
+        [Fact]
+        public void ALostWagonTakesWhatWasFoundForItAway()
+        {
+            var game = open<TrainOfShapesController>("TrainOfShapes");
+            Engine.Run(2.5f);
+            place(colorOf(game.Model.FunnyFaceWagonComponentToFind.colorShapeCombination), LEFT, BOTTOM);
+            while (game.Model.NumberPointsSet == 0) Engine.Run(0.5f);
+            place(game.Model.FunnyFaceWagonComponentToFind.colorShapeCombination.Shape.ShapeName, RIGHT, BOTTOM);
+            Assert.Equal(0, game.Model.IterationIndex);
+        }
+
         #endregion
 
         #region E5 RememberTheSequence

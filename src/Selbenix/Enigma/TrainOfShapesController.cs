@@ -163,6 +163,10 @@ namespace Selbenix.Enigma
                 {
                     Model.HasLeftPlayerWon.boolean = false;
                     Model.HasRighPlayerWon.boolean = false;
+                    Model.IndexColorFound = 0;
+                    Model.IndexShapeFound = 0;
+                    Model.IsColorFound = false;
+                    Model.IsShapeFound = false;
                     View.OnWrongAnswerEvents.Invoke();
                 }
             }
