@@ -95,6 +95,17 @@ namespace Norvovel.Tests
             Assert.NotNull(GameObject.Find("PanelCharacters"));
         }
 
+        [Fact]
+        public void AGameStartedByItsNameReadsThePieces()
+        {
+            Game.start(NorvovelAppString.SHAPETOGETHER, () => PlayerPrefs.SetInt("enigma_tutorial_on", 0), "HungryForShapes");
+            Assert.True(Host.drag("CharacterFox", "DropLeft"));
+            Assert.True(Host.drag("CharacterBear", "DropRight"));
+            Engine.Run(5.5f);
+            place("red", LEFT, BOTTOM);
+            Assert.Contains("anim StampBoxLeft triggerShake", Engine.log);
+        }
+
         #endregion
 
         #region E2 FunnyFaces
