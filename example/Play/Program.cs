@@ -59,7 +59,7 @@ namespace Play
                     Engine.Frame();
                     return true;
                 case "click":
-                    if (w.Length < 2 || !Host.click(w[1])) return false;
+                    if (w.Length < 2 || !Host.click(string.Join(" ", w.Skip(1)))) return false;
                     Engine.Frame();
                     return true;
                 case "drag":

@@ -5,6 +5,7 @@ using Selbenix.Framework;
 using Selbenix.M_Detection;
 using Selbenix.Scenes.Unlock;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 namespace Play
@@ -33,13 +34,27 @@ namespace Play
             Host.get<GameObject>(unlock, "imgSmileyFace").SetActive(false);
         }
 
-        /// <summary>The reference tablets are rows of a scroll list, made from a row prefab.</summary>
+        /// <summary>The reference tablets are rows of a scroll list, made from a row prefab; the list tells where it stopped.</summary>
         private static void unlockSamsung()
         {
             unlockScreen<UnlockSamsung>(out GameObject root, out UnlockSamsung unlock);
             Host.get<GameObject>(unlock, "panelTuto").AddComponent<EndAnimationForwarder>();
+            var scroll = Host.get<ScrollConstraint>(unlock, "scrollContraint");
+            scroll.onScrollEnd.AddListener(unlock.onScrollChanged);
+            Host.get<GameObject>(unlock, "elementRollContainer").transform.SetParent(scroll.transform);
             using (Engine.asset())
-                Host.set(unlock, "prefabElementRoll", Host.make("DeviceRow", typeof(NorvovelText)));
+                Host.set(unlock, "prefabElementRoll", Host.make("DeviceRow", typeof(NorvovelText), typeof(ScrollRow)));
+        }
+
+        /// <summary>A row of a scroll list: a tap on it scrolls the list to it, as a swipe that ends there would.</summary>
+        private class ScrollRow : MonoBehaviour, IPointerClickHandler
+        {
+            public void OnPointerClick(PointerEventData _data)
+            {
+                var scroll = GetComponentInParent<ScrollConstraint>();
+                scroll.SetScroll(1 - transform.GetSiblingIndex() * scroll.step);
+                scroll.OnEndDrag(_data);
+            }
         }
 
         /// <summary>The controller with its panels (only the piece asked for shown at first) and a reader over the whole screen.</summary>

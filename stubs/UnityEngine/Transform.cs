@@ -25,6 +25,8 @@ namespace UnityEngine
 
         public Transform GetChild(int index) => children[index];
 
+        public int GetSiblingIndex() => _parent == null ? 0 : _parent.children.IndexOf(this);
+
         public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
 
         public Vector3 lossyScale => _parent == null ? localScale : Vector3.Scale(_parent.lossyScale, localScale);

@@ -89,12 +89,13 @@ namespace Norvovel.Tests
             { 'f', (15, false, 20) }, { 'g', (15, true, 35) }, { 'h', (15, false, 25) }, { 'i', (20, true, 30) },
         };
 
-        /// <summary>Places that letter's piece at (800,400), lifts it and lets the game answer.</summary>
-        public static void place(char letter)
+        /// <summary>Places that letter's piece at (800,400), lifts it and lets the game answer; on a tablet of smaller pixels,
+        /// its touches lie zoom times farther apart.</summary>
+        public static void place(char letter, float zoom = 1)
         {
             bool phonics = Host.app == NorvovelAppString.KK || Host.app == NorvovelAppString.LORRENIX;
             var (d1, iso, d2) = phonics ? phonicsLetters[char.ToLower(letter)] : letters[letter];
-            DetectionTests.touch(DetectionTests.letter(d1, iso, d2, 800, 400));
+            DetectionTests.touch(DetectionTests.letter(d1, iso, d2, 800, 400).Select(p => p * zoom).ToArray());
             DetectionTests.touch();
             Engine.Run(2.1f);
         }

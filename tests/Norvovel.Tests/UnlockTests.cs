@@ -54,7 +54,7 @@ namespace Norvovel.Tests
         }
 
         [Fact]
-        public void UnknownSamsungUnlocksWithAReferenceTabletOfTheServerAndSavesItsCopy()
+        public void UnknownSamsungUnlocksWithTheReferenceTabletPickedInTheServersListAndSavesItsCopy()
         {
             string device = SystemInfo.deviceModel;
             SystemInfo.deviceModel = "samsung SM-T998";
@@ -65,12 +65,17 @@ namespace Norvovel.Tests
                 Engine.Run(0.5f);
                 Assert.Equal("UnlockSamsung", Engine.sceneName);
                 Assert.Equal("Galaxy Tab A 10.1", Game.text("Galaxy Tab A 10.1"));
+                Game.click("Galaxy Tab S6", 0.5f);
                 int from = AccountServer.lines.Length;
-                place('a');
+                // Its pixels are 0.0852 mm: the first tablet's A is no longer read
+                place('A');
+                Assert.Equal("A", asked);
+                const float zoom = 0.1133f / 0.0852f;
+                Game.place('a', zoom);
                 for (int i = 0; i < 2; i++)
-                    place(asked[0]);
+                    Game.place(asked[0], zoom);
                 Assert.True(GameManager.isUnlocked);
-                AccountServer.waitFor(l => l == "device samsungsm-t998_copy_from_Galaxy Tab A 10.1 added", from);
+                AccountServer.waitFor(l => l == "device samsungsm-t998_copy_from_Galaxy Tab S6 added", from);
             }
             finally
             {
