@@ -31,10 +31,12 @@ namespace UnityEngine
         public Texture2D(int width, int height) { this.width = width; this.height = height; }
         public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain) : this(width, height) { }
 
-        /// <summary>Reads the size from a PNG header; the pixels are not kept.</summary>
+        /// <summary>Reads the size from a PNG header; the pixels are not kept. A texture without a name takes that of the
+        /// text asset it was read from, so that a sprite made of it (Sprite.Create) shows what it is.</summary>
         public bool LoadImage(byte[] data)
         {
             if (data == null || data.Length < 24 || data[1] != 'P' || data[2] != 'N' || data[3] != 'G') return false;
+            if (string.IsNullOrEmpty(name)) name = Resources.nameOf(data);
             width = (data[16] << 24) | (data[17] << 16) | (data[18] << 8) | data[19];
             height = (data[20] << 24) | (data[21] << 16) | (data[22] << 8) | data[23];
             return true;
@@ -160,6 +162,9 @@ namespace UnityEngine
             int byteRate = BitConverter.ToInt32(data, 28);
             return byteRate > 0 ? (data.Length - 44) / (float)byteRate : 1f;
         }
+
+        /// <summary>The name of the loaded text asset that holds these very bytes, else null.</summary>
+        internal static string nameOf(byte[] data) => cache.Values.OfType<TextAsset>().FirstOrDefault(a => a.bytes == data)?.name;
 
         private static Object cached(string key, Func<Object> make)
         {

@@ -171,6 +171,7 @@ namespace Norvovel.Tests
             for (int round = 1; round <= 3; round++)
             {
                 string shape = game.Model.ShapeToFind.ShapeName;
+                Assert.Contains("monsterImgMouth: mouth_" + shape, Host.images());
                 place(shape, LEFT, BOTTOM); // the left player places outlines
                 Assert.Contains("anim StampBoxLeft triggerShake", Engine.log);
                 Engine.Run(0.6f);
