@@ -95,6 +95,17 @@ namespace Norvovel.Tests
             Assert.NotNull(GameObject.Find("PanelCharacters"));
         }
 
+        [Fact]
+        public void AGameStartedByItsNameReadsThePieces()
+        {
+            Game.start(NorvovelAppString.SHAPETOGETHER, () => PlayerPrefs.SetInt("enigma_tutorial_on", 0), "HungryForShapes");
+            Assert.True(Host.drag("CharacterFox", "DropLeft"));
+            Assert.True(Host.drag("CharacterBear", "DropRight"));
+            Engine.Run(5.5f);
+            place("red", LEFT, BOTTOM);
+            Assert.Contains("anim StampBoxLeft triggerShake", Engine.log);
+        }
+
         #endregion
 
         #region E2 FunnyFaces
@@ -160,6 +171,7 @@ namespace Norvovel.Tests
             for (int round = 1; round <= 3; round++)
             {
                 string shape = game.Model.ShapeToFind.ShapeName;
+                Assert.Contains("monsterImgMouth: mouth_" + shape, Host.images());
                 place(shape, LEFT, BOTTOM); // the left player places outlines
                 Assert.Contains("anim StampBoxLeft triggerShake", Engine.log);
                 Engine.Run(0.6f);
@@ -236,6 +248,17 @@ namespace Norvovel.Tests
             Engine.log.Clear();
             place("red", LEFT, BOTTOM);
             Assert.Empty(logged("anim StampBoxLeft"));
+        }
+
+        [Fact]
+        public void ALostWagonTakesWhatWasFoundForItAway()
+        {
+            var game = open<TrainOfShapesController>("TrainOfShapes");
+            Engine.Run(2.5f);
+            place(colorOf(game.Model.FunnyFaceWagonComponentToFind.colorShapeCombination), LEFT, BOTTOM);
+            while (game.Model.NumberPointsSet == 0) Engine.Run(0.5f);
+            place(game.Model.FunnyFaceWagonComponentToFind.colorShapeCombination.Shape.ShapeName, RIGHT, BOTTOM);
+            Assert.Equal(0, game.Model.IterationIndex);
         }
 
         #endregion
