@@ -1,6 +1,7 @@
 // Stand-in of the Unity engine: the player loop. Not a Unity type: the host program (example/Play) and the
 // tests drive it. Each Frame advances simulated time by a fixed step, calls Start, Update, the coroutines,
-// the end of frame, the delayed destroys and a pending scene load, in Unity's order.
+// the end of frame, the delayed destroys and a pending scene load, in Unity's order; a scene loaded so gets its
+// first frame at once, before the host's next input.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -90,7 +91,10 @@ namespace UnityEngine
                 destroyNow(d.obj);
             }
             Input.advance();
-            if (pendingScene != null) loadPendingScene();
+            if (pendingScene == null) return;
+            // The loaded scene's first frame (its Start) runs before input reaches it, as in Unity
+            loadPendingScene();
+            Frame();
         }
 
         public static void Run(float seconds)

@@ -150,6 +150,17 @@ namespace Norvovel.Tests
         }
 
         [Fact]
+        public void ASceneOpenedByATapHasStartedBeforeTheNextTap()
+        {
+            Game.startAtMenu();
+            Assert.True(Host.click("BtnSettings"));
+            Engine.Frame();
+            Assert.Equal("Settings", Game.text("TxtTitle"));
+            Assert.True(Host.click("fr_FR"));
+            Assert.Equal(LanguageCode.fr_FR, LocalizationManager.activityLanguage);
+        }
+
+        [Fact]
         public void AnAppThatOpensKeepsTheStoreLinkClosed()
         {
             Game.startAtMenu(false);
