@@ -1,8 +1,9 @@
 // Part of the stand-in of the Unity engine: UnityEngine.UI (Graphic, Image, Text, Selectable, Button,
-// Toggle, Dropdown, InputField, ScrollRect, layout components, GraphicRaycaster). Components hold their
+// Toggle, ToggleGroup, Dropdown, InputField, ScrollRect, layout components, GraphicRaycaster). Components hold their
 // state and raise their events as Unity's do; nothing is drawn and layout groups do not move children.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
@@ -114,10 +115,14 @@ namespace UnityEngine.UI
         public class ToggleEvent : UnityEvent<bool> { }
 
         [SerializeField] private bool m_IsOn;
+        [SerializeField] private ToggleGroup m_Group;
 
         public ToggleEvent onValueChanged = new ToggleEvent();
 
-        /// <summary>Setting a different value raises onValueChanged.</summary>
+        public ToggleGroup group { get => m_Group; set => m_Group = value; }
+
+        /// <summary>Setting a different value raises onValueChanged. In a group, turning one on turns the group's other active
+        /// toggles off first, and the toggle that is on stays on (the group does not allow switching off).</summary>
         public bool isOn
         {
             get => m_IsOn;
@@ -125,6 +130,13 @@ namespace UnityEngine.UI
             {
                 if (m_IsOn == value) return;
                 m_IsOn = value;
+                if (m_Group != null && IsActive())
+                {
+                    if (!m_IsOn && !FindObjectsOfType<Toggle>().Any(t => t.m_Group == m_Group && t.m_IsOn)) m_IsOn = true;
+                    if (m_IsOn)
+                        foreach (Toggle t in FindObjectsOfType<Toggle>())
+                            if (t != this && t.m_Group == m_Group) t.isOn = false;
+                }
                 onValueChanged.Invoke(m_IsOn);
             }
         }
@@ -137,6 +149,9 @@ namespace UnityEngine.UI
             isOn = !isOn;
         }
     }
+
+    /// <summary>Groups the toggles whose group it is: one of them on at a time.</summary>
+    public class ToggleGroup : UIBehaviour { }
 
     public class Dropdown : Selectable
     {

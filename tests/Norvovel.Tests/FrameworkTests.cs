@@ -46,6 +46,10 @@ namespace Norvovel.Tests
             Assert.Equal("Réglages", Game.text("TxtTitle"));
             Assert.Equal("spriteAnimated", Game.sprite("fr_FR"));
             Assert.Equal("spriteIdle", Game.sprite("en_GB"));
+            // The text languages' toggles are one group: one tap picks English again
+            Game.click("ToggleEnglish");
+            Assert.Equal("Settings", Game.text("TxtTitle"));
+            Assert.False(Host.find("ToggleFrench").GetComponent<UnityEngine.UI.Toggle>().isOn);
         }
 
         [Fact]
