@@ -48,6 +48,9 @@ namespace Play
             root = Host.screen(typeof(T).Name).gameObject;
             unlock = Host.add<T>(root, "Controller");
             unlock.gameObject.AddComponent<NorvovelAnalyticsEventTracker>();
+            // The error text, localised, lies in the error panel
+            NorvovelText error = Host.set(Host.get<NorvovelText>(unlock, "txtDisplayError"), "isLocalized", true);
+            error.transform.SetParent(Host.get<GameObject>(unlock, "panelDisplayError").transform, false);
             foreach (string panel in new[] { "panelUnlockedView", "panelDisplayError", "panelLock" })
                 Host.get<GameObject>(unlock, panel).SetActive(false);
             button(Host.get<GameObject>(unlock, "panelUnlockedView"), "BtnSuccess", unlock.onClickBtnSuccess);

@@ -80,6 +80,28 @@ namespace Norvovel.Tests
         }
 
         [Theory]
+        [InlineData("samsung SM-T998", false, "en_GB", "Connection problem. Check your internet connection.")]
+        [InlineData("Unknown Tablet", true, "fr_FR", "Cette tablette n'est pas encore compatible avec les pièces. Contactez-nous.")]
+        public void ATabletThatCannotReadThePiecesShowsWhyInTheTextLanguage(string model, bool online, string language, string error)
+        {
+            string device = SystemInfo.deviceModel;
+            SystemInfo.deviceModel = model;
+            AccountServer.online(online);
+            try
+            {
+                Game.start(setup: () => PlayerPrefs.SetString("current_language", language));
+                Engine.Run(2.1f);
+                Game.click("BtnUnlock");
+                Assert.Equal(error, Game.text("txtDisplayError"));
+            }
+            finally
+            {
+                SystemInfo.deviceModel = device;
+                AccountServer.online(false);
+            }
+        }
+
+        [Theory]
         [InlineData(NorvovelAppString.LORRENIX)]
         public void PhonicsAppsAskForTheLettersTheirPiecesHold(NorvovelAppString app)
         {
