@@ -12,6 +12,7 @@ using Selbenix.Enigma.Data;
 using Selbenix.Enigma.Selector;
 using Selbenix.Framework;
 using Selbenix.Framework.UI;
+using Selbenix.M_Analytics;
 using Selbenix.M_Detection;
 using Selbenix.Tools.Movers;
 using Selbenix.UnityTools;
@@ -249,6 +250,9 @@ namespace Play
                 foreach (Image key in keys.GetComponentsInChildren<Image>(true)) key.sprite = Host.sprite("key");
             }
             Host.set(view, "endGamePanel", endPanel(canvas, positions, flags.ToArray()));
+            // The end of the game's event, whose activity the initializer on the tracker names
+            NorvovelAnalyticsEventTracker tracker = Scenes.tracks(Host.get<NorvovelAnalyticsEventTracker>(view, "eventTracker"), "ActivityEnd");
+            Host.set(Host.set(tracker.gameObject.AddComponent<ActivityFromApplicationSceneAnalyticsInitializer>(), "_tracker", tracker), "_sceneOfActivity", ApplicationScenes.FourPlayersGame);
             launch(game, controller);
         }
 

@@ -72,6 +72,7 @@ namespace Play
         private static void splashscreen()
         {
             var go = Host.make("Splashscreen", typeof(Splashscreen), typeof(LocalizationInitializer), typeof(DetectionInitializer));
+            tracks(go.transform, "AppLaunch");
             Host.set(go.GetComponent<LocalizationInitializer>(), "listOfLanguageMatch", new List<SystemLanguageMatch>
             {
                 new SystemLanguageMatch { system = SystemLanguage.English, localization = LanguageCode.en_GB },
@@ -276,6 +277,10 @@ namespace Play
             help.changeCustomEvent(call(root.AddComponent<BtnHelpManager>().onBtnClickHelp));
             return help;
         }
+
+        /// <summary>Gives the tracker on that component's object the Amplitude event of that name of the game's analytics data.</summary>
+        public static NorvovelAnalyticsEventTracker tracks(Component on, string name) =>
+            Host.set(on.GetComponent<NorvovelAnalyticsEventTracker>(), "amplitudeAnalytics", analyticsEvent(name, NorvovelAnalytics.getAmplitudePropertiesFromEventName(name), ""));
 
         /// <summary>The tracker's copy of an event of the game's analytics data, as the editor sets it.</summary>
         private static List<NorvovelAnalyticsEvent> analyticsEvent(string name, List<NorvovelAnalyticsEventProperty> properties, string choice) =>

@@ -20,8 +20,9 @@ namespace Play
             var loading = child(root, "Loading");
             loading.SetActive(false);
             Host.set(signIn, "panelLoading", loading);
-            foreach (string tracker in new[] { "successSigninTracker", "successLoginTracker", "errorResetPasswordTracker", "errorCreateUserTracker", "errorLoginTracker", "errorDoesUserExistTracker" })
-                Host.set(signIn, tracker, child(root, tracker, typeof(NorvovelAnalyticsEventTracker)).GetComponent<NorvovelAnalyticsEventTracker>());
+            foreach (var (tracker, name) in new[] { ("successSigninTracker", "SignInSuccess"), ("successLoginTracker", "LoginSuccess"), ("errorResetPasswordTracker", "ResetPasswordError"),
+                ("errorCreateUserTracker", "CreateUserError"), ("errorLoginTracker", "LoginError"), ("errorDoesUserExistTracker", "DoesUserExistError") })
+                Host.set(signIn, tracker, Scenes.tracks(child(root, tracker, typeof(NorvovelAnalyticsEventTracker)).transform, name));
 
             SignInUserType first = userType(panel<SignInUserType>(root, StateSignIn.UserType, "txt-signin-usertype"), signIn);
             Host.set(signIn, "panelUserType", first);
@@ -33,6 +34,11 @@ namespace Play
             Host.set(signIn, "panelNoInternet", noInternet(panel<SignInNoInternet>(root, StateSignIn.NoInternet, "txt-multi-nointernet"), signIn));
             Host.set(signIn, "panelThanksYou", panel<SignInThanksYou>(root, StateSignIn.ThanksYou, "txt-signin-thanks"));
             first.gameObject.SetActive(true);
+            // The events that the wizard and its screens send, on their trackers
+            Scenes.tracks(signIn, "SignInStart");
+            foreach (var (screen, name) in new[] { ("panelUserType", "SignInUserType"), ("panelCountryLanguage", "SignInCountryLanguage"),
+                ("panelGetEmail", "SignInEmail"), ("panelGetEmailAlreadyAccount", "SignInAccountEmail") })
+                Scenes.tracks(Host.get<Component>(signIn, screen), name);
         }
 
         #region Screens

@@ -47,7 +47,7 @@ namespace Play
         {
             root = Host.screen(typeof(T).Name).gameObject;
             unlock = Host.add<T>(root, "Controller");
-            unlock.gameObject.AddComponent<NorvovelAnalyticsEventTracker>();
+            tracks(unlock.gameObject.AddComponent<NorvovelAnalyticsEventTracker>(), "AppUnlock");
             // The error text, localised, lies in the error panel
             NorvovelText error = Host.set(Host.get<NorvovelText>(unlock, "txtDisplayError"), "isLocalized", true);
             error.transform.SetParent(Host.get<GameObject>(unlock, "panelDisplayError").transform, false);

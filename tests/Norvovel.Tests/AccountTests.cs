@@ -37,6 +37,8 @@ namespace Norvovel.Tests
             int from = AccountServer.lines.Length;
             signUp("Emma", "Leo");
             Assert.Contains("Title: Thank you!", texts);
+            Assert.Equal(new[] { "SignInStart", "SignInUserType", "SignInCountryLanguage", "SignInEmail", "SignInSuccess" },
+                Game.logged("analytics Amplitude SignIn").Select(l => l.Split(' ')[2]));
             AccountServer.waitFor(l => l == "account " + email + SAVED, from);
             Assert.Equal(AnalyticsPropertyKeyChainStatus.TokenOK, AccountManager.getKeychainStatus());
             Engine.Run(5.1f);
@@ -62,6 +64,7 @@ namespace Norvovel.Tests
             click("CodeOK");
             Engine.Run(0.1f);
             Assert.Contains("Title: Thank you!", texts);
+            Assert.Single(Game.logged("analytics Amplitude LoginSuccess {SignInSource=Unlock}"));
             Assert.Equal(email, ServerUser.user.email);
             Assert.Equal(ServerUser.session.token, PlayerPrefs.GetString("session_token"));
             Assert.Equal(ServerUser.session.token, AccountManager.getCurrentUserInKeychain().token);

@@ -299,6 +299,7 @@ namespace Norvovel.Tests
             Engine.Run(5);
             Assert.Contains("anim keysTeam1 triggerKeysToLocks", Engine.log);
             Assert.Equal(new[] { "BottomLeft", "TopLeft" }, winners);
+            Assert.Single(Game.logged("analytics Amplitude ActivityEnd {ActivityName=FourPlayersGame, TimeSpent="));
         }
 
         #endregion

@@ -279,6 +279,7 @@ namespace Norvovel.Tests
         public void OpeningHelpFromTheMenuSendsItsEvents()
         {
             Game.startAtMenu(setup: () => PlayerPrefs.SetInt("display_letter_uppercase", 0));
+            Engine.log.Clear();
             Game.click("BtnHelp");
             Assert.Equal(new[]
             {

@@ -34,6 +34,11 @@ namespace Norvovel.Tests
             Assert.True(GameManager.isUnlocked);
             Assert.True(PlayerPrefs.GetInt("display_letter_uppercase") == 1);
             Assert.NotNull(Play.Host.find("panelUnlockedView"));
+            Assert.Equal(new[]
+            {
+                "analytics Amplitude AppLaunch {AppName=VOCA, KeyChainStatus=Empty} user {LoggedIn=No, ProfileType2=Visitor}",
+                "analytics Amplitude AppUnlock {AppName=VOCA, KeyChainStatus=Empty, SceneName=Unlock, ToyType=Letter} user {LoggedIn=No, ProfileType2=Visitor}",
+            }, Game.logged("analytics Amplitude App"));
             Engine.LoadScene(Play.Host.firstScene);
             Engine.Run(2.1f);
             Assert.Equal("Menu", Engine.sceneName);
@@ -70,6 +75,7 @@ namespace Norvovel.Tests
                 for (int i = 0; i < 2; i++)
                     place(asked[0]);
                 Assert.True(GameManager.isUnlocked);
+                Assert.Single(Game.logged("analytics Amplitude AppUnlock {AppName=VOCA, KeyChainStatus=Empty, SceneName=UnlockSamsung, ToyType=LetterLow}"));
                 AccountServer.waitFor(l => l == "device samsungsm-t998_copy_from_Galaxy Tab A 10.1 added", from);
             }
             finally
