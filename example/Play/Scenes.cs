@@ -72,6 +72,7 @@ namespace Play
         private static void splashscreen()
         {
             var go = Host.make("Splashscreen", typeof(Splashscreen), typeof(LocalizationInitializer), typeof(DetectionInitializer));
+            tracks(go.transform, "AppLaunch");
             Host.set(go.GetComponent<LocalizationInitializer>(), "listOfLanguageMatch", new List<SystemLanguageMatch>
             {
                 new SystemLanguageMatch { system = SystemLanguage.English, localization = LanguageCode.en_GB },
@@ -137,15 +138,16 @@ namespace Play
         {
             GameObject root = canvas("Settings");
             text(root, "TxtTitle", "txt-settings-title");
-            // Text language: one toggle a language
+            // Text language: one toggle a language, in one group
             var manager = Host.add<LanguageSettingsManager>(root, "LanguageSettings");
+            var toggles = manager.gameObject.AddComponent<ToggleGroup>();
             var languages = new List<LanguageSettingsComponent>();
             foreach (var (code, name) in new[] { (LanguageCode.en_GB, "ToggleEnglish"), (LanguageCode.fr_FR, "ToggleFrench") })
             {
                 GameObject go = Host.child(manager.gameObject, name);
                 var language = go.AddComponent<LanguageSettingsComponent>();
                 Host.set(language, "languageCode", code);
-                Host.set(language, "toggle", go.AddComponent<Toggle>());
+                Host.set(language, "toggle", go.AddComponent<Toggle>()).Toggle.group = toggles;
                 language.Toggle.onValueChanged.AddListener(on => { if (on) manager.SetCurrentLanguage(language); });
                 languages.Add(language);
             }
@@ -275,6 +277,10 @@ namespace Play
             help.changeCustomEvent(call(root.AddComponent<BtnHelpManager>().onBtnClickHelp));
             return help;
         }
+
+        /// <summary>Gives the tracker on that component's object the Amplitude event of that name of the game's analytics data.</summary>
+        public static NorvovelAnalyticsEventTracker tracks(Component on, string name) =>
+            Host.set(on.GetComponent<NorvovelAnalyticsEventTracker>(), "amplitudeAnalytics", analyticsEvent(name, NorvovelAnalytics.getAmplitudePropertiesFromEventName(name), ""));
 
         /// <summary>The tracker's copy of an event of the game's analytics data, as the editor sets it.</summary>
         private static List<NorvovelAnalyticsEvent> analyticsEvent(string name, List<NorvovelAnalyticsEventProperty> properties, string choice) =>

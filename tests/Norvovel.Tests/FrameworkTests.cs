@@ -46,6 +46,10 @@ namespace Norvovel.Tests
             Assert.Equal("Réglages", Game.text("TxtTitle"));
             Assert.Equal("spriteAnimated", Game.sprite("fr_FR"));
             Assert.Equal("spriteIdle", Game.sprite("en_GB"));
+            // The text languages' toggles are one group: one tap picks English again
+            Game.click("ToggleEnglish");
+            Assert.Equal("Settings", Game.text("TxtTitle"));
+            Assert.False(Host.find("ToggleFrench").GetComponent<UnityEngine.UI.Toggle>().isOn);
         }
 
         [Fact]
@@ -147,6 +151,17 @@ namespace Norvovel.Tests
             Game.click("BtnHelp");
             Game.click("BtnBack");
             Assert.Equal(new[] { "Splashscreen", "PreMenu", "Help", "PreMenu" }, Game.scenes);
+        }
+
+        [Fact]
+        public void ASceneOpenedByATapHasStartedBeforeTheNextTap()
+        {
+            Game.startAtMenu();
+            Assert.True(Host.click("BtnSettings"));
+            Engine.Frame();
+            Assert.Equal("Settings", Game.text("TxtTitle"));
+            Assert.True(Host.click("fr_FR"));
+            Assert.Equal(LanguageCode.fr_FR, LocalizationManager.activityLanguage);
         }
 
         [Fact]
@@ -264,6 +279,7 @@ namespace Norvovel.Tests
         public void OpeningHelpFromTheMenuSendsItsEvents()
         {
             Game.startAtMenu(setup: () => PlayerPrefs.SetInt("display_letter_uppercase", 0));
+            Engine.log.Clear();
             Game.click("BtnHelp");
             Assert.Equal(new[]
             {

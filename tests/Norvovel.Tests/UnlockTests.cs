@@ -34,6 +34,11 @@ namespace Norvovel.Tests
             Assert.True(GameManager.isUnlocked);
             Assert.True(PlayerPrefs.GetInt("display_letter_uppercase") == 1);
             Assert.NotNull(Play.Host.find("panelUnlockedView"));
+            Assert.Equal(new[]
+            {
+                "analytics Amplitude AppLaunch {AppName=VOCA, KeyChainStatus=Empty} user {LoggedIn=No, ProfileType2=Visitor}",
+                "analytics Amplitude AppUnlock {AppName=VOCA, KeyChainStatus=Empty, SceneName=Unlock, ToyType=Letter} user {LoggedIn=No, ProfileType2=Visitor}",
+            }, Game.logged("analytics Amplitude App"));
             Engine.LoadScene(Play.Host.firstScene);
             Engine.Run(2.1f);
             Assert.Equal("Menu", Engine.sceneName);
@@ -75,7 +80,30 @@ namespace Norvovel.Tests
                 for (int i = 0; i < 2; i++)
                     Game.place(asked[0], zoom);
                 Assert.True(GameManager.isUnlocked);
+                Assert.Single(Game.logged("analytics Amplitude AppUnlock {AppName=VOCA, KeyChainStatus=Empty, SceneName=UnlockSamsung, ToyType=LetterLow}"));
                 AccountServer.waitFor(l => l == "device samsungsm-t998_copy_from_Galaxy Tab S6 added", from);
+            }
+            finally
+            {
+                SystemInfo.deviceModel = device;
+                AccountServer.online(false);
+            }
+        }
+
+        [Theory]
+        [InlineData("samsung SM-T998", false, "en_GB", "Connection problem. Check your internet connection.")]
+        [InlineData("Unknown Tablet", true, "fr_FR", "Cette tablette n'est pas encore compatible avec les pièces. Contactez-nous.")]
+        public void ATabletThatCannotReadThePiecesShowsWhyInTheTextLanguage(string model, bool online, string language, string error)
+        {
+            string device = SystemInfo.deviceModel;
+            SystemInfo.deviceModel = model;
+            AccountServer.online(online);
+            try
+            {
+                Game.start(setup: () => PlayerPrefs.SetString("current_language", language));
+                Engine.Run(2.1f);
+                Game.click("BtnUnlock");
+                Assert.Equal(error, Game.text("txtDisplayError"));
             }
             finally
             {
