@@ -6,7 +6,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using Selbenix.Enigma;
 using Selbenix.Enigma.Data;
 using Selbenix.Enigma.Selector;
@@ -170,8 +169,8 @@ namespace Play
             var model = game.AddComponent<RememberTheSequenceModel>();
             var view = game.AddComponent<RememberTheSequenceView>();
             var controller = game.AddComponent<RememberTheSequenceController>();
-            fill(model);
-            fill(view);
+            Host.fill(model, named);
+            Host.fill(view, named);
             // The model player fills the top row with outlines; the reproduction row below appears once the sunshade closes
             var memories = new List<MemoryComponent>[2];
             var points = new List<PointComponent>();
@@ -401,8 +400,8 @@ namespace Play
             Host.set(view, "playerComponents", players);
             Host.set(view, "soundsYes", new[] { clip("yes") });
             Host.set(view, "soundsNo", new[] { clip("no") });
-            fill(model);
-            fill(view);
+            Host.fill(model, named);
+            Host.fill(view, named);
         }
 
         /// <summary>A face (a blank face sprite and the combination's image) that shows a colour and shape combination.</summary>
@@ -412,7 +411,7 @@ namespace Play
             Host.set(face, "facesManager", faces);
             Host.set(face, "myRectTransform", (RectTransform)face.transform);
             Host.set(face, "colorSolidCombination", combination ?? face.gameObject.AddComponent<ColorShapeCombination>());
-            fill(face);
+            Host.fill(face, named);
             return face;
         }
 
@@ -468,30 +467,14 @@ namespace Play
         private static T add<T>(Transform parent, string name, float x, float y, float w, float h, bool fillRefs = true) where T : Component
         {
             var component = Host.place(Host.make(name), parent, x, y, w, h).AddComponent<T>();
-            return fillRefs ? fill(component) : component;
+            return fillRefs ? Host.fill(component, named) : component;
         }
 
-        /// <summary>Fills each unset serialized reference of the game's component with a blank object of the field's type, named
-        /// after the field: a component on a child object at the same place (filled in turn), a child object, a sprite or a clip.</summary>
-        private static T fill<T>(T component) where T : Component
+        /// <summary>A filled object's name: the field's (without its '_'), after its component's name unless that is the game.</summary>
+        private static string named(Component component, string field)
         {
-            for (Type t = component.GetType(); t.Assembly != typeof(Component).Assembly; t = t.BaseType)
-                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                {
-                    if (f.IsDefined(typeof(NonSerializedAttribute)) || !(f.IsPublic || f.IsDefined(typeof(SerializeField), true)) || f.GetValue(component) != null) continue;
-                    Type ft = f.FieldType;
-                    string name = f.Name.TrimStart('_');
-                    if (component.name != "Game") name = component.name + char.ToUpper(name[0]) + name.Substring(1);
-                    Vector3 at = component.transform.position;
-                    if (typeof(Transform).IsAssignableFrom(ft)) f.SetValue(component, Host.place(Host.make(name), component.transform, at.x, at.y, 100, 100).transform);
-                    else if (ft == typeof(Animator)) f.SetValue(component, component.GetComponent<Animator>() ?? component.gameObject.AddComponent<Animator>());
-                    else if (typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract)
-                        f.SetValue(component, fill(Host.place(Host.make(name), component.transform, at.x, at.y, 100, 100).AddComponent(ft)));
-                    else if (ft == typeof(GameObject)) f.SetValue(component, Host.place(Host.make(name), component.transform, at.x, at.y, 100, 100));
-                    else if (ft == typeof(Sprite)) f.SetValue(component, Host.sprite(name));
-                    else if (ft == typeof(AudioClip)) f.SetValue(component, clip(name));
-                }
-            return component;
+            string name = field.TrimStart('_');
+            return component.name == "Game" ? name : component.name + char.ToUpper(name[0]) + name.Substring(1);
         }
 
         #endregion

@@ -4,7 +4,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using Selbenix.M_Literacy;
 using Selbenix.M_Literacy.Activities;
 using Selbenix.M_Literacy.Activities.Discovery;
@@ -150,31 +149,15 @@ namespace Play
         #region Helpers
 
         /// <summary>A child object of that name with the component T.</summary>
-        private static T child<T>(Transform parent, string name) where T : Component => (T)component(parent, name, typeof(T));
-
-        /// <summary>Fills each unset serialized reference with a blank object of the field's type, named after the field.</summary>
-        private static void fill(Component target)
+        private static T child<T>(Transform parent, string name) where T : Component
         {
-            for (Type t = target.GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
-                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                {
-                    if (f.GetValue(target) != null || !(f.IsPublic || f.IsDefined(typeof(SerializeField)))) continue;
-                    string name = f.Name.TrimStart('_');
-                    name = char.ToUpper(name[0]) + name.Substring(1);
-                    if (f.FieldType == typeof(GameObject)) f.SetValue(target, blank(target.transform, name).gameObject);
-                    else if (f.FieldType == typeof(Transform) || f.FieldType == typeof(RectTransform)) f.SetValue(target, blank(target.transform, name));
-                    else if (typeof(Component).IsAssignableFrom(f.FieldType)) f.SetValue(target, component(target.transform, name, f.FieldType));
-                    else if (f.FieldType == typeof(Sprite)) f.SetValue(target, new Sprite { name = name });
-                    else if (f.FieldType == typeof(AudioClip)) f.SetValue(target, new AudioClip { name = name });
-                }
-        }
-
-        private static Component component(Transform parent, string name, Type type)
-        {
-            Component c = Host.make(name, type).GetComponent(type);
+            T c = Host.make(name, typeof(T)).GetComponent<T>();
             c.transform.SetParent(parent);
             return c;
         }
+
+        /// <summary>Fills each unset serialized reference, flat, with a blank object named after the field (without its '_', capitalised).</summary>
+        private static void fill(Component target) => Host.fill(target, (_, f) => char.ToUpper(f.TrimStart('_')[0]) + f.TrimStart('_').Substring(1), true);
 
         private static Transform blank(Transform parent, string name)
         {
