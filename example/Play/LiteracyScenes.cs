@@ -28,7 +28,7 @@ namespace Play
         {
             Host.make("SequenceLauncher", typeof(SequenceLauncher));
             Host.make("WordsManager", typeof(WordsManager));
-            Transform canvas = Host.place(Host.make("LessonCanvas", typeof(Canvas), typeof(GraphicRaycaster)), null, 960, 600, 1920, 1200).transform;
+            Transform canvas = Host.canvas("LessonCanvas", true).transform;
             var zones = UnityEngine.Resources.LoadAll<TextAsset>("Zones/" + Host.app).Select(t => JsonUtility.FromJson<Zone>(t.text));
             foreach (Zone zone in zones)
                 foreach (Sequence sequence in zone.sequences)

@@ -95,7 +95,7 @@ namespace Play
 
         private static void preMenu()
         {
-            GameObject root = canvas("PreMenu");
+            GameObject root = Host.canvas("PreMenu");
             text(root, "TxtTitle", "txt-premenu-title");
             text(root, "TxtLocked", "txt-premenu-locked").gameObject.AddComponent<DisableIfAppUnlocked>();
             helpButton(root);
@@ -107,7 +107,7 @@ namespace Play
 
         private static void menu()
         {
-            GameObject root = canvas("Menu");
+            GameObject root = Host.canvas("Menu");
             var title = text(root, "TxtTitle", "txt-menu-title").gameObject.AddComponent<OverrideNorvovelText>();
             Host.set(title, "txtComponent", title.GetComponent<NorvovelText>());
             Host.set(title, "valuesToOverride", new List<OverrideNorvovelTextValue>
@@ -136,7 +136,7 @@ namespace Play
 
         private static void settings()
         {
-            GameObject root = canvas("Settings");
+            GameObject root = Host.canvas("Settings");
             text(root, "TxtTitle", "txt-settings-title");
             // Text language: one toggle a language, in one group
             var manager = Host.add<LanguageSettingsManager>(root, "LanguageSettings");
@@ -175,7 +175,7 @@ namespace Play
 
         private static void help()
         {
-            GameObject root = canvas("Help");
+            GameObject root = Host.canvas("Help");
             text(root, "TxtTitle", "txt-help-title");
             button(root, "BtnBack", root.AddComponent<BtnHelpManager>().onLeaveSceneHelp);
             // Tutorial slideshow
@@ -217,9 +217,6 @@ namespace Play
         }
 
         #region Pieces
-
-        /// <summary>A screen's root: an overlay canvas that takes the taps.</summary>
-        private static GameObject canvas(string name) => Host.make(name, typeof(Canvas), typeof(GraphicRaycaster));
 
         private static NorvovelText text(GameObject parent, string name, string key)
         {
