@@ -96,8 +96,8 @@ namespace Play
         private static void preMenu()
         {
             GameObject root = Host.canvas("PreMenu");
-            text(root, "TxtTitle", "txt-premenu-title");
-            text(root, "TxtLocked", "txt-premenu-locked").gameObject.AddComponent<DisableIfAppUnlocked>();
+            Host.text(root, "TxtTitle", "txt-premenu-title");
+            Host.text(root, "TxtLocked", "txt-premenu-locked").gameObject.AddComponent<DisableIfAppUnlocked>();
             helpButton(root);
             Host.set(opens(root, "BtnWebsite", NorvovelButtonOpenEvent.URL, "url", "link-multi-website"), "isURLLocalized", true);
             opens(root, "BtnFacebook", NorvovelButtonOpenEvent.SimpleApplication, "simpleApplication", NorvovelButtonSimpleApplication.Facebook);
@@ -108,13 +108,13 @@ namespace Play
         private static void menu()
         {
             GameObject root = Host.canvas("Menu");
-            var title = text(root, "TxtTitle", "txt-menu-title").gameObject.AddComponent<OverrideNorvovelText>();
+            var title = Host.text(root, "TxtTitle", "txt-menu-title").gameObject.AddComponent<OverrideNorvovelText>();
             Host.set(title, "txtComponent", title.GetComponent<NorvovelText>());
             Host.set(title, "valuesToOverride", new List<OverrideNorvovelTextValue>
             {
                 new OverrideNorvovelTextValue { app = NorvovelAppString.LORRENIX, key = "txt-menu-title-phonics" },
             });
-            text(root, "TxtNews", "txt-menu-news");
+            Host.text(root, "TxtNews", "txt-menu-news");
             opens(root, "BtnSettings", NorvovelButtonOpenEvent.Scene, "scene", nameof(NorvovelScenes.Settings));
             NorvovelButton help = helpButton(root);
             Host.set(help, "triggerAnalytics", true);
@@ -124,7 +124,7 @@ namespace Play
             // Letter case, after the toy's case (display_letter_uppercase)
             label(root, "TxtLetters", "Aa Bb").gameObject.AddComponent<SetUpperOrLower>();
             label(root, "TxtLettersInverted", "Aa Bb").gameObject.AddComponent<InvertUpperOrLower>();
-            var piece = text(root, "TxtPiece", "txt-menu-piece-upper").gameObject.AddComponent<SwitchTextUpperLower>();
+            var piece = Host.text(root, "TxtPiece", "txt-menu-piece-upper").gameObject.AddComponent<SwitchTextUpperLower>();
             Host.set(piece, "keyUpperPrefs", "txt-menu-piece-upper");
             Host.set(piece, "keyLowerPrefs", "txt-menu-piece-lower");
             Host.fill(Host.add<NorvovelImage>(root, "ImgPiece").gameObject.AddComponent<SwitchImageUpperLower>());
@@ -137,7 +137,7 @@ namespace Play
         private static void settings()
         {
             GameObject root = Host.canvas("Settings");
-            text(root, "TxtTitle", "txt-settings-title");
+            Host.text(root, "TxtTitle", "txt-settings-title");
             // Text language: one toggle a language, in one group
             var manager = Host.add<LanguageSettingsManager>(root, "LanguageSettings");
             var toggles = manager.gameObject.AddComponent<ToggleGroup>();
@@ -170,18 +170,18 @@ namespace Play
             opens(root, "BtnMail", NorvovelButtonOpenEvent.SimpleApplication, "simpleApplication", NorvovelButtonSimpleApplication.Email);
             var back = Host.add<NorvovelChangeScene>(root, "Back");
             back.sceneChoose = nameof(NorvovelScenes.Menu);
-            button(back.gameObject, "BtnBack", back.changeScene);
+            Host.button(back.gameObject, "BtnBack", back.changeScene);
         }
 
         private static void help()
         {
             GameObject root = Host.canvas("Help");
-            text(root, "TxtTitle", "txt-help-title");
-            button(root, "BtnBack", root.AddComponent<BtnHelpManager>().onLeaveSceneHelp);
+            Host.text(root, "TxtTitle", "txt-help-title");
+            Host.button(root, "BtnBack", root.AddComponent<BtnHelpManager>().onLeaveSceneHelp);
             // Tutorial slideshow
             var slideshow = Host.add<NorvovelSlideshow>(root, "Slideshow");
             GameObject content = Host.get<GameObject>(slideshow, "content");
-            for (int i = 1; i <= 3; i++) text(content, "Slide" + i, "txt-help-slide" + i).gameObject.AddComponent<Animator>();
+            for (int i = 1; i <= 3; i++) Host.text(content, "Slide" + i, "txt-help-slide" + i).gameObject.AddComponent<Animator>();
             Host.get<NorvovelButton>(slideshow, "btnGoLeft").changeCustomEvent(call(() => slideshow.goNext(true)));
             Host.get<NorvovelButton>(slideshow, "btnGoRight").changeCustomEvent(call(() => slideshow.goNext(false)));
             Host.get<NorvovelImage>(slideshow, "imgDot").gameObject.SetActive(false);
@@ -192,14 +192,14 @@ namespace Play
             Host.add<Image>(root, "Piece", 300, 300).gameObject.AddComponent<Draggable>();
             var tablet = Host.add<Image>(root, "Tablet", 1400, 600);
             ((RectTransform)tablet.transform).sizeDelta = new Vector2(400, 400);
-            NorvovelText dropped = text(root, "TxtDropped", "txt-help-dropped");
+            NorvovelText dropped = Host.text(root, "TxtDropped", "txt-help-dropped");
             dropped.gameObject.SetActive(false);
             tablet.gameObject.AddComponent<DropArea>().OnDrop.AddListener(d => dropped.gameObject.SetActive(true));
             // Contact, behind the lock panel for grown-ups
             GameObject contact = Host.child(root, "Contact");
             contact.SetActive(false);
-            button(root, "BtnContact", () => contact.SetActive(true));
-            text(contact, "TxtContact", "txt-contact-title");
+            Host.button(root, "BtnContact", () => contact.SetActive(true));
+            Host.text(contact, "TxtContact", "txt-contact-title");
             var panel = Host.add<NorvovelLockPanel>(contact, "LockPanel");
             Host.set(panel, "digitSprites", Enumerable.Range(0, 10).Select(i => Host.sprite("digit-" + i)).ToArray());
             var wrong = new AnimationClip { name = "wrong-answer", events = new[] { new AnimationEvent { functionName = "endWrongAnswerAnim", time = 1f } } };
@@ -207,9 +207,9 @@ namespace Play
             for (int i = 0; i < 10; i++)
             {
                 int digit = i;
-                button(contact, "Key" + i, () => panel.addValueToResult(digit));
+                Host.button(contact, "Key" + i, () => panel.addValueToResult(digit));
             }
-            button(contact, "KeyDelete", panel.deleteLastValue);
+            Host.button(contact, "KeyDelete", panel.deleteLastValue);
             var link = Host.add<NorvovelLink>(contact, "LinkContact");
             Host.set(link, "isLocalized", true);
             Host.set(link, "link", "link-multi-contact");
@@ -217,14 +217,6 @@ namespace Play
         }
 
         #region Pieces
-
-        private static NorvovelText text(GameObject parent, string name, string key)
-        {
-            var text = Host.add<NorvovelText>(parent, name);
-            Host.set(text, "isLocalized", true);
-            Host.set(text, "key", key);
-            return text;
-        }
 
         private static Text label(GameObject parent, string name, string value)
         {
@@ -238,13 +230,6 @@ namespace Play
             var e = new UnityEvent();
             e.AddListener(action);
             return e;
-        }
-
-        private static NorvovelButton button(GameObject parent, string name, UnityAction onClick)
-        {
-            var button = Host.add<NorvovelButton>(parent, name);
-            button.changeCustomEvent(call(onClick));
-            return button;
         }
 
         /// <summary>A button that opens something: a URL, a scene, an app.</summary>

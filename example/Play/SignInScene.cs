@@ -1,7 +1,6 @@
 // The host's part: the SignIn scene, the account wizard, as the editor's scene file would hold it: the
 // SignIn controller and one panel a screen (only the user-type screen shown at first), each with its inputs,
 // buttons and texts, the buttons and fields wired to the panels' methods. Objects are named for Play's commands.
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using Selbenix.Scenes.SignIn;
@@ -17,12 +16,12 @@ namespace Play
         {
             var root = Host.make("SignIn", typeof(SignIn), typeof(NorvovelAnalyticsEventTracker));
             SignIn signIn = root.GetComponent<SignIn>();
-            var loading = child(root, "Loading");
+            var loading = Host.child(root, "Loading");
             loading.SetActive(false);
             Host.set(signIn, "panelLoading", loading);
             foreach (var (tracker, name) in new[] { ("successSigninTracker", "SignInSuccess"), ("successLoginTracker", "LoginSuccess"), ("errorResetPasswordTracker", "ResetPasswordError"),
                 ("errorCreateUserTracker", "CreateUserError"), ("errorLoginTracker", "LoginError"), ("errorDoesUserExistTracker", "DoesUserExistError") })
-                Host.set(signIn, tracker, Scenes.tracks(child(root, tracker, typeof(NorvovelAnalyticsEventTracker)).transform, name));
+                Host.set(signIn, tracker, Scenes.tracks(Host.child(root, tracker, typeof(NorvovelAnalyticsEventTracker)).transform, name));
 
             SignInUserType first = userType(panel<SignInUserType>(root, StateSignIn.UserType, "txt-signin-usertype"), signIn);
             Host.set(signIn, "panelUserType", first);
@@ -48,9 +47,9 @@ namespace Play
             NorvovelButtonGroup group = radioGroup(panel.gameObject, "TypeGroup", panel.onClickCheckBoxType);
             Host.set(panel, "groupType", group);
             Host.set(panel, "listCheckBoxType", new List<NorvovelImage> { radio(panel.gameObject, "Parent", group, 0), radio(panel.gameObject, "Teacher", group, 1) });
-            Host.set(panel, "btnArrowNext", button(panel.gameObject, "UserTypeNext", panel.onClickNext).GetComponent<NorvovelImage>());
-            Host.set(panel, "linkHaveAccount", button(panel.gameObject, "HaveAccount", panel.onClickHaveAccount, "txt-signin-link-haveaccount"));
-            NorvovelButton later = button(panel.gameObject, "Later", signIn.onClickLater, "txt-signin-link-later");
+            Host.set(panel, "btnArrowNext", Host.button(panel.gameObject, "UserTypeNext", panel.onClickNext).gameObject.AddComponent<NorvovelImage>());
+            Host.set(panel, "linkHaveAccount", Host.button(panel.gameObject, "HaveAccount", panel.onClickHaveAccount, "txt-signin-link-haveaccount"));
+            NorvovelButton later = Host.button(panel.gameObject, "Later", signIn.onClickLater, "txt-signin-link-later");
             later.gameObject.SetActive(false);
             Host.set(panel, "linkLater", later);
             return panel;
@@ -62,18 +61,18 @@ namespace Play
             Host.set(panel, "birthdayDayDropDown", dropdown(go, "BirthDay", Enumerable.Range(1, 31), panel.onValueChangedDay));
             Host.set(panel, "birthdayMonthDropDown", dropdown(go, "BirthMonth", Enumerable.Range(1, 12), panel.onValueChangedMonth));
             Host.set(panel, "birthdayYearDropDown", dropdown(go, "BirthYear", Enumerable.Empty<int>(), panel.onValueChangedYear));
-            Host.set(panel, "panelChildFaces", child(go, "ChildFaces"));
+            Host.set(panel, "panelChildFaces", Host.child(go, "ChildFaces"));
             Host.set(panel, "nameInput", input(go, "ChildName", null, panel.onValueChangedChildName).GetComponent<InputField>());
-            Host.set(panel, "btnAddChild", button(go, "AddChild", () => panel.onClickBtnChild(true)));
-            Host.set(panel, "btnDeleteChild", button(go, "DeleteChild", () => panel.onClickBtnChild(false)));
-            button(go, "ChildrenNext", panel.onClickNext);
-            button(go, "ChildrenBack", () => SignIn.instance.onClickPreviousStep());
+            Host.set(panel, "btnAddChild", Host.button(go, "AddChild", () => panel.onClickBtnChild(true)));
+            Host.set(panel, "btnDeleteChild", Host.button(go, "DeleteChild", () => panel.onClickBtnChild(false)));
+            Host.button(go, "ChildrenNext", panel.onClickNext);
+            Host.button(go, "ChildrenBack", () => SignIn.instance.onClickPreviousStep());
             using (Engine.asset())
             {
                 var face = new GameObject("Child", typeof(SignInChild), typeof(NorvovelButton));
                 face.GetComponent<NorvovelButton>().onClick.AddListener(face.GetComponent<SignInChild>().select);
-                Host.set(face.GetComponent<SignInChild>(), "colorFace", child(face, "Face", typeof(NorvovelImage)).GetComponent<NorvovelImage>());
-                Host.set(face.GetComponent<SignInChild>(), "nameChild", child(face, "ChildLabel", typeof(NorvovelText)).GetComponent<NorvovelText>());
+                Host.set(face.GetComponent<SignInChild>(), "colorFace", Host.child(face, "Face", typeof(NorvovelImage)).GetComponent<NorvovelImage>());
+                Host.set(face.GetComponent<SignInChild>(), "nameChild", Host.child(face, "ChildLabel", typeof(NorvovelText)).GetComponent<NorvovelText>());
                 face.SetActive(false);
                 Host.set(panel, "prefabChild", face.GetComponent<SignInChild>());
             }
@@ -90,8 +89,8 @@ namespace Play
             country.gameObject.AddComponent<NorvovelImage>();
             Host.set(panel, "dropdownCountry", country);
             Host.set(panel, "countryJson", Resources.Load<TextAsset>("SignIn/countries"));
-            Host.set(panel, "btnArrowNext", button(go, "CountryNext", panel.onClickNext).GetComponent<NorvovelImage>());
-            button(go, "CountryBack", () => SignIn.instance.onClickPreviousStep());
+            Host.set(panel, "btnArrowNext", Host.button(go, "CountryNext", panel.onClickNext).gameObject.AddComponent<NorvovelImage>());
+            Host.button(go, "CountryBack", () => SignIn.instance.onClickPreviousStep());
             return panel;
         }
 
@@ -100,9 +99,9 @@ namespace Play
             GameObject go = panel.gameObject;
             Host.set(panel, "inputUserName", input(go, "UserName", panel.onEndEditName));
             Host.set(panel, "inputUserEmail", input(go, "UserEmail", panel.onEndEditEmail));
-            Host.set(panel, "btnOK", button(go, "EmailOK", panel.onClickOK).GetComponent<NorvovelImage>());
-            button(go, "EmailBack", () => SignIn.instance.onClickPreviousStep());
-            Host.set(panel, "txtError", text(go, "EmailError", "txt-signin-emailerror").gameObject);
+            Host.set(panel, "btnOK", Host.button(go, "EmailOK", panel.onClickOK).gameObject.AddComponent<NorvovelImage>());
+            Host.button(go, "EmailBack", () => SignIn.instance.onClickPreviousStep());
+            Host.set(panel, "txtError", Host.text(go, "EmailError", "txt-signin-emailerror").gameObject);
             return panel;
         }
 
@@ -110,9 +109,9 @@ namespace Play
         {
             GameObject go = panel.gameObject;
             Host.set(panel, "inputUserEmail", input(go, "AccountEmail", panel.onEndEditEmail));
-            Host.set(panel, "btnOK", button(go, "AccountEmailOK", panel.onClickOK).GetComponent<NorvovelImage>());
-            button(go, "AccountEmailBack", () => SignIn.instance.onClickPreviousStep());
-            NorvovelText error = text(go, "AccountEmailError", "txt-multi-noaccountassociateemail");
+            Host.set(panel, "btnOK", Host.button(go, "AccountEmailOK", panel.onClickOK).gameObject.AddComponent<NorvovelImage>());
+            Host.button(go, "AccountEmailBack", () => SignIn.instance.onClickPreviousStep());
+            NorvovelText error = Host.text(go, "AccountEmailError", "txt-multi-noaccountassociateemail");
             error.gameObject.SetActive(false);
             Host.set(panel, "txtError", error);
             return panel;
@@ -122,22 +121,22 @@ namespace Play
         {
             GameObject go = panel.gameObject;
             Host.set(panel, "inputCode", input(go, "Code", panel.onEndEditCode));
-            Host.set(panel, "btnOK", button(go, "CodeOK", panel.onClickBtnOkCode).GetComponent<NorvovelImage>());
-            button(go, "CodeBack", () => SignIn.instance.onClickPreviousStep());
-            Host.set(panel, "btnSendCode", button(go, "SendCode", panel.onClickSendCode, "txt-signin-sendcode"));
-            Host.set(panel, "txtInformUser", text(go, "CodeInfo", "txt-multi-preventemailsent"));
-            Host.set(panel, "txtAccountAlreadyExist", text(go, "AccountExists", "txt-signin-accountexists").gameObject);
+            Host.set(panel, "btnOK", Host.button(go, "CodeOK", panel.onClickBtnOkCode).gameObject.AddComponent<NorvovelImage>());
+            Host.button(go, "CodeBack", () => SignIn.instance.onClickPreviousStep());
+            Host.set(panel, "btnSendCode", Host.button(go, "SendCode", panel.onClickSendCode, "txt-signin-sendcode"));
+            Host.set(panel, "txtInformUser", Host.text(go, "CodeInfo", "txt-multi-preventemailsent"));
+            Host.set(panel, "txtAccountAlreadyExist", Host.text(go, "AccountExists", "txt-signin-accountexists").gameObject);
             return panel;
         }
 
         private static SignInNoInternet noInternet(SignInNoInternet panel, SignIn signIn)
         {
             GameObject go = panel.gameObject;
-            NorvovelText error = text(go, "ServerNotReachable", "txt-multi-connectionimpossible");
+            NorvovelText error = Host.text(go, "ServerNotReachable", "txt-multi-connectionimpossible");
             error.gameObject.SetActive(false);
             Host.set(panel, "txtError", error.gameObject);
-            button(go, "ContinueSignIn", panel.onClickContinueSignIn, "txt-signin-continue");
-            button(go, "RetrySignIn", signIn.onClickConnectToInternet, "txt-signin-retry");
+            Host.button(go, "ContinueSignIn", panel.onClickContinueSignIn, "txt-signin-continue");
+            Host.button(go, "RetrySignIn", signIn.onClickConnectToInternet, "txt-signin-retry");
             return panel;
         }
 
@@ -152,46 +151,23 @@ namespace Play
         /// <summary>A hidden screen of the wizard: its component, the tracker its buttons send, its title.</summary>
         private static T panel<T>(GameObject root, StateSignIn state, string title) where T : Component
         {
-            var go = child(root, typeof(T).Name, typeof(T), typeof(NorvovelAnalyticsEventTracker));
+            var go = Host.child(root, typeof(T).Name, typeof(T), typeof(NorvovelAnalyticsEventTracker));
             Host.set(go.GetComponent<T>(), "panelSignIn", state);
-            text(go, "Title", title);
+            Host.text(go, "Title", title);
             go.SetActive(false);
             return go.GetComponent<T>();
-        }
-
-        private static GameObject child(GameObject parent, string name, params Type[] components)
-        {
-            GameObject go = Host.make(name, components);
-            go.transform.SetParent(parent.transform, false);
-            return go;
-        }
-
-        private static NorvovelText text(GameObject parent, string name, string key)
-        {
-            var label = child(parent, name, typeof(NorvovelText)).GetComponent<NorvovelText>();
-            Host.set(label, "isLocalized", true);
-            Host.set(label, "key", key);
-            return label;
-        }
-
-        private static NorvovelButton button(GameObject parent, string name, UnityAction onClick, string label = null)
-        {
-            var go = child(parent, name, typeof(NorvovelImage), typeof(NorvovelButton));
-            go.GetComponent<NorvovelButton>().onClick.AddListener(onClick);
-            if (label != null) text(go, "Label", label);
-            return go.GetComponent<NorvovelButton>();
         }
 
         private static NorvovelButtonGroup radioGroup(GameObject parent, string name, UnityAction<NorvovelButton> onRadioButtonClick)
         {
             var onClick = new NorvovelButtonGroupEvent();
             onClick.AddListener(onRadioButtonClick);
-            return Host.set(child(parent, name, typeof(NorvovelButtonGroup)).GetComponent<NorvovelButtonGroup>(), "onRadioButtonClick", onClick);
+            return Host.set(Host.child(parent, name, typeof(NorvovelButtonGroup)).GetComponent<NorvovelButtonGroup>(), "onRadioButtonClick", onClick);
         }
 
         private static NorvovelImage radio(GameObject parent, string name, NorvovelButtonGroup group, int index)
         {
-            var go = child(parent, name, typeof(NorvovelImage), typeof(NorvovelButton));
+            var go = Host.child(parent, name, typeof(NorvovelImage), typeof(NorvovelButton));
             Host.set(go.GetComponent<NorvovelButton>(), "type", NorvovelButtonType.Radio);
             Host.set(go.GetComponent<NorvovelButton>(), "group", group);
             Host.set(go.GetComponent<NorvovelButton>(), "uniqueIndex", index);
@@ -200,7 +176,7 @@ namespace Play
 
         private static NorvovelImage input(GameObject parent, string name, UnityAction<string> onEndEdit, UnityAction<string> onValueChanged = null)
         {
-            var go = child(parent, name, typeof(NorvovelImage), typeof(InputField));
+            var go = Host.child(parent, name, typeof(NorvovelImage), typeof(InputField));
             if (onEndEdit != null) go.GetComponent<InputField>().onEndEdit.AddListener(onEndEdit);
             if (onValueChanged != null) go.GetComponent<InputField>().onValueChanged.AddListener(onValueChanged);
             return go.GetComponent<NorvovelImage>();
@@ -208,9 +184,9 @@ namespace Play
 
         private static Dropdown dropdown(GameObject parent, string name, IEnumerable<int> options, UnityAction<int> onValueChanged)
         {
-            var dropdown = child(parent, name, typeof(Dropdown)).GetComponent<Dropdown>();
+            var dropdown = Host.child(parent, name, typeof(Dropdown)).GetComponent<Dropdown>();
             dropdown.AddOptions(options.Select(o => o.ToString()).ToList());
-            dropdown.captionText = child(dropdown.gameObject, name + "Label", typeof(Text)).GetComponent<Text>();
+            dropdown.captionText = Host.child(dropdown.gameObject, name + "Label", typeof(Text)).GetComponent<Text>();
             dropdown.onValueChanged.AddListener(onValueChanged);
             return dropdown;
         }

@@ -19,9 +19,9 @@ namespace Play
         {
             opens(root, "BtnUnlock", NorvovelButtonOpenEvent.Scene, "scene", nameof(NorvovelScenes.Unlock));
             var buy = Host.add<BuyUnlockPurchase>(root, "Purchase");
-            button(root, "BtnBuy", buy.DoBuyPurchase);
+            Host.button(root, "BtnBuy", buy.DoBuyPurchase);
             var restore = Host.add<RestoreUnlockPurchase>(root, "Restore");
-            button(root, "BtnRestore", restore.DoRestorePurchase);
+            Host.button(root, "BtnRestore", restore.DoRestorePurchase);
             foreach (GameObject go in new[] { buy.purchaseErrorPopup, buy.purchaseSuccessPopup, buy.m_spinner, restore.restoreErrorPopup, restore.restoreSuccessPopup, restore.spinner })
                 go.SetActive(false);
         }
@@ -68,7 +68,7 @@ namespace Play
             error.transform.SetParent(Host.get<GameObject>(unlock, "panelDisplayError").transform, false);
             foreach (string panel in new[] { "panelUnlockedView", "panelDisplayError", "panelLock" })
                 Host.get<GameObject>(unlock, panel).SetActive(false);
-            button(Host.get<GameObject>(unlock, "panelUnlockedView"), "BtnSuccess", unlock.onClickBtnSuccess);
+            Host.button(Host.get<GameObject>(unlock, "panelUnlockedView"), "BtnSuccess", unlock.onClickBtnSuccess);
             var reader = Host.place(Host.make("Reader", typeof(Image), typeof(UnityDetectionHandler)), root.transform, 960, 600, 1920, 1200);
             Host.get<UnityDetectionHandlerEvent>(reader.GetComponent<UnityDetectionHandler>(), "onPieceReadEvent").AddListener(unlock.onPieceRead);
         }
