@@ -8,7 +8,6 @@ using Selbenix.JalbeVel.Menu;
 using Selbenix.Framework;
 using Selbenix.M_Detection;
 using Selbenix.M_Localization;
-using Selbenix.M_Localization.Core;
 using Selbenix.M_Localization.LanguageChanger;
 using Selbenix.Scenes.Splashscreen;
 using Selbenix.UI;
@@ -56,11 +55,7 @@ namespace Play
         }
 
         /// <summary>A scene started on its own (not after the splash screen) loads the texts as the splash screen would.</summary>
-        private static void localization()
-        {
-            Host.set(Host.make("LocalizationInitializer", typeof(LocalizationInitializer)).GetComponent<LocalizationInitializer>(), "listOfLanguageMatch",
-                new List<SystemLanguageMatch> { new SystemLanguageMatch { system = SystemLanguage.English, localization = LanguageCode.en_GB } });
-        }
+        private static void localization() => Host.languages(Host.make("LocalizationInitializer", typeof(LocalizationInitializer)).GetComponent<LocalizationInitializer>());
 
         /// <summary>Each scene starts with the context, which creates the persistent GameManager once.</summary>
         private static void context()
@@ -73,10 +68,7 @@ namespace Play
         {
             var go = Host.make("Splashscreen", typeof(Splashscreen), typeof(LocalizationInitializer), typeof(DetectionInitializer));
             tracks(go.transform, "AppLaunch");
-            Host.set(go.GetComponent<LocalizationInitializer>(), "listOfLanguageMatch", new List<SystemLanguageMatch>
-            {
-                new SystemLanguageMatch { system = SystemLanguage.English, localization = LanguageCode.en_GB },
-            });
+            Host.languages(go.GetComponent<LocalizationInitializer>());
         }
 
         /// <summary>The debug panel: it keeps itself across scenes outside Production.</summary>
