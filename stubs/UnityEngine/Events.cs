@@ -21,10 +21,7 @@ namespace UnityEngine.Events
             if (call != null) m_Calls.Add(call);
         }
 
-        protected void removeCall(Delegate call) => m_Calls.RemoveAll(d => d.Equals(call));
-
-
-        // A copy, so listeners added or removed while the event runs change only the next Invoke.
+        // A copy, so listeners added while the event runs change only the next Invoke.
         protected IEnumerable<Delegate> callsToInvoke()
         {
             foreach (Delegate d in m_Calls.ToArray())
@@ -39,7 +36,6 @@ namespace UnityEngine.Events
     public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction call) => addCall(call);
-        public void RemoveListener(UnityAction call) => removeCall(call);
 
         public void Invoke()
         {
@@ -51,7 +47,6 @@ namespace UnityEngine.Events
     public class UnityEvent<T0> : UnityEventBase
     {
         public void AddListener(UnityAction<T0> call) => addCall(call);
-        public void RemoveListener(UnityAction<T0> call) => removeCall(call);
 
         public void Invoke(T0 arg0)
         {
@@ -63,7 +58,6 @@ namespace UnityEngine.Events
     public class UnityEvent<T0, T1> : UnityEventBase
     {
         public void AddListener(UnityAction<T0, T1> call) => addCall(call);
-        public void RemoveListener(UnityAction<T0, T1> call) => removeCall(call);
 
         public void Invoke(T0 arg0, T1 arg1)
         {
