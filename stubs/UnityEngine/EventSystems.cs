@@ -42,9 +42,6 @@ namespace UnityEngine.EventSystems
     public struct RaycastResult
     {
         public GameObject gameObject { get; set; }
-        public BaseRaycaster module;
-        public int depth;
-        public int index;
     }
 
     public interface IEventSystemHandler { }
@@ -70,12 +67,6 @@ namespace UnityEngine.EventSystems
             {
                 systems.RemoveAll(s => s == null);
                 return systems.Count > 0 ? systems[0] : null;
-            }
-            set
-            {
-                int i = systems.IndexOf(value);
-                if (i > 0) { systems.RemoveAt(i); systems.Insert(0, value); }
-                else if (i < 0) Debug.LogError("Failed setting EventSystem.current to unknown EventSystem " + value);
             }
         }
 

@@ -313,7 +313,7 @@ namespace UnityEngine.UI
             var hits = new List<Graphic>();
             collect(transform, eventData.position, hits);
             for (int i = hits.Count - 1; i >= 0; i--)
-                resultAppendList.Add(new RaycastResult { gameObject = hits[i].gameObject, module = this, depth = i, index = resultAppendList.Count });
+                resultAppendList.Add(new RaycastResult { gameObject = hits[i].gameObject });
         }
 
         private void collect(Transform t, Vector2 point, List<Graphic> hits)
