@@ -21,7 +21,6 @@ namespace UnityEngine
 
         public float alpha { get => _alpha; set => _alpha = Mathf.Clamp01(value); }
         public bool interactable { get; set; } = true;
-        public bool blocksRaycasts { get; set; } = true;
     }
 
     public class Camera : Behaviour

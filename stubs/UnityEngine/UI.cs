@@ -17,7 +17,6 @@ namespace UnityEngine.UI
         public virtual Color color { get => m_Color; set => m_Color = value; }
         public virtual bool raycastTarget { get => m_RaycastTarget; set => m_RaycastTarget = value; }
         public RectTransform rectTransform => transform as RectTransform;
-        public Canvas canvas => GetComponentInParent<Canvas>();
 
         public virtual void SetNativeSize() { }
     }
@@ -159,15 +158,11 @@ namespace UnityEngine.UI
         public class OptionData
         {
             [SerializeField] private string m_Text;
-            [SerializeField] private Sprite m_Image;
 
             public OptionData() { }
             public OptionData(string text) { m_Text = text; }
-            public OptionData(Sprite image) { m_Image = image; }
-            public OptionData(string text, Sprite image) { m_Text = text; m_Image = image; }
 
             public string text { get => m_Text; set => m_Text = value; }
-            public Sprite image { get => m_Image; set => m_Image = value; }
         }
 
         [Serializable]
@@ -298,15 +293,13 @@ namespace UnityEngine.UI
 
     public class HorizontalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
 
-    public class VerticalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
-
     [RequireComponent(typeof(Canvas))]
     public class GraphicRaycaster : BaseRaycaster
     {
         /// <summary>
         /// Appends the graphics under this object (not those under a nested raycaster) that are active and
-        /// enabled, are raycast targets, are not under a CanvasGroup that blocks no raycasts, and whose screen
-        /// rectangle holds eventData.position; topmost first, i.e. the one drawn last in hierarchy order first.
+        /// enabled, are raycast targets and whose screen rectangle holds eventData.position; topmost first, i.e.
+        /// the one drawn last in hierarchy order first.
         /// </summary>
         public override void Raycast(PointerEventData eventData, List<RaycastResult> resultAppendList)
         {
@@ -321,18 +314,10 @@ namespace UnityEngine.UI
             if (!t.gameObject.activeInHierarchy) return;
             if (t != transform && t.GetComponent<GraphicRaycaster>() is GraphicRaycaster other && other.isActiveAndEnabled) return;
             foreach (Graphic g in t.GetComponents<Graphic>())
-                if (g.isActiveAndEnabled && g.raycastTarget && g.rectTransform.containsScreenPoint(point) && !blocked(t))
+                if (g.isActiveAndEnabled && g.raycastTarget && g.rectTransform.containsScreenPoint(point))
                     hits.Add(g);
             foreach (Transform child in t)
                 collect(child, point, hits);
-        }
-
-        private static bool blocked(Transform t)
-        {
-            for (; t != null; t = t.parent)
-                foreach (CanvasGroup g in t.GetComponents<CanvasGroup>())
-                    if (g.isActiveAndEnabled && !g.blocksRaycasts) return true;
-            return false;
         }
     }
 }
