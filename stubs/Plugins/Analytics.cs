@@ -20,7 +20,7 @@ namespace Strobotnik.GUA
 
     public class GoogleUniversalAnalytics
     {
-        public enum HitType { Pageview, Screenview, Event, Transaction, Item, Social, Exception, Timing }
+        public enum HitType { Event }
 
         private HitType hitType;
         private readonly SortedDictionary<int, string> dimensions = new SortedDictionary<int, string>();
@@ -49,10 +49,9 @@ public class Amplitude
     public static Amplitude Instance { get; } = new Amplitude();
 
     public bool logging;
-    private string apiKey;
     private readonly SortedDictionary<string, string> userProperties = new SortedDictionary<string, string>();
 
-    public void init(string apiKey) => this.apiKey = apiKey;
+    public void init(string apiKey) { }
 
     public void clearUserProperties() => userProperties.Clear();
 

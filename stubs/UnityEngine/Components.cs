@@ -88,8 +88,6 @@ namespace UnityEngine
 
     public class Animation : Behaviour
     {
-        public bool isPlaying => false;
-
         public AnimationClip clip { get; set; }
 
         /// <summary>Records "animation OBJECT" in Engine.log and returns true; false on an inactive object. The clip's
