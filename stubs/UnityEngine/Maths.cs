@@ -297,41 +297,14 @@ namespace UnityEngine
 
     public static class ColorUtility
     {
-        // The names Unity accepts when the string does not begin with '#'.
-        static readonly (string name, uint rgba)[] namedColors =
-        {
-            ("red", 0xFF0000FF), ("cyan", 0x00FFFFFF), ("blue", 0x0000FFFF), ("darkblue", 0x0000A0FF),
-            ("lightblue", 0xADD8E6FF), ("purple", 0x800080FF), ("yellow", 0xFFFF00FF), ("lime", 0x00FF00FF),
-            ("fuchsia", 0xFF00FFFF), ("white", 0xFFFFFFFF), ("silver", 0xC0C0C0FF), ("grey", 0x808080FF),
-            ("black", 0x000000FF), ("orange", 0xFFA500FF), ("brown", 0xA52A2AFF), ("maroon", 0x800000FF),
-            ("green", 0x008000FF), ("olive", 0x808000FF), ("navy", 0x000080FF), ("teal", 0x008080FF),
-            ("aqua", 0x00FFFFFF), ("magenta", 0xFF00FFFF),
-        };
-
-        // Accepts #RGB, #RGBA, #RRGGBB, #RRGGBBAA (alpha FF when absent) and the names above, in any case.
+        // Accepts #RRGGBB and #RRGGBBAA (alpha FF when absent), in any case.
         public static bool TryParseHtmlString(string htmlString, out Color color)
         {
             color = default(Color);
-            if (string.IsNullOrEmpty(htmlString)) return false;
-            uint rgba;
-            if (htmlString[0] == '#')
-            {
-                string hex = htmlString.Substring(1);
-                if (hex.Length == 3 || hex.Length == 4)
-                {
-                    string doubled = "";
-                    foreach (char c in hex) doubled += new string(c, 2);
-                    hex = doubled;
-                }
-                if (hex.Length == 6) hex += "FF";
-                if (hex.Length != 8 || !uint.TryParse(hex, NumberStyles.AllowHexSpecifier, CultureInfo.InvariantCulture, out rgba)) return false;
-            }
-            else
-            {
-                int i = Array.FindIndex(namedColors, n => string.Equals(n.name, htmlString, StringComparison.OrdinalIgnoreCase));
-                if (i < 0) return false;
-                rgba = namedColors[i].rgba;
-            }
+            if (string.IsNullOrEmpty(htmlString) || htmlString[0] != '#') return false;
+            string hex = htmlString.Substring(1);
+            if (hex.Length == 6) hex += "FF";
+            if (hex.Length != 8 || !uint.TryParse(hex, NumberStyles.AllowHexSpecifier, CultureInfo.InvariantCulture, out uint rgba)) return false;
             color = new Color32((byte)(rgba >> 24), (byte)(rgba >> 16), (byte)(rgba >> 8), (byte)rgba);
             return true;
         }
@@ -345,16 +318,13 @@ namespace UnityEngine
 
     public struct Keyframe
     {
-        public Keyframe(float time, float value) : this(time, value, 0f, 0f) { }
-        public Keyframe(float time, float value, float inTangent, float outTangent)
+        public Keyframe(float time, float value)
         {
-            this.time = time; this.value = value; this.inTangent = inTangent; this.outTangent = outTangent;
+            this.time = time; this.value = value;
         }
 
         public float time { get; set; }
         public float value { get; set; }
-        public float inTangent { get; set; }
-        public float outTangent { get; set; }
     }
 
     public class AnimationCurve
@@ -371,12 +341,10 @@ namespace UnityEngine
         public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
         {
             if (timeStart == timeEnd) return new AnimationCurve(new Keyframe(timeStart, valueStart));
-            float tangent = (valueEnd - valueStart) / (timeEnd - timeStart);
-            return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, tangent), new Keyframe(timeEnd, valueEnd, tangent, 0f));
+            return new AnimationCurve(new Keyframe(timeStart, valueStart), new Keyframe(timeEnd, valueEnd));
         }
 
-        // Hermite interpolation between the keys around time (a straight line when the tangents
-        // equal the slope, as in Linear); before the first key or after the last it stays at that key's value.
+        // A straight line between the keys around time; before the first key or after the last it stays at that key's value.
         public float Evaluate(float time)
         {
             if (keys.Length == 0) return 0f;
@@ -386,12 +354,7 @@ namespace UnityEngine
             int i = 1;
             while (keys[i].time < time) i++;
             Keyframe k0 = keys[i - 1], k1 = keys[i];
-            float dt = k1.time - k0.time;
-            if (dt <= 0f) return k1.value;
-            if (float.IsInfinity(k0.outTangent) || float.IsInfinity(k1.inTangent)) return k0.value;
-            float s = (time - k0.time) / dt, s2 = s * s, s3 = s2 * s;
-            return (2f * s3 - 3f * s2 + 1f) * k0.value + (s3 - 2f * s2 + s) * dt * k0.outTangent
-                 + (-2f * s3 + 3f * s2) * k1.value + (s3 - s2) * dt * k1.inTangent;
+            return k0.value + (k1.value - k0.value) * (time - k0.time) / (k1.time - k0.time);
         }
     }
 }
