@@ -61,7 +61,7 @@ namespace UnityEngine
 
     public class AudioClip : Object
     {
-        public float length { get; internal set; } = 1f;
+        public float length { get; } = 1f;
     }
 
     public class Font : Object { }
@@ -149,18 +149,11 @@ namespace UnityEngine
                 Object asset;
                 if (kind == typeof(TextAsset)) asset = new TextAsset { bytes = data };
                 else if (kind == typeof(Texture2D)) { var t = new Texture2D(0, 0); t.LoadImage(data); asset = t; }
-                else if (kind == typeof(AudioClip)) asset = new AudioClip { length = wavLength(data) };
+                else if (kind == typeof(AudioClip)) asset = new AudioClip();
                 else asset = new Font();
                 asset.name = Path.GetFileNameWithoutExtension(file);
                 return asset;
             });
-        }
-
-        private static float wavLength(byte[] data)
-        {
-            if (data.Length < 44 || Encoding.ASCII.GetString(data, 0, 4) != "RIFF") return 1f;
-            int byteRate = BitConverter.ToInt32(data, 28);
-            return byteRate > 0 ? (data.Length - 44) / (float)byteRate : 1f;
         }
 
         /// <summary>The name of the loaded text asset that holds these very bytes, else null.</summary>
