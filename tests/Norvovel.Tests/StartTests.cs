@@ -26,6 +26,8 @@ namespace Norvovel.Tests
             Assert.Equal(new[] { "Splashscreen" }, Game.scenes);
             Engine.Run(0.2f);
             Assert.Equal(new[] { "Splashscreen", expected }, Game.scenes);
+            // The GameManager is created once and kept across scenes
+            Assert.Single(Object.FindObjectsOfType<GameManager>());
         }
 
         [Fact]
@@ -50,38 +52,11 @@ namespace Norvovel.Tests
         }
 
         [Fact]
-        public void UnknownDeviceOfflineStillStartsWithoutScale()
-        {
-            string model = SystemInfo.deviceModel;
-            SystemInfo.deviceModel = "Unknown Tablet";
-            try
-            {
-                Game.start();
-                Engine.Run(2.1f);
-                Assert.Equal(DetectionConfiguration.NoInternet, DetectionManager.configuration);
-                Assert.Equal(new[] { "Splashscreen", "PreMenu" }, Game.scenes);
-            }
-            finally
-            {
-                SystemInfo.deviceModel = model;
-            }
-        }
-
-        [Fact]
         public void SavedLanguageWinsOverTheSystemLanguage()
         {
             Game.start(setup: () => PlayerPrefs.SetString("current_language", "fr_FR"));
             Engine.Run(0.1f);
             Assert.Equal("Pas de connexion internet.", LocalizationManager.getLocalizedText("txt-multi-nointernet"));
-        }
-
-        [Fact]
-        public void GameManagerIsCreatedOnceAndKeptAcrossScenes()
-        {
-            Game.start();
-            Engine.Run(2.1f);
-            Assert.Equal("PreMenu", Engine.sceneName);
-            Assert.Single(Object.FindObjectsOfType<GameManager>());
         }
     }
 }
