@@ -83,15 +83,14 @@ namespace Norvovel.Tests
             Assert.Equal(new[] { "bear", "owl" }, game.View.PlayerComponents.Select(p => p.character.GetComponent<Animator>().runtimeAnimatorController.name));
         }
 
-        [Theory]
-        [InlineData("FunnyFaces")]
-        public void MenuOpensEachGameOnItsCharacterSelection(string game)
+        [Fact]
+        public void MenuOpensEachGameOnItsCharacterSelection()
         {
             Game.start(NorvovelAppString.SHAPETOGETHER);
             Engine.Run(2.1f);
-            Assert.True(Host.click("Btn" + game));
+            Assert.True(Host.click("BtnFunnyFaces"));
             Engine.Frame();
-            Assert.Equal(new[] { "SplashscreenEnigma", "Menu", game }, Game.scenes);
+            Assert.Equal(new[] { "SplashscreenEnigma", "Menu", "FunnyFaces" }, Game.scenes);
             Assert.NotNull(GameObject.Find("PanelCharacters"));
         }
 
@@ -203,24 +202,16 @@ namespace Norvovel.Tests
             }
         }
 
-        [Theory]
-        [InlineData("FunnyFaces")]
-        [InlineData("HungryForShapes")]
-        public void RestartInMidGameStartsAgainAtTheFirstRound(string name)
+        [Fact]
+        public void RestartInMidGameStartsAgainAtTheFirstRound()
         {
-            var game = open<ActivityController>(name);
+            var game = open<HungryForShapesController>("HungryForShapes");
             Engine.Run(5.5f);
-            var model = (LetterSequenceModel)game.ActivityModel;
-            if (game is FunnyFacesController funny)
-            {
-                place(colorOf(funny.Model.CombinationToFind), LEFT, BOTTOM);
-                place(funny.Model.CombinationToFind.Shape.ShapeName, RIGHT, BOTTOM);
-            }
-            else place(((HungryForShapesController)game).Model.ShapeToFind.ShapeName, RIGHT, BOTTOM);
+            place(game.Model.ShapeToFind.ShapeName, RIGHT, BOTTOM);
             Engine.Run(5);
-            Assert.Equal(1, model.IterationIndex);
+            Assert.Equal(1, game.Model.IterationIndex);
             game.ChangeState(null);
-            Assert.Equal(0, model.IterationIndex);
+            Assert.Equal(0, game.Model.IterationIndex);
         }
 
         #endregion

@@ -112,11 +112,10 @@ namespace Norvovel.Tests
             }
         }
 
-        [Theory]
-        [InlineData(NorvovelAppString.LORRENIX)]
-        public void PhonicsAppsAskForTheLettersTheirPiecesHold(NorvovelAppString app)
+        [Fact]
+        public void PhonicsAppsAskForTheLettersTheirPiecesHold()
         {
-            startAtUnlock(app);
+            startAtUnlock(NorvovelAppString.LORRENIX);
             Assert.Equal("A", asked);
             // the KK and phonics "a": 20 mm, isosceles, 25 mm
             touch(DetectionTests.letter(20, true, 25, 800, 400));
