@@ -21,7 +21,6 @@ namespace UnityEngine
 
         public float alpha { get => _alpha; set => _alpha = Mathf.Clamp01(value); }
         public bool interactable { get; set; } = true;
-        public bool blocksRaycasts { get; set; } = true;
     }
 
     public class Camera : Behaviour
@@ -89,8 +88,6 @@ namespace UnityEngine
 
     public class Animation : Behaviour
     {
-        public bool isPlaying => false;
-
         public AnimationClip clip { get; set; }
 
         /// <summary>Records "animation OBJECT" in Engine.log and returns true; false on an inactive object. The clip's
