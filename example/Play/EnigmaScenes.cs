@@ -305,8 +305,6 @@ namespace Play
         private static (Transform canvas, GameObject game, Assets assets) scene(params PositionInActivity[] positions)
         {
             Transform canvas = Host.screen();
-            // Started by its name (not from the Menu), the game starts the detection as the splash screen would
-            if (Engine.log.Count(l => l.StartsWith("scene ")) == 1) Host.make("DetectionInitializer", typeof(DetectionInitializer));
             Assets a = assets();
             var game = Host.place(Host.make("Game", typeof(AudioSource)), canvas, 960, 600, 1, 1);
             game.SetActive(false);

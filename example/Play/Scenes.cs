@@ -27,7 +27,6 @@ namespace Play
         {
             if (!names.Contains(name)) return false;
             context();
-            if (name != Host.firstScene && Engine.log.Count(l => l.StartsWith("scene ")) == 1) localization();
             switch (name)
             {
                 case nameof(NorvovelScenes.Splashscreen): splashscreen(); godMode(); break;
@@ -54,7 +53,26 @@ namespace Play
             return true;
         }
 
-        /// <summary>A scene started on its own (not after the splash screen) loads the texts as the splash screen would.</summary>
+        /// <summary>A scene started by its name, not the first one, finds the game as the splash screen leaves it: the context,
+        /// the texts in their language (the old localization's too) and the detection, each done.</summary>
+        public static void boot()
+        {
+            var boot = new GameObject("Boot");
+            boot.SetActive(false);
+            Host.set(boot.AddComponent<ContextManager>(), "_contextPrefab", Prefabs.gameManager());
+            Host.languages(boot.AddComponent<LocalizationInitializer>());
+            boot.AddComponent<DetectionInitializer>();
+            bool texts = false, detection = false;
+            System.Action textsDone = () => texts = true, detectionDone = () => detection = true;
+            LocalizationInitializer.onInit += textsDone;
+            DetectionInitializer.onInit += detectionDone;
+            boot.SetActive(true);
+            while (!texts || !detection) Engine.Frame();
+            LocalizationInitializer.onInit -= textsDone;
+            DetectionInitializer.onInit -= detectionDone;
+        }
+
+        /// <summary>The texts, loaded as the splash screen does.</summary>
         private static void localization() => Host.languages(Host.make("LocalizationInitializer", typeof(LocalizationInitializer)).GetComponent<LocalizationInitializer>());
 
         /// <summary>Each scene starts with the context, which creates the persistent GameManager once.</summary>
@@ -274,7 +292,7 @@ namespace Play
         /// <summary>The debug read-out: the left half reads pieces as they come, the right half turns b/d/p/q or 6/9 over.</summary>
         private static void detectionTest()
         {
-            Transform canvas = canvasWithDetection();
+            Transform canvas = Host.screen();
             var read = Host.place(Host.make("Read", typeof(Text)), canvas, 960, 1150, 1920, 100);
             var test = read.AddComponent<DetectionTest>();
             Host.set(test, "text", read.GetComponent<Text>());
@@ -293,7 +311,7 @@ namespace Play
         /// <summary>Two areas of the legacy reading, the left and the right half; what they read is logged as a card would take it.</summary>
         private static void areaReading()
         {
-            Transform canvas = canvasWithDetection();
+            Transform canvas = Host.screen();
             foreach (var (name, x) in new[] { ("LeftArea", 480f), ("RightArea", 1440f) })
             {
                 var area = Host.place(Host.make(name, typeof(AreaReadingPieces)), canvas, x, 600, 960, 1200).GetComponent<AreaReadingPieces>();
@@ -301,13 +319,6 @@ namespace Play
                 area.OnPieceRead.AddListener(piece => Engine.log.Add("read " + name + " " + piece.id + " " + piece.name));
                 area.OnPieceLeave.AddListener(piece => Engine.log.Add("leave " + name));
             }
-        }
-
-        /// <summary>The event system, the detection's start (as the splash screen has it) and a full-screen canvas.</summary>
-        private static Transform canvasWithDetection()
-        {
-            Host.make("DetectionInitializer", typeof(DetectionInitializer));
-            return Host.screen();
         }
 
         /// <summary>The menu's detection status: a panel for a device that is not compatible (with its model), not set, or offline.</summary>

@@ -1,5 +1,5 @@
 // The host's part: the unlock scenes (Unlock, UnlockSamsung) and the PreMenu's way to them, to buying and to
-// restoring the unlock. The pieces asked for are read over the whole screen.
+// restoring the unlock. The pieces asked for are read over the whole screen while the unlock view shows.
 using System.Linq;
 using Selbenix.Framework;
 using Selbenix.M_Detection;
@@ -57,7 +57,7 @@ namespace Play
             }
         }
 
-        /// <summary>The controller with its panels (only the piece asked for shown at first) and a reader over the whole screen.</summary>
+        /// <summary>The controller with its panels (only the piece asked for shown at first) and, in the unlock view, a reader over the whole screen.</summary>
         private static void unlockScreen<T>(out GameObject root, out T unlock) where T : UnlockAbstract
         {
             root = Host.screen(typeof(T).Name).gameObject;
@@ -69,7 +69,7 @@ namespace Play
             foreach (string panel in new[] { "panelUnlockedView", "panelDisplayError", "panelLock" })
                 Host.get<GameObject>(unlock, panel).SetActive(false);
             Host.button(Host.get<GameObject>(unlock, "panelUnlockedView"), "BtnSuccess", unlock.onClickBtnSuccess);
-            var reader = Host.place(Host.make("Reader", typeof(Image), typeof(UnityDetectionHandler)), root.transform, 960, 600, 1920, 1200);
+            var reader = Host.place(Host.make("Reader", typeof(Image), typeof(UnityDetectionHandler)), Host.get<GameObject>(unlock, "panelUnlockView").transform, 960, 600, 1920, 1200);
             Host.get<UnityDetectionHandlerEvent>(reader.GetComponent<UnityDetectionHandler>(), "onPieceReadEvent").AddListener(unlock.onPieceRead);
         }
 

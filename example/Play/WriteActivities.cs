@@ -108,10 +108,9 @@ namespace Play
             }
         }
 
-        /// <summary>The simulator's fields for the activity's graphemes (a,t) and word tags (s01.vocabulary), and the detection the cards read with.</summary>
+        /// <summary>The simulator's fields for the activity's graphemes (a,t) and word tags (s01.vocabulary).</summary>
         public static void simulationInputs(SimulationView _view, Transform _data)
         {
-            Host.make("DetectionInitializer", typeof(DetectionInitializer));
             child<InputField>(_data, "InputGraphemes").onEndEdit.AddListener(_view.onEndEditGraphemes);
             child<InputField>(_data, "InputTags").onEndEdit.AddListener(_view.onEndEditTags);
         }
@@ -162,10 +161,9 @@ namespace Play
             }
         }
 
-        /// <summary>The event system, the detection, the words and a full-screen canvas.</summary>
+        /// <summary>The event system, the words and a full-screen canvas.</summary>
         private static Transform freePlayCanvas()
         {
-            Host.make("DetectionInitializer", typeof(DetectionInitializer));
             Host.make("WordsManager", typeof(WordsManager));
             return Host.screen();
         }

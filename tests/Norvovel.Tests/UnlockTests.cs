@@ -45,6 +45,28 @@ namespace Norvovel.Tests
         }
 
         [Fact]
+        public void UnlockStartedByNameReadsTheLettersAskedAndNoPieceOnceUnlocked()
+        {
+            Game.start(scene: "Unlock");
+            for (int i = 0; i < 4; i++)
+                place(asked[0]);
+            Assert.True(GameManager.isUnlocked);
+            var output = new System.IO.StringWriter();
+            System.IO.TextWriter console = Console.Out;
+            Console.SetOut(output);
+            try
+            {
+                place('A');
+            }
+            finally
+            {
+                Console.SetOut(console);
+            }
+            Assert.DoesNotContain("[exception]", output.ToString());
+            Assert.NotNull(Play.Host.find("panelUnlockedView"));
+        }
+
+        [Fact]
         public void FirstPieceInLowerCaseSetsTheCaseAndUpperCaseIsThenRefused()
         {
             startAtUnlock();
