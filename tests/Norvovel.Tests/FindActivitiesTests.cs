@@ -30,7 +30,7 @@ namespace Norvovel.Tests
         };
         private static readonly Dictionary<string, (float, bool, float)> phonics = new Dictionary<string, (float, bool, float)>
         {
-            { "a", (20, true, 25) }, { "c", (15, false, 35) }, { "h", (15, false, 25) }, { "k", (15, false, 30) },
+            { "a", (20, true, 25) }, { "c", (15, false, 35) }, { "h", (15, false, 25) }, { "k", (15, false, 30) }, { "igh", (25, false, 50) },
         };
 
         /// <summary>The simulator of that app, the activity picked with its graphemes (and a grapheme position button) and started.</summary>
@@ -214,6 +214,13 @@ namespace Norvovel.Tests
             Assert.Contains("clip hat_en_GB", Engine.log);
             Assert.Contains("clip egg_en_GB", Engine.log);
             Assert.NotNull(GameObject.Find("WhatDoYouSeeFree"));
+
+            // A multi-letter piece of the phonics app: its sound under the app's name, then its word
+            Game.startUnlocked(NorvovelAppString.LORRENIX, scene: "WhatDoYouSeeFree");
+            Engine.Run(3);
+            stamp("igh", 960, 400, 12);
+            Assert.Contains("clip long-i-son_en_GB", Engine.log);
+            Assert.Contains("clip light_en_GB", Engine.log);
         }
 
         [Fact]

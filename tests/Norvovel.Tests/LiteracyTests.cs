@@ -202,15 +202,15 @@ namespace Norvovel.Tests
         public void WordsFollowTheLanguageAndTheRulesOfAnActivity()
         {
             startAtLessonMenu();
-            Assert.Equal(28, WordsManager.words.Count());
+            Assert.Equal(43, WordsManager.words.Count());
             Rule tag(string name, string t) => new Rule { name = name, tagsToLookAt = { t } };
 
             Assert.Equal(new[] { "cat", "hat" }, WordsManager.words.filterByRules(new[] { tag("ContainsAtLeastOneTag", "z01.s01.vocabulary") }).Select(w => w.value));
             Assert.Equal(new[] { "cat", "hat", "red" }, WordsManager.words.filterByRules(new[] { tag("ContainsAllTags", "z01.s01.vocabulary"), tag("ContainsAtLeastOneTag", "z01.s02.sw") }).Select(w => w.value));
-            Assert.Equal(28, WordsManager.words.filterByRules(new Rule[0]).Count());
+            Assert.Equal(43, WordsManager.words.filterByRules(new Rule[0]).Count());
 
             LocalizationManager.changeMainLanguage(LanguageCode.fr_FR);
-            Assert.Equal(new[] { "le", "la" }, WordsManager.words.filterByRules(new[] { tag("ContainsAtLeastOneTag", "z01.s01.sw") }).Select(w => w.value));
+            Assert.Equal(new[] { "chat", "rat", "car", "halo" }, WordsManager.words.filterByRules(new[] { tag("ContainsAtLeastOneTag", "z01.s01.vocabulary") }).Select(w => w.value));
         }
 
         [Fact]
