@@ -5,7 +5,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Selbenix.Framework;
-using Selbenix.M_Detection;
 using Selbenix.M_Literacy;
 using Selbenix.M_Literacy.Activities;
 using Selbenix.M_Literacy.Activities.Write;

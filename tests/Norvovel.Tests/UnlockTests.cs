@@ -1,6 +1,7 @@
 // Jobs C1, C3 and C4: the app unlocks only when the pieces asked for are placed, in the case of the first one;
 // buying and restoring end in their error popups at once against a store where nothing is paid.
 using System;
+using System.IO;
 using Billing;
 using UnityEngine;
 using Xunit;
@@ -51,8 +52,8 @@ namespace Norvovel.Tests
             for (int i = 0; i < 4; i++)
                 place(asked[0]);
             Assert.True(GameManager.isUnlocked);
-            var output = new System.IO.StringWriter();
-            System.IO.TextWriter console = Console.Out;
+            var output = new StringWriter();
+            TextWriter console = Console.Out;
             Console.SetOut(output);
             try
             {
