@@ -6,6 +6,7 @@ using System.Linq;
 using Play;
 using Selbenix.M_Literacy;
 using Selbenix.M_Literacy.Activities.Discovery;
+using Selbenix.M_Literacy.Activities.Write.Words.MultipleStates.ListOfWords;
 using Selbenix.M_Literacy.Sequencer;
 using Selbenix.M_Literacy.Sequencer.Menu;
 using Selbenix.M_Localization;
@@ -211,6 +212,13 @@ namespace Norvovel.Tests
 
             LocalizationManager.changeMainLanguage(LanguageCode.fr_FR);
             Assert.Equal(new[] { "chat", "rat", "car", "halo" }, WordsManager.words.filterByRules(new[] { tag("ContainsAtLeastOneTag", "z01.s01.vocabulary") }).Select(w => w.value));
+
+            // The third sequence's List Of Words, at that sequence, finds a French word of the taught letters with its three.
+            var listOfWords = new GameObject("ListOfWords").AddComponent<ListOfWordsModel>();
+            listOfWords.progression = new Progression { indexZone = 1, indexSequence = 3 };
+            listOfWords.initModel(ZonesManager.getSequence(1, 3, false).activities.Single(a => a.name == "ListOfWords"), false);
+            Assert.Equal("rat", listOfWords.wordToFind.word.value);
+            Assert.Equal(new[] { "mat", "pat", "rap" }, listOfWords.similarWordsOfWordToFind.Select(w => w.value).OrderBy(v => v));
         }
 
         [Fact]
