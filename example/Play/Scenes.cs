@@ -36,7 +36,7 @@ namespace Play
                 case nameof(NorvovelScenes.Help): help(); break;
                 case nameof(NorvovelScenes.Unlock): unlock(); break;
                 case nameof(NorvovelScenes.UnlockSamsung): unlockSamsung(); break;
-                case nameof(ApplicationScenes.SplashscreenEnigma): Host.make("SplashscreenEnigma", typeof(SplashscreenEnigma), typeof(DetectionInitializer)); localization(); break;
+                case nameof(ApplicationScenes.SplashscreenEnigma): Host.languages(Host.make("SplashscreenEnigma", typeof(SplashscreenEnigma), typeof(DetectionInitializer), typeof(LocalizationInitializer)).GetComponent<LocalizationInitializer>()); break;
                 case nameof(ApplicationScenes.FunnyFaces): EnigmaScenes.funnyFaces(); break;
                 case nameof(ApplicationScenes.HungryForShapes): EnigmaScenes.hungryForShapes(); break;
                 case nameof(ApplicationScenes.TrainOfShapes): EnigmaScenes.trainOfShapes(); break;
@@ -71,9 +71,6 @@ namespace Play
             LocalizationInitializer.onInit -= textsDone;
             DetectionInitializer.onInit -= detectionDone;
         }
-
-        /// <summary>The texts, loaded as the splash screen does.</summary>
-        private static void localization() => Host.languages(Host.make("LocalizationInitializer", typeof(LocalizationInitializer)).GetComponent<LocalizationInitializer>());
 
         /// <summary>Each scene starts with the context, which creates the persistent GameManager once.</summary>
         private static void context()
