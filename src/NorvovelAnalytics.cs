@@ -174,6 +174,11 @@ public static class NorvovelAnalytics
 
     public static NorvovelAnalyticsEventProperty getGoogleSelectedEventPropertyByName(string _eventRefName, string _propertyName)
     {
+        if (!isInitialized)
+        {
+            initAnalytics();
+        }
+
         foreach (NorvovelAnalyticsEvent _event in googleAnalyticsEvents)
         {
             if (_event.eventName.Equals(_eventRefName))
@@ -198,6 +203,11 @@ public static class NorvovelAnalytics
 
     public static string[] getGoogleEventPropertyArrayValues(string _eventRef)
     {
+        if (!isInitialized)
+        {
+            initAnalytics();
+        }
+
         List<string> _properties = new List<string>();
         foreach (NorvovelAnalyticsEvent _event in googleAnalyticsEvents)
         {
@@ -217,6 +227,11 @@ public static class NorvovelAnalytics
 
     public static int getGoogleCategoryIndexByName(string _eventRef, string _propertyName)
     {
+        if (!isInitialized)
+        {
+            initAnalytics();
+        }
+
         foreach (NorvovelAnalyticsEvent _event in googleAnalyticsEvents)
         {
             if (_event.eventName.Equals(_eventRef))

@@ -14,7 +14,7 @@ namespace Selbenix
             int visibleCorners = 0;
             for (var i = 0; i < objectCorners.Length; i++)
             {
-                if (screenBounds.Contains(objectCorners[i]))
+                if (screenBounds.Contains(camera.WorldToScreenPoint(objectCorners[i])))
                 {
                     visibleCorners++;
                 }

@@ -29,6 +29,8 @@ namespace UnityEngine
         public static Camera main => FindObjectOfType<Camera>();
 
         public Vector3 ScreenToWorldPoint(Vector3 position) => position;
+
+        public Vector3 WorldToScreenPoint(Vector3 position) => position;
     }
 
     public static class RectTransformUtility

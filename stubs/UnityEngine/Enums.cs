@@ -30,6 +30,7 @@ namespace UnityEngine
         Russian = 30,
         Spanish = 34,
         Swedish = 35,
+        Turkish = 37,
     }
 
     public enum TouchPhase

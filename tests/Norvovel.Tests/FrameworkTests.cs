@@ -1,11 +1,14 @@
 // Jobs A3 to A9: localized texts and language change, the parental gate, buttons and scene changes, letter
 // case, the small UI pieces, analytics and the debug panel, on the screens that Play builds around the game.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using Play;
 using Selbenix.Framework;
 using Selbenix.M_Localization;
+using Selbenix.Tools.Timers;
 using UnityEngine;
 using Xunit;
 
@@ -59,6 +62,32 @@ namespace Norvovel.Tests
             Assert.Equal("Choisis un jeu", Game.text("TxtTitle"));
             Assert.Equal("TEXT NOT FOUND", Game.text("TxtNews"));
             Assert.Equal("", LocalizationManager.getLocalizedText("txt-no-such-key"));
+        }
+
+        [Fact]
+        public void ATurkishTabletPicksTheTurkishBundle()
+        {
+            Game.start();
+            var manager = UnityEngine.Object.FindObjectOfType<LocalizationManagerOLD>();
+            manager.languages.Add("tu");
+            Resources.prefabs["LocalizationBundle-tu"] = () =>
+            {
+                var bundle = new GameObject("LocalizationBundle-tu").AddComponent<LocalizationBundle>();
+                bundle.entries = new List<LocalizationBundle.LocalizedEntry>();
+                return bundle.gameObject;
+            };
+            SystemLanguage was = Application.systemLanguage;
+            Application.systemLanguage = SystemLanguage.Turkish;
+            try
+            {
+                manager.SetLanguageByTabletDefined();
+                Assert.Equal("tu", manager.currentLanguageKey);
+            }
+            finally
+            {
+                Application.systemLanguage = was;
+                Resources.prefabs.Remove("LocalizationBundle-tu");
+            }
         }
 
         [Theory]
@@ -241,6 +270,21 @@ namespace Norvovel.Tests
             Assert.Equal("help-tablet", picture.sprite);
         }
 
+        [Fact]
+        public void ATimerStartedAgainEndsOnceAfterTheNewStart()
+        {
+            Game.start();
+            var timer = Host.set(Host.make("Timer", typeof(CoroutineTimer)).GetComponent<CoroutineTimer>(), "_duration", 1f);
+            var ended = new List<float>();
+            timer.endTimer += () => ended.Add(Time.time);
+            Engine.Run(0.5f);
+            timer.Start();
+            float restarted = Time.time;
+            Engine.Run(2f);
+            Assert.Single(ended);
+            Assert.Equal(restarted + 1f, ended[0], 2);
+        }
+
         [Theory]
         [InlineData(NorvovelAppString.VOCA, "Choose a game")]
         [InlineData(NorvovelAppString.LORRENIX, "Choose a sound")]
@@ -308,6 +352,24 @@ namespace Norvovel.Tests
                 Resources.folders.Remove(extra);
                 NorvovelAnalytics.initAnalytics(true);
             }
+        }
+
+        [Fact]
+        public void GoogleGettersReadTheEventFilesWhenCalledFirst()
+        {
+            Game.start();
+            // As in a new run of the app: no getter has read the event files yet
+            void fresh()
+            {
+                typeof(NorvovelAnalytics).GetField("isInitialized", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
+                typeof(NorvovelAnalytics).GetField("googleAnalyticsEvents", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+            }
+            fresh();
+            Assert.Equal("ContactUs", NorvovelAnalytics.getGoogleSelectedEventPropertyByName("Help", "ContactUs").propertyName);
+            fresh();
+            Assert.Equal(new[] { "ContactUs" }, NorvovelAnalytics.getGoogleEventPropertyArrayValues("Help"));
+            fresh();
+            Assert.Equal(0, NorvovelAnalytics.getGoogleCategoryIndexByName("Help", "ContactUs"));
         }
 
         #endregion

@@ -184,7 +184,7 @@ namespace Selbenix.Framework
                 case "Polish":
                     SetLanguage("pl");
                     break;
-                case "Turk":
+                case "Turkish":
                     SetLanguage("tu");
                     break;
                 case "Swedish":

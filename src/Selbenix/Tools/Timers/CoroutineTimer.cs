@@ -21,6 +21,7 @@ namespace Selbenix.Tools.Timers
 
         public virtual void Start()
         {
+            Stop();
             coroutine = StartCoroutine(TimingCorout());
         }
 
