@@ -291,7 +291,7 @@ public static class NorvovelAnalytics
 
             for (int sortedPropertyIndex = 0; sortedPropertyIndex < propertiesNames.Count; sortedPropertyIndex++)
             {
-                index = _event.eventProperties.FindIndex(e => e.propertyName.Equals(propertiesNames[sortedPropertyIndex]));
+                index = _event.eventProperties.FindIndex(e => e.propertyName.Equals(propertiesNames[sortedPropertyIndex]) && !_sortedProperties.Contains(e));
                 _sortedProperties.Add(_event.eventProperties[index]);
             }
             _event.eventProperties.Clear();

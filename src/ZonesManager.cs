@@ -64,7 +64,7 @@ public static class ZonesManager
                 // Sorting on the zone's index field keeps getAllZones and getAllZoneNames in index
                 // order, e.g. stored indexes 2, 0, 1 come back as 0, 1, 2.
                 zones.Sort((z1, z2) => z1.index.CompareTo(z2.index));
-                zones.ForEach(z => z.sequences.OrderBy(s => s.index));
+                zones.ForEach(z => z.sequences = z.sequences.OrderBy(s => s.index).ToList());
                
                 // The flag is set if either folder yields at least one asset; when both are empty
                 // it stays false, and every later lookup retries the load.
@@ -87,7 +87,7 @@ public static class ZonesManager
                     norvovelZones.Add(loadedZone);
                 }
                 norvovelZones.Sort((z1, z2) => z1.index.CompareTo(z2.index));
-                norvovelZones.ForEach(z => z.sequences.OrderBy(s => s.index));
+                norvovelZones.ForEach(z => z.sequences = z.sequences.OrderBy(s => s.index).ToList());
 
                 isInitialized = true;
             }

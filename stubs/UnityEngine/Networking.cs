@@ -168,6 +168,8 @@ namespace UnityEngine
             }
         }
 
+        public void Dispose() => request.Dispose();
+
         public static string EscapeURL(string s) => Uri.EscapeDataString(s ?? "").Replace("%20", "+");
     }
 }

@@ -51,6 +51,7 @@ namespace Selbenix.Enigma
         {
             // Starting again clears what was reported, so elements that are still visible raise
             // entered again on the next check.
+            StopDetection();
             DetectedElements = new List<RectTransformElement>();
             coroutine = StartCoroutine(coroutDetectRectTransforms());
         }

@@ -21,16 +21,16 @@ namespace Selbenix.Extensions
         /// </summary>
         public static string Join(this object[] objectArray, string separator)
         {
-            var result = string.Empty;
+            string result = null;
 
             foreach (var obj in objectArray)
             {
-                if (string.IsNullOrEmpty(result))
+                if (result == null)
                     result = obj.ToString();
                 else
                     result += separator + obj;
             }
-            return result;
+            return result ?? string.Empty;
         }
 
         public static bool Contains<T>(this T[] array, T obj)

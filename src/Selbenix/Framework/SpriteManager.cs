@@ -122,6 +122,7 @@ namespace Selbenix.Framework
 
             Sprite sprite = Sprite.Create(texture, Rect.MinMaxRect(0, 0, www.texture.width - (borderFix ? 2 : 0), www.texture.height - (borderFix ? 2 : 0)), Vector2.one * 0.5f);
             sprite.name = spriteName;
+            www.Dispose();
 
             if(!sprites.ContainsKey(spriteName))
                 sprites.Add(spriteName, sprite);

@@ -60,7 +60,9 @@ namespace Selbenix.Framework
         {
             Image targetImage = (Image)button.targetGraphic;
             Sprite temp = button.spriteState.pressedSprite;
-            button.spriteState = new SpriteState() { pressedSprite = targetImage.sprite };
+            SpriteState state = button.spriteState;
+            state.pressedSprite = targetImage.sprite;
+            button.spriteState = state;
             targetImage.sprite = temp;
 
             if(GetComponent<LocalizedImage>() != null && GetComponent<LocalizedButtonPress>() != null){

@@ -36,7 +36,8 @@ namespace Selbenix.Tools.Movers
 
         public void StopTranslation()
         {
-            StopCoroutine(coroutine);
+            if (coroutine != null)
+                StopCoroutine(coroutine);
         }
 
         private IEnumerator coroutTranslate()
