@@ -90,4 +90,11 @@ public class BuyUnlockPurchase : MonoBehaviour
             }
         }
     }
+
+    private void OnDestroy()
+    {
+        // A purchase still running when the screen goes leaves no handler on the store's events
+        StoreManagerUnity.m_newPurchaseUnlockFailed -= ShowPurchaseError;
+        StoreManagerUnity.m_newPurchaseUnlockSucceed -= ShowPurchaseSucceed;
+    }
 }

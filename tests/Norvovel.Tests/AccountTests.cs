@@ -134,9 +134,10 @@ namespace Norvovel.Tests
         }
 
         [Theory]
-        [InlineData("not-an-email", "UserEmail: \"not-an-email\" marked E82118")]
-        [InlineData("anna@mail.invalid", "EmailError: This e-mail address is not valid.")]
-        public void GetEmailShowsTheErrorOfAnEmptyAnInvalidOrARefusedEmail(string address, string expected)
+        [InlineData("", "not-an-email", "UserEmail: \"not-an-email\" marked E82118")]
+        [InlineData("", "anna@mail.invalid", "EmailError: This e-mail address is not valid.")]
+        [InlineData("anna@mail.example", "anna@mail", "UserEmail: \"anna@mail\" marked E82118")]
+        public void GetEmailShowsTheErrorOfAnEmptyAnInvalidOrARefusedEmail(string before, string address, string expected)
         {
             Game.startUnlocked(scene: "SignIn");
             Engine.Run(0.5f);
@@ -146,11 +147,37 @@ namespace Norvovel.Tests
             choose("Country", "France");
             click("CountryNext");
             type("UserName", "Anna");
+            // A valid address first, then edited to the one tried
+            if (before != "") type("UserEmail", before);
             type("UserEmail", address);
             click("EmailOK");
             Engine.Run(0.1f);
             Assert.Contains(expected, texts.Concat(Host.inputs()));
             Assert.Equal("SignInGetEmail", Host.find("Title").transform.parent.name);
+        }
+
+        [Fact]
+        public void EachChildKeepsTheBirthdayShownWhenTheMonthOrTheChildShownChanges()
+        {
+            Game.startUnlocked(scene: "SignIn");
+            Engine.Run(0.5f);
+            click("Parent");
+            click("UserTypeNext");
+            type("ChildName", "Emma");
+            choose("BirthDay", "31");
+            click("AddChild");
+            type("ChildName", "Leo");
+            choose("BirthDay", "31");
+            // February has no 31st: the day shown goes back to 1
+            choose("BirthMonth", "2");
+            Assert.Contains("BirthDayLabel: 1", texts);
+            // Emma, born on a 31st, while February is shown
+            click("Child(Clone)");
+            Assert.Contains("BirthDayLabel: 31", texts);
+            click("ChildrenNext");
+            int year = DateTime.Now.Year - 15;
+            Assert.Equal(new[] { "Emma " + year + "-01-31 00:00:00", "Leo " + year + "-02-01 00:00:00" },
+                Selbenix.Scenes.SignIn.SignIn.instance.userSignIn.children.Select(c => c.firstName + " " + c.birthDate.date));
         }
 
         [Theory]

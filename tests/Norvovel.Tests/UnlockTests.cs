@@ -167,6 +167,43 @@ namespace Norvovel.Tests
             public void restore(Action<bool> done) => done(true);
         }
 
+        /// <summary>A store that answers a purchase or a restore only when the test says so.</summary>
+        private class SlowStore : IStore
+        {
+            public Action<bool> purchased, restored;
+            public bool owns(string sku) => false;
+            public void purchase(string sku, Action<bool> done) => purchased = done;
+            public void restore(Action<bool> done) => restored = done;
+        }
+
+        [Fact]
+        public void TheStoresLateAnswersReachNoScreenThatIsGone()
+        {
+            var store = new SlowStore();
+            Store.current = store;
+            // As on an iPad, where a restore asks the store
+            RuntimePlatform platform = Application.platform;
+            Application.platform = RuntimePlatform.IPhonePlayer;
+            try
+            {
+                Game.start();
+                Engine.Run(2.1f);
+                Game.click("BtnRestore");
+                Game.click("BtnBuy");
+                Game.click("BtnHelp");
+                Assert.Equal("Help", Engine.sceneName);
+                Exception restoring = Record.Exception(() => store.restored(false));
+                Exception buying = Record.Exception(() => store.purchased(false));
+                Assert.Null(restoring);
+                Assert.Null(buying);
+            }
+            finally
+            {
+                Store.current = new UnpaidStore();
+                Application.platform = platform;
+            }
+        }
+
         [Fact]
         public void PaidPurchaseUnlocksTheApp()
         {

@@ -96,5 +96,12 @@ namespace Selbenix.Framework
                 }
             }
         }
+
+        private void OnDestroy()
+        {
+            // A restore still running when the screen goes leaves no handler on the store's events
+            StoreManagerUnity.m_newRestoreUnlockFailed -= ShowRestoreError;
+            StoreManagerUnity.m_newRestoreUnlockSucceed -= ShowRestoreSucceed;
+        }
     }
 }

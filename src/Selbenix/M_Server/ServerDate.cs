@@ -5,7 +5,7 @@ namespace Selbenix.M_Server
     [Serializable]
     public class ServerDate : NorvovelBaseClass
     {
-        public string date = DateTime.Now.ToString("s").Replace("T", " ");
+        public string date = DateTime.UtcNow.ToString("s").Replace("T", " ");
         public int timezone_type = 3;
         public string timezone = "UTC";
     }

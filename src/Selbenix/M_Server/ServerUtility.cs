@@ -109,9 +109,9 @@ namespace Selbenix.M_Server{
                     // {"a":"1","b":"2"}.
                     foreach (KeyValuePair<string, string> _parameter in _parameters) {
                         _line.Append("\"");
-                        _line.Append(_parameter.Key);
+                        _line.Append(_parameter.Key.Replace("\\", "\\\\").Replace("\"", "\\\""));
                         _line.Append("\":\"");
-                        _line.Append(_parameter.Value);
+                        _line.Append(_parameter.Value?.Replace("\\", "\\\\").Replace("\"", "\\\""));
                         _line.Append("\",");
                     }
                     if (_parameters.Count > 0) {

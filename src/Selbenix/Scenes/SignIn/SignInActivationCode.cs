@@ -40,6 +40,8 @@ namespace Selbenix.Scenes.SignIn
         private void OnEnable()
         {
             PlayerPrefsUtility.set<bool>("sign_in_has_to_activate_code", true);
+            // Leaving within five seconds of a send stopped the coroutine that gives the button back
+            btnSendCode.interactable = true;
             SignIn.instance.initiateCurrentStep(panelSignIn);
             if (SignIn.instance.stateComeFrom.Equals(StateSignIn.GetEmailAlreadyHaveAccount))
             {

@@ -73,7 +73,7 @@ namespace Selbenix.Scenes.SignIn
 
             if (!nameChild.text.Equals(string.Empty))
             {
-                if (!birthdayDay.Equals(string.Empty))
+                if (birthdayDay != 0)
                 {
                     result = nameChild.text + " : -- Birth : " + birthdayDay + ", " + birthdayMonth + ", " + birthdayYear;
                 }

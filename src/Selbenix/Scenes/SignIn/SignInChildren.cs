@@ -118,8 +118,10 @@ namespace Selbenix.Scenes.SignIn
                 currentChildSelected.setStatusChild(true);
                 nameInput.text = currentChildSelected.getNameChild;
 
-                birthdayDayDropDown.value = currentChildSelected.birthdayDay -1;
+                // The month first, so that the day dropdown offers the child's day
+                int birthdayDay = currentChildSelected.birthdayDay;
                 birthdayMonthDropDown.value = currentChildSelected.birthdayMonth - 1;
+                birthdayDayDropDown.value = birthdayDay -1;
                 birthdayYearDropDown.value = currentChildSelected.birthdayYear -( DateTime.Now.Year - NB_YEAR_TO_SUBSTRACT);
             }
         }
@@ -236,7 +238,8 @@ namespace Selbenix.Scenes.SignIn
 
             birthdayDayDropDown.RefreshShownValue();  
 
-
+            // The child keeps the day shown: the reset to 1 above raises no change
+            currentChildSelected.birthdayDay = birthdayDayDropDown.value + 1;
             currentChildSelected.setBirthdayChild(_value, SignInChildBirthDay.Month);
         }
 

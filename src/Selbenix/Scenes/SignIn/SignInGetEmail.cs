@@ -56,6 +56,10 @@ namespace Selbenix.Scenes.SignIn
 				SignIn.instance.setImageValid(inputUserName, true);
 				userName = _value.Trim();
 			}
+			else
+			{
+				userName = string.Empty;
+			}
 			SignIn.instance.userSignIn.firstName = userName;
 			SignIn.instance.updateKeychain();
 			checkIfCanGoNext();
@@ -70,6 +74,10 @@ namespace Selbenix.Scenes.SignIn
 				SignIn.instance.setImageValid(inputUserEmail, true);
 				userEmail = _value;
 				matchSuccess = true;
+			}
+			else
+			{
+				matchSuccess = false;
 			}
 			SignIn.instance.userSignIn.email = userEmail;
 			SignIn.instance.updateKeychain();

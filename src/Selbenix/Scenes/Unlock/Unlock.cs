@@ -108,7 +108,7 @@ namespace Selbenix.Scenes.Unlock
         /// <param name="_piece">Piece detected by the tablet</param>
         public override void onPieceRead(IDetectionHandler _source, AbstractPiece _piece)
         {
-            if (_piece.id.isEqual(listWaitingPieces[currentIndex].id, false))
+            if (currentIndex < nbToyToCheck && _piece.id.isEqual(listWaitingPieces[currentIndex].id, false))
             {
                 bool caseToyIsUpper = _piece.id.isUpper();
                 bool caseJustChosen = false;

@@ -123,7 +123,7 @@ namespace Selbenix.Scenes.Unlock
         public override void onPieceRead(Selbenix.M_Detection.IDetectionHandler _source, Selbenix.M_Detection.AbstractPiece _piece)
         {
 
-            if (panelLoading.activeInHierarchy){
+            if (panelLoading.activeInHierarchy || currentIndex == nbToyToCheck){
                 return;
             }
 
