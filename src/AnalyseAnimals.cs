@@ -233,8 +233,9 @@ public class AnalyseAnimals : Analyse {
 
         List<int[]> listLocal;
         // Only counts 1 to 10 have entries; for one or two touches the list is empty so no
-        // triangle is tried, and a count above ten leaves listLocal null.
-        comb_of_three.TryGetValue(nbTouchs, out listLocal);
+        // triangle is tried, and a count above ten has no entry, so none is tried either.
+        if (!comb_of_three.TryGetValue(nbTouchs, out listLocal))
+            return;
 
         // Triples come in lexicographic index order and acceptance is greedy: when two valid
         // triangles share a finger, the one whose indices come first wins and the other is

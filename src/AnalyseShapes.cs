@@ -311,9 +311,9 @@ public class AnalyseShapes : Analyse {
         bool isIn = false;
         foreach (Contact t in points)
         {
-            if (t.t.position != ptA && t.t.position != ptB && t.t.position != ptC)
+            if (PixelToMm(t.t.position) != ptA && PixelToMm(t.t.position) != ptB && PixelToMm(t.t.position) != ptC)
             {
-                isIn = m.PointInTriangle(t.t.position, ptA, ptB, ptC);
+                isIn = m.PointInTriangle(PixelToMm(t.t.position), ptA, ptB, ptC);
             }
             if (isIn)
             {

@@ -2,8 +2,10 @@
 // read-out) and the legacy one (AreaReadingPieces), with the tolerances, orientations and per-app tables
 // those rest on; the menu shows the panel of the detection's state.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using Selbenix.M_Detection;
+using Selbenix.M_Detection.Core;
 using UnityEngine;
 using Xunit;
 
@@ -42,6 +44,9 @@ namespace Norvovel.Tests
             Input.SetTouches(pieces.SelectMany(p => p).ToList());
             Engine.Frame();
         }
+
+        /// <summary>The touches of one frame as an analyser takes them, a finger each.</summary>
+        private static Touch[] fingers(IEnumerable<Vector2> points) => points.Select((p, i) => new Touch { fingerId = i, position = p }).ToArray();
 
         private static string read => Game.text("Read");
 
@@ -155,6 +160,26 @@ namespace Norvovel.Tests
             Assert.Equal(id, read);
         }
 
+        [Theory]
+        [InlineData(NorvovelAppString.VOCA, "letter", "A", 2)]
+        [InlineData(NorvovelAppString.DIXD, "number", "77", 2)]
+        [InlineData(NorvovelAppString.VOCA, "shape", "", 4)]
+        public void EachCandidateIsAnalysedOnceWithItsOwnThreeTouches(NorvovelAppString app, string analyser, string ids, int candidates)
+        {
+            Game.start(app, scene: "DetectionTest");
+            var analyse = analyser == "letter" ? new LetterPieceAnalyse() : analyser == "number" ? new NumberPieceAnalyse() : (AbstractPieceAnalyse)new ShapePieceAnalyse();
+            var seen = new List<int[]>();
+            analyse.callbackOnPieceRecognized += (touches, piece, type) => seen.Add(touches.Select(t => t.fingerId).ToArray());
+            // Stray fingers far apart: every triangle of them is a candidate that no table holds
+            var strays = new[] { new Vector2(1400, 300), new Vector2(1500, 900), new Vector2(1700, 500), new Vector2(1000, 700) };
+            var frame = fingers(analyser == "letter" ? letter(27, true, 34, 300, 400).Concat(strays.Take(3))
+                : analyser == "number" ? number(42, 72, 400, 500).Concat(number(42, 72, 1200, 500)) : strays);
+            Assert.Equal(ids, string.Concat(analyse.getDetectedPiecesFromRealTouches(frame).Select(p => p.id)));
+            Assert.Equal(candidates, seen.Count);
+            Assert.All(seen, touched => Assert.Equal(3, touched.Distinct().Count()));
+            Assert.Equal(candidates, seen.Select(touched => string.Join(",", touched.OrderBy(f => f))).Distinct().Count());
+        }
+
         #endregion
 
         #region B2 legacy reading by area
@@ -179,6 +204,25 @@ namespace Norvovel.Tests
             touch(app == NorvovelAppString.DIXD ? number(46, 99, 400, 500, rotation) : letter(30, true, 55, 300, 400));
             Engine.Run(0.1f);
             Assert.Equal(new[] { expected }, Game.logged("read "));
+        }
+
+        [Theory]
+        [InlineData(45f, 70f, "etoile")]
+        [InlineData(400f, 600f, "")]
+        public void LegacyShapeIsRefusedOnlyWithAnotherTouchBetweenItsFeet(float x, float y, string shape)
+        {
+            // A finger at the screen's corner, or one between the feet of the star (a 26 mm base, its foot at 38 mm and 90 degrees)
+            var (previous, found) = (new List<Piece>(), new List<Piece>());
+            new AnalyseShapes(MM_PER_PIXEL, MM_PER_PIXEL).analyseTouchsShapes(ref previous, fingers(number(38, 90, 400, 500).Append(new Vector2(x, y))),
+                ref found, new ConfigShape().createPiece());
+            Assert.Equal(shape, string.Concat(found.Select(p => p.nomForme)));
+        }
+
+        [Fact]
+        public void AnimalsBeyondTenTouchesAreNotReadAndDoNotCrash()
+        {
+            var frame = fingers(Enumerable.Range(0, 4).SelectMany(i => triangle(30, 30, 30, 300 + 400 * i, 400)));
+            Assert.Empty(new AnalyseAnimals(new ConfigAnimals().createPiece()).DetectPieces(frame));
         }
 
         #endregion

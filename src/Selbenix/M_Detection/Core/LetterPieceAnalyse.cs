@@ -18,10 +18,10 @@ namespace Selbenix.M_Detection.Core
             for (var i = 0; i < countOfAllTouches; i++)
             {
                 var firstTouchInTripleTouch = detectedTouches.ElementAt(i);
-                for (var j = 1; j < countOfAllTouches; j++)
+                for (var j = i + 1; j < countOfAllTouches; j++)
                 {
                     var secondTouchInTripleTouch = detectedTouches.ElementAt(j);
-                    for (var k = 2; k < countOfAllTouches; k++)
+                    for (var k = j + 1; k < countOfAllTouches; k++)
                     {
                         var thirdTouchInTripleTouch = detectedTouches.ElementAt(k);
                         if (!usedTouches.Contains(firstTouchInTripleTouch) &&
@@ -51,6 +51,7 @@ namespace Selbenix.M_Detection.Core
                             concernedTouchesAsList.Add(thirdTouchInTripleTouch);
                             callOnPieceRecognized(concernedTouchesAsList, letterPiece,typeof(LetterPiece));
                             distanceBetweenPoints.Clear();
+                            concernedTouchesAsList.Clear();
                             continue;
                         }
                     }

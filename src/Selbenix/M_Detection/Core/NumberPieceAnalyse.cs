@@ -115,6 +115,7 @@ namespace Selbenix.M_Detection.Core
                                 returnDetectionTouches.Add(t2);
                                 returnDetectionTouches.Add(t);
                                 callOnPieceRecognized(returnDetectionTouches, tmp, typeof(NumberPiece));
+                                returnDetectionTouches.Clear();
                             }
                         }
 

@@ -83,10 +83,10 @@ namespace Selbenix.M_Detection.Core
             for (int i = 0; i < nbActualTouches; ++i)
             {
                 Touch t1 = detectedTouches.ElementAt(i);
-                for (int j = 1; j < nbActualTouches; ++j)
+                for (int j = i + 1; j < nbActualTouches; ++j)
                 {
                     Touch t2 = detectedTouches.ElementAt(j);
-                    for (int k = 2; k < nbActualTouches; ++k)
+                    for (int k = j + 1; k < nbActualTouches; ++k)
                     { 
                         Touch t3 = detectedTouches.ElementAt(k);
                         if (!usedTouches.Contains(t1) && !usedTouches.Contains(t2) && !usedTouches.Contains(t3))
@@ -130,6 +130,7 @@ namespace Selbenix.M_Detection.Core
                             // reset vars
                             dTmp.Clear();
                             angleTmp.Clear();
+                            returnDetectionTouches.Clear();
                         }
                     }
                 }
