@@ -31,6 +31,7 @@ namespace Norvovel.Tests
         private static readonly Dictionary<string, (float, bool, float)> phonics = new Dictionary<string, (float, bool, float)>
         {
             { "a", (20, true, 25) }, { "c", (15, false, 35) }, { "h", (15, false, 25) }, { "k", (15, false, 30) }, { "igh", (25, false, 50) },
+            { "ch", (35, true, 55) }, { "sh", (30, true, 55) },
         };
 
         /// <summary>The simulator of that app, the activity picked with its graphemes (and a grapheme position button) and started.</summary>
@@ -46,11 +47,11 @@ namespace Norvovel.Tests
         }
 
         /// <summary>Places the piece of that grapheme with its middle at (x, y), lifts it and plays on for wait seconds.</summary>
-        private static void stamp(string grapheme, float x, float y, float wait = 10, float rotation = 200)
+        private static void stamp(string grapheme, float x, float y, float wait = 10, float? rotation = null)
         {
             bool letterApp = letters.ContainsKey(grapheme);
             var (d1, iso, d2) = letterApp ? letters[grapheme] : phonics[grapheme];
-            Vector2[] feet = DetectionTests.letter(d1, iso, d2, 0, 0, letterApp ? rotation : 0);
+            Vector2[] feet = DetectionTests.letter(d1, iso, d2, 0, 0, rotation ?? (letterApp ? 200 : 0));
             Vector2 middle = (feet[0] + feet[1] + feet[2]) / 3;
             DetectionTests.touch(feet.Select(f => f - middle + new Vector2(x, y)).ToArray());
             DetectionTests.touch();
@@ -233,6 +234,22 @@ namespace Norvovel.Tests
 
             Assert.Contains("clip OopsLetterUpsideDown_en_GB", Engine.log);
             Assert.Equal(0, count("clip OuiClip") + count("clip WrongAnswerClip"));
+        }
+
+        [Fact]
+        public void APieceOfKKOrThePhonicsAppReadsUpsideDownOnOneSideOfItsHalfTurnOnly()
+        {
+            foreach (var (app, grapheme) in new[] { (NorvovelAppString.KK, "ch"), (NorvovelAppString.LORRENIX, "sh") })
+            {
+                Game.startUnlocked(app, scene: "WhatDoYouSeeFree");
+                Engine.Run(3);
+
+                stamp(grapheme, 960, 400, 3, 30);
+                Assert.Equal(1, count("clip OopsLetterUpsideDown_en_GB"));
+                stamp(grapheme, 960, 400, 3, -150);
+                Assert.Equal(1, count("clip OopsLetterUpsideDown_en_GB"));
+                Assert.Contains("clip " + grapheme + "-son_en_GB", Engine.log);
+            }
         }
 
         #endregion

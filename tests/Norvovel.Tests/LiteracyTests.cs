@@ -78,6 +78,9 @@ namespace Norvovel.Tests
             answerUntil(() => congratulated);
 
             Assert.True(congratulated);
+            // The "yes" of a language without win statements plays none, and the right card is then named: it bounces
+            int shaken = Engine.log.FindLastIndex(l => l.EndsWith(" triggerShake"));
+            Assert.Contains(Engine.log[shaken].Replace("triggerShake", "triggerBounce"), Engine.log.Skip(shaken));
         }
 
         [Fact]

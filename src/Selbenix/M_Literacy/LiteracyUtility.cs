@@ -738,6 +738,10 @@ namespace Selbenix.M_Literacy
 
 
             }
+            if (rotation > 180f)
+                rotation -= 360f;
+            if (rotation <= -180f)
+                rotation += 360f;
             if (rotation <= -90f || rotation >= 90f)
                 return true;
 
@@ -942,6 +946,10 @@ namespace Selbenix.M_Literacy
                     break;
 
             }
+            if (rotation > 180f)
+                rotation -= 360f;
+            if (rotation <= -180f)
+                rotation += 360f;
             if (rotation <= -90f || rotation >= 90f)
                 return true;
 

@@ -35,8 +35,11 @@ namespace Selbenix.M_Literacy
                 case StatementName.Yes: 
                     StatementSuffixNumber index = getRandomWinEquivalentStatement(_name, lang);
                     builder.Append(index.name);
-                    builder.Append("-");
-                    builder.Append(index.numberOfSuffixe);
+                    if (index.numberOfSuffixe > 0)
+                    {
+                        builder.Append("-");
+                        builder.Append(UnityEngine.Random.Range(1, index.numberOfSuffixe + 1));
+                    }
                     break;
                 default:
                     builder.Append(_name);
@@ -120,9 +123,10 @@ namespace Selbenix.M_Literacy
                     break;
             }
 
-            if (!suffixNumbers.Any())
+            if (suffixNumbers == null || !suffixNumbers.Any())
             {
                 Debug.LogError("No StatementSuffixNumber for statement win, asked: " + _name + " in " + _langue);
+                return new StatementSuffixNumber { name = _name };
             }
 
             int rd = UnityEngine.Random.Range(0, suffixNumbers.Count());
