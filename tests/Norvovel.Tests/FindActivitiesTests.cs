@@ -3,6 +3,7 @@
 // graphemes, help after three wrong answers, pieces upside down, the loop of a Discovery activity).
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using Play;
 using Selbenix.M_Literacy;
@@ -14,6 +15,7 @@ using Selbenix.M_Literacy.Activities.ISpy;
 using Selbenix.M_Literacy.Activities.WhatDoYou;
 using Selbenix.M_Literacy.Activities.WhatIs;
 using Selbenix.M_Literacy.Sequencer;
+using Selbenix.M_Localization;
 using UnityEngine;
 using Xunit;
 
@@ -222,6 +224,27 @@ namespace Norvovel.Tests
             stamp("igh", 960, 400, 12);
             Assert.Contains("clip long-i-son_en_GB", Engine.log);
             Assert.Contains("clip light_en_GB", Engine.log);
+
+            // A letter of no pictured word (E among the French words) shows none without failing, and the next piece is read
+            Game.startUnlocked();
+            LocalizationManager.changeMainLanguage(LanguageCode.fr_FR);
+            Game.restart(scene: "WhatDoYouSeeFree");
+            Engine.Run(3);
+            var output = new StringWriter();
+            TextWriter console = Console.Out;
+            Console.SetOut(output);
+            try
+            {
+                stamp("E", 960, 400, 12, 0);
+            }
+            finally
+            {
+                Console.SetOut(console);
+            }
+            Assert.Contains("clip e-son_en_GB", Engine.log);
+            Assert.DoesNotContain("[exception]", output.ToString());
+            stamp("C", 960, 400, 12);
+            Assert.Contains("clip car_en_GB", Engine.log);
         }
 
         [Fact]

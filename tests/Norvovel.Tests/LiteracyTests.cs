@@ -213,6 +213,10 @@ namespace Norvovel.Tests
             Assert.Equal(new[] { "cat", "hat", "red" }, WordsManager.words.filterByRules(new[] { tag("ContainsAllTags", "z01.s01.vocabulary"), tag("ContainsAtLeastOneTag", "z01.s02.sw") }).Select(w => w.value));
             Assert.Equal(43, WordsManager.words.filterByRules(new Rule[0]).Count());
 
+            // After a lesson, whose scene brings a second manager that gives way, the words still follow the language
+            Host.click("BtnSequenceZ01S01");
+            Engine.Frame();
+            Game.click("BtnBack");
             LocalizationManager.changeMainLanguage(LanguageCode.fr_FR);
             Assert.Equal(new[] { "chat", "rat", "car", "halo" }, WordsManager.words.filterByRules(new[] { tag("ContainsAtLeastOneTag", "z01.s01.vocabulary") }).Select(w => w.value));
 
@@ -237,6 +241,7 @@ namespace Norvovel.Tests
 
             Assert.Equal(ActivityPrefabType.NumberOfGraphemes, ActivityName.NumberOfGraphemes.getActivityPrefabType());
             Assert.Equal("How many sounds?", new Activity { name = "NumberOfGraphemes" }.getDisplayName());
+            Assert.Equal("What is the sound?", new Activity { name = "WhatIs" }.getDisplayName());
         }
 
         #endregion

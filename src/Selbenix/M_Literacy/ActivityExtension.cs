@@ -116,7 +116,7 @@ namespace Selbenix.M_Literacy
                     }
                     else
                     {
-                        result = "txt-sequence-whatisfirst";
+                        result = "txt-sequence-whatis";
                     }
                     break;
                 case ActivityName.ISpyPictures:

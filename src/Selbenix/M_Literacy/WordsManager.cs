@@ -247,6 +247,10 @@ namespace Selbenix.M_Literacy
 
         private void OnDestroy()
         {
+            if (instance != this)
+            {
+                return;
+            }
             switch (localizationType)
             {
                 case LocalizationManagerType.mainLanguage:

@@ -27,7 +27,7 @@ namespace Selbenix.M_Literacy.Activities.WhatDoYou.See.Free
 			yield return playAudioClip(LiteracyUtility.getGraphemeAudioClip(modelFree.stampedGrapheme), 1);
 			yield return new WaitForEndOfFrame();
 			int currentPositionIndex = 0;
-			var finalPositions = positions.ElementAt(modelFree.words.Count() - 1);
+			var finalPositions = positions.ElementAtOrDefault(modelFree.words.Count() - 1);
 			foreach (Word wordTemp in modelFree.words)
 			{
 				WhatDoYouWordCard wordCard = Instantiate(prefabWhatDoYouWordCard, spawnWordCard);
