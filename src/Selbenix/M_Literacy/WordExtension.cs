@@ -350,6 +350,7 @@ namespace Selbenix.M_Literacy
                 }
                 catch (System.Exception ex)
                 {
+                    UnityEngine.Object.Destroy(tex);
                     Debug.LogException(ex);
                 }
             }

@@ -82,7 +82,7 @@ namespace Selbenix.M_Literacy
             }
             else
             {
-                result.AddRange(_words);
+                result.AddRange(temp);
             }
 
             // Overlapping rules, and one rule matching at several positions, add the same Word

@@ -79,7 +79,7 @@ namespace Selbenix.M_Literacy.Activities.DifferentSoundsForSameGrapheme
 			var randomWords = WordsManager.words.filterByRules( _rules );
 
 			var firstPhonemeWords = randomWords.Where( word => word.phonemes.contains( phonemes.ElementAt( 0 ) ) );
-			var secondPhonemeWords = randomWords.Where( word => word.phonemes.contains( phonemes.ElementAt( 1 ) ) );
+			var secondPhonemeWords = randomWords.Where( word => word.phonemes.contains( phonemes.ElementAt( 1 ) ) ).Except( firstPhonemeWords );
 
 			var countNumberWordToFind = 0;
 			var countNumberWordsFinal = 0;

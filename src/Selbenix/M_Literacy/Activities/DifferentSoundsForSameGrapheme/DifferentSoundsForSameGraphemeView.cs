@@ -163,7 +163,7 @@ namespace Selbenix.M_Literacy.Activities.DifferentSoundsForSameGrapheme
 
 		protected override IEnumerator hookStatement( LocalizationManagerType _languageType )
 		{
-			yield return playAudioClip( StatementExtension.getAudioClip( StatementName.NowPlaceWordUnderCorrespondingSound, LocalizationManagerType.mainLanguage ), 1 );
+			yield return playAudioClip( StatementExtension.getAudioClip( StatementName.NowPlaceWordUnderCorrespondingSound, _languageType ), 1 );
 			yield return waitShort;
 		}
 

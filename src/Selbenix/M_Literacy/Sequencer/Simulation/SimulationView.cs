@@ -96,12 +96,12 @@ namespace Selbenix.M_Literacy.Sequencer.Simulation
 
         public void onEndEditGraphemes(string _newValue)
         {
-            model.graphemes = _newValue.Split(',').Select(g => g.Trim()).ToList();
+            model.graphemes = _newValue.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Select(g => g.Trim()).ToList();
         }
 
         public void onEndEditTags(string _newValue)
         {
-            model.tags = _newValue.Split(',').Select(g => $"z01.{g.Trim()}").ToList();
+            model.tags = _newValue.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Select(g => $"z01.{g.Trim()}").ToList();
         }
 
         public void onClickPosition(BtnGraphemePosition _btn)
@@ -135,6 +135,8 @@ namespace Selbenix.M_Literacy.Sequencer.Simulation
         IEnumerator displayMessage(string _msg)
         {
             Color initialColor = txtMessage.color;
+            initialColor.a = 1f;
+            txtMessage.color = initialColor;
 
             txtMessage.text = _msg;
             yield return new WaitForSeconds(3f);

@@ -27,7 +27,7 @@ namespace Selbenix.M_Literacy.Activities.Discovery.Vocabulary
 
 		protected override void initCards()
 		{
-			if ( model.wordsToFind.Count() <= Mathf.Ceil( cards.Count() / 2 ) )
+			if ( model.wordsToFind.Count() <= Mathf.Ceil( cards.Count() / 2f ) )
 			{
 				rowToDisable.SetActive( false );
 			}

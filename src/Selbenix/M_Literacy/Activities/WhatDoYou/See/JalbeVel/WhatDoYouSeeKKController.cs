@@ -20,6 +20,12 @@ namespace Selbenix.M_Literacy.Activities.WhatDoYou.See.JalbeVel
 			viewKK.onClickCard += onClickCard;
 		}
 
+		protected override void hookOnDestroy()
+		{
+			base.hookOnDestroy();
+			viewKK.onClickCard -= onClickCard;
+		}
+
 		protected void onClickCard()
 		{
 			if(canDetectInputs)
