@@ -3,6 +3,7 @@
 // graphemes, help after three wrong answers, pieces upside down, the loop of a Discovery activity).
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using Play;
 using Selbenix.M_Literacy;
@@ -14,6 +15,7 @@ using Selbenix.M_Literacy.Activities.ISpy;
 using Selbenix.M_Literacy.Activities.WhatDoYou;
 using Selbenix.M_Literacy.Activities.WhatIs;
 using Selbenix.M_Literacy.Sequencer;
+using Selbenix.M_Localization;
 using UnityEngine;
 using Xunit;
 
@@ -31,6 +33,7 @@ namespace Norvovel.Tests
         private static readonly Dictionary<string, (float, bool, float)> phonics = new Dictionary<string, (float, bool, float)>
         {
             { "a", (20, true, 25) }, { "c", (15, false, 35) }, { "h", (15, false, 25) }, { "k", (15, false, 30) }, { "igh", (25, false, 50) },
+            { "ch", (35, true, 55) }, { "sh", (30, true, 55) },
         };
 
         /// <summary>The simulator of that app, the activity picked with its graphemes (and a grapheme position button) and started.</summary>
@@ -46,11 +49,11 @@ namespace Norvovel.Tests
         }
 
         /// <summary>Places the piece of that grapheme with its middle at (x, y), lifts it and plays on for wait seconds.</summary>
-        private static void stamp(string grapheme, float x, float y, float wait = 10, float rotation = 200)
+        private static void stamp(string grapheme, float x, float y, float wait = 10, float? rotation = null)
         {
             bool letterApp = letters.ContainsKey(grapheme);
             var (d1, iso, d2) = letterApp ? letters[grapheme] : phonics[grapheme];
-            Vector2[] feet = DetectionTests.letter(d1, iso, d2, 0, 0, letterApp ? rotation : 0);
+            Vector2[] feet = DetectionTests.letter(d1, iso, d2, 0, 0, rotation ?? (letterApp ? 200 : 0));
             Vector2 middle = (feet[0] + feet[1] + feet[2]) / 3;
             DetectionTests.touch(feet.Select(f => f - middle + new Vector2(x, y)).ToArray());
             DetectionTests.touch();
@@ -221,6 +224,27 @@ namespace Norvovel.Tests
             stamp("igh", 960, 400, 12);
             Assert.Contains("clip long-i-son_en_GB", Engine.log);
             Assert.Contains("clip light_en_GB", Engine.log);
+
+            // A letter of no pictured word (E among the French words) shows none without failing, and the next piece is read
+            Game.startUnlocked();
+            LocalizationManager.changeMainLanguage(LanguageCode.fr_FR);
+            Game.restart(scene: "WhatDoYouSeeFree");
+            Engine.Run(3);
+            var output = new StringWriter();
+            TextWriter console = Console.Out;
+            Console.SetOut(output);
+            try
+            {
+                stamp("E", 960, 400, 12, 0);
+            }
+            finally
+            {
+                Console.SetOut(console);
+            }
+            Assert.Contains("clip e-son_en_GB", Engine.log);
+            Assert.DoesNotContain("[exception]", output.ToString());
+            stamp("C", 960, 400, 12);
+            Assert.Contains("clip car_en_GB", Engine.log);
         }
 
         [Fact]
@@ -233,6 +257,22 @@ namespace Norvovel.Tests
 
             Assert.Contains("clip OopsLetterUpsideDown_en_GB", Engine.log);
             Assert.Equal(0, count("clip OuiClip") + count("clip WrongAnswerClip"));
+        }
+
+        [Fact]
+        public void APieceOfKKOrThePhonicsAppReadsUpsideDownOnOneSideOfItsHalfTurnOnly()
+        {
+            foreach (var (app, grapheme) in new[] { (NorvovelAppString.KK, "ch"), (NorvovelAppString.LORRENIX, "sh") })
+            {
+                Game.startUnlocked(app, scene: "WhatDoYouSeeFree");
+                Engine.Run(3);
+
+                stamp(grapheme, 960, 400, 3, 30);
+                Assert.Equal(1, count("clip OopsLetterUpsideDown_en_GB"));
+                stamp(grapheme, 960, 400, 3, -150);
+                Assert.Equal(1, count("clip OopsLetterUpsideDown_en_GB"));
+                Assert.Contains("clip " + grapheme + "-son_en_GB", Engine.log);
+            }
         }
 
         #endregion
