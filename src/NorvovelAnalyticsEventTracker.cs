@@ -85,18 +85,25 @@ public class NorvovelAnalyticsEventTracker : MonoBehaviour
         refreshNotEditableAnalytics();
         NorvovelAnalyticsEventProperty _selectedProperty;
 
-        _selectedProperty = NorvovelAnalytics.getGoogleSelectedEventPropertyByEvent(googleAnalytics[_indexEvent], googleAnalytics[_indexEvent].propertyChoice);
+        // The two lists are apart: each sends its event at this index, where it has one
+        if (_indexEvent < googleAnalytics.Count)
+        {
+            _selectedProperty = NorvovelAnalytics.getGoogleSelectedEventPropertyByEvent(googleAnalytics[_indexEvent], googleAnalytics[_indexEvent].propertyChoice);
 
-        sendGoogleAnalyticsEvent(googleAnalytics[_indexEvent].eventName, googleAnalytics[_indexEvent].propertyChoice, _selectedProperty.propertyValueChoice);
+            sendGoogleAnalyticsEvent(googleAnalytics[_indexEvent].eventName, googleAnalytics[_indexEvent].propertyChoice, _selectedProperty.propertyValueChoice);
+        }
 
         Dictionary<string, object> _propertiesToSend = new Dictionary<string, object>();
 
-        foreach (NorvovelAnalyticsEventProperty _property in amplitudeAnalytics[_indexEvent].eventProperties)
+        if (_indexEvent < amplitudeAnalytics.Count)
         {
-            _propertiesToSend.Add(_property.propertyName, _property.propertyValueChoice);
-        }
+            foreach (NorvovelAnalyticsEventProperty _property in amplitudeAnalytics[_indexEvent].eventProperties)
+            {
+                _propertiesToSend.Add(_property.propertyName, _property.propertyValueChoice);
+            }
 
-        sendAmplitudeAnalytisEvent(amplitudeAnalytics[_indexEvent].eventName, _propertiesToSend);
+            sendAmplitudeAnalytisEvent(amplitudeAnalytics[_indexEvent].eventName, _propertiesToSend);
+        }
     }
     #endregion
 

@@ -63,6 +63,12 @@ namespace Selbenix.Scenes.SignIn
                     break;
             }
 
+            // A date is stored once its day, month and year are all chosen (each is 0 until then)
+            if (birthdayDay == 0 || birthdayMonth == 0 || birthdayYear == 0)
+            {
+                return;
+            }
+
             int validDay = Math.Min(birthdayDay, DateTime.DaysInMonth(birthdayYear, birthdayMonth));
             associatedChild.birthDate.date = new DateTime(birthdayYear, birthdayMonth, validDay).ToString("s").Replace("T", " ");
         }
