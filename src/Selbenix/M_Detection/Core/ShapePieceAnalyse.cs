@@ -73,8 +73,8 @@ namespace Selbenix.M_Detection.Core
 
         protected override void fillDetectedPieces()
         {
-            List<float> dTmp = new List<float>(3);
-            List<float> angleTmp = new List<float>(3);
+            List<float> sideLengths = new List<float>(3);
+            List<float> angles = new List<float>(3);
 
             List<Touch> returnDetectionTouches = new List<Touch>();
 
@@ -95,27 +95,27 @@ namespace Selbenix.M_Detection.Core
                             float d2 = Vector2.Distance(t1.position.getPointDimensionsInMm(), t3.position.getPointDimensionsInMm());
                             float d3 = Vector2.Distance(t2.position.getPointDimensionsInMm(), t3.position.getPointDimensionsInMm());
                             // keep the sides that are not 0
-                            if (!Mathf.Approximately(d1, 0)) { dTmp.Add(d1); }
-                            if (!Mathf.Approximately(d2, 0)) { dTmp.Add(d2); }
-                            if (!Mathf.Approximately(d3, 0)) { dTmp.Add(d3); }
+                            if (!Mathf.Approximately(d1, 0)) { sideLengths.Add(d1); }
+                            if (!Mathf.Approximately(d2, 0)) { sideLengths.Add(d2); }
+                            if (!Mathf.Approximately(d3, 0)) { sideLengths.Add(d3); }
                             // get angles
-                            angleTmp.Add(Vector2.Angle(t1.position - t2.position, t1.position - t3.position));
-                            angleTmp.Add(Vector2.Angle(t2.position - t1.position, t2.position - t3.position));
-                            angleTmp.Add(Vector2.Angle(t3.position - t1.position, t3.position - t2.position));
-                            dTmp.Sort();
-                            angleTmp.Sort();
-                            angleTmp.Reverse();
+                            angles.Add(Vector2.Angle(t1.position - t2.position, t1.position - t3.position));
+                            angles.Add(Vector2.Angle(t2.position - t1.position, t2.position - t3.position));
+                            angles.Add(Vector2.Angle(t3.position - t1.position, t3.position - t2.position));
+                            sideLengths.Sort();
+                            angles.Sort();
+                            angles.Reverse();
                             float determinant = getDeterminant(t1.position, t2.position, t3.position);
-                            if (dTmp.Count >= 2)
+                            if (sideLengths.Count >= 2)
                             {
 
-                                ShapePiece tmp = constructPieceWithAnglesAndDistances(angleTmp[0], angleTmp[1], angleTmp[2],dTmp[0],dTmp[1], determinant);
-                                tmp.setPieceTouches(t1, t2, t3);
-                                tmp.alpha = DetectionUtility.getAlpha(tmp);
+                                ShapePiece piece = constructPieceWithAnglesAndDistances(angles[0], angles[1], angles[2],sideLengths[0],sideLengths[1], determinant);
+                                piece.setPieceTouches(t1, t2, t3);
+                                piece.alpha = DetectionUtility.getAlpha(piece);
 
-                                if (!tmp.id.isEqual("-1") && !detectedPieces.Contains(tmp) && detectedPieces.Count < nbActualTouches / 3)
+                                if (!piece.id.isEqual("-1") && !detectedPieces.Contains(piece) && detectedPieces.Count < nbActualTouches / 3)
                                 {
-                                    detectedPieces.Add(tmp);
+                                    detectedPieces.Add(piece);
                                     usedTouches.Add(t1);
                                     usedTouches.Add(t2);
                                     usedTouches.Add(t3);
@@ -124,12 +124,12 @@ namespace Selbenix.M_Detection.Core
                                 returnDetectionTouches.Add(t1);
                                 returnDetectionTouches.Add(t2);
                                 returnDetectionTouches.Add(t3);
-                                callOnPieceRecognized(returnDetectionTouches, tmp, typeof(ShapePiece));
+                                callOnPieceRecognized(returnDetectionTouches, piece, typeof(ShapePiece));
                             }
 
                             // reset vars
-                            dTmp.Clear();
-                            angleTmp.Clear();
+                            sideLengths.Clear();
+                            angles.Clear();
                             returnDetectionTouches.Clear();
                         }
                     }
