@@ -160,8 +160,7 @@ namespace Selbenix.M_Detection.Core
             List<Combination> list = new List<Combination>() { combA, combB, combC };
             list.Sort((Combination x, Combination y) => x.distance.CompareTo(y.distance));
             // Selection de la combinaison médiane
-            Combination tmp = list[1];
-            Vector2[] pts = tmp.points;
+            Vector2[] pts = list[1].points;
             // Ordonnancement des points selon leur distance au troisième point
             if (Vector2.Distance(pts[0], pts[2]) > Vector2.Distance(pts[1], pts[2]))
             {
