@@ -100,12 +100,12 @@ namespace Selbenix.M_Detection.Core
                                 float alpha = DetectionUtility.getAlpha(ptA, ptB, ptTinyCircle);
 
                                 // construct a piece
-                                NumberPiece tmp = constructPieceWithAngles(rho, theta, dBase, alpha);
-                                tmp.setPieceTouches(tA, tB, tOther);
+                                NumberPiece piece = constructPieceWithAngles(rho, theta, dBase, alpha);
+                                piece.setPieceTouches(tA, tB, tOther);
 
-                                if (!tmp.id.isEqual("-1") && !detectedPieces.Contains(tmp) && detectedPieces.Count < nbActualTouches / 3)
+                                if (!piece.id.isEqual("-1") && !detectedPieces.Contains(piece) && detectedPieces.Count < nbActualTouches / 3)
                                 {
-                                    detectedPieces.Add(tmp);
+                                    detectedPieces.Add(piece);
                                     usedTouches.Add(t1);
                                     usedTouches.Add(t2);
                                     usedTouches.Add(t);
@@ -114,7 +114,7 @@ namespace Selbenix.M_Detection.Core
                                 returnDetectionTouches.Add(t1);
                                 returnDetectionTouches.Add(t2);
                                 returnDetectionTouches.Add(t);
-                                callOnPieceRecognized(returnDetectionTouches, tmp, typeof(NumberPiece));
+                                callOnPieceRecognized(returnDetectionTouches, piece, typeof(NumberPiece));
                                 returnDetectionTouches.Clear();
                             }
                         }
