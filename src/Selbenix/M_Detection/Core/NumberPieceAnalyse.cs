@@ -90,7 +90,6 @@ namespace Selbenix.M_Detection.Core
                             {
                                 // get the tiny circle
                                 Vector2 ptTinyCircle = t.position.getPointDimensionsInMm();
-                                Touch tOther = t;
                                 // Get data for the number
                                 Vector2 center = DetectionUtility.getCenter(ptA, ptB);
                                 float rho = Vector2.Distance(center, ptTinyCircle);
@@ -101,7 +100,7 @@ namespace Selbenix.M_Detection.Core
 
                                 // construct a piece
                                 NumberPiece piece = constructPieceWithAngles(rho, theta, dBase, alpha);
-                                piece.setPieceTouches(tA, tB, tOther);
+                                piece.setPieceTouches(tA, tB, t);
 
                                 if (!piece.id.isEqual("-1") && !detectedPieces.Contains(piece) && detectedPieces.Count < nbActualTouches / 3)
                                 {
