@@ -255,18 +255,18 @@ namespace Selbenix.M_Detection.Core
 
         private LetterPiece constructPieceWithDistances(float _d1, float _d2, float _d3)
         {
-            var pieces = new LetterPiece() { id = "-1", d1 = _d1, d2 = _d2 };
+            var result = new LetterPiece() { id = "-1", d1 = _d1, d2 = _d2 };
             foreach (LetterPiece item in selbenixPieces)
             {
                 if ((_d1 > item.d1 - TOLERANCE_BASE && _d1 < item.d1 + TOLERANCE_BASE))
                 {
                     if (_d3 - _d2 < TOLERANCE_COTE)
                     {
-                        pieces.iso = true;
+                        result.iso = true;
                         if (item.iso && (_d2 + _d3) / 2 < item.d2 + TOLERANCE_COTE && (_d2 + _d3) / 2 > item.d2 - TOLERANCE_COTE)
                         {
-                            pieces.id = item.id;
-                            pieces.d3 = _d3;                            
+                            result.id = item.id;
+                            result.d3 = _d3;                            
                             break;
                         }
                     }
@@ -274,14 +274,14 @@ namespace Selbenix.M_Detection.Core
                     {
                         if (!item.iso && (_d2 + _d3 - TOLERANCE_COTE*2) / 2 < item.d2 + TOLERANCE_COTE && (_d2 + _d3 - TOLERANCE_COTE * 2) / 2 > item.d2 - TOLERANCE_COTE)
                         {
-                            pieces.id = item.id;
-                            pieces.d3 = _d3;
+                            result.id = item.id;
+                            result.d3 = _d3;
                             break;
                         }
                     }
                 }                
             }
-            return pieces;
+            return result;
         }
     }
 }
