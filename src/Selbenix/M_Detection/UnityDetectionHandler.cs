@@ -30,8 +30,7 @@ namespace Selbenix.M_Detection
                 if (_piece.isUpsideDown())
                 {
                     // Then return d if asked piece is p, or p if asked piece is d
-                    string _letter = _piece.id.isEqual("d") ? "p" : "d";
-                    _piece.id = _letter;
+                    _piece.id = _piece.id.isEqual("d") ? "p" : "d";
                 }
             }
 
@@ -41,8 +40,7 @@ namespace Selbenix.M_Detection
                 if (_piece.isUpsideDown())
                 {
                     // Then return b if asked piece is q, or q if asked piece is b
-                    string _letter = _piece.id.isEqual("b") ? "q" : "b";
-                    _piece.id = _letter;
+                    _piece.id = _piece.id.isEqual("b") ? "q" : "b";
                 }
             }
 
@@ -78,8 +76,7 @@ namespace Selbenix.M_Detection
                 if (_piece.isUpsideDown())
                 {
                     // Returns nine if asked piece is six or vice-versa
-                    string _number = _piece.id.isEqual("6", false) ? "9" : "6";
-                    _piece.id = _number;
+                    _piece.id = _piece.id.isEqual("6", false) ? "9" : "6";
                 }
             }
 
