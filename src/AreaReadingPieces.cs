@@ -258,17 +258,17 @@ public class AreaReadingPieces : MonoBehaviour
 
             for (int fingerIndex = 0; fingerIndex < m_fingerIds.Count; fingerIndex++)
             {
-                if (p.ptANumber.t.fingerId == (int)m_fingerIds[fingerIndex])
+                if (p.ptANumber.t.fingerId == m_fingerIds[fingerIndex])
                 {
                     fingerFoundCounter++;
                 }
 
-                if (p.ptBNumber.t.fingerId == (int)m_fingerIds[fingerIndex])
+                if (p.ptBNumber.t.fingerId == m_fingerIds[fingerIndex])
                 {
                     fingerFoundCounter++;
                 }
 
-                if (p.ptCNumber.t.fingerId == (int)m_fingerIds[fingerIndex])
+                if (p.ptCNumber.t.fingerId == m_fingerIds[fingerIndex])
                 {
                     fingerFoundCounter++;
                 }
