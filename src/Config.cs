@@ -45,24 +45,24 @@ public abstract class Config {
             if (_msg.Length >= 5)
             {
                 // find the right configuration for the current device
-                int height = 0;
-                int width = 0;
+                int screenWidth = 0;
+                int screenHeight = 0;
 
-                height = Screen.width;
-                width = Screen.height;
+                screenWidth = Screen.width;
+                screenHeight = Screen.height;
 
                 bool isVertical = false;
                 // Together the two branches accept either orientation: the third field must equal
                 // the larger screen dimension and the fourth the smaller. Example: a 1536 × 2048
                 // screen matches a line holding 2048 then 1536 both in portrait and in landscape.
                 // A non-integer in either field makes int.Parse throw.
-                if (height > width)
+                if (screenWidth > screenHeight)
                 {
-                    isVertical = (height == int.Parse(_msg[2]) && width == int.Parse(_msg[3]));
+                    isVertical = (screenWidth == int.Parse(_msg[2]) && screenHeight == int.Parse(_msg[3]));
                 }
                 else
                 {
-                    isVertical = (height == int.Parse(_msg[3]) && width == int.Parse(_msg[2]));
+                    isVertical = (screenWidth == int.Parse(_msg[3]) && screenHeight == int.Parse(_msg[2]));
                 }
 
                 // The device model is lowercased on both sides and only needs to appear somewhere
