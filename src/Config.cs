@@ -36,13 +36,13 @@ public abstract class Config {
         // Stays false when no line fits, and then any values stored earlier in PlayerPrefs are
         // left in place.
         bool resultat = false;
-        string[] configFiles = configFile.Split('\n');
+        string[] lines = configFile.Split('\n');
 
-        foreach (string line in configFiles)
+        foreach (string line in lines)
         {
-            var _msg = line.Split(';');
+            var fields = line.Split(';');
             // Lines with fewer than five fields, blank ones included, are skipped.
-            if (_msg.Length >= 5)
+            if (fields.Length >= 5)
             {
                 // find the right configuration for the current device
                 int screenWidth = 0;
@@ -51,27 +51,27 @@ public abstract class Config {
                 screenWidth = Screen.width;
                 screenHeight = Screen.height;
 
-                bool isVertical = false;
+                bool sizeMatches = false;
                 // Together the two branches accept either orientation: the third field must equal
                 // the larger screen dimension and the fourth the smaller. Example: a 1536 × 2048
                 // screen matches a line holding 2048 then 1536 both in portrait and in landscape.
                 // A non-integer in either field makes int.Parse throw.
                 if (screenWidth > screenHeight)
                 {
-                    isVertical = (screenWidth == int.Parse(_msg[2]) && screenHeight == int.Parse(_msg[3]));
+                    sizeMatches = (screenWidth == int.Parse(fields[2]) && screenHeight == int.Parse(fields[3]));
                 }
                 else
                 {
-                    isVertical = (screenWidth == int.Parse(_msg[3]) && screenHeight == int.Parse(_msg[2]));
+                    sizeMatches = (screenWidth == int.Parse(fields[3]) && screenHeight == int.Parse(fields[2]));
                 }
 
                 // The device model is lowercased on both sides and only needs to appear somewhere
                 // inside the fifth field; break keeps the first fitting line.
-                if (_msg[4].ToLower().Contains(model) && isVertical)
+                if (fields[4].ToLower().Contains(model) && sizeMatches)
                 { //retourne le resultat en lisant la ligne de la config file correspondant à l'appareil
-                    Debug.Log("Detection Algorithm: found valid config for " + model + ", height " + float.Parse(_msg[0]) + " width " + float.Parse(_msg[1]));
-                    PlayerPrefs.SetFloat("hauteur_pixel", float.Parse(_msg[0]));
-                    PlayerPrefs.SetFloat("largeur_pixel", float.Parse(_msg[1]));
+                    Debug.Log("Detection Algorithm: found valid config for " + model + ", height " + float.Parse(fields[0]) + " width " + float.Parse(fields[1]));
+                    PlayerPrefs.SetFloat("hauteur_pixel", float.Parse(fields[0]));
+                    PlayerPrefs.SetFloat("largeur_pixel", float.Parse(fields[1]));
                     resultat = true;
                     break;
                 }
