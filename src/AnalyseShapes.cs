@@ -67,9 +67,9 @@ public class AnalyseShapes : Analyse {
                 Contact contactPtB = new Contact();
                 Contact contactPtC = new Contact();
 
-                double B = m.getDist(PixelToMm(input[i].t.position), PixelToMm(input[j].t.position));
+                double dBase = m.getDist(PixelToMm(input[i].t.position), PixelToMm(input[j].t.position));
 
-                if (B < BASE_SIZE + BASE_SIZE_TOLERANCE_HAUT  && B > BASE_SIZE - BASE_SIZE_TOLERANCE_BAS )// L1 connect the point1 and 2 that is bigger than BASE_SIZE_TOLERANCE_BAS and smaller than BASE_SIZE_TOLERANCE_HAUT
+                if (dBase < BASE_SIZE + BASE_SIZE_TOLERANCE_HAUT  && dBase > BASE_SIZE - BASE_SIZE_TOLERANCE_BAS )// L1 connect the point1 and 2 that is bigger than BASE_SIZE_TOLERANCE_BAS and smaller than BASE_SIZE_TOLERANCE_HAUT
                 {
                     if (PixelToMm(input[i].t.position).x < PixelToMm(input[j].t.position).x)
                     {
