@@ -108,7 +108,7 @@ public class AnalyseShapes : Analyse {
 
                         }
 
-                        if (newPiece.id != -1 && !pieces_trouves.Contains(newPiece) && pieces_trouves.Count < input.Count / 3 &&  PoPhy(input, ptA, ptB, ptC))
+                        if (newPiece.id != -1 && !pieces_trouves.Contains(newPiece) && pieces_trouves.Count < input.Count / 3 &&  NoContactInTriangle(input, ptA, ptB, ptC))
                         {
 
                             newPiece.ptAShape.fingId = newPiece.ptAShape.t.fingerId;
@@ -306,7 +306,7 @@ public class AnalyseShapes : Analyse {
 
     }
 
-    public bool PoPhy(List<Contact> points, Vector2 ptA, Vector2 ptB, Vector2 ptC)
+    public bool NoContactInTriangle(List<Contact> points, Vector2 ptA, Vector2 ptB, Vector2 ptC)
     {
         bool isIn = false;
         foreach (Contact t in points)
