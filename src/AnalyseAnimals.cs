@@ -77,39 +77,39 @@ public class AnalyseAnimals : Analyse {
         piece_infos chickenInfos;
         piece_infos rabbitInfos;
         // new tolerance in deg
-        double TOLERANCE_EQUAL_SIDES = 5.0;
+        double TOLERANCE_ANGLE = 5.0;
 
         // set bounds for the dog
-        dogInfos.a1_min = listP[0].angle_1 - TOLERANCE_EQUAL_SIDES;
-        dogInfos.a1_max = listP[0].angle_1 + TOLERANCE_EQUAL_SIDES;
-        dogInfos.a2_min = listP[0].angle_2 - TOLERANCE_EQUAL_SIDES;
-        dogInfos.a2_max = listP[0].angle_2 + TOLERANCE_EQUAL_SIDES;
-        dogInfos.a3_min = listP[0].angle_3 - TOLERANCE_EQUAL_SIDES;
-        dogInfos.a3_max = listP[0].angle_3 + TOLERANCE_EQUAL_SIDES;
+        dogInfos.a1_min = listP[0].angle_1 - TOLERANCE_ANGLE;
+        dogInfos.a1_max = listP[0].angle_1 + TOLERANCE_ANGLE;
+        dogInfos.a2_min = listP[0].angle_2 - TOLERANCE_ANGLE;
+        dogInfos.a2_max = listP[0].angle_2 + TOLERANCE_ANGLE;
+        dogInfos.a3_min = listP[0].angle_3 - TOLERANCE_ANGLE;
+        dogInfos.a3_max = listP[0].angle_3 + TOLERANCE_ANGLE;
 
         // set bounds for the horse
-        horseInfos.a1_min = listP[1].angle_1 - TOLERANCE_EQUAL_SIDES;
-        horseInfos.a1_max = listP[1].angle_1 + TOLERANCE_EQUAL_SIDES;
-        horseInfos.a2_min = listP[1].angle_2 - TOLERANCE_EQUAL_SIDES;
-        horseInfos.a2_max = listP[1].angle_2 + TOLERANCE_EQUAL_SIDES;
-        horseInfos.a3_min = listP[1].angle_3 - TOLERANCE_EQUAL_SIDES;
-        horseInfos.a3_max = listP[1].angle_3 + TOLERANCE_EQUAL_SIDES;
+        horseInfos.a1_min = listP[1].angle_1 - TOLERANCE_ANGLE;
+        horseInfos.a1_max = listP[1].angle_1 + TOLERANCE_ANGLE;
+        horseInfos.a2_min = listP[1].angle_2 - TOLERANCE_ANGLE;
+        horseInfos.a2_max = listP[1].angle_2 + TOLERANCE_ANGLE;
+        horseInfos.a3_min = listP[1].angle_3 - TOLERANCE_ANGLE;
+        horseInfos.a3_max = listP[1].angle_3 + TOLERANCE_ANGLE;
 
         // set bounds for the cicken
-        chickenInfos.a1_min = listP[2].angle_1 - TOLERANCE_EQUAL_SIDES;
-        chickenInfos.a1_max = listP[2].angle_1 + TOLERANCE_EQUAL_SIDES;
-        chickenInfos.a2_min = listP[2].angle_2 - TOLERANCE_EQUAL_SIDES;
-        chickenInfos.a2_max = listP[2].angle_2 + TOLERANCE_EQUAL_SIDES;
-        chickenInfos.a3_min = listP[2].angle_3 - TOLERANCE_EQUAL_SIDES;
-        chickenInfos.a3_max = listP[2].angle_3 + TOLERANCE_EQUAL_SIDES;
+        chickenInfos.a1_min = listP[2].angle_1 - TOLERANCE_ANGLE;
+        chickenInfos.a1_max = listP[2].angle_1 + TOLERANCE_ANGLE;
+        chickenInfos.a2_min = listP[2].angle_2 - TOLERANCE_ANGLE;
+        chickenInfos.a2_max = listP[2].angle_2 + TOLERANCE_ANGLE;
+        chickenInfos.a3_min = listP[2].angle_3 - TOLERANCE_ANGLE;
+        chickenInfos.a3_max = listP[2].angle_3 + TOLERANCE_ANGLE;
 
         // set bounds for the rabbit
-        rabbitInfos.a1_min = listP[3].angle_1 - TOLERANCE_EQUAL_SIDES;
-        rabbitInfos.a1_max = listP[3].angle_1 + TOLERANCE_EQUAL_SIDES;
-        rabbitInfos.a2_min = listP[3].angle_2 - TOLERANCE_EQUAL_SIDES;
-        rabbitInfos.a2_max = listP[3].angle_2 + TOLERANCE_EQUAL_SIDES;
-        rabbitInfos.a3_min = listP[3].angle_3 - TOLERANCE_EQUAL_SIDES;
-        rabbitInfos.a3_max = listP[3].angle_3 + TOLERANCE_EQUAL_SIDES;
+        rabbitInfos.a1_min = listP[3].angle_1 - TOLERANCE_ANGLE;
+        rabbitInfos.a1_max = listP[3].angle_1 + TOLERANCE_ANGLE;
+        rabbitInfos.a2_min = listP[3].angle_2 - TOLERANCE_ANGLE;
+        rabbitInfos.a2_max = listP[3].angle_2 + TOLERANCE_ANGLE;
+        rabbitInfos.a3_min = listP[3].angle_3 - TOLERANCE_ANGLE;
+        rabbitInfos.a3_max = listP[3].angle_3 + TOLERANCE_ANGLE;
 
         // Keys are the templates' AnimalName values, while CalculateAngles looks them up by the
         // fixed names rabbit, chicken, horse and dog, so a template with any other name is never
