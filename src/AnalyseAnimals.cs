@@ -209,13 +209,13 @@ public class AnalyseAnimals : Analyse {
         // The foreach casts each found piece to PieceAnimals, which holds because CalculateAngles
         // only adds PieceAnimals. Comparing by fingerId means a single finger in common is enough
         // to reject the new triangle.
-        foreach (PieceAnimals otherPieces in piecesFound)
+        foreach (PieceAnimals otherPiece in piecesFound)
         {
-            if (otherPieces.ptAAnimal.fingerId == ptA.fingerId || otherPieces.ptAAnimal.fingerId == ptB.fingerId || otherPieces.ptAAnimal.fingerId == ptC.fingerId)
+            if (otherPiece.ptAAnimal.fingerId == ptA.fingerId || otherPiece.ptAAnimal.fingerId == ptB.fingerId || otherPiece.ptAAnimal.fingerId == ptC.fingerId)
                 return true;
-            if (otherPieces.ptBAnimal.fingerId == ptA.fingerId || otherPieces.ptBAnimal.fingerId == ptB.fingerId || otherPieces.ptBAnimal.fingerId == ptC.fingerId)
+            if (otherPiece.ptBAnimal.fingerId == ptA.fingerId || otherPiece.ptBAnimal.fingerId == ptB.fingerId || otherPiece.ptBAnimal.fingerId == ptC.fingerId)
                 return true;
-            if (otherPieces.ptCAnimal.fingerId == ptA.fingerId || otherPieces.ptCAnimal.fingerId == ptB.fingerId || otherPieces.ptCAnimal.fingerId == ptC.fingerId)
+            if (otherPiece.ptCAnimal.fingerId == ptA.fingerId || otherPiece.ptCAnimal.fingerId == ptB.fingerId || otherPiece.ptCAnimal.fingerId == ptC.fingerId)
                 return true;
         }
         return false;
