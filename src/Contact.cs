@@ -12,10 +12,10 @@ public class Contact
     public int id;
     public int fingId;
 
-    public Contact(Touch t, int i)
+    public Contact(Touch t, int id)
     {
         this.t = t;
-        this.id = i;
+        this.id = id;
     }
 
     public Contact()
