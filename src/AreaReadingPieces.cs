@@ -161,7 +161,7 @@ public class AreaReadingPieces : MonoBehaviour
                 //We rotate the pieces depending of the orientation of the screen
                 pieceList = PieceUtils.RotatePiece(pieceList);
                 // We get the read piece.
-                m_currentPieceRead = DetectPieceIndex(pieceList);
+                m_currentPieceRead = DetectPiece(pieceList);
                 // If the piece is null it means that no pieces have been read.
                 if (m_currentPieceRead == null)
                 {
@@ -222,7 +222,7 @@ public class AreaReadingPieces : MonoBehaviour
         }
     }
 
-    private Piece DetectPieceIndex(List<Piece> pieces)
+    private Piece DetectPiece(List<Piece> pieces)
     {
         // Letter-type products match on the letter contact points; every other product type uses
         // the number contact points.
@@ -233,9 +233,9 @@ public class AreaReadingPieces : MonoBehaviour
             case NorvovelProductType.JalbeVel:
             case NorvovelProductType.MagicPhonics:
             case NorvovelProductType.ShapeTogether:
-                return DetectPieceIndexLetters(pieces);
+                return DetectPieceLetters(pieces);
             default:
-                return DetectPieceIndexNumbers(pieces);
+                return DetectPieceNumbers(pieces);
         }
     }
 
@@ -245,7 +245,7 @@ public class AreaReadingPieces : MonoBehaviour
     /// </summary>
     /// <param name="pieces">Les pièces détectées</param>
     /// <returns>La pièce lue ou null</returns>
-    private Piece DetectPieceIndexNumbers(List<Piece> pieces)
+    private Piece DetectPieceNumbers(List<Piece> pieces)
     {
         int fingerFoundCounter;
         // Counts how many of a piece's three contact fingers are among this area's finger ids and
@@ -290,7 +290,7 @@ public class AreaReadingPieces : MonoBehaviour
     /// Same two-of-three rule, but it reads the Touch fields of the letter contact points directly
     /// rather than through a Contact.
     /// </summary>
-    private Piece DetectPieceIndexLetters(List<Piece> pieces)
+    private Piece DetectPieceLetters(List<Piece> pieces)
     {
         int fingerFoundCounter;
         foreach (Piece p in pieces)
@@ -322,7 +322,7 @@ public class AreaReadingPieces : MonoBehaviour
         return null;
     }
 
-    private Piece DetectPieceIndexShapes(List<Piece> pieces)
+    private Piece DetectPieceShapes(List<Piece> pieces)
     {
         int fingerFoundCounter;
         foreach (Piece p in pieces)
@@ -356,7 +356,7 @@ public class AreaReadingPieces : MonoBehaviour
         return null;
     }
 
-    private Piece DetectPieceIndexAnimals(List<Piece> pieces)
+    private Piece DetectPieceAnimals(List<Piece> pieces)
     {
         int fingerFoundCounter;
         foreach (Piece p in pieces)
