@@ -41,11 +41,11 @@ namespace Selbenix.M_Detection.Core
 
         protected abstract void fillDetectedPieces();
 
-        protected void callOnPieceRecognized(List<Touch> _list, AbstractPiece _piece, Type _type)
+        protected void callOnPieceRecognized(List<Touch> _touches, AbstractPiece _piece, Type _type)
         {
             if (this.callbackOnPieceRecognized == null) return;
 
-            this.callbackOnPieceRecognized(_list, _piece, _type);
+            this.callbackOnPieceRecognized(_touches, _piece, _type);
         }
     }
 }
