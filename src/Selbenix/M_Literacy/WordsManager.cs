@@ -206,10 +206,10 @@ namespace Selbenix.M_Literacy
             #endregion
 
             #region PHONEMES
-            List<string> AllphonemesSound = getWordsUseInCurrentApp().onlyAnimated().SelectMany(w => w.phonemeSounds).OrderBy(gr => gr).ToList();
-            LiteracyUtility.graphemesPhonemesEquivalent.forEach(keyPair => { AllphonemesSound.Add(keyPair.Value); });
+            List<string> allPhonemeSounds = getWordsUseInCurrentApp().onlyAnimated().SelectMany(w => w.phonemeSounds).OrderBy(gr => gr).ToList();
+            LiteracyUtility.graphemesPhonemesEquivalent.forEach(keyPair => { allPhonemeSounds.Add(keyPair.Value); });
 
-            IEnumerable<string> lpc = AllphonemesSound.Distinct();
+            IEnumerable<string> distinctPhonemeSounds = allPhonemeSounds.Distinct();
             #endregion
 
             #region SIMPLE_LETTER_SOUND
@@ -219,7 +219,7 @@ namespace Selbenix.M_Literacy
             {
                 isFound = false;
 
-                foreach (string phonemeSound in lpc.Distinct())
+                foreach (string phonemeSound in distinctPhonemeSounds.Distinct())
                 {
                     if (audioClip.name.isEqual(phonemeSound + "-son_" + LocalizationManager.activityLanguage))
                     {
@@ -278,7 +278,7 @@ namespace Selbenix.M_Literacy
             return null;
         }
 
-        public static List<Word> getActivityWords(List<Word> _wordsX, List<Rule> _rules, bool _takeOnlyIllustratedWords = true)
+        public static List<Word> getActivityWords(List<Word> _words, List<Rule> _rules, bool _takeOnlyIllustratedWords = true)
         {
             return null;
         }
@@ -337,7 +337,7 @@ namespace Selbenix.M_Literacy
         }
 
 
-        public static List<Word> getRandomWordsInList(List<Word> _wordsX, int _numberOfWordsToPick)
+        public static List<Word> getRandomWordsInList(List<Word> _words, int _numberOfWordsToPick)
         {
             return null;
         }
@@ -352,16 +352,16 @@ namespace Selbenix.M_Literacy
             return false;
         }
 
-        private static List<Word> getWordWithSpecificTag(List<Word> _wordsX, string _tag)
+        private static List<Word> getWordWithSpecificTag(List<Word> _words, string _tag)
         {
             return null;
         }
 
-        private static List<Word> getWordInSpecificVocabulary(List<Word> _wordsX, string _vocabularyCode)
+        private static List<Word> getWordInSpecificVocabulary(List<Word> _words, string _vocabularyCode)
         {
             return null;
         }
-        private static List<Word> getWordSeenOnLastVocabulary(List<Word> _wordsX)
+        private static List<Word> getWordSeenOnLastVocabulary(List<Word> _words)
         {
             return null;
         }
@@ -395,22 +395,22 @@ namespace Selbenix.M_Literacy
 
 
 
-        private static List<Word> getWordsWithOneGraphemeAtPosition(List<Word> _wordsX, List<string> _graphemes, int _index)
+        private static List<Word> getWordsWithOneGraphemeAtPosition(List<Word> _words, List<string> _graphemes, int _index)
         {
             return null;
         }
 
-        private static List<Word> getWordsWithConcatOneGrapheme(List<Word> _wordsX, List<string> _tags, List<string> _graphemes)
+        private static List<Word> getWordsWithConcatOneGrapheme(List<Word> _words, List<string> _tags, List<string> _graphemes)
         {
             return null;
         }
 
-        private static List<Word> getWordsWithConcatOneGraphemeAtPosition(List<Word> _wordsX, List<string> _tags, List<string> _graphemes, int _index)
+        private static List<Word> getWordsWithConcatOneGraphemeAtPosition(List<Word> _words, List<string> _tags, List<string> _graphemes, int _index)
         {
             return null;
         }
 
-        private static List<Word> getWordContainingOnlyTheFollowingLetters(List<Word> _wordsX, List<string> _graphemes)
+        private static List<Word> getWordContainingOnlyTheFollowingLetters(List<Word> _words, List<string> _graphemes)
         {
             return null;
         }
