@@ -235,7 +235,6 @@ namespace Selbenix.M_Literacy
             }
             #endregion
 
-            Dictionary<string, string> by = LiteracyUtility.graphemesPhonemesEquivalent;
             return allResultAudioClips;
         }
 
