@@ -30,18 +30,18 @@ namespace Selbenix.M_Literacy.Sequencer.Simulation
 
         void onStartSimulation()
         {
-            bool error1 = true;
-            string msg1 = string.Empty;
+            bool isAvailable = true;
+            string message = string.Empty;
 
-            if (view.model.prefabToUse == null) { error1 = false; msg1 = $"- The activity {view.model.activityName} is not available yet\n"; }
+            if (view.model.prefabToUse == null) { isAvailable = false; message = $"- The activity {view.model.activityName} is not available yet\n"; }
 
-            if (error1)
+            if (isAvailable)
             {
                 view.startSimulation();
             }
             else
             {
-                view.triggerDisplayMessage(msg1);
+                view.triggerDisplayMessage(message);
             }
         }
     }

@@ -143,9 +143,9 @@ namespace Selbenix.M_Literacy.Sequencer.Simulation
             WaitForSeconds wait = new WaitForSeconds(0.1f);
             for (float i = 1; i > 0f; i -= 0.1f)
             {
-                Color tmp = txtMessage.color;
-                tmp.a = i;
-                txtMessage.color = tmp;
+                Color fadedColor = txtMessage.color;
+                fadedColor.a = i;
+                txtMessage.color = fadedColor;
                 yield return wait;
             }
             txtMessage.text = string.Empty;
