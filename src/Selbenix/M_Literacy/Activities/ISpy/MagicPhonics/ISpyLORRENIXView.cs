@@ -11,7 +11,7 @@ namespace Selbenix.M_Literacy.Activities.ISpy.MagicPhonics
 
 		#region Properties
 
-		protected StatementName iSpyAudioClip2 { get; set; }
+		protected StatementName iSpyStatement2 { get; set; }
 		protected StatementName andNowDoTheSame1 { get; set; }
 		protected StatementName andNowDoTheSame2 { get; set; }
 
@@ -28,7 +28,7 @@ namespace Selbenix.M_Literacy.Activities.ISpy.MagicPhonics
 				
 				if (LocalizationManager.mainLanguage == LanguageCode.zh_CN)
 				{
-					iSpyAudioClip2 = StatementName.ISpyWordsBeginning2;
+					iSpyStatement2 = StatementName.ISpyWordsBeginning2;
 					andNowDoTheSame2 = StatementName.AndNowDoTheSameBeginning2;
 				}
 				
@@ -40,7 +40,7 @@ namespace Selbenix.M_Literacy.Activities.ISpy.MagicPhonics
 				
 				if (LocalizationManager.mainLanguage == LanguageCode.zh_CN)
 				{
-					iSpyAudioClip2 = StatementName.ISpyWordsContaining2;
+					iSpyStatement2 = StatementName.ISpyWordsContaining2;
 					andNowDoTheSame2 = StatementName.AndNowDoTheSameContaining2;
 				}
 			}
@@ -114,7 +114,7 @@ namespace Selbenix.M_Literacy.Activities.ISpy.MagicPhonics
 			yield return waitShort;
 			if (LocalizationManager.GetLanguageCodeFromType(_languageType) == LanguageCode.zh_CN)
 			{
-				yield return playAudioClip(iSpyAudioClip2.getAudioClip(_languageType), 1);
+				yield return playAudioClip(iSpyStatement2.getAudioClip(_languageType), 1);
 				yield return waitShort;
 			}
 			yield return playAudioClip(StatementName.StampThemWithWooden.getAudioClip(_languageType), 1);
