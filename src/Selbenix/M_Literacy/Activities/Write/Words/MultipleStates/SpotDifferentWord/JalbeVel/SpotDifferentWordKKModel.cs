@@ -30,38 +30,38 @@ namespace Selbenix.M_Literacy.Activities.Write.Words.MultipleStates.SpotDifferen
             }
 
             List<ElementToFind> listOfElements = new List<ElementToFind>();
-            List<string> graphs = wordsPerGrapheme.Keys.shuffle().ToList();
-            int nb = graphs.Count();
+            List<string> graphemeKeys = wordsPerGrapheme.Keys.shuffle().ToList();
+            int nbGraphemeKeys = graphemeKeys.Count();
             int index = 0;
-            while (listOfElements.Count < nbWordsMax && nb > 0)
+            while (listOfElements.Count < nbWordsMax && nbGraphemeKeys > 0)
             {
-                string grapheme = graphs.ElementAt(index % nb);
+                string grapheme = graphemeKeys.ElementAt(index % nbGraphemeKeys);
                 if (wordsPerGrapheme[grapheme].Any())
                 {
                     Word word = wordsPerGrapheme[grapheme].ElementAt(0);
                     int nbGraphemes = word.graphemes.Count();
-                    List<int> pos = new List<int>();
+                    List<int> availableIndexes = new List<int>();
                     if (positions == GraphemePositions.None)
                     {
-                        pos.Add(word.graphemes.indexOfIgnoreCase(grapheme));
+                        availableIndexes.Add(word.graphemes.indexOfIgnoreCase(grapheme));
                     }
                     if (positions.hasFlag(GraphemePositions.First))
                     {
-                        pos.Add(0);
+                        availableIndexes.Add(0);
                     }
                     if (positions.hasFlag(GraphemePositions.Last))
                     {
-                        pos.Add(nbGraphemes - 1);
+                        availableIndexes.Add(nbGraphemes - 1);
                     }
                     if (positions.hasFlag(GraphemePositions.Middle))
                     {
-                        pos.Add(Random.Range(1, nbGraphemes - 1));
+                        availableIndexes.Add(Random.Range(1, nbGraphemes - 1));
                     }
-                    if (! pos.Any())
+                    if (! availableIndexes.Any())
                     {
-                        pos.Add(Random.Range(0, nbGraphemes));
+                        availableIndexes.Add(Random.Range(0, nbGraphemes));
                     }
-                    int position = pos.random();
+                    int position = availableIndexes.random();
                     ElementToFind elem = new ElementToFind
                     {
                         word = word,
@@ -74,10 +74,10 @@ namespace Selbenix.M_Literacy.Activities.Write.Words.MultipleStates.SpotDifferen
                 }
                 else
                 {
-                    graphs.Remove(grapheme);
-                    nb = graphs.Count();
+                    graphemeKeys.Remove(grapheme);
+                    nbGraphemeKeys = graphemeKeys.Count();
                     index--;
-                    if (nb == 0)
+                    if (nbGraphemeKeys == 0)
                     {
                         break;
                     }
@@ -87,12 +87,12 @@ namespace Selbenix.M_Literacy.Activities.Write.Words.MultipleStates.SpotDifferen
             wordsToFind = listOfElements.shuffle();
             foreach (ElementToFind elem in wordsToFind)
             {
-                List<Word> themListaw = elem.word.muchTheSame(WordsManager.words.onlyAnimated()).shuffle().ToList();
-                while (themListaw.Count() <= nbWordsRequired)
+                List<Word> similarWords = elem.word.muchTheSame(WordsManager.words.onlyAnimated()).shuffle().ToList();
+                while (similarWords.Count() <= nbWordsRequired)
                 {
-                    themListaw.Add(WordsManager.words.random(w => w.graphemes.Count() == elem.word.graphemes.Count()));
+                    similarWords.Add(WordsManager.words.random(w => w.graphemes.Count() == elem.word.graphemes.Count()));
                 }
-                muchTheSameWords.Add(elem, themListaw.Take(nbWordsRequired).AsEnumerable());
+                muchTheSameWords.Add(elem, similarWords.Take(nbWordsRequired).AsEnumerable());
             }
         }
     }
