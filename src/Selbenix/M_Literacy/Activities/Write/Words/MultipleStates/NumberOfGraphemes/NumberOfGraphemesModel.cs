@@ -33,13 +33,13 @@ namespace Selbenix.M_Literacy.Activities.Write.Words.MultipleStates.NumberOfGrap
                 }
             }
 
-            List<ElementToFind> elementToFinds = new List<ElementToFind>();
-            List<string> graphemesNumbers = selectedWords.Keys.shuffle().ToList();
-            int actualModuloNumber = graphemesNumbers.Count();
+            List<ElementToFind> elementsToFind = new List<ElementToFind>();
+            List<string> graphemeKeys = selectedWords.Keys.shuffle().ToList();
+            int nbGraphemeKeys = graphemeKeys.Count();
             int j = 0;
-            while (actualModuloNumber > 0 && elementToFinds.Count < nbWordsMax)
+            while (nbGraphemeKeys > 0 && elementsToFind.Count < nbWordsMax)
             {
-                var key = graphemesNumbers.ElementAt(j % actualModuloNumber);
+                var key = graphemeKeys.ElementAt(j % nbGraphemeKeys);
                 if (selectedWords[key].Any())
                 {
                     var selectedWord = selectedWords[key].ElementAt(0);
@@ -70,15 +70,15 @@ namespace Selbenix.M_Literacy.Activities.Write.Words.MultipleStates.NumberOfGrap
                         found = false
                     };
 
-                    elementToFinds.Add(elementToFind);
+                    elementsToFind.Add(elementToFind);
                     selectedWords[key].RemoveAt(0);
                 }
                 else
                 {
-                    graphemesNumbers.Remove(key);
-                    actualModuloNumber = graphemesNumbers.Count();
+                    graphemeKeys.Remove(key);
+                    nbGraphemeKeys = graphemeKeys.Count();
                     j--;
-                    if (actualModuloNumber == 0)
+                    if (nbGraphemeKeys == 0)
                     {
                         break;
                     }
@@ -86,7 +86,7 @@ namespace Selbenix.M_Literacy.Activities.Write.Words.MultipleStates.NumberOfGrap
                 j++;
             }
 
-            wordsToFind = elementToFinds.shuffle();
+            wordsToFind = elementsToFind.shuffle();
         }
     }
 }
