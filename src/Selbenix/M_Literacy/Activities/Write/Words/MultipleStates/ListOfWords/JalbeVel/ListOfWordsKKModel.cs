@@ -23,14 +23,14 @@ namespace Selbenix.M_Literacy.Activities.Write.Words.MultipleStates.ListOfWords.
 			this.muchTheSameWords.Clear();
 
 			Dictionary<string, List<Word>> wordsPerElements = new Dictionary<string, List<Word>>();
-			IEnumerable<Word> tmpWords;
+			IEnumerable<Word> graphemeWords;
 			foreach (string grapheme in graphemes)
 			{
-				tmpWords = words.containAtLeastOneGrapheme(new string[] { grapheme }, positions).randomize(-1);
-				if (tmpWords.Any())
+				graphemeWords = words.containAtLeastOneGrapheme(new string[] { grapheme }, positions).randomize(-1);
+				if (graphemeWords.Any())
 				{
-					wordsPerElements.Add(grapheme, tmpWords.Where(w => w.graphemes.Count() <= 4).ToList());
-					foreach (Word w in tmpWords)
+					wordsPerElements.Add(grapheme, graphemeWords.Where(w => w.graphemes.Count() <= 4).ToList());
+					foreach (Word w in graphemeWords)
 					{
 						words.Remove(w);
 					}
@@ -126,9 +126,9 @@ namespace Selbenix.M_Literacy.Activities.Write.Words.MultipleStates.ListOfWords.
 			}
 
 			// Remove words to find which don't have enough same words
-			List<ElementToFind> tmpList = this.wordsToFind.ToList();
-			elementsToRemove.forEach(toRemove => tmpList.Remove(toRemove));
-			this.wordsToFind = tmpList.AsEnumerable();
+			List<ElementToFind> remainingWordsToFind = this.wordsToFind.ToList();
+			elementsToRemove.forEach(toRemove => remainingWordsToFind.Remove(toRemove));
+			this.wordsToFind = remainingWordsToFind.AsEnumerable();
 		}
 
 		#endregion // End Implementation WriteWordsMultipleStates
