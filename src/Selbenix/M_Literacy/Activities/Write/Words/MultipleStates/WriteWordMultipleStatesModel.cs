@@ -26,13 +26,11 @@ namespace Selbenix.M_Literacy.Activities.Write.Words.MultipleStates
         {
             base.setWordsToFind();
 
-            Progression sequencer = progression;
-
             muchTheSameWords.Clear();
             List<ElementToFind> invalidElementsToFind = new List<ElementToFind>();
             foreach(var elementToFind in wordsToFind)
             {
-                IEnumerable<Word> actualMuchTheSameWords = elementToFind.word.muchTheSame(WordsManager.words, sequencer).shuffle();
+                IEnumerable<Word> actualMuchTheSameWords = elementToFind.word.muchTheSame(WordsManager.words, progression).shuffle();
                 if (actualMuchTheSameWords.Count() >= nbWordsRequired)
                 {
                     muchTheSameWords.Add(elementToFind, actualMuchTheSameWords);
@@ -44,9 +42,9 @@ namespace Selbenix.M_Literacy.Activities.Write.Words.MultipleStates
             }
 
             var correctWordsToFind = wordsToFind.ToList();
-            foreach(var invalidElementsToFInd in invalidElementsToFind)
+            foreach(var invalidElementToFind in invalidElementsToFind)
             {
-                correctWordsToFind.Remove(invalidElementsToFInd);
+                correctWordsToFind.Remove(invalidElementToFind);
             }
 
             wordsToFind = correctWordsToFind.AsEnumerable();
