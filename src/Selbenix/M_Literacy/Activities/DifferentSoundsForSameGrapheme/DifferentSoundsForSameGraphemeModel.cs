@@ -26,12 +26,12 @@ namespace Selbenix.M_Literacy.Activities.DifferentSoundsForSameGrapheme
 		protected override void hookInitModel( Activity _activity )
 		{
 			grapheme = _activity.graphemes.ElementAt( 0 );
-			initDictionnaryIllustrated();
+			initIllustratedWords();
 			initPhonemes();
 			initWordsToFind( _activity.rules );
 		}
 
-		protected virtual void initDictionnaryIllustrated()
+		protected virtual void initIllustratedWords()
 		{
 			var illustratedWords = new List<Word>
 			{
@@ -76,28 +76,28 @@ namespace Selbenix.M_Literacy.Activities.DifferentSoundsForSameGrapheme
 		{
 			var numberWordsToFind = 6;
 
-			var randomWords = WordsManager.words.filterByRules( _rules );
+			var ruleWords = WordsManager.words.filterByRules( _rules );
 
-			var firstPhonemeWords = randomWords.Where( word => word.phonemes.contains( phonemes.ElementAt( 0 ) ) );
-			var secondPhonemeWords = randomWords.Where( word => word.phonemes.contains( phonemes.ElementAt( 1 ) ) ).Except( firstPhonemeWords );
+			var firstPhonemeWords = ruleWords.Where( word => word.phonemes.contains( phonemes.ElementAt( 0 ) ) );
+			var secondPhonemeWords = ruleWords.Where( word => word.phonemes.contains( phonemes.ElementAt( 1 ) ) ).Except( firstPhonemeWords );
 
-			var countNumberWordToFind = 0;
-			var countNumberWordsFinal = 0;
+			var nbFirstPhonemeWords = 0;
+			var nbSecondPhonemeWords = 0;
 
 			if ( firstPhonemeWords.Count() > secondPhonemeWords.Count() )
 			{
-				countNumberWordsFinal = Mathf.Min( Mathf.FloorToInt( numberWordsToFind / 2 ), secondPhonemeWords.Count());
-				countNumberWordToFind = Mathf.Min( numberWordsToFind - countNumberWordsFinal, firstPhonemeWords.Count());
+				nbSecondPhonemeWords = Mathf.Min( Mathf.FloorToInt( numberWordsToFind / 2 ), secondPhonemeWords.Count());
+				nbFirstPhonemeWords = Mathf.Min( numberWordsToFind - nbSecondPhonemeWords, firstPhonemeWords.Count());
 			}
 			else
 			{
-				countNumberWordToFind = Mathf.Min( Mathf.FloorToInt( numberWordsToFind / 2 ), firstPhonemeWords.Count());
-				countNumberWordsFinal = Mathf.Min( numberWordsToFind-countNumberWordToFind, secondPhonemeWords.Count());
+				nbFirstPhonemeWords = Mathf.Min( Mathf.FloorToInt( numberWordsToFind / 2 ), firstPhonemeWords.Count());
+				nbSecondPhonemeWords = Mathf.Min( numberWordsToFind-nbFirstPhonemeWords, secondPhonemeWords.Count());
 			}
 
 			var selectedWords = new List<Word>();
-			selectedWords.AddRange( firstPhonemeWords.randomize( countNumberWordToFind ) );
-			selectedWords.AddRange( secondPhonemeWords.randomize( countNumberWordsFinal ) );
+			selectedWords.AddRange( firstPhonemeWords.randomize( nbFirstPhonemeWords ) );
+			selectedWords.AddRange( secondPhonemeWords.randomize( nbSecondPhonemeWords ) );
 
 			var wordsToFind = new List<ElementToFind>();
 
