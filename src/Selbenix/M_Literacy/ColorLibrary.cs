@@ -41,7 +41,7 @@ namespace Selbenix.M_Literacy
 
         public static Color lockedCardColor
         {
-            get { return _lockedCardColord; }
+            get { return _lockedCardColor; }
         }
 
         
@@ -92,7 +92,7 @@ namespace Selbenix.M_Literacy
         {
             get { return _darkGreyRalsavioDefaultColor; }
         }
-        public static Color bleuRalsavioKKDefaultColor
+        public static Color blueRalsavioKKDefaultColor
         {
             get { return _blueRalsavioKKDefaultColor; }
         }
@@ -106,7 +106,7 @@ namespace Selbenix.M_Literacy
         /// <summary>
         /// Alpha 0.4 makes locked cards partly see-through, the only non-opaque colour here.
         /// </summary>
-        private static Color _lockedCardColord = new Color(163f / 255, 163f / 255, 163f / 255, 0.4f);  // light dark grey
+        private static Color _lockedCardColor = new Color(163f / 255, 163f / 255, 163f / 255, 0.4f);  // light dark grey
 
         private static Color _activityCurrentNameColor = new Color(1, 233f / 255, 73f / 255); // yellow
         private static Color _activityDoneNameColor = new Color(168f / 255, 217f / 255, 0); // green lime

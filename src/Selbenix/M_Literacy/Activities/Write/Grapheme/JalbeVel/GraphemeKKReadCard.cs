@@ -33,7 +33,7 @@ namespace Selbenix.M_Literacy.Activities.Write.Grapheme.JalbeVel
 
 		public override void resetColorImmediatly()
 		{
-			this.imgCard.color = ColorLibrary.bleuRalsavioKKDefaultColor;
+			this.imgCard.color = ColorLibrary.blueRalsavioKKDefaultColor;
 		}
 
 		#endregion // End Implementation DisplayCard
