@@ -7,8 +7,8 @@ namespace Selbenix.M_Literacy
     {
         public static string getCaseDependingOnSettings(this string _str)
         {
-            bool _uppercase = _uppercase = PlayerPrefsUtility.get<bool>("display_letter_uppercase", true);
-            return _uppercase ? _str.ToUpper() : _str.ToLower();
+            bool uppercase = PlayerPrefsUtility.get<bool>("display_letter_uppercase", true);
+            return uppercase ? _str.ToUpper() : _str.ToLower();
         }
     }
 }
