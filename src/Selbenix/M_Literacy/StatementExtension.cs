@@ -33,21 +33,21 @@ namespace Selbenix.M_Literacy
                 case StatementName.Excellent:
                 case StatementName.Excellent2:
                 case StatementName.Yes: 
-                    StatementSuffixNumber index = getRandomWinEquivalentStatement(_name, lang);
-                    builder.Append(index.name);
-                    if (index.numberOfSuffixe > 0)
+                    StatementSuffixNumber winStatement = getRandomWinEquivalentStatement(_name, lang);
+                    builder.Append(winStatement.name);
+                    if (winStatement.numberOfSuffixe > 0)
                     {
                         builder.Append("-");
-                        builder.Append(UnityEngine.Random.Range(1, index.numberOfSuffixe + 1));
+                        builder.Append(UnityEngine.Random.Range(1, winStatement.numberOfSuffixe + 1));
                     }
                     break;
                 default:
                     builder.Append(_name);
-                    int indexSuffixWithOneLess = getRandomSuffixStatement(_name, lang);
-                    if (indexSuffixWithOneLess > 0)
+                    int suffixIndex = getRandomSuffixStatement(_name, lang);
+                    if (suffixIndex > 0)
                     {
                         builder.Append("-");
-                        builder.Append(indexSuffixWithOneLess.ToString());
+                        builder.Append(suffixIndex.ToString());
                     }
                     break;
             }
@@ -129,17 +129,17 @@ namespace Selbenix.M_Literacy
                 return new StatementSuffixNumber { name = _name };
             }
 
-            int rd = UnityEngine.Random.Range(0, suffixNumbers.Count());
-            StatementSuffixNumber indexToReturn = suffixNumbers[rd];
+            int randomIndex = UnityEngine.Random.Range(0, suffixNumbers.Count());
+            StatementSuffixNumber chosenStatement = suffixNumbers[randomIndex];
 
-            if (lastEquivalentStatementUsed.name == indexToReturn.name)
+            if (lastEquivalentStatementUsed.name == chosenStatement.name)
             {
-                rd = (rd + 1) % suffixNumbers.Count();
-                indexToReturn = suffixNumbers[rd];
+                randomIndex = (randomIndex + 1) % suffixNumbers.Count();
+                chosenStatement = suffixNumbers[randomIndex];
             }
 
-            lastEquivalentStatementUsed = indexToReturn;
-            return indexToReturn;
+            lastEquivalentStatementUsed = chosenStatement;
+            return chosenStatement;
         }
 
         static Dictionary<LanguageCode, List<StatementSuffixNumber>> statementSuffixeNumberLORRENIX = new Dictionary<LanguageCode, List<StatementSuffixNumber>>{
@@ -213,13 +213,13 @@ namespace Selbenix.M_Literacy
 
             if (suffixNumbers.Where(statement => statement.name == _name).Any())
             {
-                StatementSuffixNumber ss = suffixNumbers.Where(statement => statement.name == _name).First();
-                int randomIndex = UnityEngine.Random.Range(1, ss.numberOfSuffixe + 1);
+                StatementSuffixNumber statementSuffix = suffixNumbers.Where(statement => statement.name == _name).First();
+                int randomIndex = UnityEngine.Random.Range(1, statementSuffix.numberOfSuffixe + 1);
 
                 if (randomIndex == indexOfLastRandomStatement)
                 {
                     randomIndex += 1;
-                    if (randomIndex > ss.numberOfSuffixe)
+                    if (randomIndex > statementSuffix.numberOfSuffixe)
                     {
                         randomIndex = 1;
                     }
