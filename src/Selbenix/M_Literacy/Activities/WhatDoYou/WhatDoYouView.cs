@@ -147,15 +147,15 @@ namespace Selbenix.M_Literacy.Activities.WhatDoYou
 			// Get the list of position according to number of words to find
 			var finalPositions = positions.ElementAt(numberOfWordsToDisplay - 1);
 			// We random by keeping the first letter as expected grapheme
-			foreach (var wordTemp in model.wordsOfFoundGrapheme.randomize(numberOfWordsToDisplay))
+			foreach (var word in model.wordsOfFoundGrapheme.randomize(numberOfWordsToDisplay))
 			{
 				var wordCard = Instantiate(prefabWhatDoYouWordCard, Vector3.zero, Quaternion.identity, spawnWordCard);
 				wordCards.Add(wordCard);
-				wordCard.init(new ElementToFind() { word = wordTemp, grapheme = model.foundGrapheme.grapheme });
+				wordCard.init(new ElementToFind() { word = word, grapheme = model.foundGrapheme.grapheme });
 				// Also preparing image in instantiation in case android freezes a little
 				yield return wordCard.prepare();
 				yield return wordCard.move(finalPositions.ElementAt(currentPositionIndex));
-				StartCoroutine(playAudioClip(wordTemp.getAudioClip()));
+				StartCoroutine(playAudioClip(word.getAudioClip()));
 				yield return wordCard.underline();
 				yield return waitMiddle;
 				currentPositionIndex++;

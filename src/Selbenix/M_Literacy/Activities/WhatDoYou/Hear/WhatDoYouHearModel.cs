@@ -10,8 +10,8 @@ namespace Selbenix.M_Literacy.Activities.WhatDoYou.Hear
 		{
 			for(int i = 0; i < elementsToFind.Count(); i++)
 			{
-				var element = elementsToFind.ElementAt(i).grapheme;
-				if(element.getPhonemeSoundOfGrapheme().isEqual(graphemeToFind.grapheme.getPhonemeSoundOfGrapheme()))
+				var grapheme = elementsToFind.ElementAt(i).grapheme;
+				if(grapheme.getPhonemeSoundOfGrapheme().isEqual(graphemeToFind.grapheme.getPhonemeSoundOfGrapheme()))
 				{
 					elementsToFind.ElementAt(i).found = true;
 				}

@@ -28,14 +28,14 @@ namespace Selbenix.M_Literacy.Activities.WhatDoYou.See.Free
 			yield return new WaitForEndOfFrame();
 			int currentPositionIndex = 0;
 			var finalPositions = positions.ElementAtOrDefault(modelFree.words.Count() - 1);
-			foreach (Word wordTemp in modelFree.words)
+			foreach (Word word in modelFree.words)
 			{
 				WhatDoYouWordCard wordCard = Instantiate(prefabWhatDoYouWordCard, spawnWordCard);
 				wordCards.Add(wordCard);
-				wordCard.init(new ElementToFind{word = wordTemp, grapheme = modelFree.stampedGrapheme});
+				wordCard.init(new ElementToFind{word = word, grapheme = modelFree.stampedGrapheme});
 				yield return wordCard.prepare();
 				yield return wordCard.move(finalPositions.ElementAt(currentPositionIndex));
-				StartCoroutine(playAudioClip(WordExtension.getAudioClip(wordTemp)));
+				StartCoroutine(playAudioClip(WordExtension.getAudioClip(word)));
 				yield return wordCard.underline();
 				yield return waitMiddle;
 				currentPositionIndex++;
