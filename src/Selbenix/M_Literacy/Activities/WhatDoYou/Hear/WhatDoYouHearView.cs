@@ -79,8 +79,7 @@ namespace Selbenix.M_Literacy.Activities.WhatDoYou.Hear
 		public void readGraphemeToFind()
 		{
 			stopUselessCoroutines();
-			var temp = model.graphemeToFind.grapheme.getGraphemeAudioClip();
-			StartCoroutine(playTeacherAnimation(temp));
+			StartCoroutine(playTeacherAnimation(model.graphemeToFind.grapheme.getGraphemeAudioClip()));
 		}
 
 		protected virtual IEnumerator playTeacherAnimation(AudioClip _audioPhoneme)
