@@ -32,8 +32,7 @@ namespace Selbenix.M_Literacy.Sequencer
             Sequence currentSequence = ZonesManager.getSequence(btnStartSequence.zone, btnStartSequence.sequence, false);
             // The sequence must be found or this throws. A localized name "a, b" splits into "a"
             // and "b", and each is trimmed and colored before being joined with one space.
-            this.txtSequence.text = string.Join(" ", currentSequence.keyName.getLocalizedText(true).Split(new char[] {
-                            ','}).Select<string, string>(((g) => g.Trim().getColoredGrapheme(1F))).ToArray<string>());
+            this.txtSequence.text = string.Join(" ", currentSequence.keyName.getLocalizedText(true).Split(',').Select(g => g.Trim().getColoredGrapheme(1F)).ToArray());
         }
     }
 }

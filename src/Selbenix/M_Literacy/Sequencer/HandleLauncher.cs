@@ -46,7 +46,7 @@ namespace Selbenix.M_Literacy.Sequencer
             SequenceLauncher.destroyGameObject();
             // A null sequence covers both cases: initLauncher was never called, or its lookup
             // found nothing. Either way the simulation panel is used.
-            if ((currentSequence != null))
+            if (currentSequence != null)
             {
                 UnityEngine.Object.Destroy(this.panelSequenceSimulation.gameObject);
                 this.panelSequenceReal.gameObject.SetActive(true);
