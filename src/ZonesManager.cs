@@ -77,13 +77,13 @@ public static class ZonesManager
 
 
             // Norvovel. Zones sequence
-            TextAsset[] mboZones = Resources.LoadAll<TextAsset>($"Zones/Norvovel");
-            length = mboZones.Length;
+            TextAsset[] norvovelZoneAssets = Resources.LoadAll<TextAsset>($"Zones/Norvovel");
+            length = norvovelZoneAssets.Length;
             if (length > 0)
             {
                 for (int i = 0; i < length; i++)
                 {
-                    loadedZone = JsonUtility.FromJson<Zone>(mboZones[i].text);
+                    loadedZone = JsonUtility.FromJson<Zone>(norvovelZoneAssets[i].text);
                     norvovelZones.Add(loadedZone);
                 }
                 norvovelZones.Sort((z1, z2) => z1.index.CompareTo(z2.index));
