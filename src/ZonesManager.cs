@@ -161,11 +161,11 @@ public static class ZonesManager
 
         if (_isNorvovelZone)
         {
-            return norvovelZones.Find(zone => zone.index == (_index));
+            return norvovelZones.Find(zone => zone.index == _index);
         }
         else
         {
-            return zones.Find(zone => zone.index == (_index));
+            return zones.Find(zone => zone.index == _index);
         }
 
     }
