@@ -382,9 +382,9 @@ namespace Selbenix.M_Literacy
 
                     if (topPt.y < (m1 * topPt.x + b1))
                     {
-                        Vector2 ptErg = leftPt;
+                        Vector2 previousLeftPt = leftPt;
                         leftPt = rightPt;
-                        rightPt = ptErg;
+                        rightPt = previousLeftPt;
                     }
 
                     float dx = rightPt.x - _piece.GetPieceLetterCenter().x;
@@ -538,9 +538,9 @@ namespace Selbenix.M_Literacy
 
             if (topPt.y < (m1 * topPt.x + b1))
             {
-                Vector2 ptErg = leftPt;
+                Vector2 previousLeftPt = leftPt;
                 leftPt = rightPt;
-                rightPt = ptErg;
+                rightPt = previousLeftPt;
             }
 
             float dx = rightPt.x - _piece.GetPieceLetterCenter().x;
@@ -807,9 +807,9 @@ namespace Selbenix.M_Literacy
 
             if (topPt.y < (m1 * topPt.x + b1))
             {
-                Vector2 ptErg = leftPt;
+                Vector2 previousLeftPt = leftPt;
                 leftPt = rightPt;
-                rightPt = ptErg;
+                rightPt = previousLeftPt;
             }
 
             float dx = rightPt.x - _piece.GetPieceLetterCenter().x;
