@@ -448,7 +448,7 @@ namespace Selbenix.M_Literacy
                 throw new ArgumentNullException("_words");
             }
 
-            return _words.Where(w => Enumerable.Any<string>(w.images)).ToList();
+            return _words.Where(w => w.images.Any()).ToList();
         }
         /// <summary>
         /// Needs more than one image, so a word with a single image is not counted as animated.
@@ -482,7 +482,7 @@ namespace Selbenix.M_Literacy
             // Keeps a word when at least one of its tags is a four-part app tag whose fourth part
             // lacks sw. A word with no tag in that format is dropped too, and a word with one sw
             // tag and one other app tag is kept.
-            return _words.Where(w => Enumerable.Any<string>(w.tags, t=> {
+            return _words.Where(w => w.tags.Any(t=> {
                 var strSplitted = t.Split('.');
                 return strSplitted.Length == 4 &&
                 strSplitted[0].isEqual(GameManager.appName, false) &&
