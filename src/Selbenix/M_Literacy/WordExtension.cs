@@ -335,7 +335,7 @@ namespace Selbenix.M_Literacy
         /// <returns></returns>
         public static Sprite getIllustration(this Word _word, int _imgIndex = 0)
         {
-            Sprite _sprite = null;
+            Sprite sprite = null;
             
             if (_word.images.Count() > _imgIndex)
             {
@@ -346,7 +346,7 @@ namespace Selbenix.M_Literacy
                     tex.LoadImage(asset.bytes);
                     tex.Apply(false, true);
                     tex.wrapMode = TextureWrapMode.Clamp;
-                    _sprite = Sprite.Create(tex, Rect.MinMaxRect(0f, 0f, tex.width, tex.height), Vector2.one * 0.5f);
+                    sprite = Sprite.Create(tex, Rect.MinMaxRect(0f, 0f, tex.width, tex.height), Vector2.one * 0.5f);
                 }
                 catch (System.Exception ex)
                 {
@@ -355,12 +355,12 @@ namespace Selbenix.M_Literacy
                 }
             }
 
-            if (_sprite == null)
+            if (sprite == null)
             {
                 Debug.LogWarning("The word " + _word.value + " does not have the wanted image");
             }
 
-            return _sprite;
+            return sprite;
         }
         #endregion
 
@@ -404,23 +404,23 @@ namespace Selbenix.M_Literacy
             if (_words == null)
                 throw new ArgumentNullException("_words");
 
-            List<string> _graphemesAlreadyLearnt = new List<string>();
+            List<string> graphemesAlreadyLearnt = new List<string>();
             for (int z = 1; z <= _progression.indexZone; z++)
             {
                 int numSeq = z == _progression.indexZone ? _progression.indexSequence : ZonesManager.getZone(z, false).sequences.Count;
                 for (int s = 1; s <= numSeq; s++)
                 {
-                    _graphemesAlreadyLearnt.AddRange(ZonesManager.getSequence(z, s, false).graphemes);
+                    graphemesAlreadyLearnt.AddRange(ZonesManager.getSequence(z, s, false).graphemes);
                 }
             }
 
             List<Word> result = new List<Word>();
             int nbGraphemes = _word.graphemes.Count();
-            int _nbGraphemesWithSamePos, _nbGraphemesAlreadyLearnt;
+            int nbGraphemesWithSamePos, nbGraphemesAlreadyLearnt;
             foreach (Word wordToCheck in _words)
             {
-                _nbGraphemesWithSamePos = 0;
-                _nbGraphemesAlreadyLearnt = 0;
+                nbGraphemesWithSamePos = 0;
+                nbGraphemesAlreadyLearnt = 0;
                 if (nbGraphemes == wordToCheck.graphemes.Count() && !_word.value.isEqual(wordToCheck.value, false))
                 {
                     for (int i = 0; i < nbGraphemes; i++)
@@ -428,15 +428,15 @@ namespace Selbenix.M_Literacy
                         string grapheme = wordToCheck.graphemes.ElementAt(i);
                         if (_word.graphemes.ElementAt(i).isEqual(grapheme, false))
                         {
-                            ++_nbGraphemesWithSamePos;
+                            ++nbGraphemesWithSamePos;
                         }
-                        if (_graphemesAlreadyLearnt.contains(grapheme, false))
+                        if (graphemesAlreadyLearnt.contains(grapheme, false))
                         {
-                            ++_nbGraphemesAlreadyLearnt;
+                            ++nbGraphemesAlreadyLearnt;
                         }
                     }
 
-                    if (_nbGraphemesWithSamePos == nbGraphemes - 1 && _nbGraphemesAlreadyLearnt == nbGraphemes)
+                    if (nbGraphemesWithSamePos == nbGraphemes - 1 && nbGraphemesAlreadyLearnt == nbGraphemes)
                     {
                         result.Add(wordToCheck);
                     }
