@@ -28,15 +28,15 @@ namespace Selbenix.M_Literacy.Activities.Discovery
 
 		protected override bool isGoodAnswer( LiteracyCard _card, Piece _piece = null )
 		{
-			bool _goodAnswer = false;
+			bool goodAnswer = false;
 			if ( _card is DiscoveryCard )
 			{
 				var discoveryCard = _card as DiscoveryCard;
 				view.clickedCard = discoveryCard;
-				_goodAnswer = discoveryCard.word == view.model.wordToFind.word;
+				goodAnswer = discoveryCard.word == view.model.wordToFind.word;
 			}
 
-			return _goodAnswer;
+			return goodAnswer;
 		}
 
 		#endregion

@@ -49,15 +49,15 @@ namespace Selbenix.M_Literacy.Activities.ISpy
 
 		protected override bool isGoodAnswer( LiteracyCard _card, Piece _piece = null )
 		{
-			bool _goodAnswer = false;
+			bool goodAnswer = false;
 			if ( _card is WordPieceReadClickableCard && _piece != null )
 			{
 				var cardRead = _card as WordPieceReadClickableCard;
 				view.triggeredCard = cardRead;
 
-				_goodAnswer = _piece.name.isEqual( cardRead.element.grapheme, false ) &&  view.model.getWordsByGrapheme( _piece.name ).Contains( cardRead.element.word );
+				goodAnswer = _piece.name.isEqual( cardRead.element.grapheme, false ) &&  view.model.getWordsByGrapheme( _piece.name ).Contains( cardRead.element.word );
 			}
-			return _goodAnswer;
+			return goodAnswer;
 		}
 
 		#endregion
