@@ -35,19 +35,19 @@ namespace Selbenix.M_Literacy.Activities
 			var words = availableWords(activity).ToList();
 			wordsOfGrapheme.Clear();
 			
-			IEnumerable<Word> wordsFounded;
+			IEnumerable<Word> wordsFound;
 			
 			foreach (var grapheme in graphemes)
 			{
-				wordsFounded = words.containAtLeastOneGrapheme(new[] { grapheme }, positions).randomize();
+				wordsFound = words.containAtLeastOneGrapheme(new[] { grapheme }, positions).randomize();
 				
-				if (wordsFounded.Any())
+				if (wordsFound.Any())
 				{
-					wordsOfGrapheme.Add(grapheme, wordsFounded.ToList());
+					wordsOfGrapheme.Add(grapheme, wordsFound.ToList());
 					
-					foreach (var wordFounded in wordsFounded)
+					foreach (var wordFound in wordsFound)
 					{
-						words.Remove(wordFounded);
+						words.Remove(wordFound);
 					}
 				}
 			}
