@@ -21,12 +21,12 @@ namespace Selbenix.M_Literacy.Activities.Write.WhereSound
 			bool isGoodAnswer = false;
 
 			if (_piece != null && _card is WriteCard) {
-				var castCard = _card as WriteCard;
+				var writeCard = _card as WriteCard;
 				// Save the last triggered card, we will need it mainly to know its position
-				viewWhere.triggeredCard = castCard;
+				viewWhere.triggeredCard = writeCard;
 				viewWhere.stampedGrapheme = _piece.name;
 				
-				isGoodAnswer = _piece.name.isEqual (castCard.element.grapheme, false) && castCard.element.grapheme.isEqual (view.model.wordToFind.grapheme, false);
+				isGoodAnswer = _piece.name.isEqual (writeCard.element.grapheme, false) && writeCard.element.grapheme.isEqual (view.model.wordToFind.grapheme, false);
 			}
 
 			return isGoodAnswer;
