@@ -208,7 +208,7 @@ namespace Selbenix.M_Literacy.Activities.Write
 				{
 					nbCardsActive++;
 					string grapheme = model.wordToFind.word.graphemes.ElementAt(ii);
-					ElementToFind wordToFind = new ElementToFind
+					ElementToFind cardElement = new ElementToFind
 					{
 						word = model.wordToFind.word,
 						grapheme = grapheme,
@@ -218,7 +218,7 @@ namespace Selbenix.M_Literacy.Activities.Write
 
 					writeCard.onClick += triggerOnClickCard;
 					writeCard.onPieceRead += triggerOnPieceReadCard;
-					writeCard.init(ii, wordToFind, spritesCard.ElementAt(grapheme.Count() - 1));
+					writeCard.init(ii, cardElement, spritesCard.ElementAt(grapheme.Count() - 1));
 
 					writeCard.gameObject.SetActive(true);
 				}

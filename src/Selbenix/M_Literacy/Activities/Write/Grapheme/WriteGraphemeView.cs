@@ -83,7 +83,7 @@ namespace Selbenix.M_Literacy.Activities.Write.Grapheme
 				if (ii < nbWriteCards)
 				{
 					string grapheme = model.wordToFind.word.graphemes.ElementAt(ii);
-					ElementToFind wordToFind = new ElementToFind
+					ElementToFind cardElement = new ElementToFind
 					{
 						word = model.wordToFind.word,
 						grapheme = grapheme,
@@ -91,7 +91,7 @@ namespace Selbenix.M_Literacy.Activities.Write.Grapheme
 						found = false
 					};
 
-					writeCard.init(ii, wordToFind, spritesCard.ElementAt(grapheme.Count() - 1));
+					writeCard.init(ii, cardElement, spritesCard.ElementAt(grapheme.Count() - 1));
 
 					if (ii != indexCardActive)
 					{
