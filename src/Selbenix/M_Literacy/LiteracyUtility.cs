@@ -169,20 +169,20 @@ namespace Selbenix.M_Literacy
         // Method to get the sound of the current phoneme sound of grapheme
         public static string getPhonemeSoundOfGrapheme(this string _grapheme)
         {
-            string phonemes;
+            string phonemeSound;
 
             switch (GameManager.appName)
             {
                 case NorvovelAppString.LORRENIX:
-                    phonemes = getPhonemeSoundOfGraphemeLORRENIX(_grapheme);
+                    phonemeSound = getPhonemeSoundOfGraphemeLORRENIX(_grapheme);
                     break;
 
                 default:
-                    phonemes = _grapheme;
+                    phonemeSound = _grapheme;
                     break;
             }
 
-            return phonemes;
+            return phonemeSound;
         }
 
         // Method to get the sound of the current phoneme sound of grapheme (LORRENIX)
