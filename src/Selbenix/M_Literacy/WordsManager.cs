@@ -149,8 +149,8 @@ namespace Selbenix.M_Literacy
                 });
             });
 
-            IEnumerable<string> graphemesSightWords = EnumExtension.GetValues<AvailableGraphemes>().Select(gr => gr.ToString());
-            foreach (string str in graphemesSightWords)
+            IEnumerable<string> allGraphemes = EnumExtension.GetValues<AvailableGraphemes>().Select(gr => gr.ToString());
+            foreach (string str in allGraphemes)
             {
                 if (LiteracyUtility.getPhonemeSoundOfGrapheme(str) == null)
                 {
