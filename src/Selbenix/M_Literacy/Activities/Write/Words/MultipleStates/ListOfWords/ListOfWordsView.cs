@@ -109,7 +109,7 @@ namespace Selbenix.M_Literacy.Activities.Write.Words.MultipleStates.ListOfWords
 
             List<Word> listOfWordToFind = new List<Word>();
 
-            bool error = false;
+            bool isListReady = false;
             int i = 0;
             do
             {
@@ -123,7 +123,7 @@ namespace Selbenix.M_Literacy.Activities.Write.Words.MultipleStates.ListOfWords
                     {
                         listOfWordToFind.AddRange(allWordsToFind);
                     }
-                    error = true;
+                    isListReady = true;
                 }
                 catch (Exception)
                 {
@@ -131,7 +131,7 @@ namespace Selbenix.M_Literacy.Activities.Write.Words.MultipleStates.ListOfWords
                     i++;
                 }
             }
-            while (! error);
+            while (! isListReady);
 
             for (int x = 0; x < nbWordCards; x++)
             {
