@@ -138,7 +138,7 @@ namespace Selbenix.Scenes.SignIn
 
         public void onClickBtnChild(bool _add)
         {
-            if (_add && listChildren.Count < 5)
+            if (_add && listChildren.Count < MAXCHILD)
             {
                 createChild();
                 manageBtnsChildStatus();
@@ -184,7 +184,7 @@ namespace Selbenix.Scenes.SignIn
                 btnDeleteChild.interactable = false;
                 btnAddChild.interactable = true;
             }
-            else if (listChildren.Count == 5)
+            else if (listChildren.Count == MAXCHILD)
             {
                 btnAddChild.interactable = false;
             }
