@@ -204,28 +204,28 @@ namespace Selbenix.Scenes.SignIn
         public void onValueChangedMonth(int _value)
         {
             _value += 1;
-            int valueTmp = birthdayDayDropDown.value;
+            int dayIndex = birthdayDayDropDown.value;
             if (_value == 2)
             {
                 if ((birthdayDayDropDown.value+1) > 29)
                 {
-                    valueTmp = 0;
+                    dayIndex = 0;
                 }
 
                 birthdayDayDropDown.ClearOptions();
                 birthdayDayDropDown.AddOptions(availableDate);
-                birthdayDayDropDown.value = valueTmp;
+                birthdayDayDropDown.value = dayIndex;
             }
             else if(_value == 4 || _value == 6 || _value == 9 || _value == 11)
             {
                 if ((birthdayDayDropDown.value + 1) > 30)
                 {
-                    valueTmp = 0;
+                    dayIndex = 0;
                 }
                 birthdayDayDropDown.ClearOptions();
                 birthdayDayDropDown.AddOptions(availableDate);
                 birthdayDayDropDown.options.Add(new Dropdown.OptionData("30"));
-                birthdayDayDropDown.value = valueTmp;
+                birthdayDayDropDown.value = dayIndex;
             }
             else
             {
@@ -233,7 +233,7 @@ namespace Selbenix.Scenes.SignIn
                 birthdayDayDropDown.AddOptions(availableDate);
                 birthdayDayDropDown.options.Add(new Dropdown.OptionData("30"));
                 birthdayDayDropDown.options.Add(new Dropdown.OptionData("31"));
-                birthdayDayDropDown.value = valueTmp;
+                birthdayDayDropDown.value = dayIndex;
             }
 
             birthdayDayDropDown.RefreshShownValue();  
