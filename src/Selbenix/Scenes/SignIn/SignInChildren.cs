@@ -173,8 +173,7 @@ namespace Selbenix.Scenes.SignIn
                 }
             }
 
-            Color result = colorChildsNotUsed[UnityEngine.Random.Range(0, colorChildsNotUsed.Count)];
-            return result;
+            return colorChildsNotUsed[UnityEngine.Random.Range(0, colorChildsNotUsed.Count)];
         }
 
         private void manageBtnsChildStatus()
