@@ -76,7 +76,7 @@ namespace Selbenix.Scenes.SignIn
         {
             txtInformUser.gameObject.SetActive(false);
             SignIn.instance.resetPasswordStepActivation();
-            StartCoroutine(couroutDisableSendCode());
+            StartCoroutine(coroutDisableSendCode());
         }
 
         public void onClickBtnOkCode()
@@ -107,7 +107,7 @@ namespace Selbenix.Scenes.SignIn
         }
 
         #region DisableButtonAfterClicked
-        IEnumerator couroutDisableSendCode()
+        IEnumerator coroutDisableSendCode()
         {
             btnSendCode.interactable = false;
             yield return new WaitForSeconds(5f);
