@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Text.RegularExpressions;
 
 namespace Selbenix.Scenes.SignIn
 {
@@ -22,7 +21,6 @@ namespace Selbenix.Scenes.SignIn
 
 		private string userName;
 		private string userEmail;
-		private Match match;
 		private bool matchSuccess;
 		
 

@@ -1,4 +1,3 @@
-using System.Text.RegularExpressions;
 using UnityEngine;
 
 namespace Selbenix.Scenes.SignIn
@@ -23,7 +22,6 @@ namespace Selbenix.Scenes.SignIn
 		
 
 		private string userEmail;
-		private Match match;
 		private bool matchSuccess;
 
 
