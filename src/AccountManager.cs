@@ -155,8 +155,7 @@ public class AccountManager : MonoBehaviour
 
     public static string isUserLoggedIn()
     {
-        AnalyticsPropertyKeyChainStatus isLoggedIn = getKeychainStatus();
-        if (isLoggedIn == AnalyticsPropertyKeyChainStatus.TokenOK)
+        if (getKeychainStatus() == AnalyticsPropertyKeyChainStatus.TokenOK)
             return "Yes";
         return "No";
     }
