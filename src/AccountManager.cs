@@ -212,7 +212,7 @@ public class AccountManager : MonoBehaviour
         else
         {
             ServerException error = _response.item as ServerException;
-            if(error.code == -1)
+            if(error.code == (int)ServerErrorCode.SERVER_UNEXPECTED_ERROR)
                 instance.analyticsEventTracker.sendEventsTriggeredByIndex(1);
         }
     }

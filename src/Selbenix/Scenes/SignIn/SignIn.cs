@@ -313,7 +313,7 @@ namespace Selbenix.Scenes.SignIn
                                 break;
                         }
                         break;
-                    case -1:
+                    case (int)ServerErrorCode.SERVER_UNEXPECTED_ERROR:
                         isServerNotReachable = true;
                         panelNoInternet.gameObject.SetActive(true);
                         switch (currentState)
@@ -348,7 +348,7 @@ namespace Selbenix.Scenes.SignIn
 
                 switch (exception.code)
                 {
-                    case -1:
+                    case (int)ServerErrorCode.SERVER_UNEXPECTED_ERROR:
                         errorResetPasswordTracker.sendAllEventsTriggered();
                         isServerNotReachable = true;
                         panelNoInternet.gameObject.SetActive(true);
@@ -381,7 +381,7 @@ namespace Selbenix.Scenes.SignIn
                     case 203:
                         panelActivationCode.showErrorActivationCode();
                         break;
-                    case 0:
+                    case (int)ServerErrorCode.NO_INTERNET:
                         panelNoInternet.gameObject.SetActive(true);
                         break;
                     default:
