@@ -30,8 +30,8 @@ namespace Selbenix.M_Server{
                 // no body, although _jsonParameters still appears in the log.
                 if (_method == ServerRequestMethod.POST || _method == ServerRequestMethod.PUT) {
                     if (!string.IsNullOrEmpty(_jsonParameters)) {
-                        byte[] _postBytes = System.Text.Encoding.UTF8.GetBytes(_jsonParameters);
-                        request.uploadHandler = new UnityEngine.Networking.UploadHandlerRaw(_postBytes);
+                        byte[] postBytes = System.Text.Encoding.UTF8.GetBytes(_jsonParameters);
+                        request.uploadHandler = new UnityEngine.Networking.UploadHandlerRaw(postBytes);
                         request.uploadHandler.contentType = "application/json";
                         request.timeout = 2 * ServerConfiguration.SERVER_REQUEST_GET_TIMEOUT;
                     }
@@ -87,43 +87,43 @@ namespace Selbenix.M_Server{
         }
 
         public static IEnumerator simpleRequest(string _url, ServerRequestMethod _method, ServerClass _itemType, Action<ServerResponse> _callback, Dictionary<string, string> _parameters = null, string _token = "") {
-            StringBuilder _line = new StringBuilder();
-            _line.Append(_url);
+            StringBuilder builder = new StringBuilder();
+            builder.Append(_url);
             // GET method: /attribute1/attribute2/attribute3
             if (_method == ServerRequestMethod.GET){
                 if (_parameters != null) {
-                    foreach (var _attribute in _parameters.Values) {
-                        _line.Append(_attribute);
-                        _line.Append("/");
+                    foreach (var attribute in _parameters.Values) {
+                        builder.Append(attribute);
+                        builder.Append("/");
                     }
                 }
             }
-            _url = _line.ToString();
+            _url = builder.ToString();
             // The builder is cleared so it can hold the JSON body. For methods other than POST and
             // PUT it stays empty, so jsonRequest sends no body.
-            _line.Length = 0;
+            builder.Length = 0;
             if (_method == ServerRequestMethod.POST || _method == ServerRequestMethod.PUT) {
                 if (_parameters != null) {
-                    _line.Append("{");
+                    builder.Append("{");
                     // Every value is written as a JSON string. For example, {a:1, b:2} becomes
                     // {"a":"1","b":"2"}.
-                    foreach (KeyValuePair<string, string> _parameter in _parameters) {
-                        _line.Append("\"");
-                        _line.Append(_parameter.Key.Replace("\\", "\\\\").Replace("\"", "\\\""));
-                        _line.Append("\":\"");
-                        _line.Append(_parameter.Value?.Replace("\\", "\\\\").Replace("\"", "\\\""));
-                        _line.Append("\",");
+                    foreach (KeyValuePair<string, string> parameter in _parameters) {
+                        builder.Append("\"");
+                        builder.Append(parameter.Key.Replace("\\", "\\\\").Replace("\"", "\\\""));
+                        builder.Append("\":\"");
+                        builder.Append(parameter.Value?.Replace("\\", "\\\\").Replace("\"", "\\\""));
+                        builder.Append("\",");
                     }
                     if (_parameters.Count > 0) {
                         // Removes the trailing comma. An empty dictionary yields "{}".
-                        _line.Remove(_line.Length - 1, 1);
+                        builder.Remove(builder.Length - 1, 1);
                     }
-                    _line.Append("}");
+                    builder.Append("}");
                 }
             }
             // Returns the inner coroutine without running it, so the request starts only when the
             // caller iterates it.
-            return jsonRequest(_url, _method, _itemType, _callback, _line.ToString(), _token);
+            return jsonRequest(_url, _method, _itemType, _callback, builder.ToString(), _token);
         }
     }
 }
