@@ -254,16 +254,16 @@ public class AccountManager : MonoBehaviour
         {
             foreach(Child childInLocal in accountUser.children)
             {
-                bool convertToNew = false;
+                bool isOnServer = false;
                 if(namesChildAdded.Contains(childInLocal.firstName)) ServerUser.user.children.Add(childInLocal);
                 foreach(Child childInServer in ServerUser.user.children)
                     if(childInLocal.firstName.Equals(childInServer.firstName))
                     {
-                        convertToNew = true;
+                        isOnServer = true;
                         break;
                     }
 
-                if(convertToNew) childrensNewList.Add(childInLocal);
+                if(isOnServer) childrensNewList.Add(childInLocal);
             }
             accountUser.children = childrensNewList;
         }
