@@ -95,9 +95,9 @@ public class AccountManager : MonoBehaviour
         checkUsersPossessionsVersion();
     }
 
-    public static void updateUserFromRefUser(User _userToReplace)
+    public static void updateUserFromRefUser(User _refUser)
     {
-        accountUser = _userToReplace;
+        accountUser = _refUser;
         Keychain.write(KeychainItem.User, accountUser.ToString());
     }
 
