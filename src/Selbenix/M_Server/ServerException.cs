@@ -5,7 +5,7 @@ namespace Selbenix.M_Server
     [Serializable]
     public class ServerException : NorvovelBaseClass
     {
-        public int code = -1;
-        public string message = "Unexpected error";
+        public int code = (int)ServerErrorCode.SERVER_UNEXPECTED_ERROR;
+        public string message = ServerErrorsMsg.SERVER_UNEXPECTED_ERROR;
     }
 }
