@@ -95,9 +95,9 @@ public class AccountManager : MonoBehaviour
         checkUsersPossessionsVersion();
     }
 
-    public static void updateUserFromRefUser(User _userToReplace)
+    public static void updateUserFromRefUser(User _refUser)
     {
-        accountUser = _userToReplace;
+        accountUser = _refUser;
         Keychain.write(KeychainItem.User, accountUser.ToString());
     }
 
@@ -155,8 +155,7 @@ public class AccountManager : MonoBehaviour
 
     public static string isUserLoggedIn()
     {
-        AnalyticsPropertyKeyChainStatus isLoggedIn = getKeychainStatus();
-        if (isLoggedIn == AnalyticsPropertyKeyChainStatus.TokenOK)
+        if (getKeychainStatus() == AnalyticsPropertyKeyChainStatus.TokenOK)
             return "Yes";
         return "No";
     }
@@ -213,7 +212,7 @@ public class AccountManager : MonoBehaviour
         else
         {
             ServerException error = _response.item as ServerException;
-            if(error.code == -1)
+            if(error.code == (int)ServerErrorCode.SERVER_UNEXPECTED_ERROR)
                 instance.analyticsEventTracker.sendEventsTriggeredByIndex(1);
         }
     }
@@ -255,16 +254,16 @@ public class AccountManager : MonoBehaviour
         {
             foreach(Child childInLocal in accountUser.children)
             {
-                bool convertToNew = false;
+                bool isOnServer = false;
                 if(namesChildAdded.Contains(childInLocal.firstName)) ServerUser.user.children.Add(childInLocal);
                 foreach(Child childInServer in ServerUser.user.children)
                     if(childInLocal.firstName.Equals(childInServer.firstName))
                     {
-                        convertToNew = true;
+                        isOnServer = true;
                         break;
                     }
 
-                if(convertToNew) childrensNewList.Add(childInLocal);
+                if(isOnServer) childrensNewList.Add(childInLocal);
             }
             accountUser.children = childrensNewList;
         }

@@ -138,7 +138,7 @@ namespace Selbenix.Scenes.SignIn
 
         public void onClickBtnChild(bool _add)
         {
-            if (_add && listChildren.Count < 5)
+            if (_add && listChildren.Count < MAXCHILD)
             {
                 createChild();
                 manageBtnsChildStatus();
@@ -173,8 +173,7 @@ namespace Selbenix.Scenes.SignIn
                 }
             }
 
-            Color result = colorChildsNotUsed[UnityEngine.Random.Range(0, colorChildsNotUsed.Count)];
-            return result;
+            return colorChildsNotUsed[UnityEngine.Random.Range(0, colorChildsNotUsed.Count)];
         }
 
         private void manageBtnsChildStatus()
@@ -184,7 +183,7 @@ namespace Selbenix.Scenes.SignIn
                 btnDeleteChild.interactable = false;
                 btnAddChild.interactable = true;
             }
-            else if (listChildren.Count == 5)
+            else if (listChildren.Count == MAXCHILD)
             {
                 btnAddChild.interactable = false;
             }
@@ -204,28 +203,28 @@ namespace Selbenix.Scenes.SignIn
         public void onValueChangedMonth(int _value)
         {
             _value += 1;
-            int valueTmp = birthdayDayDropDown.value;
+            int dayIndex = birthdayDayDropDown.value;
             if (_value == 2)
             {
                 if ((birthdayDayDropDown.value+1) > 29)
                 {
-                    valueTmp = 0;
+                    dayIndex = 0;
                 }
 
                 birthdayDayDropDown.ClearOptions();
                 birthdayDayDropDown.AddOptions(availableDate);
-                birthdayDayDropDown.value = valueTmp;
+                birthdayDayDropDown.value = dayIndex;
             }
             else if(_value == 4 || _value == 6 || _value == 9 || _value == 11)
             {
                 if ((birthdayDayDropDown.value + 1) > 30)
                 {
-                    valueTmp = 0;
+                    dayIndex = 0;
                 }
                 birthdayDayDropDown.ClearOptions();
                 birthdayDayDropDown.AddOptions(availableDate);
                 birthdayDayDropDown.options.Add(new Dropdown.OptionData("30"));
-                birthdayDayDropDown.value = valueTmp;
+                birthdayDayDropDown.value = dayIndex;
             }
             else
             {
@@ -233,7 +232,7 @@ namespace Selbenix.Scenes.SignIn
                 birthdayDayDropDown.AddOptions(availableDate);
                 birthdayDayDropDown.options.Add(new Dropdown.OptionData("30"));
                 birthdayDayDropDown.options.Add(new Dropdown.OptionData("31"));
-                birthdayDayDropDown.value = valueTmp;
+                birthdayDayDropDown.value = dayIndex;
             }
 
             birthdayDayDropDown.RefreshShownValue();  
