@@ -31,7 +31,7 @@ namespace Selbenix.Enigma
         {
             character = charactersChoose.FirstOrDefault(c => c.Position == position).Character;
 
-            _animator.runtimeAnimatorController = (RuntimeAnimatorController)character.Controller;
+            _animator.runtimeAnimatorController = character.Controller;
         }
 
         public void showBubble()

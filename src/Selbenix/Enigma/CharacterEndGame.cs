@@ -23,7 +23,7 @@ namespace Selbenix.Enigma
         {
             character = charactersChoose.FirstOrDefault(c => c.Position == position).Character;
 
-            animator.runtimeAnimatorController = (RuntimeAnimatorController)character.Controller;
+            animator.runtimeAnimatorController = character.Controller;
 
             imageCharacter.sprite = character.EndGameSprite;
         }
