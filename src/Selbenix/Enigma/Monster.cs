@@ -35,9 +35,8 @@ namespace Selbenix.Enigma
 
         public void SetHappyMouth()
         {
-            string _mouthId = MouthStates.mouth_happy.ToString();
             ImgMouth.sprite = Extensions.Activity.getSprite(
-                Extensions.Activity.SpriteType.Mouth, _mouthId, 
+                Extensions.Activity.SpriteType.Mouth, MouthStates.mouth_happy.ToString(), 
                 new Vector2Int(338, 394));
         }
 

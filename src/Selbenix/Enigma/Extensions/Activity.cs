@@ -26,10 +26,9 @@ namespace Selbenix.Enigma.Extensions
             {
                 sprite = null;
                 
-                string strFileName = _id;
                 Texture2D texture = new Texture2D(_size.x, _size.y, TextureFormat.ARGB32, false);
                 
-                TextAsset textAsset = Resources.Load<TextAsset>(strPath + "/" + strFileName);
+                TextAsset textAsset = Resources.Load<TextAsset>(strPath + "/" + _id);
                 
                 try
                 {
