@@ -153,7 +153,7 @@ namespace Play
             Host.set(detector, "refreshRate", 0.5f);
             Host.get<UnityElementDetectionEvent>(detector, "onElementLeft").AddListener(controller.OnElementLeave);
             Host.get<UnityEngine.Events.UnityEvent>(view, "onInitView").AddListener(mover.StartTranslation);
-            GameObject end = endPanel(canvas, new[] { PositionInActivity.Left, PositionInActivity.Right }, (PositionInActivity.Left, model.HasLeftPlayerWon), (PositionInActivity.Right, model.HasRighPlayerWon));
+            GameObject end = endPanel(canvas, new[] { PositionInActivity.Left, PositionInActivity.Right }, (PositionInActivity.Left, model.HasLeftPlayerWon), (PositionInActivity.Right, model.HasRightPlayerWon));
             Host.get<UnityEngine.Events.UnityEvent>(view, "onEndView").AddListener(() =>
             {
                 detector.StopDetection();

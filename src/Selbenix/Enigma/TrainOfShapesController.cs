@@ -162,7 +162,7 @@ namespace Selbenix.Enigma
                 if (!((ValidatedRectTransformElement)element).IsValid)
                 {
                     Model.HasLeftPlayerWon.boolean = false;
-                    Model.HasRighPlayerWon.boolean = false;
+                    Model.HasRightPlayerWon.boolean = false;
                     Model.IndexColorFound = 0;
                     Model.IndexShapeFound = 0;
                     Model.IsColorFound = false;

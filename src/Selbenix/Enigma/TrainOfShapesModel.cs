@@ -117,7 +117,7 @@ namespace Selbenix.Enigma
         { get { return hasLeftPlayerWon; } }
         [SerializeField]
         private BooleanToCheck hasRightPlayerWon;
-        public BooleanToCheck HasRighPlayerWon
+        public BooleanToCheck HasRightPlayerWon
         { get { return hasRightPlayerWon; } }
 
         private bool isColorFound, isShapeFound;
