@@ -124,7 +124,7 @@ namespace Selbenix.Enigma
         }
         protected virtual bool IsGoodAnswer(ActivityComponent card, AbstractPiece piece = null) => false;
 
-        // GOOD ANSWSER
+        // GOOD ANSWER
         protected virtual void HandleGoodAnswer() => ActivityView.ActivityModel.UpdateModel();
 
         // WRONG ANSWER
