@@ -20,11 +20,11 @@ namespace Selbenix.Framework {
 		{
 			var cam = Object.FindObjectOfType<Camera>();
 			var posOnScreen = cam.ScreenToWorldPoint (pos);
-			GameObject gm = (GameObject) GameObject.Instantiate(Resources.Load("Image"), posOnScreen, Quaternion.identity);
-			gm.transform.parent = parent;
-			gm.transform.localPosition = new Vector3(gm.transform.localPosition.x, gm.transform.localPosition.y, -2f);
-			gm.transform.localScale = scale;
-			return gm;
+			GameObject image = (GameObject) GameObject.Instantiate(Resources.Load("Image"), posOnScreen, Quaternion.identity);
+			image.transform.parent = parent;
+			image.transform.localPosition = new Vector3(image.transform.localPosition.x, image.transform.localPosition.y, -2f);
+			image.transform.localScale = scale;
+			return image;
 		
 		}
 
@@ -34,41 +34,41 @@ namespace Selbenix.Framework {
 				return pieces;
 			}
 
-			List<Piece> newPiece = new List<Piece>();
-			foreach(Piece ps in pieces)
+			List<Piece> uprightPieces = new List<Piece>();
+			foreach(Piece piece in pieces)
 			{
-				Piece r = null;
-				var angle = (int)ps.alpha<0?(int)ps.alpha+360 : (int)ps.alpha;
+				Piece uprightPiece = null;
+				var angle = (int)piece.alpha<0?(int)piece.alpha+360 : (int)piece.alpha;
 				if (angle>90&&angle<270) {
-					r = Rotate180 (ps);
+					uprightPiece = Rotate180 (piece);
 				} else {
-					r = ps;
+					uprightPiece = piece;
 				}
-				if(r!=null)
+				if(uprightPiece!=null)
 				{
-					newPiece.Add(r);
+					uprightPieces.Add(uprightPiece);
 				}
 			}
-			return newPiece;
+			return uprightPieces;
 		}
 
-		static Piece Rotate180(Piece pOrig)
+		static Piece Rotate180(Piece original)
 		{
-			Piece npoint = new PieceNumber ();
-			npoint.id = pOrig.id;
-			npoint.alpha = pOrig.alpha;
-			npoint.beta = pOrig.beta;
-			npoint.dBase = pOrig.dBase;
-			npoint.invers = pOrig.invers;
-			npoint.ptANumber = pOrig.ptANumber;
-			npoint.ptBNumber = pOrig.ptBNumber;
-			npoint.ptCNumber = pOrig.ptCNumber;
-			npoint.rho = pOrig.rho;
-			npoint.theta = pOrig.theta;
-			if (pOrig.id == 6 || pOrig.id == 9) {
-				npoint.id = pOrig.id == 6 ? 9 : 6;
+			Piece rotatedPiece = new PieceNumber ();
+			rotatedPiece.id = original.id;
+			rotatedPiece.alpha = original.alpha;
+			rotatedPiece.beta = original.beta;
+			rotatedPiece.dBase = original.dBase;
+			rotatedPiece.invers = original.invers;
+			rotatedPiece.ptANumber = original.ptANumber;
+			rotatedPiece.ptBNumber = original.ptBNumber;
+			rotatedPiece.ptCNumber = original.ptCNumber;
+			rotatedPiece.rho = original.rho;
+			rotatedPiece.theta = original.theta;
+			if (original.id == 6 || original.id == 9) {
+				rotatedPiece.id = original.id == 6 ? 9 : 6;
 			}
-			return npoint;
+			return rotatedPiece;
 		}
 	}
 }
