@@ -23,8 +23,8 @@ namespace Selbenix
         private static FontManager instance;
 
         private const string FONT_CENTURY_NAME = "Century Gothic";
-        private const string FONT_VAGMARBO_NAME = "VAGNorvovel-Regular-last";
-        private const string FONT_VAGMARBO_CYRILLIC_NAME = "VAGRounded-Cyrillic";
+        private const string FONT_VAGNORVOVEL_NAME = "VAGNorvovel-Regular-last";
+        private const string FONT_VAGNORVOVEL_CYRILLIC_NAME = "VAGRounded-Cyrillic";
         private const string FONT_RALSAVIO = "SchoolKX_new";
 
         /// <summary>
@@ -56,12 +56,12 @@ namespace Selbenix
 
                 Font vagNorvovelFont = System.Array.Find(arr, (font) =>
                 {
-                    return font.name.Equals(FONT_VAGMARBO_NAME);
+                    return font.name.Equals(FONT_VAGNORVOVEL_NAME);
                 });
 
                 Font vagNorvovelCyrillicFont = System.Array.Find(arr, (font) =>
                 {
-                    return font.name.Equals(FONT_VAGMARBO_CYRILLIC_NAME);
+                    return font.name.Equals(FONT_VAGNORVOVEL_CYRILLIC_NAME);
                 });
 
                 Font ralsavioFont = System.Array.Find(arr, (font) =>
