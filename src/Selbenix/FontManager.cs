@@ -47,24 +47,24 @@ namespace Selbenix
 
                 // Fonts are matched by asset name. Array.Find returns null when no name matches,
                 // and that null is stored in the table as it is.
-                Font[] arr = Resources.LoadAll<Font>("Fonts");
+                Font[] fonts = Resources.LoadAll<Font>("Fonts");
 
-                Font centuryGothicFont = System.Array.Find(arr, (font) =>
+                Font centuryGothicFont = System.Array.Find(fonts, (font) =>
                 {
                     return font.name.Equals(FONT_CENTURY_NAME);
                 });
 
-                Font vagNorvovelFont = System.Array.Find(arr, (font) =>
+                Font vagNorvovelFont = System.Array.Find(fonts, (font) =>
                 {
                     return font.name.Equals(FONT_VAGNORVOVEL_NAME);
                 });
 
-                Font vagNorvovelCyrillicFont = System.Array.Find(arr, (font) =>
+                Font vagNorvovelCyrillicFont = System.Array.Find(fonts, (font) =>
                 {
                     return font.name.Equals(FONT_VAGNORVOVEL_CYRILLIC_NAME);
                 });
 
-                Font ralsavioFont = System.Array.Find(arr, (font) =>
+                Font ralsavioFont = System.Array.Find(fonts, (font) =>
                 {
                     return font.name.Equals(FONT_RALSAVIO);
                 });
