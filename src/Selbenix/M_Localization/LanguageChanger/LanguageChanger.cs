@@ -46,7 +46,7 @@ namespace Selbenix.M_Localization.LanguageChanger
         /// <summary>
         /// Set the language from a norvovelButton. Ex : en_GB.
         /// </summary>
-        /// <param name="_norvovelButton">The marbobutton used to change language.</param>
+        /// <param name="_norvovelButton">The NorvovelButton used to change language.</param>
         public void setLanguage(NorvovelButton _norvovelButton)
         {
             this.norvovelButtonGroup.setAllBtnOff();
