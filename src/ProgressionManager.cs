@@ -358,11 +358,7 @@ public static class ProgressionManager
 	/// <param name="_tag">_tag exemple:z01 or s01 or a01</param>
 	public static int tagToInt(string _tag)
 	{
-		int value;
-
-		value = int.Parse(_tag.Substring(1, 2));
-
-		return value;
+		return int.Parse(_tag.Substring(1, 2));
 	}
 
 	public static string intToZoneTag(int _int)
