@@ -48,10 +48,10 @@ public static class NorvovelMainUtility {
             // Dropping two characters at each end and splitting on "},{" leaves "a":1 and "a":2,
             // which are wrapped in braces again below.
             _json = _json.Substring(2, _json.Length - 4);
-            string[] tmpContent = _json.Split(new string[] { "},{" }, StringSplitOptions.RemoveEmptyEntries);
+            string[] objectTexts = _json.Split(new string[] { "},{" }, StringSplitOptions.RemoveEmptyEntries);
             NorvovelBaseClass baseClass;
-            for (int i = 0; i < tmpContent.Length; i++) {
-                tmpContent[i] = "{" + tmpContent[i] + "}";
+            for (int i = 0; i < objectTexts.Length; i++) {
+                objectTexts[i] = "{" + objectTexts[i] + "}";
                 // Only Device and LocalizedNorvovelText get their own type. Any other Type fills a
                 // plain NorvovelBaseClass, and JsonUtility skips fields it doesn't have.
                 if (_type == typeof(Device)) {
@@ -61,7 +61,7 @@ public static class NorvovelMainUtility {
                 } else {
                     baseClass = new NorvovelBaseClass();
                 }
-                JsonUtility.FromJsonOverwrite(tmpContent[i], baseClass);
+                JsonUtility.FromJsonOverwrite(objectTexts[i], baseClass);
                 objects.Add(baseClass);
             }
         }
@@ -132,9 +132,9 @@ public static class NorvovelMainUtility {
 
     public static Color changeAlpha(Color _color, float _newAlpha) {
         // Color is a struct, so the caller's colour is left unchanged.
-        Color tmpColor = _color;
-        tmpColor.a = _newAlpha;
-        return tmpColor;
+        Color newColor = _color;
+        newColor.a = _newAlpha;
+        return newColor;
     }
 
     public static List<string> getAllApplicationScenes() {
