@@ -29,12 +29,12 @@ public class NorvovelAnalyticsEventTracker : MonoBehaviour
     {
         SceneManager.activeSceneChanged += refreshFromSceneChanged;
         
-        isTimeTrackingNecessary();
+        startTimeTrackingIfNeeded();
     }
 
     public void OnEnable()
     {
-        isTimeTrackingNecessary();
+        startTimeTrackingIfNeeded();
     }
 
     public void OnDestroy()
@@ -138,7 +138,7 @@ public class NorvovelAnalyticsEventTracker : MonoBehaviour
         refreshNotEditableAnalytics();
     }
 
-    private void isTimeTrackingNecessary()
+    private void startTimeTrackingIfNeeded()
     {
         foreach (NorvovelAnalyticsEvent _event in googleAnalytics)
         {
