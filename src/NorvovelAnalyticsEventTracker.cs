@@ -133,7 +133,7 @@ public class NorvovelAnalyticsEventTracker : MonoBehaviour
         }
     }
 
-    private void refreshFromSceneChanged(Scene arg0, Scene arg1)
+    private void refreshFromSceneChanged(Scene _previousScene, Scene _newScene)
     {
         refreshNotEditableAnalytics();
     }
