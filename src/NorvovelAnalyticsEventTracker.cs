@@ -72,7 +72,7 @@ public class NorvovelAnalyticsEventTracker : MonoBehaviour
                 _propertiesToSend.Add(_property.propertyName, _property.propertyValueChoice);
             }
 
-            sendAmplitudeAnalytisEvent(_event.eventName, _propertiesToSend);
+            sendAmplitudeAnalyticsEvent(_event.eventName, _propertiesToSend);
         }
     }
 
@@ -102,7 +102,7 @@ public class NorvovelAnalyticsEventTracker : MonoBehaviour
                 _propertiesToSend.Add(_property.propertyName, _property.propertyValueChoice);
             }
 
-            sendAmplitudeAnalytisEvent(amplitudeAnalytics[_indexEvent].eventName, _propertiesToSend);
+            sendAmplitudeAnalyticsEvent(amplitudeAnalytics[_indexEvent].eventName, _propertiesToSend);
         }
     }
     #endregion
@@ -119,7 +119,7 @@ public class NorvovelAnalyticsEventTracker : MonoBehaviour
         Strobotnik.GUA.Analytics.gua.sendEventHit(_category, _action, _label);
     }
 
-    private void sendAmplitudeAnalytisEvent(string _eventName, Dictionary<string, object> _properties)
+    private void sendAmplitudeAnalyticsEvent(string _eventName, Dictionary<string, object> _properties)
     {
         Amplitude.Instance.clearUserProperties();
         Amplitude.Instance.setUserProperty("ProfileType2", AccountManager.getUserProfileType());
