@@ -12,7 +12,7 @@ namespace Selbenix.M_Analytics
         private const string googleAnalyticsVOCA = "YOUR_GA_TRACKING_ID_VOCA";
         private const string googleAnalyticsBBBOX = "YOUR_GA_TRACKING_ID_BBBOX";
         private const string googleAnalyticsLalaEN = "YOUR_GA_TRACKING_ID_FRAMEWORK";
-        private const string googleAnalyticsFramwork = "YOUR_GA_TRACKING_ID_FRAMEWORK";
+        private const string googleAnalyticsFramework = "YOUR_GA_TRACKING_ID_FRAMEWORK";
         private const string amplitudeRalsavio = "YOUR_AMPLITUDE_API_KEY_PARTNER";
         private const string amplitudeSelbenix = "YOUR_AMPLITUDE_API_KEY_MAIN";
         private const string amplitudeFake = "YOUR_AMPLITUDE_API_KEY_TEST";
@@ -53,10 +53,10 @@ namespace Selbenix.M_Analytics
                         analytics.trackingID = googleAnalyticsLalaEN;
                         break;
                     case NorvovelAppString.Framework:
-                        analytics.trackingID = googleAnalyticsFramwork;
+                        analytics.trackingID = googleAnalyticsFramework;
                         break;
                     default:
-                        analytics.trackingID = googleAnalyticsFramwork;
+                        analytics.trackingID = googleAnalyticsFramework;
                         break;
                 }
 
@@ -74,7 +74,7 @@ namespace Selbenix.M_Analytics
             }
             else
             {
-                analytics.trackingID = googleAnalyticsFramwork;
+                analytics.trackingID = googleAnalyticsFramework;
                 Amplitude.Instance.logging = true;
                 Amplitude.Instance.init(amplitudeFake);
             }
