@@ -1,4 +1,4 @@
-// Jobs C5 to C8: the sign-in wizard against the account server stand-in (create an account, log in with the
+// The sign-in wizard against the account server stand-in (create an account, log in with the
 // e-mailed code, the offline and later exits) and the account sync at launch, then the rules they rest on.
 using System;
 using System.Collections.Generic;
@@ -30,7 +30,7 @@ namespace Norvovel.Tests
         public void Dispose() => AccountServer.online(false);
 
         [Fact]
-        public void C5_NewEmailCreatesTheAccountWithTwoChildrenThenThanksAndMenu()
+        public void NewEmailCreatesTheAccountWithTwoChildrenThenThanksAndMenu()
         {
             Game.startUnlocked(scene: "SignIn");
             Engine.Run(0.5f);
@@ -49,7 +49,7 @@ namespace Norvovel.Tests
         }
 
         [Fact]
-        public void C6_KnownEmailLogsInWithTheEmailedCodeAndAWrongCodeIsRefused()
+        public void KnownEmailLogsInWithTheEmailedCodeAndAWrongCodeIsRefused()
         {
             AccountServer.send("POST", "/api/user/", "{\"email\":\"" + email + "\",\"password\":\"\"}");
             signInFromTheUnlock();
@@ -74,7 +74,7 @@ namespace Norvovel.Tests
         }
 
         [Fact]
-        public void C7_WithoutTheServerTheOfflineScreenShowsAndTheAccountIsCreatedAtTheNextLaunch()
+        public void WithoutTheServerTheOfflineScreenShowsAndTheAccountIsCreatedAtTheNextLaunch()
         {
             AccountServer.online(false);
             Game.startUnlocked(scene: "SignIn");
@@ -96,7 +96,7 @@ namespace Norvovel.Tests
         [Theory]
         [InlineData(true)]
         [InlineData(false)]
-        public void C7_LaterLinkShowsOnceTheAppIsUnlockedAndLeavesForTheMenu(bool unlocked)
+        public void LaterLinkShowsOnceTheAppIsUnlockedAndLeavesForTheMenu(bool unlocked)
         {
             // Unlocked at the launch, or just now in the Unlock scene, which then opens the sign-in
             if (unlocked)
@@ -114,7 +114,7 @@ namespace Norvovel.Tests
         }
 
         [Fact]
-        public void C8_RestartRefreshesTheSessionAndSyncsWithoutDuplicates()
+        public void RestartRefreshesTheSessionAndSyncsWithoutDuplicates()
         {
             Game.startUnlocked(scene: "SignIn");
             Engine.Run(0.5f);
@@ -209,7 +209,7 @@ namespace Norvovel.Tests
         }
 
         [Fact]
-        public void C8_UnlockOfAnotherAppAddsItOnceToTheUserAndEachChildOnTheServer()
+        public void UnlockOfAnotherAppAddsItOnceToTheUserAndEachChildOnTheServer()
         {
             Session session = JsonUtility.FromJson<Session>(AccountServer.send("POST", "/api/user/", "{\"email\":\"" + email + "\",\"password\":\"\"}"));
             AccountServer.send("PUT", "/api/user/", "{\"products\":[{\"typeString\":\"VOCA\",\"version\":\"1\"}],\"children\":[{\"firstName\":\"Emma\",\"products\":[]}]}", session.token);

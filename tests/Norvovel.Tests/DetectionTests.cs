@@ -1,4 +1,4 @@
-// Jobs B1 to B3: pieces placed as three touches are recognised by the new detection (DetectionTest's
+// Pieces placed as three touches are recognised by the new detection (DetectionTest's
 // read-out) and the legacy one (AreaReadingPieces), with the tolerances, orientations and per-app tables
 // those rest on; the menu shows the panel of the detection's state.
 using System;
@@ -52,7 +52,7 @@ namespace Norvovel.Tests
 
         #endregion
 
-        #region B1 new detection
+        #region New detection
 
         [Fact]
         public void PieceIsReadOnceWhileDownAndLeavesOnLift()
@@ -182,7 +182,7 @@ namespace Norvovel.Tests
 
         #endregion
 
-        #region B2 legacy reading by area
+        #region Legacy reading by area
 
         [Fact]
         public void AreaReadsThePieceOnItAndLeavesOnLift()
@@ -227,7 +227,7 @@ namespace Norvovel.Tests
 
         #endregion
 
-        #region B3 detection status
+        #region Detection status
 
         [Theory]
         [InlineData("samsung SM-T580", 1920, false, null)]

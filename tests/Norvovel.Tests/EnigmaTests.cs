@@ -1,4 +1,4 @@
-// Jobs E1 to E7: the ShapeTogether games as Play builds them, opened from the Menu after the characters are
+// The ShapeTogether games as Play builds them, opened from the Menu after the characters are
 // dragged to the players' places, played with pieces placed as three touches on the players' stamp boxes; and
 // the rules the games rest on: faces shown in turn, input closed while a round changes or before the game is
 // set up, restarts, winners known before the end screen, the train's end, a replay after a lost round, and a
@@ -69,7 +69,7 @@ namespace Norvovel.Tests
 
         #endregion
 
-        #region E1 character selection and the Menu
+        #region Character selection and the Menu
 
         [Fact]
         public void CharacterSelectionWakesTheGameWithTheLastChoiceOfEachPlace()
@@ -107,7 +107,7 @@ namespace Norvovel.Tests
 
         #endregion
 
-        #region E2 FunnyFaces
+        #region FunnyFaces
 
         [Fact]
         public void FunnyFacesHangsAFaceForEachColourAndShapeFoundThenEnds()
@@ -160,7 +160,7 @@ namespace Norvovel.Tests
 
         #endregion
 
-        #region E3 HungryForShapes
+        #region HungryForShapes
 
         [Fact]
         public void HungryForShapesFeedsTheFirstRightPieceAndNamesTheBestFeeder()
@@ -216,7 +216,7 @@ namespace Norvovel.Tests
 
         #endregion
 
-        #region E4 TrainOfShapes
+        #region TrainOfShapes
 
         [Fact]
         public void TrainOfShapesScoresTheFrontWagonAndEndsWhenTheTrainHasPassed()
@@ -254,7 +254,7 @@ namespace Norvovel.Tests
 
         #endregion
 
-        #region E5 RememberTheSequence
+        #region RememberTheSequence
 
         private static void remember(string[] model, string[] copy)
         {
@@ -291,7 +291,7 @@ namespace Norvovel.Tests
 
         #endregion
 
-        #region E6 FourPlayersGame
+        #region FourPlayersGame
 
         [Fact]
         public void FourPlayersGameGivesAKeyPerCombinationAndTheChestToTheFirstTeamWithTwo()
@@ -318,7 +318,7 @@ namespace Norvovel.Tests
 
         #endregion
 
-        #region E7 letter-sequence base
+        #region Letter-sequence base
 
         [Fact]
         public void WrongPiecesBringTheHelpIntoThePlayersBoxAndOtherPlacesReadNothing()

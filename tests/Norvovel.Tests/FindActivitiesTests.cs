@@ -1,4 +1,4 @@
-// Jobs D5-D9, D11, D19, D20: the literacy activities that ask the child to find and recognise, each started from
+// The literacy activities that ask the child to find and recognise, each started from
 // the simulator (or its free-play scene) and played with pieces, taps and drags; the rules they rest on (case of the
 // graphemes, help after three wrong answers, pieces upside down, the loop of a Discovery activity).
 using System;
@@ -66,7 +66,7 @@ namespace Norvovel.Tests
 
         #endregion
 
-        #region D5 What Is
+        #region What Is
 
         [Fact]
         public void WhatIsTakesThePicturedWordsGraphemeGivesHelpAfterThreeWrongOnesAndEnds()
@@ -121,7 +121,7 @@ namespace Norvovel.Tests
 
         #endregion
 
-        #region D6 I Spy
+        #region I Spy
 
         [Fact]
         public void ISpyOpensWithItsStatementAndTakesAnUpperCasePieceOnACardOfItsGrapheme()
@@ -143,7 +143,7 @@ namespace Norvovel.Tests
 
         #endregion
 
-        #region D7 D8 Vocabulary and Sight Words
+        #region Vocabulary and Sight Words
 
         [Fact]
         public void SightWordsRunsInTheSimulatorAndADiscoveryStartsAgainWhenItLoops()
@@ -167,7 +167,7 @@ namespace Norvovel.Tests
 
         #endregion
 
-        #region D9 D11 What Do You See and Hear
+        #region What Do You See and Hear
 
         [Fact]
         public void WhatDoYouSeeShowsTheWordsOfEachFoundGraphemeAndEnds()
@@ -277,7 +277,7 @@ namespace Norvovel.Tests
 
         #endregion
 
-        #region D19 D20 different graphemes, different sounds
+        #region Different graphemes, different sounds
 
         [Fact]
         public void DifferentGraphemesForSameSoundTakesEachGraphemeOnItsCard()

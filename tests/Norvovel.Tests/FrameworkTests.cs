@@ -1,4 +1,4 @@
-// Jobs A3 to A9: localized texts and language change, the parental gate, buttons and scene changes, letter
+// Localized texts and language change, the parental gate, buttons and scene changes, letter
 // case, the small UI pieces, analytics and the debug panel, on the screens that Play builds around the game.
 using System;
 using System.Collections.Generic;
@@ -16,7 +16,7 @@ namespace Norvovel.Tests
 {
     public class FrameworkTests
     {
-        #region A3 Localization
+        #region Localization
 
         [Fact]
         public void PickingALanguageChangesTheTextsAndTheActivityLanguageSeparately()
@@ -104,7 +104,7 @@ namespace Norvovel.Tests
 
         #endregion
 
-        #region A4 Parental gate
+        #region Parental gate
 
         private static int lockSum()
         {
@@ -162,7 +162,7 @@ namespace Norvovel.Tests
 
         #endregion
 
-        #region A5 Buttons, links and scene changes
+        #region Buttons, links and scene changes
 
         [Fact]
         public void ButtonsOpenTheirLinkAppOrScene()
@@ -223,7 +223,7 @@ namespace Norvovel.Tests
 
         #endregion
 
-        #region A6 Letter case
+        #region Letter case
 
         [Theory]
         [InlineData(true, "AA BB", "aa bb", "Place the letter A", "spriteUpperPrefs")]
@@ -239,7 +239,7 @@ namespace Norvovel.Tests
 
         #endregion
 
-        #region A7 Small UI pieces
+        #region Small UI pieces
 
         [Fact]
         public void SlideshowMovesOnAndADropReachesTheArea()
@@ -317,7 +317,7 @@ namespace Norvovel.Tests
 
         #endregion
 
-        #region A8 Analytics
+        #region Analytics
 
         [Fact]
         public void OpeningHelpFromTheMenuSendsItsEvents()
@@ -374,7 +374,7 @@ namespace Norvovel.Tests
 
         #endregion
 
-        #region A9 Debug panel
+        #region Debug panel
 
         [Fact]
         public void DebugPanelInReleaseChangesLanguageShowsEventsAndDeletesSettings()

@@ -1,4 +1,4 @@
-// Jobs D1 to D4: a lesson's sequence started from the lesson menu plays its activities to the
+// A lesson's sequence started from the lesson menu plays its activities to the
 // congratulations and saves the progression; players keep their own progression; the simulator runs one
 // activity alone; the words, rules, sounds and colours the activities rest on.
 using System;
@@ -44,7 +44,7 @@ namespace Norvovel.Tests
 
         #endregion
 
-        #region D1 sequence
+        #region Sequence
 
         [Fact]
         public void SequencePlaysItsActivitiesThenCongratulatesAndOpensTheNextSequence()
@@ -138,7 +138,7 @@ namespace Norvovel.Tests
 
         #endregion
 
-        #region D2 players
+        #region Players
 
         [Fact]
         public void PlayersKeepTheirOwnProgressionInTheSettings()
@@ -174,7 +174,7 @@ namespace Norvovel.Tests
 
         #endregion
 
-        #region D3 simulator
+        #region Simulator
 
         [Fact]
         public void SimulatorRunsThePickedActivityAloneAndReportsOneWithoutPrefab()
@@ -200,7 +200,7 @@ namespace Norvovel.Tests
 
         #endregion
 
-        #region D4 words and rules
+        #region Words and rules
 
         [Fact]
         public void WordsFollowTheLanguageAndTheRulesOfAnActivity()

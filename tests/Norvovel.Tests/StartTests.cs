@@ -1,4 +1,4 @@
-// Jobs A1 and A2: the game starts, initialises localization and detection, and leaves the splash screen for
+// The game starts, initialises localization and detection, and leaves the splash screen for
 // the scene that the unlock state asks for, never before two seconds.
 using Selbenix.M_Detection;
 using Selbenix.M_Localization;

@@ -1,4 +1,4 @@
-// Jobs C1, C3 and C4: the app unlocks only when the pieces asked for are placed, in the case of the first one;
+// The app unlocks only when the pieces asked for are placed, in the case of the first one;
 // buying and restoring end in their error popups at once against a store where nothing is paid.
 using System;
 using System.IO;

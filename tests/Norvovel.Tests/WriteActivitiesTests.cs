@@ -1,4 +1,4 @@
-// Jobs D12 to D17 and D21: the literacy activities that ask the child to write, run by the simulator of the Sequencer
+// The literacy activities that ask the child to write, run by the simulator of the Sequencer
 // scene (graphemes c,h, the words of s01.vocabulary) or by their free-play scene, with pieces stamped on their cards;
 // and the free stamping board of the KK app.
 using System;
@@ -77,7 +77,7 @@ namespace Norvovel.Tests
 
         #endregion
 
-        #region D12 Write Grapheme, D13 Where Sound
+        #region Write Grapheme, Where Sound
 
         [Fact]
         public void WriteGraphemeFillsTheMissingCardWithItsGraphemeAndEnds()
@@ -126,7 +126,7 @@ namespace Norvovel.Tests
 
         #endregion
 
-        #region D14 Write Word, D15 Write Word (free)
+        #region Write Word, Write Word (free)
 
         [Fact]
         public void WriteWordTakesTheGraphemesInOrderThenTheNextWordAndCountsTheWrongOnesOfEachWord()
@@ -178,7 +178,7 @@ namespace Norvovel.Tests
 
         #endregion
 
-        #region D16 List Of Words, D17 Spot Different Word, D18 Number Of Graphemes
+        #region List Of Words, Spot Different Word, Number Of Graphemes
 
         [Fact]
         public void ListOfWordsIsReadCardAfterCardThenWritten()
@@ -261,7 +261,7 @@ namespace Norvovel.Tests
 
         #endregion
 
-        #region D21 stamping board
+        #region Stamping board
 
         [Fact]
         public void StampingBoardBuildsTheWordFromStampedAndDroppedGraphemes()
