@@ -29,12 +29,12 @@ public class NorvovelAnalyticsEventTracker : MonoBehaviour
     {
         SceneManager.activeSceneChanged += refreshFromSceneChanged;
         
-        isTimeTrackingNecessary();
+        startTimeTrackingIfNeeded();
     }
 
     public void OnEnable()
     {
-        isTimeTrackingNecessary();
+        startTimeTrackingIfNeeded();
     }
 
     public void OnDestroy()
@@ -72,7 +72,7 @@ public class NorvovelAnalyticsEventTracker : MonoBehaviour
                 _propertiesToSend.Add(_property.propertyName, _property.propertyValueChoice);
             }
 
-            sendAmplitudeAnalytisEvent(_event.eventName, _propertiesToSend);
+            sendAmplitudeAnalyticsEvent(_event.eventName, _propertiesToSend);
         }
     }
 
@@ -102,7 +102,7 @@ public class NorvovelAnalyticsEventTracker : MonoBehaviour
                 _propertiesToSend.Add(_property.propertyName, _property.propertyValueChoice);
             }
 
-            sendAmplitudeAnalytisEvent(amplitudeAnalytics[_indexEvent].eventName, _propertiesToSend);
+            sendAmplitudeAnalyticsEvent(amplitudeAnalytics[_indexEvent].eventName, _propertiesToSend);
         }
     }
     #endregion
@@ -119,7 +119,7 @@ public class NorvovelAnalyticsEventTracker : MonoBehaviour
         Strobotnik.GUA.Analytics.gua.sendEventHit(_category, _action, _label);
     }
 
-    private void sendAmplitudeAnalytisEvent(string _eventName, Dictionary<string, object> _properties)
+    private void sendAmplitudeAnalyticsEvent(string _eventName, Dictionary<string, object> _properties)
     {
         Amplitude.Instance.clearUserProperties();
         Amplitude.Instance.setUserProperty("ProfileType2", AccountManager.getUserProfileType());
@@ -133,12 +133,12 @@ public class NorvovelAnalyticsEventTracker : MonoBehaviour
         }
     }
 
-    private void refreshFromSceneChanged(Scene arg0, Scene arg1)
+    private void refreshFromSceneChanged(Scene _previousScene, Scene _newScene)
     {
         refreshNotEditableAnalytics();
     }
 
-    private void isTimeTrackingNecessary()
+    private void startTimeTrackingIfNeeded()
     {
         foreach (NorvovelAnalyticsEvent _event in googleAnalytics)
         {
