@@ -43,7 +43,7 @@ public class AnalyseAnimals : Analyse {
     /// rabbit; detections are built as copies of these entries, so the templates themselves never
     /// receive touch points.
     /// </summary>
-    private List<Piece> m_pieceNorvovel;
+    private List<Piece> m_piecesNorvovel;
 
     private PieceAnimals m_pieceTemp;
 
@@ -71,7 +71,7 @@ public class AnalyseAnimals : Analyse {
         // sorted largest first, so each template's angle_1 to angle_3 must also be given largest
         // first.
         selbenixPiecesInfos = new Dictionary<string, piece_infos>();
-        m_pieceNorvovel = listP;
+        m_piecesNorvovel = listP;
         piece_infos dogInfos;
         piece_infos horseInfos;
         piece_infos chickenInfos;
@@ -259,7 +259,7 @@ public class AnalyseAnimals : Analyse {
                 {
                     // A fresh copy of the rabbit template (index 3) is made per detection so each
                     // found piece carries its own three touches.
-                    m_pieceTemp = new PieceAnimals(m_pieceNorvovel[3]);
+                    m_pieceTemp = new PieceAnimals(m_piecesNorvovel[3]);
                     m_pieceTemp.setPointsAnimal(touchs[t[0]], touchs[t[1]], touchs[t[2]]);
                     piecesFound.Add(m_pieceTemp);
                 }
@@ -278,7 +278,7 @@ public class AnalyseAnimals : Analyse {
                         listAngles[2] >= p_infos.a3_min && listAngles[2] <= p_infos.a3_max &&
                         !CheckIfPieceSharesTouch(touchs[t[0]], touchs[t[1]], touchs[t[2]]))
                     {
-                        m_pieceTemp = new PieceAnimals(m_pieceNorvovel[2]);
+                        m_pieceTemp = new PieceAnimals(m_piecesNorvovel[2]);
                         m_pieceTemp.setPointsAnimal(touchs[t[0]], touchs[t[1]], touchs[t[2]]);
                         piecesFound.Add(m_pieceTemp);
                     }
@@ -292,7 +292,7 @@ public class AnalyseAnimals : Analyse {
                         listAngles[2] >= p_infos.a3_min && listAngles[2] <= p_infos.a3_max &&
                         !CheckIfPieceSharesTouch(touchs[t[0]], touchs[t[1]], touchs[t[2]]))
                     {
-                        m_pieceTemp = new PieceAnimals(m_pieceNorvovel[1]);
+                        m_pieceTemp = new PieceAnimals(m_piecesNorvovel[1]);
                         m_pieceTemp.setPointsAnimal(touchs[t[0]], touchs[t[1]], touchs[t[2]]);
                         piecesFound.Add(m_pieceTemp);
                     }
@@ -309,7 +309,7 @@ public class AnalyseAnimals : Analyse {
                     listAngles[2] >= p_infos.a3_min && listAngles[2] <= p_infos.a3_max &&
                     !CheckIfPieceSharesTouch(touchs[t[0]], touchs[t[1]], touchs[t[2]]))
                 {
-                    m_pieceTemp = new PieceAnimals(m_pieceNorvovel[0]);
+                    m_pieceTemp = new PieceAnimals(m_piecesNorvovel[0]);
                     m_pieceTemp.setPointsAnimal(touchs[t[0]], touchs[t[1]], touchs[t[2]]);
                     piecesFound.Add(m_pieceTemp);
                 }
