@@ -174,7 +174,7 @@ public class AnalyseAnimals : Analyse {
     /// <param name="b">Deuxième doigt </param>
     /// <param name="c">Troisème doigt</param>
     /// <returns>Liste d'angles du triangle</returns>
-    private List<float> GetAngle(Vector2 a, Vector2 b, Vector2 c)
+    private List<float> GetAngles(Vector2 a, Vector2 b, Vector2 c)
     {
         List<float> listAngles = new List<float>();
         // Vector2.Angle gives the unsigned angle in degrees between two vectors, so each line is
@@ -242,7 +242,7 @@ public class AnalyseAnimals : Analyse {
         // dropped.
         foreach (int[] t in listLocal)
         {
-            List<float> listAngles = GetAngle(touchs[t[0]].position, touchs[t[1]].position, touchs[t[2]].position);
+            List<float> listAngles = GetAngles(touchs[t[0]].position, touchs[t[1]].position, touchs[t[2]].position);
             piece_infos p_infos;
 
             // The largest angle only chooses which animal to test; the window check still decides.
