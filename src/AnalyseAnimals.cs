@@ -231,16 +231,16 @@ public class AnalyseAnimals : Analyse {
         if (nbTouchs == 0)
             return;
 
-        List<int[]> listLocal;
+        List<int[]> triples;
         // Only counts 1 to 10 have entries; for one or two touches the list is empty so no
         // triangle is tried, and a count above ten has no entry, so none is tried either.
-        if (!comb_of_three.TryGetValue(nbTouchs, out listLocal))
+        if (!comb_of_three.TryGetValue(nbTouchs, out triples))
             return;
 
         // Triples come in lexicographic index order and acceptance is greedy: when two valid
         // triangles share a finger, the one whose indices come first wins and the other is
         // dropped.
-        foreach (int[] t in listLocal)
+        foreach (int[] t in triples)
         {
             List<float> listAngles = GetAngles(touchs[t[0]].position, touchs[t[1]].position, touchs[t[2]].position);
             piece_infos p_infos;
