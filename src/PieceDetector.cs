@@ -288,7 +288,7 @@ public class PieceDetector : MonoBehaviour {
         return this.pieces_trouves;
     }
 
-    public Piece GetFirstPieces(){
+    public Piece GetFirstPiece(){
         if(pieces_trouves.Count == 0){
             return null;
         }
