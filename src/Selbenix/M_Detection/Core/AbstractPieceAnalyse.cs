@@ -17,7 +17,7 @@ namespace Selbenix.M_Detection.Core
 
         public IEnumerable<AbstractPiece> selbenixAvailablePieces
         {
-            get { return this.selbenixPieces.AsEnumerable<AbstractPiece>(); }
+            get { return this.selbenixPieces.AsEnumerable(); }
         }
 
         protected AbstractPieceAnalyse()
