@@ -43,7 +43,7 @@ namespace Selbenix.M_Detection.Core
             float a = (_ptA.y - _ptB.y) / (_ptA.x - _ptB.x);
             float b = _ptA.y - a * _ptA.x;
 
-            if ((_ptC.y < a * _ptC.x + b))
+            if (_ptC.y < a * _ptC.x + b)
             {
                 Vector2 tmp = _ptA;
                 _ptA = _ptB;

@@ -258,7 +258,7 @@ namespace Selbenix.M_Detection.Core
             var result = new LetterPiece() { id = "-1", d1 = _d1, d2 = _d2 };
             foreach (LetterPiece item in selbenixPieces)
             {
-                if ((_d1 > item.d1 - TOLERANCE_BASE && _d1 < item.d1 + TOLERANCE_BASE))
+                if (_d1 > item.d1 - TOLERANCE_BASE && _d1 < item.d1 + TOLERANCE_BASE)
                 {
                     if (_d3 - _d2 < TOLERANCE_COTE)
                     {
