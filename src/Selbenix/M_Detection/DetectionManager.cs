@@ -149,10 +149,10 @@ namespace Selbenix.M_Detection
 
                         switch (exception.code)
                         {
-                            case 0:
+                            case (int)ServerErrorCode.NO_INTERNET:
                                 configuration = DetectionConfiguration.NoInternet;
                                 break;
-                            case 408:
+                            case (int)ServerErrorCode.SERVER_NOT_REACHABLE:
                                 configuration = DetectionConfiguration.Timeout;
                                 break;
                         }
