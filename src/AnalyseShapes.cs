@@ -309,11 +309,11 @@ public class AnalyseShapes : Analyse {
     public bool NoContactInTriangle(List<Contact> points, Vector2 ptA, Vector2 ptB, Vector2 ptC)
     {
         bool isIn = false;
-        foreach (Contact t in points)
+        foreach (Contact contact in points)
         {
-            if (PixelToMm(t.t.position) != ptA && PixelToMm(t.t.position) != ptB && PixelToMm(t.t.position) != ptC)
+            if (PixelToMm(contact.t.position) != ptA && PixelToMm(contact.t.position) != ptB && PixelToMm(contact.t.position) != ptC)
             {
-                isIn = m.PointInTriangle(PixelToMm(t.t.position), ptA, ptB, ptC);
+                isIn = m.PointInTriangle(PixelToMm(contact.t.position), ptA, ptB, ptC);
             }
             if (isIn)
             {
