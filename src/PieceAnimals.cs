@@ -31,12 +31,12 @@ public class PieceAnimals : Piece {
     /// Copies id, angles, diff and AnimalName from a template but no touch points, so each
     /// detection gets its own object to attach points to.
     /// </summary>
-    public PieceAnimals(Piece pieceA) : base(pieceA.id, string.Empty)
+    public PieceAnimals(Piece template) : base(template.id, string.Empty)
     {
-        this.angle_1 = pieceA.angle_1;
-        this.angle_2 = pieceA.angle_2;
-        this.angle_3 = pieceA.angle_3;
-        this.diff = pieceA.diff;
-        AnimalName = pieceA.AnimalName;
+        this.angle_1 = template.angle_1;
+        this.angle_2 = template.angle_2;
+        this.angle_3 = template.angle_3;
+        this.diff = template.diff;
+        AnimalName = template.AnimalName;
     }
 }
