@@ -15,7 +15,7 @@ public class ConfigAnimals : Config {
     public ConfigAnimals() {}
 
     /// <summary>
-    /// Méthode permettant la création des pièces animaux chargées de comparaison avec le digitalisateur (cf AreaReadingPiece)
+    /// Méthode permettant la création des pièces animaux chargées de comparaison avec le digitalisateur (cf AnalyseAnimals)
     /// en fonction de la configuration du digitalisateur
     /// </summary>
     /// <returns>La liste des pièces animaux</returns>

@@ -18,7 +18,7 @@ public class ConfigLetter : Config {
     public ConfigLetter() {}
 
     /// <summary>
-    /// Méthode permettant la création des pièces alphabet chargées de comparaison avec le digitalisateur (cf AreaReadingPiece)
+    /// Méthode permettant la création des pièces alphabet chargées de comparaison avec le digitalisateur (cf AnalyseLetters)
     /// en fonction de la configuration du digitalisateur
     /// </summary>
     /// <returns>La liste des pièces alphabet</returns>
