@@ -61,10 +61,10 @@ public class AnalyseAnimals : Analyse {
         :base()
     {
         GenerateThreeCombs();
-        GenerateSelbenixPieces(listP);
+        GenerateSelbenixPiecesInfos(listP);
     }
 
-    private void GenerateSelbenixPieces(List<Piece> listP)
+    private void GenerateSelbenixPiecesInfos(List<Piece> listP)
     {
         // Each angle gets a closed window of ±5° around the template value; for the horse (90, 60,
         // 30) that is 85–95, 55–65 and 25–35. The windows are compared with the measured angles
