@@ -35,7 +35,7 @@ namespace Selbenix.M_Literacy.Activities
             nbWordsMax = _activity.nbWordsMax <= 0 ? ActivityExtension.nbWordsMax(_activity) : _activity.nbWordsMax;
 
             setWordsToFind();
-            getNextWordToFind();
+            changeWordToFind();
         }
 
         //--------------------------------------------------------------------------
@@ -153,7 +153,7 @@ namespace Selbenix.M_Literacy.Activities
         {
             wordsToFind.First(w => w.word == wordToFind.word).found = true;
             foundWord = wordToFind;
-            getNextWordToFind();
+            changeWordToFind();
         }
 
         //--------------------------------------------------------------------------
@@ -170,7 +170,7 @@ namespace Selbenix.M_Literacy.Activities
         }
 
 		//--------------------------------------------------------------------------
-		protected virtual void getNextWordToFind()
+		protected virtual void changeWordToFind()
 		{
 			if (!isActivityEnded())
 			{

@@ -25,7 +25,7 @@ namespace Selbenix.M_Literacy.Activities
 							: _activity.nbWordsMax;
 
 			setWordsToFind();
-			base.getNextWordToFind();
+			base.changeWordToFind();
 			graphemeToFind = wordsToFind.ElementAt(0);
 		}
 
@@ -98,11 +98,11 @@ namespace Selbenix.M_Literacy.Activities
 		{
 			wordsToFind.First(e => e == foundWord).found = true;
 			foundGrapheme = graphemeToFind;
-			getNextWordToFind();
+			changeWordToFind();
 		}
 
 		//--------------------------------------------------------------------------
-		protected override void getNextWordToFind()
+		protected override void changeWordToFind()
 		{
 
 			if (wordsToFind.Where(e => e.grapheme.isEqual(graphemeToFind.grapheme, false)).All(e => e.found == true)

@@ -27,7 +27,7 @@ namespace Selbenix.M_Literacy.Activities.Discovery
 				found = false
 			} );
 
-			getNextWordToFind();
+			changeWordToFind();
 		}
 
 		protected override void loopModel()

@@ -13,7 +13,7 @@ namespace Selbenix.M_Literacy.Activities.Write.Words.Free
                 phonemeSound = string.Empty,
                 found = false
             });
-            getNextWordToFind();
+            changeWordToFind();
         }
 
         protected override bool hookIsActivityEnded()

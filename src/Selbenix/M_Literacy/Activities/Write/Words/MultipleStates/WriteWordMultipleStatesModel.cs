@@ -19,7 +19,7 @@ namespace Selbenix.M_Literacy.Activities.Write.Words.MultipleStates
             muchTheSameWords = new Dictionary<ElementToFind, IEnumerable<Word>>();
             base.hookInitModel(_activity);
             setWordsToFind();
-            getNextWordToFind();
+            changeWordToFind();
         }
 
         protected override void setWordsToFind()
