@@ -76,7 +76,7 @@ namespace Selbenix.M_Literacy.Activities
 		}
 
 		//--------------------------------------------------------------------------
-		public virtual void resetColorImmediatly()
+		public virtual void resetColorImmediately()
 		{
 			
 		}

@@ -220,7 +220,7 @@ namespace Selbenix.M_Literacy.Activities.WhatDoYou
 		/// </summary>
 		public void resetCardColorToNormal()
 		{
-			card.resetColorImmediatly();
+			card.resetColorImmediately();
 		}
 
 		/// <summary>

@@ -28,10 +28,10 @@ namespace Selbenix.M_Literacy.Activities.Write.Grapheme.JalbeVel
 		private IEnumerator resetColorAfterDelay()
 		{
 			yield return new WaitForSeconds(1f);
-			this.resetColorImmediatly();
+			this.resetColorImmediately();
 		}
 
-		public override void resetColorImmediatly()
+		public override void resetColorImmediately()
 		{
 			this.imgCard.color = ColorLibrary.blueRalsavioKKDefaultColor;
 		}
