@@ -22,14 +22,14 @@ namespace Selbenix.M_Literacy.Activities.Write.Words.MultipleStates.ListOfWords.
 			List<Word> words = WordsManager.words.filterByRules(activity.rules).onlyAnimated().ToList();
 			this.muchTheSameWords.Clear();
 
-			Dictionary<string, List<Word>> wordsPerElements = new Dictionary<string, List<Word>>();
+			Dictionary<string, List<Word>> wordsPerGrapheme = new Dictionary<string, List<Word>>();
 			IEnumerable<Word> graphemeWords;
 			foreach (string grapheme in graphemes)
 			{
 				graphemeWords = words.containAtLeastOneGrapheme(new string[] { grapheme }, positions).randomize(-1);
 				if (graphemeWords.Any())
 				{
-					wordsPerElements.Add(grapheme, graphemeWords.Where(w => w.graphemes.Count() <= 4).ToList());
+					wordsPerGrapheme.Add(grapheme, graphemeWords.Where(w => w.graphemes.Count() <= 4).ToList());
 					foreach (Word w in graphemeWords)
 					{
 						words.Remove(w);
@@ -38,24 +38,24 @@ namespace Selbenix.M_Literacy.Activities.Write.Words.MultipleStates.ListOfWords.
 			}
 
 			List<ElementToFind> elementsToFind = new List<ElementToFind>();
-			List<string> elementsToTreatment = wordsPerElements.Keys.shuffle().ToList();
-			int nbElementsToTreatment = elementsToTreatment.Count();
+			List<string> graphemeKeys = wordsPerGrapheme.Keys.shuffle().ToList();
+			int nbGraphemeKeys = graphemeKeys.Count();
 
-			string element;
+			string key;
 			Word word;
-			for (int ii = 0; elementsToFind.Count() < nbWordsMax && nbElementsToTreatment > 0; ii++)
+			for (int ii = 0; elementsToFind.Count() < nbWordsMax && nbGraphemeKeys > 0; ii++)
 			{
-				element = elementsToTreatment.ElementAt(ii % nbElementsToTreatment);
-				if (wordsPerElements[element].Any())
+				key = graphemeKeys.ElementAt(ii % nbGraphemeKeys);
+				if (wordsPerGrapheme[key].Any())
 				{
-					word = wordsPerElements[element].ElementAt(0);
+					word = wordsPerGrapheme[key].ElementAt(0);
 					int nbGraphemes = word.graphemes.Count();
 					List<int> availableIndexes = new List<int>();
 
 					// Check indexes availables
 					if (positions == GraphemePositions.None)
 					{
-						availableIndexes.Add(word.graphemes.indexOfIgnoreCase(element));
+						availableIndexes.Add(word.graphemes.indexOfIgnoreCase(key));
 					}
 
 					if (positions.hasFlag(GraphemePositions.First))
@@ -92,14 +92,14 @@ namespace Selbenix.M_Literacy.Activities.Write.Words.MultipleStates.ListOfWords.
 					elementsToFind.Add(elementToFind);
 
 					// Remove Word selected
-					wordsPerElements[element].RemoveAt(0);
+					wordsPerGrapheme[key].RemoveAt(0);
 				}
 				else
 				{
-					elementsToTreatment.Remove(element);
-					nbElementsToTreatment = elementsToTreatment.Count();
+					graphemeKeys.Remove(key);
+					nbGraphemeKeys = graphemeKeys.Count();
 					ii--;
-					if (nbElementsToTreatment == 0)
+					if (nbGraphemeKeys == 0)
 					{
 						break;
 					}
