@@ -8,7 +8,7 @@ namespace Selbenix.M_Literacy.Activities
 {
     public class ActivityWordModel : ActivityModel
     {
-        private const int MAX_GRAPHEME_COUNT = 4;
+        protected const int MAX_GRAPHEME_COUNT = 4;
 
         public IEnumerable<string> graphemes { get; protected set; }
 

@@ -25,7 +25,7 @@ namespace Selbenix.M_Literacy.Activities.Write.Words.MultipleStates.NumberOfGrap
 
                 if (actualWords.Any())
                 {
-                    selectedWords.Add(grapheme, actualWords.Where(w => w.graphemes.Count() <= 4).ToList());
+                    selectedWords.Add(grapheme, actualWords.Where(w => w.graphemes.Count() <= MAX_GRAPHEME_COUNT).ToList());
                     foreach(var word in actualWords)
                     {
                         allWords.Remove(word);

@@ -29,7 +29,7 @@ namespace Selbenix.M_Literacy.Activities.Write.Words.MultipleStates.ListOfWords.
 				graphemeWords = words.containAtLeastOneGrapheme(new string[] { grapheme }, positions).randomize(-1);
 				if (graphemeWords.Any())
 				{
-					wordsPerGrapheme.Add(grapheme, graphemeWords.Where(w => w.graphemes.Count() <= 4).ToList());
+					wordsPerGrapheme.Add(grapheme, graphemeWords.Where(w => w.graphemes.Count() <= MAX_GRAPHEME_COUNT).ToList());
 					foreach (Word w in graphemeWords)
 					{
 						words.Remove(w);

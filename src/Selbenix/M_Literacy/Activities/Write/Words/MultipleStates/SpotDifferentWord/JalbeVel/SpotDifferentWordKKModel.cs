@@ -21,7 +21,7 @@ namespace Selbenix.M_Literacy.Activities.Write.Words.MultipleStates.SpotDifferen
                 IEnumerable<Word> possibleWords = words.containAtLeastOneGrapheme(new[] { grapheme }, positions).randomize(-1);
                 if (possibleWords.Any())
                 {
-                    wordsPerGrapheme.Add(grapheme, possibleWords.Where(w => w.graphemes.Count() <= 4).ToList());
+                    wordsPerGrapheme.Add(grapheme, possibleWords.Where(w => w.graphemes.Count() <= MAX_GRAPHEME_COUNT).ToList());
                     foreach (Word word in possibleWords)
                     {
                         words.Remove(word);
