@@ -110,7 +110,7 @@ namespace Selbenix.M_Literacy.Activities.Write.Words.MultipleStates.SpotDifferen
         protected override void initWriteCards()
         {
             int nbWordCards = wordsCard.Count();
-            Word wordWithGrapheme = modelSpot.similarWordsOfWordToFind.ElementAt(0);
+            Word similarWord = modelSpot.similarWordsOfWordToFind.ElementAt(0);
             int indexOfWord = UnityEngine.Random.Range(0, nbWordCards);
             for (int i = 0; i < nbWordCards; i++)
             {
@@ -122,7 +122,7 @@ namespace Selbenix.M_Literacy.Activities.Write.Words.MultipleStates.SpotDifferen
                 }
                 else
                 {
-                    card.init(wordWithGrapheme);
+                    card.init(similarWord);
                 }
             }
             base.initWriteCards();
