@@ -4,7 +4,7 @@ namespace Selbenix.M_Literacy.Activities.DifferentGraphemeForSameSound
 {
 	public class DifferentGraphemesForSameSoundController : ActivityController
 	{
-		protected new DifferentGraphemesForSameSoundView view { get; private set; }
+		protected DifferentGraphemesForSameSoundView view { get; private set; }
 
 		protected override bool isGoodAnswer (LiteracyCard _card, Piece _piece = null)
         {

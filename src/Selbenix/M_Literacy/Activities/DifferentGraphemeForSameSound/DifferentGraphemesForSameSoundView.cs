@@ -20,7 +20,7 @@ namespace Selbenix.M_Literacy.Activities.DifferentGraphemeForSameSound
 
 		[SerializeField] private List<DifferentGraphemesForSameSoundCard> _cards;
 
-		public new DifferentGraphemesForSameSoundModel model { get; protected set; }
+		public DifferentGraphemesForSameSoundModel model { get; protected set; }
 
 		public DifferentGraphemesForSameSoundCard triggeredCard { get; set; }
 

@@ -5,7 +5,7 @@ namespace Selbenix.M_Literacy.Activities.DifferentSoundsForSameGrapheme
 {
 	public class DifferentSoundsForSameGraphemeController : ActivityController
 	{
-		protected new DifferentSoundsForSameGraphemeView view { get; private set; }
+		protected DifferentSoundsForSameGraphemeView view { get; private set; }
 		
 		protected override void hookInitController (Activity _activity)
 		{
