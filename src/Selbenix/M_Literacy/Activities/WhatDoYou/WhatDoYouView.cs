@@ -140,7 +140,7 @@ namespace Selbenix.M_Literacy.Activities.WhatDoYou
 
 			yield return new WaitForEndOfFrame();
 
-			// index to get function in the array whose the index is the total number of words to display
+			// index of the next word card's place among the final positions
 			int currentPositionIndex = 0;
 			// Number of words to find
 			int numberOfWordsToDisplay = Mathf.Min(3, model.wordsOfFoundGrapheme.Count());

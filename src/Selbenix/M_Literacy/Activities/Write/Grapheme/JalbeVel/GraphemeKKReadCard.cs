@@ -7,7 +7,7 @@ namespace Selbenix.M_Literacy.Activities.Write.Grapheme.JalbeVel
 {
 	public class GraphemeKKReadCard : GraphemeReadCard
 	{
-		#region Implementation DisplayCard
+		#region Implementation GraphemeReadCard
 
 		public override void playAnimation(ComponentAnimation _animation)
 		{
@@ -36,6 +36,6 @@ namespace Selbenix.M_Literacy.Activities.Write.Grapheme.JalbeVel
 			this.imgCard.color = ColorLibrary.blueRalsavioKKDefaultColor;
 		}
 
-		#endregion // End Implementation DisplayCard
+		#endregion // End Implementation GraphemeReadCard
 	}
 }

@@ -131,6 +131,6 @@ namespace Selbenix.M_Literacy.Activities.Write.Words.MultipleStates.ListOfWords.
 			this.wordsToFind = remainingWordsToFind.AsEnumerable();
 		}
 
-		#endregion // End Implementation WriteWordsMultipleStates
+		#endregion // End Implementation WriteWordMultipleStatesModel
 	}
 }
