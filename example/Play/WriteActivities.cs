@@ -62,8 +62,7 @@ namespace Play
                 Host.set(go.GetComponent(view), "_cards", cards);
                 Host.set(go.GetComponent(view), "_spritesCard", Enumerable.Range(1, 3).Select(n => Host.sprite("Card" + n + "Grapheme")).ToList());
                 fill(go.GetComponent(view));
-                var word = child<Button>(go.transform, "BtnWord");
-                word.onClick.AddListener(((WriteView)go.GetComponent(view)).triggerOnClickWord);
+                child<Button>(go.transform, "BtnWord").onClick.AddListener(((WriteView)go.GetComponent(view)).triggerOnClickWord);
                 return go;
             }
         }
