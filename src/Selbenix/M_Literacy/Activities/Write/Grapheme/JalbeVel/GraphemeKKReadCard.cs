@@ -7,7 +7,7 @@ namespace Selbenix.M_Literacy.Activities.Write.Grapheme.JalbeVel
 {
 	public class GraphemeKKReadCard : GraphemeReadCard
 	{
-		#region Implementation DisplayCard
+		#region Implementation GraphemeReadCard
 
 		public override void playAnimation(ComponentAnimation _animation)
 		{
@@ -28,14 +28,14 @@ namespace Selbenix.M_Literacy.Activities.Write.Grapheme.JalbeVel
 		private IEnumerator resetColorAfterDelay()
 		{
 			yield return new WaitForSeconds(1f);
-			this.resetColorImmediatly();
+			this.resetColorImmediately();
 		}
 
-		public override void resetColorImmediatly()
+		public override void resetColorImmediately()
 		{
 			this.imgCard.color = ColorLibrary.blueRalsavioKKDefaultColor;
 		}
 
-		#endregion // End Implementation DisplayCard
+		#endregion // End Implementation GraphemeReadCard
 	}
 }
