@@ -64,9 +64,9 @@ namespace Selbenix.M_Literacy
         #region static METHODS
         public static void loadWords()
         {
-            LanguageCode activityLanguage = LocalizationManager.GetLanguageCodeFromType(localizationType);
+            LanguageCode language = LocalizationManager.GetLanguageCodeFromType(localizationType);
 
-            string path = $"Words/{activityLanguage}/words_{activityLanguage}";
+            string path = $"Words/{language}/words_{language}";
             TextAsset wordsJsonFile = Resources.Load<TextAsset>(path);
             if (wordsJsonFile != null)
             {
