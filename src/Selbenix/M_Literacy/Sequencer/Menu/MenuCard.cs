@@ -44,7 +44,7 @@ namespace Selbenix.M_Literacy.Sequencer.Menu
 
         #region API
 
-        public void initCard(string _txtActivity, int _index, ActivityStatus _status)
+        public void initCard(string _activityName, int _index, ActivityStatus _status)
         {
             // Throws when the sprite count differs from the number of ActivityStatus values,
             // before any state changes.
@@ -56,7 +56,7 @@ namespace Selbenix.M_Literacy.Sequencer.Menu
             animator.initAnimator();
             // The shown number is one-based while indexActivity stays zero-based: index 0 with
             // "Read" shows "1. Read".
-            txtActivity.text = _index + 1 + ". " + _txtActivity;
+            txtActivity.text = _index + 1 + ". " + _activityName;
             indexActivity = _index;
             changeStatus(_status);
         }
