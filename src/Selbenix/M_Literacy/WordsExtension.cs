@@ -27,7 +27,7 @@ namespace Selbenix.M_Literacy
 
             // The input is copied once, so every rule runs over the same full list and not over
             // the output of earlier rules; a single-pass source is also read only once.
-            var temp = _words.ToList();
+            var words = _words.ToList();
             var result = new List<Word>();
             // With no rules every word passes; with rules, a word passes if any one rule accepts
             // it. Example: rules ContainsAtLeastOneTag [x] and NbLettersMax 3 return the words
@@ -41,48 +41,48 @@ namespace Selbenix.M_Literacy
                     switch ((RuleName)Enum.Parse(typeof(RuleName), item.name))
                     {
                         case RuleName.ContainsAtLeastOneGrapheme:
-                            result.AddRange(containAtLeastOneGrapheme(temp,
+                            result.AddRange(containAtLeastOneGrapheme(words,
                                                                       item.graphemes,
                                                                       item.positions));
                             break;
                         case RuleName.ContainsAtLeastOneTagAndOneGrapheme:
-                            result.AddRange(containAtLeastOneTagAndOneGrapheme(temp,
+                            result.AddRange(containAtLeastOneTagAndOneGrapheme(words,
                                                                                item.tagsToLookAt,
                                                                                item.graphemes,
                                                                                item.positions));
                             break;
                         case RuleName.ContainsOnlyTheseGraphemes:
-                            result.AddRange(containOnlyTheseGraphemes(temp,
+                            result.AddRange(containOnlyTheseGraphemes(words,
                                                                       item.graphemes));
                             break;
                         case RuleName.ContainsAtLeastOneTag:
-                            result.AddRange(containAtLeastOneTag(temp,
+                            result.AddRange(containAtLeastOneTag(words,
                                                                  item.tagsToLookAt));
                             break;
                         case RuleName.ContainsAllTags:
-                            result.AddRange(containAllTags(temp,
+                            result.AddRange(containAllTags(words,
                                                            item.tagsToLookAt));
                             break;
                         // Once any rule is AllWords, the union is the whole list whatever the
                         // other rules say.
                         case RuleName.AllWords: //return all the words init
-                            result.AddRange(temp);
+                            result.AddRange(words);
                             break;
                         case RuleName.ContainsNbGraphemes:
-                            result.AddRange(containsNbGraphemes(temp,
+                            result.AddRange(containsNbGraphemes(words,
                                                                 item.nbGraphemes));
                             break;
                         // NbLettersMax reuses the rule's nbGraphemes field as its letter limit.
                         case RuleName.NbLettersMax:
                             result.AddRange(
-                                containsNbLettersMax(temp, item.nbGraphemes));
+                                containsNbLettersMax(words, item.nbGraphemes));
                             break;
                     }
                 }
             }
             else
             {
-                result.AddRange(temp);
+                result.AddRange(words);
             }
 
             // Overlapping rules, and one rule matching at several positions, add the same Word
@@ -288,8 +288,8 @@ namespace Selbenix.M_Literacy
                 throw new ArgumentNullException("_words");
             }
 
-            var tempList = _words.ToList();
-            int nbWordsToPick = tempList.Count;
+            var words = _words.ToList();
+            int nbWordsToPick = words.Count;
             if (_nbWordsToPick > -1 && _nbWordsToPick < nbWordsToPick)
             {
                 nbWordsToPick = _nbWordsToPick;
@@ -298,11 +298,11 @@ namespace Selbenix.M_Literacy
             // 0, 1, 2, 2] and 2 to pick, the two unseen words come back in random order. The
             // result stays sorted by nbTimeSeen ascending, so it is shuffled only within equal
             // counts.
-            var result = tempList.shuffle().OrderBy(w => w.nbTimeSeen).Take(nbWordsToPick).ToList();
+            var result = words.shuffle().OrderBy(w => w.nbTimeSeen).Take(nbWordsToPick).ToList();
             // Increments the counter on the shared Word objects, so the next call on the same
             // words leans toward those not picked now. A Word that occurs twice in the input is
             // incremented once per occurrence.
-            foreach( var word in tempList)
+            foreach( var word in words)
             {
                 if( result.Contains(word) )
                 {
