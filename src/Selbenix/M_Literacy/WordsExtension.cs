@@ -373,8 +373,7 @@ namespace Selbenix.M_Literacy
             }
 
             var tempWords = _words.ToList();
-            var result = containAtLeastOneGrapheme(containAtLeastOneTag(tempWords, _tags),_graphemes, _positions);
-            return result;
+            return containAtLeastOneGrapheme(containAtLeastOneTag(tempWords, _tags),_graphemes, _positions);
         }
 
         /// <summary>
