@@ -290,8 +290,6 @@ namespace Selbenix.M_Literacy
         // Skipped within the Editor to prevent the engine from crashing
         private static bool isLetterPieceUpsideDown(this Piece _piece)
         {
-            bool isUpsideDown = false;
-
             if (!Application.isEditor && _piece != null)
             {
                 switch (GameManager.productType)
@@ -309,7 +307,7 @@ namespace Selbenix.M_Literacy
                 }
             }
 
-            return isUpsideDown;
+            return false;
         }
         private static bool isSmartLettersUpsideDown(this Piece _piece)
         {
