@@ -99,7 +99,7 @@ namespace Play
             Host.set(launcher, "_panelSequenceSimulation", simulation.GetComponent<SimulationController>());
         }
 
-        /// <summary>The activity menu: its title, one card a activity (from the MenuCard prefab) and the shared DiscoveryModel.</summary>
+        /// <summary>The activity menu: its title, one card an activity (from the MenuCard prefab) and the shared DiscoveryModel.</summary>
         private static MenuManager menuManager(Transform parent)
         {
             var menu = Host.make("Menu", typeof(MenuManager), typeof(MenuAnimator)).GetComponent<MenuManager>();
