@@ -30,14 +30,14 @@ namespace Selbenix.M_Server
         /// Build a failed response holding a ServerException
         /// </summary>
         /// <param name="_code">The error code.</param>
-        /// <param name="_response">The error message.</param>
-        public ServerResponse(ServerErrorCode _code, string _response)
+        /// <param name="_message">The error message.</param>
+        public ServerResponse(ServerErrorCode _code, string _message)
         {
             this.state = false;
             this.item = new ServerException()
             {
                 code = (int)_code,
-                message = _response
+                message = _message
             };
             this.items = null;
         }
