@@ -250,17 +250,17 @@ namespace Selbenix.Scenes.SignIn
 
         public void onClickNext()
         {    
-                List<Child> childToReceiveRefUser = new List<Child>();
+                List<Child> childrenToReceiveRefUser = new List<Child>();
 
                 foreach (SignInChild child in listChildren)
                 {
                     if (!string.IsNullOrEmpty(child.getNameChild))
                     {
-                        childToReceiveRefUser.Add(child.associatedChild);
+                        childrenToReceiveRefUser.Add(child.associatedChild);
                     }
                 }
 
-                SignIn.instance.userSignIn.children = childToReceiveRefUser;
+                SignIn.instance.userSignIn.children = childrenToReceiveRefUser;
                 SignIn.instance.onClickNextStep();
             }
 
