@@ -34,7 +34,7 @@ namespace Selbenix.Scenes.SignIn
         private List<Color> colorChildsNotUsed;
         private List<SignInChild> listChildren;
 
-        private List<string> availableDate;
+        private List<string> availableDays;
 
         #region Unity Methods 
         private void Awake()
@@ -50,10 +50,10 @@ namespace Selbenix.Scenes.SignIn
                 new Color(0.9411765f,0.5254902f,0.5921569f)
             };
 
-            availableDate = new List<string>();
+            availableDays = new List<string>();
             for (int i = 1; i <= 29; i++)
             {
-                availableDate.Add(i.ToString());
+                availableDays.Add(i.ToString());
             }
 
             birthdayYearDropDown.ClearOptions();
@@ -212,7 +212,7 @@ namespace Selbenix.Scenes.SignIn
                 }
 
                 birthdayDayDropDown.ClearOptions();
-                birthdayDayDropDown.AddOptions(availableDate);
+                birthdayDayDropDown.AddOptions(availableDays);
                 birthdayDayDropDown.value = dayIndex;
             }
             else if(_value == 4 || _value == 6 || _value == 9 || _value == 11)
@@ -222,14 +222,14 @@ namespace Selbenix.Scenes.SignIn
                     dayIndex = 0;
                 }
                 birthdayDayDropDown.ClearOptions();
-                birthdayDayDropDown.AddOptions(availableDate);
+                birthdayDayDropDown.AddOptions(availableDays);
                 birthdayDayDropDown.options.Add(new Dropdown.OptionData("30"));
                 birthdayDayDropDown.value = dayIndex;
             }
             else
             {
                 birthdayDayDropDown.ClearOptions();
-                birthdayDayDropDown.AddOptions(availableDate);
+                birthdayDayDropDown.AddOptions(availableDays);
                 birthdayDayDropDown.options.Add(new Dropdown.OptionData("30"));
                 birthdayDayDropDown.options.Add(new Dropdown.OptionData("31"));
                 birthdayDayDropDown.value = dayIndex;
