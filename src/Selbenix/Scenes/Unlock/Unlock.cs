@@ -103,7 +103,7 @@ namespace Selbenix.Scenes.Unlock
         }
 
         /// <summary>
-        /// This fonction is called by the DetectionCloud.cs when a letter is detected
+        /// This function is called by the detection handler when a piece is detected
         /// </summary>
         /// <param name="_piece">Piece detected by the tablet</param>
         public override void onPieceRead(IDetectionHandler _source, AbstractPiece _piece)

@@ -233,7 +233,7 @@ namespace Selbenix.Scenes.Unlock
 
         #region Abstracts
         /// <summary>
-        /// This function is called by the DetectionCloud.cs when a letter is detected
+        /// This function is called by the detection handler when a piece is detected
         /// </summary>
         /// <param name="_piece">Piece detected by the tablet</param>
         public abstract void onPieceRead(IDetectionHandler _source, AbstractPiece _piece);
