@@ -12,7 +12,7 @@ namespace Selbenix.Enigma
 		public FunnyFacesView View { get; private set; }
 		public FunnyFacesModel Model { get; private set; }
 
-		#region implemented abstract members of NorvovelActivityController
+		#region implemented abstract members of ActivityController
 
 		protected override void HookInitController ()
 		{

@@ -42,7 +42,7 @@ namespace Selbenix.Enigma
 			}
 		}
 
-		#region LetterSequenceRule implementation
+		#region LetterSequenceModel implementation
 
         public override bool IsActivityEnded { get { return IterationIndex >= NumberMaxIterations; } }
 

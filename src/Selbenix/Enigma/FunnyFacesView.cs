@@ -24,7 +24,7 @@ namespace Selbenix.Enigma
 
 		protected FunnyFacesModel Model { get; private set; }
 
-		#region OM_View implementation
+		#region LetterSequenceView implementation
 		protected override IEnumerator HookOnModelInit () {
 			yield return base.HookOnModelInit ();
 		}

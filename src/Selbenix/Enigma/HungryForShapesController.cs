@@ -12,7 +12,7 @@ namespace Selbenix.Enigma
 		public HungryForShapesView View { get; private set; }
 		public HungryForShapesModel Model { get; private set; }
 
-		#region implemented abstract members of NorvovelActivityController
+		#region implemented abstract members of ActivityController
 
 		protected override void HookInitController ()
 		{
