@@ -154,7 +154,7 @@ namespace Selbenix.Enigma
                 yield return new WaitWhile(() => audioSource.isPlaying);
             }
         }
-        protected void PlayAudioClipPersistant(AudioClip audioClip)
+        protected void PlayAudioClipPersistent(AudioClip audioClip)
         {
             if (audioClip != null)
             {
