@@ -123,7 +123,7 @@ namespace Selbenix.Enigma
             yield return Model.WaitFor(2.5f);
 
             Monster.SetHappyMouth();
-            Monster.PlayAnimation(global::Selbenix.Enigma.Monster.MonsterAnimation.ArmsAnimation);
+            Monster.PlayAnimation(Monster.MonsterAnimation.ArmsAnimation);
             yield return Model.WaitFor(Model.MoveArmsDuration);
             Spinach.Show();
         }

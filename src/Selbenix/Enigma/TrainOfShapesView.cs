@@ -99,7 +99,7 @@ namespace Selbenix.Enigma
             {
                 item.stampBox.holdContent = true;
                 item.stampBox.showContent();
-                item.character.playAnimation(global::Selbenix.Enigma.CharacterActivity.CharacterAnimation.GoodAnswer);
+                item.character.playAnimation(CharacterActivity.CharacterAnimation.GoodAnswer);
             }
             yield return Model.WaitFor(0.5f);
             foreach (var item in PlayerComponents)
