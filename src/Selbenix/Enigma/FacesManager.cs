@@ -17,7 +17,7 @@ namespace Selbenix.Enigma
         public Face getFace(string _shape)
         {
             int minFace = facesDictionnary[_shape].Min(n => n.numberApparition);
-            Face face = facesDictionnary[_shape].random<Face>(n => n.numberApparition == minFace);
+            Face face = facesDictionnary[_shape].random(n => n.numberApparition == minFace);
             face.numberApparition++;
             assignSprites(face);
             return face;
