@@ -16,8 +16,8 @@ namespace Selbenix.Enigma
 
         public Face getFace(string _shape)
         {
-            int minFace = facesDictionnary[_shape].Min(n => n.numberApparition);
-            Face face = facesDictionnary[_shape].random(n => n.numberApparition == minFace);
+            int minApparitions = facesDictionnary[_shape].Min(n => n.numberApparition);
+            Face face = facesDictionnary[_shape].random(n => n.numberApparition == minApparitions);
             face.numberApparition++;
             assignSprites(face);
             return face;
