@@ -112,10 +112,10 @@ namespace Selbenix.Enigma
 				yield return StartCoroutine(ReproductionLetterSequenceComponent.character.showBubbleTemporarily(4));
 				if (Model.ShowTutoReproduction)
 				{
-					var reproductionStampBoxModel = Model.ReproductionMemorySequence.ElementAt(0).stampBox;
-					reproductionStampBoxModel.setContent(Model.LetterLibrary.GetSolid(Model.ModelMemorySequence.ElementAt(0).content.Shape));
-					reproductionStampBoxModel.showContent();
-					reproductionStampBoxModel.playAnimation(StampBoxAnimation.Flash);
+					var reproductionStampBoxTuto = Model.ReproductionMemorySequence.ElementAt(0).stampBox;
+					reproductionStampBoxTuto.setContent(Model.LetterLibrary.GetSolid(Model.ModelMemorySequence.ElementAt(0).content.Shape));
+					reproductionStampBoxTuto.showContent();
+					reproductionStampBoxTuto.playAnimation(StampBoxAnimation.Flash);
 
 					onStartTutoReproduction?.Invoke();
 				}
