@@ -312,7 +312,7 @@ namespace Selbenix.M_Localization
         /// Get the localized value from a custom settings file. Every key from the file is available in the current language.
         /// </summary>
         /// <param name="_key">The key of localized value.</param>
-        /// <returns>The value for this key in the current language, formatted with TextTagsCreator.</returns>
+        /// <returns>The value for this key in the current language, with the custom tags applied.</returns>
         public static string getLocalizedText(string _key, bool _applyCustomTags = true)
         {
             LocalizedNorvovelText current = localizedNorvovelTexts.Find(t => t.key.Equals(_key));
