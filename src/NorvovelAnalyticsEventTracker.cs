@@ -192,7 +192,7 @@ public class NorvovelAnalyticsEventTracker : MonoBehaviour
                             _property.propertyValueChoice = DateTime.Now.ToString("t");
                             break;
                         case "SceneName":
-                            _property.propertyValueChoice = SceneManager.GetActiveScene().name.ToString();
+                            _property.propertyValueChoice = SceneManager.GetActiveScene().name;
                             break;
                         case "KeyChainStatus":
                             _property.propertyValueChoice = AccountManager.getKeychainStatus().ToString();
