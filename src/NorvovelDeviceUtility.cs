@@ -16,16 +16,16 @@ public static class NorvovelDeviceUtility {
         // Both fields are set on every path, so the struct can be returned without a constructor
         // call.
         DeviceDimensions deviceDimensions;
-        int _width = Screen.width;
-        int _height = Screen.height;
+        int screenWidth = Screen.width;
+        int screenHeight = Screen.height;
         // The larger side always becomes the width, so a portrait 1080×1920 screen yields width
         // 1920 and height 1080.
-        if (_height > _width) {
-            deviceDimensions.width = _height;
-            deviceDimensions.height = _width;
+        if (screenHeight > screenWidth) {
+            deviceDimensions.width = screenHeight;
+            deviceDimensions.height = screenWidth;
         } else {
-            deviceDimensions.width = _width;
-            deviceDimensions.height = _height;
+            deviceDimensions.width = screenWidth;
+            deviceDimensions.height = screenHeight;
         }
         return deviceDimensions;
     }
