@@ -45,7 +45,7 @@ public class GameManager : MonoBehaviour
     {
         get
         {
-            var _productType = NorvovelProductType.Number;
+            var type = NorvovelProductType.Number;
             switch(appName)
             {
                 case NorvovelAppString.VOCA:
@@ -53,21 +53,21 @@ public class GameManager : MonoBehaviour
                 case NorvovelAppString.ALPHA:
                 case NorvovelAppString.LALAEN:
                     if (PlayerPrefsUtility.get("display_letter_uppercase", true))
-                        _productType = NorvovelProductType.Letter;
+                        type = NorvovelProductType.Letter;
                     else
-                        _productType = NorvovelProductType.LetterLow;
+                        type = NorvovelProductType.LetterLow;
                     break;
             case NorvovelAppString.KK:
-                    _productType = NorvovelProductType.JalbeVel;
+                    type = NorvovelProductType.JalbeVel;
                     break;
             case NorvovelAppString.LORRENIX:
-                    _productType = NorvovelProductType.MagicPhonics;
+                    type = NorvovelProductType.MagicPhonics;
                     break;
             case NorvovelAppString.SHAPETOGETHER:
-                    _productType = NorvovelProductType.ShapeTogether;
+                    type = NorvovelProductType.ShapeTogether;
                     break;
             }
-            return _productType;
+            return type;
         }
     }
 
