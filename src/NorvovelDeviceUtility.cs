@@ -31,14 +31,13 @@ public static class NorvovelDeviceUtility {
     }
 
     public static Device getCurrentDevice() {
-        Device device = new Device() {
+        return new Device() {
             device = getDeviceModel(),
             brand = getDeviceBrand(),
             heightResolution = getDeviceDimensions().height,
             widthResolution = getDeviceDimensions().width,
             os = getDeviceOs()
         };
-        return device;
     }
 
     /// <summary>
