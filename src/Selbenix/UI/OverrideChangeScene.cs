@@ -17,7 +17,7 @@ namespace Selbenix.UI
 
     public class OverrideChangeScene : MonoBehaviour
     {
-        // Le norvovel button à modifié
+        // Le NorvovelChangeScene à modifier
         [SerializeField]
         private NorvovelChangeScene changeSceneComponent;
 
