@@ -84,7 +84,7 @@ public static class NorvovelAnalytics
             }
             else
             {
-                Debug.LogError("You have to provide at least one analytics file. initAnalyticsDataBase() failed");
+                Debug.LogError("You have to provide at least one analytics file. initAnalytics() failed");
             }
         }
     }
