@@ -126,7 +126,7 @@ namespace Selbenix.Framework
                 }
             }
             Debug.Log("Touch id not found");
-            return (Vector2)transform.position;
+            return transform.position;
         }
     }
 
