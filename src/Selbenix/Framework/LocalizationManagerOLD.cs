@@ -127,7 +127,7 @@ namespace Selbenix.Framework
                         }
                     }
                     catch (System.ArgumentException ) {
-                        Debug.LogError("LocalizationManager : The key \"" + entry.key + "\" is duplicated in the language " + language);
+                        Debug.LogError("LocalizationManagerOLD : The key \"" + entry.key + "\" is duplicated in the language " + language);
                     }
 
                 }
