@@ -147,14 +147,14 @@ namespace Play
             Host.text(root, "TxtTitle", "txt-settings-title");
             // Text language: one toggle a language, in one group
             var manager = Host.add<LanguageSettingsManager>(root, "LanguageSettings");
-            var toggles = manager.gameObject.AddComponent<ToggleGroup>();
+            var toggleGroup = manager.gameObject.AddComponent<ToggleGroup>();
             var languages = new List<LanguageSettingsComponent>();
             foreach (var (code, name) in new[] { (LanguageCode.en_GB, "ToggleEnglish"), (LanguageCode.fr_FR, "ToggleFrench") })
             {
                 GameObject go = Host.child(manager.gameObject, name);
                 var language = go.AddComponent<LanguageSettingsComponent>();
                 Host.set(language, "languageCode", code);
-                Host.set(language, "toggle", go.AddComponent<Toggle>()).Toggle.group = toggles;
+                Host.set(language, "toggle", go.AddComponent<Toggle>()).Toggle.group = toggleGroup;
                 language.Toggle.onValueChanged.AddListener(on => { if (on) manager.SetCurrentLanguage(language); });
                 languages.Add(language);
             }
