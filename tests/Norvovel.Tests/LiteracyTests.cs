@@ -40,7 +40,7 @@ namespace Norvovel.Tests
             }
         }
 
-        private static int logged(string entry) => Array.IndexOf(Engine.log.ToArray(), entry);
+        private static int logIndex(string entry) => Array.IndexOf(Engine.log.ToArray(), entry);
 
         #endregion
 
@@ -58,8 +58,8 @@ namespace Norvovel.Tests
             answerUntil(() => congratulated);
 
             Assert.True(congratulated);
-            Assert.True(logged("clip LetsDiscoverSpecialWords_en_GB") < logged("clip LetsDiscoverWords_en_GB"));
-            Assert.True(logged("clip CongratulationsFinishedPart_en_GB") > logged("clip LetsDiscoverWords_en_GB"));
+            Assert.True(logIndex("clip LetsDiscoverSpecialWords_en_GB") < logIndex("clip LetsDiscoverWords_en_GB"));
+            Assert.True(logIndex("clip CongratulationsFinishedPart_en_GB") > logIndex("clip LetsDiscoverWords_en_GB"));
             Assert.Null(GameObject.Find("Menu"));
             Assert.Contains("\"currentSequence\":\"s02\"", PlayerPrefs.GetString("lilreader_progression"));
             Assert.True(WordsManager.words.First(w => w.value == "map").isUnlocked());
@@ -111,7 +111,7 @@ namespace Norvovel.Tests
 
             Assert.True(sightWords == null);
             Assert.Equal(ActivityStatus.Current, UnityEngine.Object.FindObjectsOfType<MenuCard>().First(c => c.indexActivity == 1).status);
-            Assert.True(logged("clip LetsDiscoverWords_en_GB") >= 0);
+            Assert.True(logIndex("clip LetsDiscoverWords_en_GB") >= 0);
             Assert.Throws<IndexOutOfRangeException>(() => UnityEngine.Object.FindObjectOfType<SequencerModel>().updateModel(2));
         }
 
