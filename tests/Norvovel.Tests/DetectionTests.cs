@@ -86,7 +86,7 @@ namespace Norvovel.Tests
         [InlineData(NorvovelAppString.VOCA, "a")]
         public void EachAppReadsItsOwnPieces(NorvovelAppString app, string id)
         {
-            var pieces = new System.Collections.Generic.Dictionary<string, Vector2[]>
+            var pieces = new Dictionary<string, Vector2[]>
             {
                 { "7", number(42, 72, 400, 500) },
                 { "circle", letter(20, true, 25, 300, 400) },
