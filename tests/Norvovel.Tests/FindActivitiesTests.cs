@@ -25,7 +25,7 @@ namespace Norvovel.Tests
     {
         #region Helpers
 
-        /// <summary>The pieces (d1, iso, d2 in mm, a rotation that reads upright) of the letter app and of KK/LORRENIX.</summary>
+        /// <summary>The pieces (d1, iso, d2 in mm) of the letter app and of KK/LORRENIX.</summary>
         private static readonly Dictionary<string, (float, bool, float)> letters = new Dictionary<string, (float, bool, float)>
         {
             { "A", (27, true, 34) }, { "C", (24, false, 30) }, { "E", (24, true, 42) }, { "H", (27, false, 30) }, { "K", (24, false, 42) }, { "P", (24, false, 34) },
