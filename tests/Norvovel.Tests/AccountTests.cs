@@ -137,7 +137,7 @@ namespace Norvovel.Tests
         [InlineData("", "not-an-email", "UserEmail: \"not-an-email\" marked E82118")]
         [InlineData("", "anna@mail.invalid", "EmailError: This e-mail address is not valid.")]
         [InlineData("anna@mail.example", "anna@mail", "UserEmail: \"anna@mail\" marked E82118")]
-        public void GetEmailShowsTheErrorOfAnEmptyAnInvalidOrARefusedEmail(string before, string address, string expected)
+        public void GetEmailShowsTheErrorOfAMalformedOrARefusedEmail(string before, string address, string expected)
         {
             Game.startUnlocked(scene: "SignIn");
             Engine.Run(0.5f);
